@@ -1,0 +1,23 @@
+using System;
+using System.Xml;
+
+namespace LandXML
+{
+    class Station : BaseElement
+    {
+        private double m_dStation;
+        private XmlDocument m_xmlDoc;
+        private XmlElement m_xe;
+        public  Station(ref XmlDocument xmlDoc, ref XmlElement xeAlignPI)
+        {
+            xmlDoc = this.XmlDoc = xmlDoc;
+            m_xe = this.xml = xmlDoc.CreateElement("AlignPI");
+            xeAlignPI.AppendChild(m_xe);
+        }
+        public double value
+        {
+            get { return Convert.ToDouble(this.xml.InnerText); }
+            set { string sValue = value.ToString(); this.xml.InnerText = sValue; }
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System.Xml;
+
+namespace LandXML
+{
+	class Curve1 : BaseElement
+	{
+		Curve m_Curve;
+		XmlElement m_xe;
+		XmlDocument m_xmlDoc;
+
+		//******************************************
+		public Curve1(ref XmlDocument xmlDoc, ref XmlElement xeAlignPI)
+		{
+			m_xmlDoc = XmlDoc = xmlDoc;
+			m_xe = xml = xmlDoc.CreateElement("Curve1");
+			xeAlignPI.AppendChild(m_xe);
+		}
+		//******************************************
+
+		//******************************************
+		public Curve Curve
+		{
+			get { return m_Curve; }
+			set
+			{
+				if (m_Curve == null)
+				{
+					m_Curve = new Curve(ref m_xmlDoc, ref m_xe);
+				}
+				m_Curve = value;
+			}
+		}
+		//******************************************
+	}
+}
