@@ -1,0 +1,425 @@
+// Stand-in for the host's Autodesk.AutoCAD.EditorInput: prompts answered by the host's script lines, selections and jigs.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
+using Autodesk.AutoCAD.GraphicsInterface;
+
+namespace Autodesk.AutoCAD.EditorInput
+{
+    public enum PromptStatus
+    {
+        None = 5000,
+        Modeless = 5027,
+        Other = 5028,
+        OK = 5100,
+        Keyword = -5005,
+        Cancel = -5002,
+        Error = -5001
+    }
+
+    [Flags]
+    public enum UserInputControls
+    {
+        Accept3dCoordinates = 0x80,
+        GovernedByUCSDetect = 0x2000
+    }
+
+    public enum CursorType
+    {
+        NotSet = -1,
+        Crosshair = 0
+    }
+
+    public enum SamplerStatus
+    {
+        OK = 0,
+        NoChange = 1,
+        Cancel = 2
+    }
+
+    public class KeywordCollection : IEnumerable<string>
+    {
+        private readonly List<string> keywords = new List<string>();
+
+        public string Default { get; set; }
+
+        public void Add(string globalName)
+        {
+            keywords.Add(globalName);
+        }
+
+        internal string Match(string answer) => keywords.FirstOrDefault(k => string.Equals(k, answer.Trim(), StringComparison.OrdinalIgnoreCase));
+
+        internal string Display => keywords.Count == 0 ? "" : " [" + string.Join("/", keywords) + "]";
+
+        public IEnumerator<string> GetEnumerator() => keywords.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    public abstract class PromptOptions
+    {
+        protected PromptOptions(string message)
+        {
+            Message = message;
+        }
+
+        public string Message { get; set; }
+        public KeywordCollection Keywords { get; } = new KeywordCollection();
+
+        internal virtual string DefaultText => Keywords.Default;
+
+        internal string Text => (Message ?? "") + Keywords.Display + (string.IsNullOrEmpty(DefaultText) ? "" : " <" + DefaultText + ">") + ": ";
+    }
+
+    public class PromptEntityOptions : PromptOptions
+    {
+        private readonly List<Tuple<Type, bool>> allowed = new List<Tuple<Type, bool>>();
+        private string rejectMessage = "";
+
+        public PromptEntityOptions(string message) : base(message)
+        {
+        }
+
+        public void SetRejectMessage(string message)
+        {
+            rejectMessage = message;
+        }
+
+        public void AddAllowedClass(Type type, bool exactMatch)
+        {
+            allowed.Add(Tuple.Create(type, exactMatch));
+        }
+
+        internal string RejectMessage => rejectMessage;
+
+        internal bool Allows(Type type) => allowed.Count == 0 || allowed.Any(a => a.Item2 ? a.Item1 == type : a.Item1.IsAssignableFrom(type));
+    }
+
+    public class PromptDoubleOptions : PromptOptions
+    {
+        private double defaultValue;
+
+        public PromptDoubleOptions(string message) : base(message)
+        {
+        }
+
+        public bool AllowNegative { get; set; }
+        public bool UseDefaultValue { get; set; }
+
+        public double DefaultValue
+        {
+            get => defaultValue;
+            set
+            {
+                defaultValue = value;
+                UseDefaultValue = true;
+            }
+        }
+
+        internal override string DefaultText => UseDefaultValue ? DefaultValue.ToString(CultureInfo.InvariantCulture) : null;
+    }
+
+    public class PromptKeywordOptions : PromptOptions
+    {
+        public PromptKeywordOptions(string message) : base(message)
+        {
+        }
+    }
+
+    public class JigPromptPointOptions : PromptOptions
+    {
+        public JigPromptPointOptions() : base("")
+        {
+        }
+
+        public JigPromptPointOptions(string message) : base(message)
+        {
+        }
+
+        public UserInputControls UserInputControls { get; set; }
+        public CursorType Cursor { get; set; }
+    }
+
+    public class PromptResult
+    {
+        internal PromptResult(PromptStatus status, string stringResult = null)
+        {
+            Status = status;
+            StringResult = stringResult;
+        }
+
+        public PromptStatus Status { get; }
+        public string StringResult { get; }
+    }
+
+    public class PromptEntityResult : PromptResult
+    {
+        internal PromptEntityResult(PromptStatus status, ObjectId id = default, Point3d picked = default) : base(status)
+        {
+            ObjectId = id;
+            PickedPoint = picked;
+        }
+
+        public ObjectId ObjectId { get; }
+        public Point3d PickedPoint { get; }
+    }
+
+    public class PromptPointResult : PromptResult
+    {
+        internal PromptPointResult(PromptStatus status, string stringResult = null, Point3d value = default) : base(status, stringResult)
+        {
+            Value = value;
+        }
+
+        public Point3d Value { get; }
+    }
+
+    public class PromptDoubleResult : PromptResult
+    {
+        internal PromptDoubleResult(PromptStatus status, double value = 0) : base(status)
+        {
+            Value = value;
+        }
+
+        public double Value { get; }
+    }
+
+    public class PromptSelectionResult : PromptResult
+    {
+        internal PromptSelectionResult(PromptStatus status, SelectionSet value) : base(status)
+        {
+            Value = value;
+        }
+
+        public SelectionSet Value { get; }
+    }
+
+    public class SelectedObject
+    {
+        internal SelectedObject(ObjectId id)
+        {
+            ObjectId = id;
+        }
+
+        public ObjectId ObjectId { get; }
+    }
+
+    public class SelectionSet : IEnumerable<SelectedObject>
+    {
+        private readonly List<SelectedObject> items;
+
+        internal SelectionSet(IEnumerable<ObjectId> ids)
+        {
+            items = ids.Select(id => new SelectedObject(id)).ToList();
+        }
+
+        public int Count => items.Count;
+
+        public ObjectId[] GetObjectIds() => items.Select(i => i.ObjectId).ToArray();
+
+        public IEnumerator<SelectedObject> GetEnumerator() => items.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    public abstract class Jig
+    {
+        internal abstract SamplerStatus Sample(JigPrompts prompts);
+    }
+
+    public abstract class DrawJig : Jig
+    {
+        protected abstract bool WorldDraw(WorldDraw draw);
+        protected abstract SamplerStatus Sampler(JigPrompts prompts);
+
+        internal override SamplerStatus Sample(JigPrompts prompts)
+        {
+            SamplerStatus status = Sampler(prompts);
+            if (status == SamplerStatus.OK)
+            {
+                WorldDraw(new WorldDraw());
+            }
+            return status;
+        }
+    }
+
+    public class JigPrompts
+    {
+        private readonly Editor editor;
+
+        internal JigPrompts(Editor editor)
+        {
+            this.editor = editor;
+        }
+
+        internal PromptPointResult LastResult { get; private set; }
+
+        public PromptPointResult AcquirePoint(JigPromptPointOptions options)
+        {
+            LastResult = editor.AskPoint(options);
+            return LastResult;
+        }
+    }
+
+    public sealed class Editor
+    {
+        private readonly Document document;
+
+        internal Editor(Document document)
+        {
+            this.document = document;
+        }
+
+        // the pickfirst set (the host's PICKFIRST line)
+        internal List<ObjectId> PickFirst { get; } = new List<ObjectId>();
+
+        public void WriteMessage(string message, params object[] parameter)
+        {
+            Application.DocumentManager.Output.Write(parameter.Length == 0 ? message : string.Format(message, parameter));
+        }
+
+        // writes the prompt, takes the next script line as the answer (none left: Esc)
+        private string Ask(PromptOptions options)
+        {
+            Queue<string> answers = Application.DocumentManager.Answers;
+            string answer = answers.Count > 0 ? answers.Dequeue() : "*Cancel*";
+            WriteMessage(options.Text + answer + "\n");
+            return answer.Trim();
+        }
+
+        private static bool IsCancel(string answer) => answer.Equals("*Cancel*", StringComparison.OrdinalIgnoreCase);
+
+        public PromptSelectionResult SelectImplied()
+        {
+            ObjectId[] ids = PickFirst.Where(id => id.IsValid).ToArray();
+            return ids.Length == 0
+                ? new PromptSelectionResult(PromptStatus.Error, null)
+                : new PromptSelectionResult(PromptStatus.OK, new SelectionSet(ids));
+        }
+
+        public PromptEntityResult GetEntity(PromptEntityOptions options)
+        {
+            while (true)
+            {
+                string answer = Ask(options);
+                if (IsCancel(answer))
+                {
+                    return new PromptEntityResult(PromptStatus.Cancel);
+                }
+                if (answer.Length == 0)
+                {
+                    return new PromptEntityResult(PromptStatus.None);
+                }
+                string[] parts = answer.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+                Entity entity = long.TryParse(parts[0], NumberStyles.HexNumber, CultureInfo.InvariantCulture, out long handle)
+                    ? document.Database.Find(handle) as Entity : null;
+                if (entity == null)
+                {
+                    WriteMessage("\n*Invalid selection*");
+                    continue;
+                }
+                if (!options.Allows(entity.GetType()))
+                {
+                    WriteMessage(options.RejectMessage);
+                    continue;
+                }
+                return new PromptEntityResult(PromptStatus.OK, entity.ObjectId, parts.Length > 1 ? Point3d.Parse(parts[1]) : default);
+            }
+        }
+
+        public PromptDoubleResult GetDouble(PromptDoubleOptions options)
+        {
+            while (true)
+            {
+                string answer = Ask(options);
+                if (IsCancel(answer))
+                {
+                    return new PromptDoubleResult(PromptStatus.Cancel);
+                }
+                if (answer.Length == 0)
+                {
+                    return options.UseDefaultValue ? new PromptDoubleResult(PromptStatus.OK, options.DefaultValue) : new PromptDoubleResult(PromptStatus.None);
+                }
+                if (!double.TryParse(answer, NumberStyles.Float, CultureInfo.InvariantCulture, out double value))
+                {
+                    WriteMessage("\nRequires numeric distance or two points.");
+                    continue;
+                }
+                if (value < 0 && !options.AllowNegative)
+                {
+                    WriteMessage("\nValue must be positive.");
+                    continue;
+                }
+                return new PromptDoubleResult(PromptStatus.OK, value);
+            }
+        }
+
+        public PromptResult GetKeywords(PromptKeywordOptions options)
+        {
+            while (true)
+            {
+                string answer = Ask(options);
+                if (IsCancel(answer))
+                {
+                    return new PromptResult(PromptStatus.Cancel);
+                }
+                if (answer.Length == 0)
+                {
+                    return options.Keywords.Default != null ? new PromptResult(PromptStatus.OK, options.Keywords.Default) : new PromptResult(PromptStatus.None);
+                }
+                string keyword = options.Keywords.Match(answer);
+                if (keyword != null)
+                {
+                    return new PromptResult(PromptStatus.OK, keyword);
+                }
+                WriteMessage("\nInvalid option keyword.");
+            }
+        }
+
+        // a point prompt that also takes the options' keywords
+        internal PromptPointResult AskPoint(PromptOptions options)
+        {
+            while (true)
+            {
+                string answer = Ask(options);
+                if (IsCancel(answer))
+                {
+                    return new PromptPointResult(PromptStatus.Cancel);
+                }
+                if (answer.Length == 0)
+                {
+                    return new PromptPointResult(PromptStatus.None);
+                }
+                string keyword = options.Keywords.Match(answer);
+                if (keyword != null)
+                {
+                    return new PromptPointResult(PromptStatus.Keyword, keyword);
+                }
+                try
+                {
+                    return new PromptPointResult(PromptStatus.OK, null, Point3d.Parse(answer));
+                }
+                catch (FormatException)
+                {
+                    WriteMessage("\nInvalid point.");
+                }
+            }
+        }
+
+        // one sample of the jig with the next answer
+        public PromptResult Drag(Jig jig)
+        {
+            JigPrompts prompts = new JigPrompts(this);
+            SamplerStatus status = jig.Sample(prompts);
+            if (status == SamplerStatus.Cancel || prompts.LastResult == null)
+            {
+                return new PromptPointResult(PromptStatus.Cancel);
+            }
+            return prompts.LastResult;
+        }
+    }
+}

@@ -1,0 +1,54 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using AcCoreConsole;
+using Xunit;
+
+// the host's state (the active document, the prompt answers) is one per process
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    // runs scripts on the host console: in-process through its core, or as the program itself
+    internal static class Host
+    {
+        internal static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
+
+        internal static string Data(string name) => Path.Combine(Bin, "data", name);
+
+        internal static string TempFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "c3dtests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        // opens the drawing (a new one for null) and runs the script lines; returns what the console printed
+        internal static string Run(string drawing, params string[] script)
+        {
+            StringWriter output = new StringWriter();
+            HostConsole console = new HostConsole(output);
+            console.Open(drawing);
+            console.RunScript(script);
+            return output.ToString();
+        }
+
+        // mono accoreconsole.exe /s <script>: the program's own start (the subassemblies look for the template beside it)
+        internal static string RunProgram(params string[] script)
+        {
+            string scriptPath = Path.Combine(TempFolder(), "run.scr");
+            File.WriteAllLines(scriptPath, script);
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(Bin, "accoreconsole.exe") + "\" /s \"" + scriptPath + "\"")
+            {
+                RedirectStandardOutput = true,
+                UseShellExecute = false
+            };
+            using (Process process = Process.Start(start))
+            {
+                string output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                return output;
+            }
+        }
+    }
+}
