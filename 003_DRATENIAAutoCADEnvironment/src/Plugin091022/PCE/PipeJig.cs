@@ -286,6 +286,12 @@ namespace DRATENIA
                                 //reset start connection
                                 startStructure.ConnectToPipe(pipe.ObjectId, ConnectorPositionType.Start);
                             }
+                            else
+                            {
+                                //the jig moved the structure with the pipe: put it back
+                                startStructure.Position = startOrigin;
+                                startStructure.Rotation = startRot;
+                            }
                         }
 
                         if (endStructure != null)
@@ -321,6 +327,12 @@ namespace DRATENIA
 
                                 //connect the structure
                                 pipe.ConnectToStructure(ConnectorPositionType.End, endStructure.Id, true);
+                            }
+                            else
+                            {
+                                //the jig moved the structure with the pipe: put it back
+                                endStructure.Position = endOrigin;
+                                endStructure.Rotation = endRot;
                             }
                         }
 
