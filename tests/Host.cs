@@ -24,10 +24,12 @@ namespace Tests
         }
 
         // opens the drawing (a new one for null) and runs the script lines; returns what the console printed
-        internal static string Run(string drawing, params string[] script)
+        internal static string Run(string drawing, params string[] script) => Run(drawing, out HostConsole console, script);
+
+        internal static string Run(string drawing, out HostConsole console, params string[] script)
         {
             StringWriter output = new StringWriter();
-            HostConsole console = new HostConsole(output);
+            console = new HostConsole(output);
             console.Open(drawing);
             console.RunScript(script);
             return output.ToString();

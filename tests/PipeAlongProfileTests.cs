@@ -36,7 +36,7 @@ namespace Tests
             string output = Host.Run(Host.Data("pipe.dwg"), Load, "PICKFIRST 50", "PipeAlongProfile", "Start", "Grade", "2", "10,505", "No", "SAVEAS " + saved);
 
             // the default is the pipe's own grade, start to end
-            Assert.Contains("Enter Grade from Start to End Point in % Format: <-1>: 2", output);
+            Assert.Contains("Enter Grade from Start to End Point in % Format <-1>: 2", output);
             Assert.Contains("Select Start Location, or Reset/Unlock Grade [Unlock Grade/Grade]: 10,505", output);
             // 2 % up from start to end over 90 ft: the start is 1.8 ft below the end (97)
             Assert.Equal("10,0,95.2", Attribute(saved, "40", "StartPoint"));

@@ -8,7 +8,7 @@ using Autodesk.AutoCAD.Geometry;
 
 namespace Autodesk.Civil
 {
-    public class PointNotOnEntityException : ArgumentException
+    public partial class PointNotOnEntityException : ArgumentException
     {
         public PointNotOnEntityException(string message) : base(message)
         {
@@ -18,12 +18,12 @@ namespace Autodesk.Civil
 
 namespace Autodesk.Civil.ApplicationServices
 {
-    public static class CivilApplication
+    public static partial class CivilApplication
     {
         public static CivilDocument ActiveDocument => new CivilDocument(AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Database);
     }
 
-    public sealed class CivilDocument
+    public sealed partial class CivilDocument
     {
         internal CivilDocument(Database database)
         {
@@ -55,8 +55,14 @@ namespace Autodesk.Civil.DatabaseServices
         PipeOuterDiameter = 1
     }
 
+    // the Civil objects' base: an AutoCAD entity with a description
+    public abstract partial class Entity : AutoCAD.DatabaseServices.Entity
+    {
+        public string Description { get; set; }
+    }
+
     // a line or arc of an alignment, from its start to its end point
-    public abstract class AlignmentEntity
+    public abstract partial class AlignmentEntity
     {
         public Point3d StartPoint { get; set; }
         public Point3d EndPoint { get; set; }
@@ -67,7 +73,7 @@ namespace Autodesk.Civil.DatabaseServices
         internal abstract Point3d PointAt(double distance, double offset);
     }
 
-    public class AlignmentLine : AlignmentEntity
+    public partial class AlignmentLine : AlignmentEntity
     {
         public override double Length => Math.Sqrt(Math.Pow(EndPoint.X - StartPoint.X, 2) + Math.Pow(EndPoint.Y - StartPoint.Y, 2));
 
@@ -80,7 +86,7 @@ namespace Autodesk.Civil.DatabaseServices
     }
 
     // a circular arc of the given radius, the minor arc from start to end
-    public class AlignmentArc : AlignmentEntity
+    public partial class AlignmentArc : AlignmentEntity
     {
         public double Radius { get; set; }
         public bool Clockwise { get; set; }
@@ -112,11 +118,11 @@ namespace Autodesk.Civil.DatabaseServices
         }
     }
 
-    public class AlignmentEntityCollection : List<AlignmentEntity>
+    public partial class AlignmentEntityCollection : List<AlignmentEntity>
     {
     }
 
-    public class Alignment : Entity
+    public partial class Alignment : Entity
     {
         public string Name { get; set; }
         public double StartingStation { get; set; }
@@ -147,7 +153,7 @@ namespace Autodesk.Civil.DatabaseServices
     }
 
     // a profile grid: its lower left corner is at Location, one drawing unit a station and an elevation unit
-    public class ProfileView : Entity
+    public partial class ProfileView : Entity
     {
         public string Name { get; set; }
         public ObjectId AlignmentId { get; set; }
@@ -172,27 +178,27 @@ namespace Autodesk.Civil.DatabaseServices
     }
 
     // a pipe network part shown in a profile view
-    public class ProfileViewPart : Entity
+    public partial class ProfileViewPart : Entity
     {
         public ObjectId ModelPartId { get; set; }
         public ObjectId ProfileViewId { get; set; }
     }
 
-    public class PartDataField
+    public partial class PartDataField
     {
         public PartContextType Context { get; set; }
         public object Value { get; set; }
         public string Units { get; set; }
     }
 
-    public class PartDataRecord
+    public partial class PartDataRecord
     {
         public List<PartDataField> Fields { get; set; } = new List<PartDataField>();
 
         public PartDataField GetDataFieldBy(PartContextType context) => Fields.FirstOrDefault(f => f.Context == context);
     }
 
-    public abstract class Part : Entity
+    public abstract partial class Part : Entity
     {
         public string Name { get; set; }
         public PartDataRecord PartData { get; set; } = new PartDataRecord();
@@ -200,7 +206,7 @@ namespace Autodesk.Civil.DatabaseServices
         internal IEnumerable<ProfileViewPart> ProfileViewParts => Database.Objects.OfType<ProfileViewPart>().Where(p => p.ModelPartId == ObjectId);
     }
 
-    public class Pipe : Part
+    public partial class Pipe : Part
     {
         public Point3d StartPoint { get; set; }
         public Point3d EndPoint { get; set; }
@@ -231,7 +237,7 @@ namespace Autodesk.Civil.DatabaseServices
         }
     }
 
-    public class Structure : Part
+    public partial class Structure : Part
     {
         public Point3d Position { get; set; }
         public double Rotation { get; set; }

@@ -23,7 +23,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         Current = 0
     }
 
-    public struct Handle
+    public partial struct Handle
     {
         public Handle(long value)
         {
@@ -35,7 +35,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public override string ToString() => Value.ToString("X");
     }
 
-    public struct ObjectId
+    public partial struct ObjectId
     {
         private readonly Database database;
         private readonly long handle;
@@ -59,11 +59,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public override string ToString() => "(" + handle.ToString("X") + ")";
     }
 
-    public class ObjectIdCollection : List<ObjectId>
+    public partial class ObjectIdCollection : List<ObjectId>
     {
     }
 
-    public struct Extents3d
+    public partial struct Extents3d
     {
         public Extents3d(Point3d min, Point3d max)
         {
@@ -75,7 +75,19 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Point3d MaxPoint { get; }
     }
 
-    public abstract class DBObject : Drawable, IDisposable
+    public partial struct Extents2d
+    {
+        public Extents2d(double minX, double minY, double maxX, double maxY)
+        {
+            MinPoint = new Point2d(minX, minY);
+            MaxPoint = new Point2d(maxX, maxY);
+        }
+
+        public Point2d MinPoint { get; }
+        public Point2d MaxPoint { get; }
+    }
+
+    public abstract partial class DBObject : Drawable, IDisposable
     {
         public ObjectId ObjectId { get; internal set; }
         public ObjectId Id => ObjectId;
@@ -88,14 +100,46 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
     }
 
-    public abstract class Entity : DBObject
+    public partial class DBObjectCollection : List<DBObject>
     {
-        public string Layer { get; set; } = "0";
-
-        public virtual Extents3d? Bounds => null;
     }
 
-    public class Line : Entity
+    public partial class HyperLink
+    {
+        public string Name { get; set; }
+        public string Description { get; set; }
+    }
+
+    public partial class HyperLinkCollection : List<HyperLink>
+    {
+    }
+
+    public abstract partial class Entity : DBObject
+    {
+        public string Layer { get; set; } = "0";
+        public HyperLinkCollection Hyperlinks { get; set; } = new HyperLinkCollection();
+
+        public virtual Extents3d? Bounds => null;
+
+        public Extents3d GeometricExtents => Bounds ?? throw new AcRx.Exception(AcRx.ErrorStatus.InvalidExtents);
+
+        // an entity with no parts of its own does not explode
+        public virtual void Explode(DBObjectCollection entitySet)
+        {
+            throw new AcRx.Exception(AcRx.ErrorStatus.NotApplicable);
+        }
+    }
+
+    public abstract partial class Curve : Entity
+    {
+        public virtual bool IsPlanar => true;
+
+        public abstract Point3d GetClosestPointTo(Point3d givenPoint, bool extend);
+        public abstract Vector3d GetFirstDerivative(Point3d point);
+        public abstract Plane GetPlane();
+    }
+
+    public partial class Line : Curve
     {
         public Line()
         {
@@ -110,6 +154,27 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Point3d StartPoint { get; set; }
         public Point3d EndPoint { get; set; }
 
+        public override Extents3d? Bounds => new Extents3d(
+            new Point3d(Math.Min(StartPoint.X, EndPoint.X), Math.Min(StartPoint.Y, EndPoint.Y), Math.Min(StartPoint.Z, EndPoint.Z)),
+            new Point3d(Math.Max(StartPoint.X, EndPoint.X), Math.Max(StartPoint.Y, EndPoint.Y), Math.Max(StartPoint.Z, EndPoint.Z)));
+
+        public override Point3d GetClosestPointTo(Point3d givenPoint, bool extend)
+        {
+            Vector3d direction = EndPoint - StartPoint;
+            double t = (givenPoint - StartPoint).DotProduct(direction) / direction.DotProduct(direction);
+            return StartPoint + direction * (extend ? t : Math.Min(Math.Max(t, 0), 1));
+        }
+
+        public override Vector3d GetFirstDerivative(Point3d point) => EndPoint - StartPoint;
+
+        // the plane holding the line and the Z axis direction, or the XY plane for a flat line
+        public override Plane GetPlane()
+        {
+            Vector3d direction = EndPoint - StartPoint;
+            Vector3d normal = direction.CrossProduct(Vector3d.ZAxis).CrossProduct(direction);
+            return new Plane(StartPoint, Math.Abs(direction.Z) < 1e-12 || normal.Length < 1e-12 ? Vector3d.ZAxis : normal);
+        }
+
         // angle of the line in the XY plane, 0 to 2 pi
         public double Angle
         {
@@ -121,12 +186,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
     }
 
-    public abstract class SymbolTableRecord : DBObject
+    public abstract partial class SymbolTableRecord : DBObject
     {
         public string Name { get; set; }
     }
 
-    public abstract class SymbolTable : DBObject, IEnumerable<ObjectId>
+    public abstract partial class SymbolTable : DBObject, IEnumerable<ObjectId>
     {
         public bool Has(string key) => Records().Any(r => string.Equals(r.Name, key, StringComparison.OrdinalIgnoreCase));
 
@@ -149,11 +214,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
-    public class BlockTable : SymbolTable
+    public partial class BlockTable : SymbolTable
     {
     }
 
-    public class BlockTableRecord : SymbolTableRecord, IEnumerable<ObjectId>
+    public partial class BlockTableRecord : SymbolTableRecord, IEnumerable<ObjectId>
     {
         public const string ModelSpace = "*Model_Space";
 
@@ -161,15 +226,31 @@ namespace Autodesk.AutoCAD.DatabaseServices
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
-    public class LayerTable : SymbolTable
+    // a view: its center (in the view's plane), size, twist and direction
+    public partial class ViewTableRecord : SymbolTableRecord
+    {
+        public Point2d CenterPoint { get; set; }
+        public double Height { get; set; } = 10;
+        public double Width { get; set; } = 10;
+        public double ViewTwist { get; set; }
+        public Vector3d ViewDirection { get; set; } = Vector3d.ZAxis;
+        public Point3d Target { get; set; }
+    }
+
+    public static partial class SymbolUtilityServices
+    {
+        public static ObjectId GetBlockModelSpaceId(Database database) => database.ModelSpaceId;
+    }
+
+    public partial class LayerTable : SymbolTable
     {
     }
 
-    public class LayerTableRecord : SymbolTableRecord
+    public partial class LayerTableRecord : SymbolTableRecord
     {
     }
 
-    public sealed class Database : IDisposable
+    public sealed partial class Database : IDisposable
     {
         private readonly SortedDictionary<long, DBObject> objects = new SortedDictionary<long, DBObject>();
 
@@ -186,6 +267,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public TransactionManager TransactionManager { get; }
         public ObjectId BlockTableId => objects.Values.OfType<BlockTable>().First().ObjectId;
         public ObjectId LayerTableId => objects.Values.OfType<LayerTable>().First().ObjectId;
+
+        public ObjectId CurrentSpaceId => ModelSpaceId;
 
         internal ObjectId ModelSpaceId => OwnedBy(BlockTableId).OfType<BlockTableRecord>().First(r => r.Name == BlockTableRecord.ModelSpace).ObjectId;
 
@@ -255,7 +338,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
     }
 
-    public sealed class TransactionManager
+    public sealed partial class TransactionManager
     {
         private readonly Database database;
 
@@ -265,9 +348,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         public Transaction StartTransaction() => new Transaction(database);
+
+        public OpenCloseTransaction StartOpenCloseTransaction() => new OpenCloseTransaction(database);
     }
 
-    public class Transaction : IDisposable
+    public partial class Transaction : IDisposable
     {
         private readonly Database database;
         // settable properties of each object opened for write, as they stood when it was opened
@@ -322,6 +407,16 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public void Dispose()
         {
             Abort();
+        }
+    }
+}
+
+namespace Autodesk.AutoCAD.DatabaseServices
+{
+    public partial class OpenCloseTransaction : Transaction
+    {
+        internal OpenCloseTransaction(Database database) : base(database)
+        {
         }
     }
 }

@@ -11,7 +11,7 @@ using Autodesk.AutoCAD.Geometry;
 
 namespace Autodesk.AutoCAD.DatabaseServices
 {
-    internal static class DwgFile
+    internal static partial class DwgFile
     {
         private static readonly Dictionary<string, Type> types = typeof(DwgFile).Assembly.GetTypes()
             .Where(t => t.IsClass && !t.IsAbstract && t.IsPublic)
@@ -54,6 +54,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 }
                 if (value is IList list && !(value is string))
                 {
+                    if (list.Count == 0)
+                    {
+                        continue;
+                    }
                     children.Add(new XElement(property.Name, list.Cast<object>().Select(i => WriteItem(i))));
                 }
                 else if (IsPlain(property.PropertyType))

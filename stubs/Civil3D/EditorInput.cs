@@ -42,7 +42,7 @@ namespace Autodesk.AutoCAD.EditorInput
         Cancel = 2
     }
 
-    public class KeywordCollection : IEnumerable<string>
+    public partial class KeywordCollection : IEnumerable<string>
     {
         private readonly List<string> keywords = new List<string>();
 
@@ -61,7 +61,7 @@ namespace Autodesk.AutoCAD.EditorInput
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
-    public abstract class PromptOptions
+    public abstract partial class PromptOptions
     {
         protected PromptOptions(string message)
         {
@@ -70,13 +70,15 @@ namespace Autodesk.AutoCAD.EditorInput
 
         public string Message { get; set; }
         public KeywordCollection Keywords { get; } = new KeywordCollection();
+        public bool AppendKeywordsToMessage { get; set; } = true;
 
         internal virtual string DefaultText => Keywords.Default;
 
-        internal string Text => (Message ?? "") + Keywords.Display + (string.IsNullOrEmpty(DefaultText) ? "" : " <" + DefaultText + ">") + ": ";
+        // the message, its keywords and default, then one colon
+        internal string Text => (Message ?? "").TrimEnd().TrimEnd(':') + (AppendKeywordsToMessage ? Keywords.Display : "") + (string.IsNullOrEmpty(DefaultText) ? "" : " <" + DefaultText + ">") + ": ";
     }
 
-    public class PromptEntityOptions : PromptOptions
+    public partial class PromptEntityOptions : PromptOptions
     {
         private readonly List<Tuple<Type, bool>> allowed = new List<Tuple<Type, bool>>();
         private string rejectMessage = "";
@@ -84,6 +86,9 @@ namespace Autodesk.AutoCAD.EditorInput
         public PromptEntityOptions(string message) : base(message)
         {
         }
+
+        public bool AllowNone { get; set; }
+        public bool AllowObjectOnLockedLayer { get; set; }
 
         public void SetRejectMessage(string message)
         {
@@ -100,7 +105,7 @@ namespace Autodesk.AutoCAD.EditorInput
         internal bool Allows(Type type) => allowed.Count == 0 || allowed.Any(a => a.Item2 ? a.Item1 == type : a.Item1.IsAssignableFrom(type));
     }
 
-    public class PromptDoubleOptions : PromptOptions
+    public partial class PromptDoubleOptions : PromptOptions
     {
         private double defaultValue;
 
@@ -124,14 +129,46 @@ namespace Autodesk.AutoCAD.EditorInput
         internal override string DefaultText => UseDefaultValue ? DefaultValue.ToString(CultureInfo.InvariantCulture) : null;
     }
 
-    public class PromptKeywordOptions : PromptOptions
+    public partial class PromptKeywordOptions : PromptOptions
     {
         public PromptKeywordOptions(string message) : base(message)
         {
         }
+
+        // the message shows the keywords itself; the global names are separated by spaces
+        public PromptKeywordOptions(string messageAndKeywords, string globalKeywords) : base(messageAndKeywords)
+        {
+            foreach (string keyword in globalKeywords.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                Keywords.Add(keyword);
+            }
+            AppendKeywordsToMessage = false;
+        }
+
+        public bool AllowNone { get; set; }
+        public bool AllowArbitraryInput { get; set; }
     }
 
-    public class JigPromptPointOptions : PromptOptions
+    public partial class PromptStringOptions : PromptOptions
+    {
+        public PromptStringOptions(string message) : base(message)
+        {
+        }
+
+        public bool AllowSpaces { get; set; }
+    }
+
+    public partial class PromptPointOptions : PromptOptions
+    {
+        public PromptPointOptions(string message) : base(message)
+        {
+        }
+
+        public bool UseBasePoint { get; set; }
+        public Point3d BasePoint { get; set; }
+    }
+
+    public partial class JigPromptPointOptions : PromptOptions
     {
         public JigPromptPointOptions() : base("")
         {
@@ -145,7 +182,7 @@ namespace Autodesk.AutoCAD.EditorInput
         public CursorType Cursor { get; set; }
     }
 
-    public class PromptResult
+    public partial class PromptResult
     {
         internal PromptResult(PromptStatus status, string stringResult = null)
         {
@@ -157,7 +194,7 @@ namespace Autodesk.AutoCAD.EditorInput
         public string StringResult { get; }
     }
 
-    public class PromptEntityResult : PromptResult
+    public partial class PromptEntityResult : PromptResult
     {
         internal PromptEntityResult(PromptStatus status, ObjectId id = default, Point3d picked = default) : base(status)
         {
@@ -169,7 +206,7 @@ namespace Autodesk.AutoCAD.EditorInput
         public Point3d PickedPoint { get; }
     }
 
-    public class PromptPointResult : PromptResult
+    public partial class PromptPointResult : PromptResult
     {
         internal PromptPointResult(PromptStatus status, string stringResult = null, Point3d value = default) : base(status, stringResult)
         {
@@ -179,7 +216,7 @@ namespace Autodesk.AutoCAD.EditorInput
         public Point3d Value { get; }
     }
 
-    public class PromptDoubleResult : PromptResult
+    public partial class PromptDoubleResult : PromptResult
     {
         internal PromptDoubleResult(PromptStatus status, double value = 0) : base(status)
         {
@@ -189,7 +226,7 @@ namespace Autodesk.AutoCAD.EditorInput
         public double Value { get; }
     }
 
-    public class PromptSelectionResult : PromptResult
+    public partial class PromptSelectionResult : PromptResult
     {
         internal PromptSelectionResult(PromptStatus status, SelectionSet value) : base(status)
         {
@@ -199,7 +236,7 @@ namespace Autodesk.AutoCAD.EditorInput
         public SelectionSet Value { get; }
     }
 
-    public class SelectedObject
+    public partial class SelectedObject
     {
         internal SelectedObject(ObjectId id)
         {
@@ -209,7 +246,7 @@ namespace Autodesk.AutoCAD.EditorInput
         public ObjectId ObjectId { get; }
     }
 
-    public class SelectionSet : IEnumerable<SelectedObject>
+    public partial class SelectionSet : IEnumerable<SelectedObject>
     {
         private readonly List<SelectedObject> items;
 
@@ -226,12 +263,12 @@ namespace Autodesk.AutoCAD.EditorInput
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
-    public abstract class Jig
+    public abstract partial class Jig
     {
         internal abstract SamplerStatus Sample(JigPrompts prompts);
     }
 
-    public abstract class DrawJig : Jig
+    public abstract partial class DrawJig : Jig
     {
         protected abstract bool WorldDraw(WorldDraw draw);
         protected abstract SamplerStatus Sampler(JigPrompts prompts);
@@ -247,7 +284,7 @@ namespace Autodesk.AutoCAD.EditorInput
         }
     }
 
-    public class JigPrompts
+    public partial class JigPrompts
     {
         private readonly Editor editor;
 
@@ -265,7 +302,7 @@ namespace Autodesk.AutoCAD.EditorInput
         }
     }
 
-    public sealed class Editor
+    public sealed partial class Editor
     {
         private readonly Document document;
 
@@ -276,6 +313,63 @@ namespace Autodesk.AutoCAD.EditorInput
 
         // the pickfirst set (the host's PICKFIRST line)
         internal List<ObjectId> PickFirst { get; } = new List<ObjectId>();
+
+        // the current view of the document's model space
+        internal ViewTableRecord View { get; } = new ViewTableRecord();
+
+        public Matrix3d CurrentUserCoordinateSystem { get; set; } = Matrix3d.Identity;
+
+        public ViewTableRecord GetCurrentView() => new ViewTableRecord
+        {
+            CenterPoint = View.CenterPoint,
+            Height = View.Height,
+            Width = View.Width,
+            ViewTwist = View.ViewTwist,
+            ViewDirection = View.ViewDirection,
+            Target = View.Target
+        };
+
+        public void SetCurrentView(ViewTableRecord value)
+        {
+            View.CenterPoint = value.CenterPoint;
+            View.Height = value.Height;
+            View.Width = value.Width;
+            View.ViewTwist = value.ViewTwist;
+            View.ViewDirection = value.ViewDirection;
+            View.Target = value.Target;
+        }
+
+        public void Regen()
+        {
+        }
+
+        public void UpdateScreen()
+        {
+        }
+
+        // the world point under a pixel of the screen (SCREENSIZE), in the current view (twist left out)
+        public Point3d PointToWorld(System.Drawing.Point pt, int vportNumber)
+        {
+            Point2d screen = (Point2d)Application.GetSystemVariable("SCREENSIZE");
+            double scale = View.Height / screen.Y;
+            return new Point3d(View.CenterPoint.X + (pt.X - screen.X / 2) * scale, View.CenterPoint.Y + (screen.Y / 2 - pt.Y) * scale, 0);
+        }
+
+        // runs a command at once: the first value is the command, the others answer its prompts
+        public void Command(params object[] parameter)
+        {
+            DocumentCollection manager = Application.DocumentManager;
+            manager.PushAnswers(parameter.Skip(1).Select(p => p is IFormattable f ? f.ToString(null, CultureInfo.InvariantCulture) : Convert.ToString(p)));
+            manager.Execute(Convert.ToString(parameter[0]));
+        }
+
+        public PromptPointResult GetPoint(PromptPointOptions options) => AskPoint(options);
+
+        public PromptResult GetString(PromptStringOptions options)
+        {
+            string answer = Ask(options);
+            return IsCancel(answer) ? new PromptResult(PromptStatus.Cancel) : new PromptResult(PromptStatus.OK, answer);
+        }
 
         public void WriteMessage(string message, params object[] parameter)
         {

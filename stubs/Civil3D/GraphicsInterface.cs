@@ -1,16 +1,16 @@
 // Stand-in for the host's Autodesk.AutoCAD.GraphicsInterface: what a jig draws with (no screen here).
 namespace Autodesk.AutoCAD.GraphicsInterface
 {
-    public abstract class Drawable
+    public abstract partial class Drawable
     {
     }
 
-    public class WorldGeometry
+    public partial class WorldGeometry
     {
         public bool Draw(Drawable value) => value != null;
     }
 
-    public class WorldDraw
+    public partial class WorldDraw
     {
         public WorldGeometry Geometry { get; } = new WorldGeometry();
     }

@@ -21,12 +21,17 @@ namespace Autodesk.AutoCAD.Runtime
     }
 
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
-    public sealed class CommandMethodAttribute : Attribute
+    public sealed partial class CommandMethodAttribute : Attribute
     {
         public CommandMethodAttribute(string globalName, CommandFlags flags)
         {
             GlobalName = globalName;
             Flags = flags;
+        }
+
+        public CommandMethodAttribute(string groupName, string globalName, CommandFlags flags) : this(globalName, flags)
+        {
+            GroupName = groupName;
         }
 
         public string GroupName { get; }
@@ -40,10 +45,12 @@ namespace Autodesk.AutoCAD.Runtime
         NullObjectId = 5,
         UnknownHandle = 46,
         WasErased = 84,
-        InvalidInput = 3
+        InvalidInput = 3,
+        NotApplicable = 4,
+        InvalidExtents = 150
     }
 
-    public class Exception : System.Exception
+    public partial class Exception : System.Exception
     {
         public Exception(ErrorStatus errorStatus) : base("e" + errorStatus)
         {
