@@ -22,8 +22,8 @@ namespace DalnoLio
             { 
                 column.AutoFit();
             }          
-            Marshal.ReleaseComObject(columns); 
-            Marshal.ReleaseComObject(rng);
+            if (Marshal.IsComObject(columns)) Marshal.ReleaseComObject(columns); 
+            if (Marshal.IsComObject(rng)) Marshal.ReleaseComObject(rng);
         }
 
         // Adds data to sheet. Accepts spreadsheet object. Data from parameters.
@@ -57,7 +57,7 @@ namespace DalnoLio
                 }
                 row_num++;
             }
-            Marshal.ReleaseComObject(r);
+            if (Marshal.IsComObject(r)) Marshal.ReleaseComObject(r);
             if (progressMeter) { pm.Stop(); }
         }
 
@@ -70,8 +70,8 @@ namespace DalnoLio
             Font f = rows.Font;
             f.Name = fontName;
             f.Size = fontSize;
-            Marshal.ReleaseComObject(f);
-            Marshal.ReleaseComObject(rows);
+            if (Marshal.IsComObject(f)) Marshal.ReleaseComObject(f);
+            if (Marshal.IsComObject(rows)) Marshal.ReleaseComObject(rows);
         }
         
         // Underlines a row every n rows. Accepts spreadsheet object. Start column designation as string. Start row designation as int. End column designation as string. End row designation as int. Number of rows between each underline as int. Boolean of whether or not to underline last row. LineStyle to be applied, values defined in Microsoft.Office.Interop.Excel.XlLineStyle. Border weight to be applied, values defined in Microsoft.Office.Interop.Excel.Excel.XlBorderWeight.
@@ -103,10 +103,10 @@ namespace DalnoLio
                 Border border = borders[borderIndex];
                 border.LineStyle = lineStyle;
                 border.Weight = weight;
-                Marshal.ReleaseComObject(border);
+                if (Marshal.IsComObject(border)) Marshal.ReleaseComObject(border);
             }
-            Marshal.ReleaseComObject(borders); 
-            Marshal.ReleaseComObject(rng);
+            if (Marshal.IsComObject(borders)) Marshal.ReleaseComObject(borders); 
+            if (Marshal.IsComObject(rng)) Marshal.ReleaseComObject(rng);
         }
 
         // Applies border to all cells in range. Accepts spreadsheet object. Start cell designation as string. End cell designation as string. LineStyle to be applied, values defined in Microsoft.Office.Interop.Excel.XlLineStyle. Border weight to be applied, values defined in Microsoft.Office.Interop.Excel.Excel.XlBorderWeight.
@@ -117,9 +117,9 @@ namespace DalnoLio
             Borders borders = cells.Borders;
             borders.LineStyle = lineStyle;
             borders.Weight = weight;
-            Marshal.ReleaseComObject(borders); 
-            Marshal.ReleaseComObject(cells); 
-            Marshal.ReleaseComObject(rng);
+            if (Marshal.IsComObject(borders)) Marshal.ReleaseComObject(borders); 
+            if (Marshal.IsComObject(cells)) Marshal.ReleaseComObject(cells); 
+            if (Marshal.IsComObject(rng)) Marshal.ReleaseComObject(rng);
         }
 
         // Changes font settings of range. Accepts spreadsheet object. Start cell designation as string. End cell designation as string. HorizontalAlignment to be applied, values defined in Microsoft.Office.Interop.Excel.XlHAlign. VerticalAlignment to be applied, values defined in Microsoft.Office.Interop.Excel.XlVAlign. Font name as string. Font size as double. Bold K/F (True/False). Italic K/F. Underline K/F.
@@ -134,8 +134,8 @@ namespace DalnoLio
             font.Bold = bold;
             font.Italic = italic;
             font.Underline = underline;
-            Marshal.ReleaseComObject(font); 
-            Marshal.ReleaseComObject(rng);
+            if (Marshal.IsComObject(font)) Marshal.ReleaseComObject(font); 
+            if (Marshal.IsComObject(rng)) Marshal.ReleaseComObject(rng);
             
         }
 
@@ -146,7 +146,7 @@ namespace DalnoLio
             range.Merge(separateRows);
             range.HorizontalAlignment = horizongalAlign;
             range.VerticalAlignment = verticalAlign;
-            Marshal.ReleaseComObject(range);
+            if (Marshal.IsComObject(range)) Marshal.ReleaseComObject(range);
         }
 
         // Changes number formatting of range. Accepts spreadsheet object. Start cell designation as string. End cell designation as string. New format. 
@@ -154,7 +154,7 @@ namespace DalnoLio
         {
             Range rng = sht.Range[startCell, endCell];
             rng.NumberFormat = numberFormat;
-            Marshal.ReleaseComObject(rng);
+            if (Marshal.IsComObject(rng)) Marshal.ReleaseComObject(rng);
         }
 
         // Converts column numbers to letters (as cell headings in spreadsheets). Accepts column reference number. Returns letter column header.

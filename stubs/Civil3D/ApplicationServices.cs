@@ -21,6 +21,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
             ["CMDECHO"] = (short)1,
             ["SNAPANG"] = 0.0,
             ["CVPORT"] = (short)2,
+            ["TILEMODE"] = (short)1,
             ["SCREENSIZE"] = new Point2d(1920, 1080)
         };
 
@@ -40,6 +41,8 @@ namespace Autodesk.AutoCAD.ApplicationServices
                     return new Point3d(view.CenterPoint.X, view.CenterPoint.Y, 0);
                 case "VIEWTWIST":
                     return view.ViewTwist;
+                case "DWGPREFIX":
+                    return Path.GetDirectoryName(DocumentManager.MdiActiveDocument.Name) + Path.DirectorySeparatorChar;
             }
             if (!systemVariables.TryGetValue(name, out object value))
             {

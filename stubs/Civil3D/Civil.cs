@@ -124,7 +124,6 @@ namespace Autodesk.Civil.DatabaseServices
 
     public partial class Alignment : Entity
     {
-        public string Name { get; set; }
         public double StartingStation { get; set; }
         public AlignmentEntityCollection Entities { get; set; } = new AlignmentEntityCollection();
 
@@ -155,7 +154,6 @@ namespace Autodesk.Civil.DatabaseServices
     // a profile grid: its lower left corner is at Location, one drawing unit a station and an elevation unit
     public partial class ProfileView : Entity
     {
-        public string Name { get; set; }
         public ObjectId AlignmentId { get; set; }
         public Point3d Location { get; set; }
         public double StationStart { get; set; }
@@ -200,7 +198,6 @@ namespace Autodesk.Civil.DatabaseServices
 
     public abstract partial class Part : Entity
     {
-        public string Name { get; set; }
         public PartDataRecord PartData { get; set; } = new PartDataRecord();
 
         internal IEnumerable<ProfileViewPart> ProfileViewParts => Database.Objects.OfType<ProfileViewPart>().Where(p => p.ModelPartId == ObjectId);

@@ -363,7 +363,18 @@ namespace Autodesk.AutoCAD.EditorInput
             manager.Execute(Convert.ToString(parameter[0]));
         }
 
-        public PromptPointResult GetPoint(PromptPointOptions options) => AskPoint(options);
+        // Enter is taken only where the options allow none
+        public PromptPointResult GetPoint(PromptPointOptions options)
+        {
+            while (true)
+            {
+                PromptPointResult result = AskPoint(options);
+                if (result.Status != PromptStatus.None || options.AllowNone)
+                {
+                    return result;
+                }
+            }
+        }
 
         public PromptResult GetString(PromptStringOptions options)
         {

@@ -162,6 +162,12 @@ namespace DalnoLio
             return MsgBox.Show(message, title, mbbutton, mbicon).ToString();
 
         }
+        // asks whether to abort, retry or ignore; returns the button's name
+        internal static string TaskDialogAbortRetryIgnore(IntPtr owner, string title, string mainInstruction, string content = "")
+        {
+            return MsgBox.Show(Control.FromHandle(owner), content.Length > 0 ? mainInstruction + "\n\n" + content : mainInstruction, title,
+                MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Warning).ToString();
+        }
         #endregion
         #region Write Log File
         /// <summary>
