@@ -64,7 +64,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
 
     public sealed partial class DocumentCollection
     {
-        public Document MdiActiveDocument { get; internal set; }
+        public Document MdiActiveDocument { get; set; }
 
         // what the host prints, the script lines that answer the prompts, and how it runs a command line
         internal TextWriter Output { get; set; } = System.Console.Out;

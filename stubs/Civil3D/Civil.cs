@@ -2,6 +2,7 @@
 // computing what their callers read from the data they hold.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
@@ -31,6 +32,13 @@ namespace Autodesk.Civil.ApplicationServices
         }
 
         internal Database Database { get; }
+
+        public ObjectIdCollection GetAlignmentIds()
+        {
+            ObjectIdCollection ids = new ObjectIdCollection();
+            ids.AddRange(Database.Objects.OfType<DatabaseServices.Alignment>().Select(a => a.ObjectId));
+            return ids;
+        }
     }
 }
 
@@ -122,10 +130,46 @@ namespace Autodesk.Civil.DatabaseServices
     {
     }
 
+    public enum AlignmentType
+    {
+        Centerline = 1,
+        Offset = 2,
+        CurbReturn = 3,
+        Utility = 4,
+        Rail = 5
+    }
+
+    public enum StationEquationType
+    {
+        Increasing = 0,
+        Decreasing = 1
+    }
+
+    // from the raw station RawStationBack on, the alignment is stationed from StationAhead (the station before it was StationBack)
+    public partial class StationEquation
+    {
+        public double RawStationBack { get; set; }
+        public double StationBack { get; set; }
+        public double StationAhead { get; set; }
+        public StationEquationType EquationType { get; set; }
+    }
+
+    // the superelevation data of a curve, as held
+    public partial class SuperelevationCurve
+    {
+        public string Name { get; set; }
+        public double StartStation { get; set; }
+        public double EndStation { get; set; }
+    }
+
     public partial class Alignment : Entity
     {
+        public AlignmentType AlignmentType { get; set; } = AlignmentType.Centerline;
+        public bool IsReferenceObject { get; set; }
         public double StartingStation { get; set; }
         public AlignmentEntityCollection Entities { get; set; } = new AlignmentEntityCollection();
+        public List<StationEquation> StationEquations { get; set; } = new List<StationEquation>();
+        public List<SuperelevationCurve> SuperelevationCurves { get; set; } = new List<SuperelevationCurve>();
 
         public double Length => Entities.Sum(e => e.Length);
         public double EndingStation => StartingStation + Length;
@@ -148,6 +192,51 @@ namespace Autodesk.Civil.DatabaseServices
                 }
                 distance -= entity.Length;
             }
+        }
+
+        // the raw station and offset (right positive) of the nearest point of the alignment, found by stepping along each entity
+        public void StationOffset(double easting, double northing, ref double station, ref double offset)
+        {
+            double best = double.MaxValue;
+            double start = StartingStation;
+            foreach (AlignmentEntity entity in Entities)
+            {
+                int steps = Math.Max(1, (int)Math.Ceiling(entity.Length * 10));
+                for (int i = 0; i <= steps; i++)
+                {
+                    double along = entity.Length * i / steps;
+                    Point3d onLine = entity.PointAt(along, 0);
+                    Point3d right = entity.PointAt(along, 1);
+                    double dx = easting - onLine.X;
+                    double dy = northing - onLine.Y;
+                    double normal = dx * (right.X - onLine.X) + dy * (right.Y - onLine.Y);
+                    double tangential = Math.Sqrt(Math.Max(dx * dx + dy * dy - normal * normal, 0));
+                    if (tangential < best - 1e-9)
+                    {
+                        best = tangential;
+                        station = start + along;
+                        offset = normal;
+                    }
+                }
+                start += entity.Length;
+            }
+            if (Entities.Count == 0 || best > 0.1)
+            {
+                throw new PointNotOnEntityException("The point is not beside alignment " + Name);
+            }
+        }
+
+        // the station of a raw station, with the station equations applied, as 12+34.56
+        public string GetStationStringWithEquations(double rawStation)
+        {
+            double station = rawStation;
+            foreach (StationEquation equation in StationEquations.OrderBy(e => e.RawStationBack).Where(e => rawStation >= e.RawStationBack))
+            {
+                station = equation.StationAhead + (rawStation - equation.RawStationBack) * (equation.EquationType == StationEquationType.Decreasing ? -1 : 1);
+            }
+            double rounded = Math.Round(Math.Abs(station), 2);
+            double hundreds = Math.Floor(rounded / 100);
+            return (station < 0 ? "-" : "") + hundreds.ToString("0", CultureInfo.InvariantCulture) + "+" + (rounded - hundreds * 100).ToString("00.00", CultureInfo.InvariantCulture);
         }
     }
 

@@ -186,6 +186,14 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
     }
 
+    public partial class DBText : Entity
+    {
+        public Point3d Position { get; set; }
+        public string TextString { get; set; }
+        public double Rotation { get; set; }
+        public double Height { get; set; } = 0.2;
+    }
+
     public abstract partial class SymbolTableRecord : DBObject
     {
         public string Name { get; set; }
@@ -221,6 +229,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public partial class BlockTableRecord : SymbolTableRecord, IEnumerable<ObjectId>
     {
         public const string ModelSpace = "*Model_Space";
+
+        public ObjectId AppendEntity(Entity entity) => Database.Add(entity, ObjectId);
 
         public IEnumerator<ObjectId> GetEnumerator() => Database.OwnedBy(ObjectId).Select(o => o.ObjectId).GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();

@@ -31,6 +31,25 @@ namespace Autodesk.AutoCAD.ApplicationServices
             return document;
         }
 
+        // a new drawing from the template drawing file, named DrawingN.dwg (N: the first number no open document
+        // uses), which becomes the active document; its database keeps the template's file name, as the host's does
+        public Document Add(string templateFileName)
+        {
+            Database database = new Database(false, true);
+            database.ReadDwgFile(Path.GetFullPath(templateFileName), FileShare.Read, false, "");
+            int number = 1;
+            while (IsOpen("Drawing" + number + ".dwg"))
+            {
+                number++;
+            }
+            Document document = new Document(database, Path.GetFullPath("Drawing" + number + ".dwg"));
+            documents.Clear();
+            documents.AddRange(OpenDocuments.ToList());
+            documents.Add(document);
+            MdiActiveDocument = document;
+            return document;
+        }
+
         // takes the document out; when it was the active one, the last one opened before it becomes active
         internal void CloseDrawing(Document document)
         {

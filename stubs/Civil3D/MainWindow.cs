@@ -23,6 +23,12 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public static Autodesk.AutoCAD.Windows.Window MainWindow { get; } = new Autodesk.AutoCAD.Windows.Window();
 
         public static DialogResult ShowModalDialog(IntPtr owner, Form formToShow, bool persistSizeAndPosition) => formToShow.ShowDialog();
+
+        // a modeless dialog stays open while the host goes on
+        public static void ShowModelessDialog(IntPtr owner, Form formToShow, bool persistSizeAndPosition)
+        {
+            formToShow.Show();
+        }
     }
 }
 

@@ -7,7 +7,7 @@ using Autodesk.Civil.DatabaseServices;
 
 namespace DalnoLio.Civil3D
 {
-    class Parcels_Support
+    partial class Parcels_Support
     {
         internal static System.Collections.Generic.List<string> GetParcelNames(ObjectIdCollection objectIds)
         {

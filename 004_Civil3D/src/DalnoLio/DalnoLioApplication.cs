@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using Autodesk.AutoCAD.Runtime;
+
+[assembly: InternalsVisibleTo("Tests")]
 
 namespace DalnoLio
 {
