@@ -9,13 +9,13 @@ using static DalnoLio.Civil3D.Alignments_Support;
 
 namespace Tests
 {
-    // the Civil core's station rules (Alignments_Support) on data/stations.dwg: CL runs from raw 0 to 1000 and is
+    // the Civil core's station rules (Alignments_Support) on data/civil.dwg: CL runs from raw 0 to 1000 and is
     // restationed at raw 400 from 4+00 back to 3+10 ahead
     public class AlignmentStationTests
     {
         private static ObjectId OpenCL()
         {
-            Host.Run(Host.Data("stations.dwg"));
+            Host.Run(Host.Data("civil.dwg"));
             return GetAlignmentIdByName("cl");
         }
 
