@@ -1,4 +1,4 @@
-// Stand-in for the host's Autodesk.AutoCAD.LayerManager: layer filters and layer states, both held in the drawing
+// Stand-in for the host's layer filters (Autodesk.AutoCAD.LayerManager) and layer states (DatabaseServices), both held in the drawing
 // (owned by its layer table).
 using System;
 using System.Collections;
@@ -85,15 +85,24 @@ namespace Autodesk.AutoCAD.LayerManager
 
         public LayerFilter Root { get; }
     }
+}
 
+namespace Autodesk.AutoCAD.DatabaseServices
+{
     [Flags]
     public enum LayerStateMasks
     {
+        None = 0,
+        On = 1,
+        Frozen = 2,
+        Locked = 4,
         Plot = 8,
+        NewViewport = 16,
         Color = 32,
         LineType = 64,
         LineWeight = 128,
         PlotStyle = 256,
+        CurrentViewport = 512,
         Transparency = 1024
     }
 
@@ -265,6 +274,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         public LayerManager.LayerFilterTree LayerFilters => new LayerManager.LayerFilterTree(LayerManager.LayerFilter.Root(this));
 
-        public LayerManager.LayerStateManager LayerStateManager => new LayerManager.LayerStateManager(this);
+        public LayerStateManager LayerStateManager => new LayerStateManager(this);
     }
 }
