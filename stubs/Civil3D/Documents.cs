@@ -17,6 +17,16 @@ namespace Autodesk.AutoCAD.ApplicationServices
             ? documents
             : new[] { MdiActiveDocument }.Concat(documents);
 
+        // a new document joins the open ones, after them, and becomes the active one
+        private Document Activate(Document document)
+        {
+            documents.Clear();
+            documents.AddRange(OpenDocuments.ToList());
+            documents.Add(document);
+            MdiActiveDocument = document;
+            return document;
+        }
+
         // reads the drawing file into a new document, which becomes the active one
         internal Document OpenDrawing(string fileName, bool forReadOnly)
         {
@@ -24,11 +34,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
             Database database = new Database(false, true);
             database.ReadDwgFile(path, forReadOnly ? FileShare.Read : FileShare.ReadWrite, false, "");
             Document document = new Document(database, path);
-            documents.Clear();
-            documents.AddRange(OpenDocuments.ToList());
-            documents.Add(document);
-            MdiActiveDocument = document;
-            return document;
+            return Activate(document);
         }
 
         // a new drawing from the template drawing file, named DrawingN.dwg (N: the first number no open document
@@ -43,11 +49,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
                 number++;
             }
             Document document = new Document(database, Path.GetFullPath("Drawing" + number + ".dwg"));
-            documents.Clear();
-            documents.AddRange(OpenDocuments.ToList());
-            documents.Add(document);
-            MdiActiveDocument = document;
-            return document;
+            return Activate(document);
         }
 
         // takes the document out; when it was the active one, the last one opened before it becomes active

@@ -121,16 +121,14 @@ namespace Autodesk.Civil.DatabaseServices
         internal double ElevationAt(double station)
         {
             CheckStation(station);
-            for (int i = 1; i < Count - 1; i++)
+            int i = CurveAt(station);
+            if (i > 0)
             {
                 double half = HalfCurve(i);
-                if (half > 0 && station > this[i].RawStation - half && station < this[i].RawStation + half)
-                {
-                    double g1 = Grade(i - 1);
-                    double g2 = Grade(i);
-                    double x = station - (this[i].RawStation - half);
-                    return this[i].Elevation - g1 * half + g1 * x + (g2 - g1) * x * x / (4 * half);
-                }
+                double g1 = Grade(i - 1);
+                double g2 = Grade(i);
+                double x = station - (this[i].RawStation - half);
+                return this[i].Elevation - g1 * half + g1 * x + (g2 - g1) * x * x / (4 * half);
             }
             int k = Segment(station);
             return this[k].Elevation + Grade(k) * (station - this[k].RawStation);
@@ -139,18 +137,30 @@ namespace Autodesk.Civil.DatabaseServices
         internal double GradeAt(double station)
         {
             CheckStation(station);
+            int i = CurveAt(station);
+            if (i > 0)
+            {
+                double half = HalfCurve(i);
+                double g1 = Grade(i - 1);
+                double g2 = Grade(i);
+                double x = station - (this[i].RawStation - half);
+                return g1 + (g2 - g1) * x / (2 * half);
+            }
+            return Grade(Segment(station));
+        }
+
+        // the PVI whose vertical curve holds the station, or -1
+        private int CurveAt(double station)
+        {
             for (int i = 1; i < Count - 1; i++)
             {
                 double half = HalfCurve(i);
                 if (half > 0 && station > this[i].RawStation - half && station < this[i].RawStation + half)
                 {
-                    double g1 = Grade(i - 1);
-                    double g2 = Grade(i);
-                    double x = station - (this[i].RawStation - half);
-                    return g1 + (g2 - g1) * x / (2 * half);
+                    return i;
                 }
             }
-            return Grade(Segment(station));
+            return -1;
         }
 
         // the straight grade the station is on (at a PVI: the grade out, at the last PVI: the grade in)

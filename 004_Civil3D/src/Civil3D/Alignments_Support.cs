@@ -101,7 +101,12 @@ namespace DalnoLio.Civil3D
         private static double EquationStation(Alignment alignment, double rawStation)
         {
             List<double[]> regions = StationRegions(alignment);
-            double[] region = regions.LastOrDefault(r => rawStation >= r[0]) ?? regions[0];
+            return RegionStation(regions.LastOrDefault(r => rawStation >= r[0]) ?? regions[0], rawStation);
+        }
+
+        // the station of a raw station within one stretch between equations
+        private static double RegionStation(double[] region, double rawStation)
+        {
             return region[2] + (rawStation - region[0]) * region[3];
         }
 
@@ -196,8 +201,8 @@ namespace DalnoLio.Civil3D
                     {
                         continue;
                     }
-                    double fromStation = region[2] + (from - region[0]) * region[3];
-                    double toStation = region[2] + (to - region[0]) * region[3];
+                    double fromStation = RegionStation(region, from);
+                    double toStation = RegionStation(region, to);
                     double first = Math.Min(fromStation, toStation);
                     double last = Math.Max(fromStation, toStation);
                     for (double station = Math.Ceiling(first / increment - 1e-9) * increment; station <= last + 1e-9; station += increment)
