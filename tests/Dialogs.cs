@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace Tests
@@ -7,12 +8,14 @@ namespace Tests
     // answers the next modal dialog of a type as a user would, from inside its modal loop
     internal static class Dialogs
     {
-        internal static void WhenShown<T>(Action<T> answer) where T : Form
+        internal static void WhenShown<T>(Action<T> answer) where T : Form => WhenShown(form => true, answer);
+
+        private static void WhenShown<T>(Func<T, bool> which, Action<T> answer) where T : Form
         {
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += (sender, e) =>
             {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && which(f));
                 if (form != null)
                 {
                     timer.Stop();
@@ -21,6 +24,18 @@ namespace Tests
                 }
             };
             timer.Start();
+        }
+
+        // Mono's file dialog: its form belongs to the FileDialog, whose file name box and Open button take the answer
+        internal static void WhenShownFileDialog(string fileName)
+        {
+            const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+            WhenShown<Form>(form => form.GetType().GetField("owner", Private)?.GetValue(form) is FileDialog, form =>
+            {
+                FileDialog dialog = (FileDialog)form.GetType().GetField("owner", Private).GetValue(form);
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Private).GetValue(dialog)).Text = fileName;
+                ((Button)typeof(FileDialog).GetField("openSaveButton", Private).GetValue(dialog)).PerformClick();
+            });
         }
 
         internal static TControl Control<TControl>(Form form, string name) where TControl : Control => (TControl)form.Controls.Find(name, true).Single();

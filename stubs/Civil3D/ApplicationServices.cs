@@ -22,6 +22,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
             ["SNAPANG"] = 0.0,
             ["CVPORT"] = (short)2,
             ["TILEMODE"] = (short)1,
+            ["CLAYER"] = "0",
             ["SCREENSIZE"] = new Point2d(1920, 1080)
         };
 

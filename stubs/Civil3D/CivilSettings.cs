@@ -10,7 +10,36 @@ namespace Autodesk.Civil.Settings
     {
         Alignment = 0,
         Profile = 1,
-        Surface = 2
+        Surface = 2,
+        AlignmentTable = 3,
+        Assembly = 4,
+        Catchment = 5,
+        Corridor = 6,
+        CorridorSection = 7,
+        FeatureLine = 8,
+        GeneralSegmentLabel = 9,
+        Grading = 10,
+        GridSurface = 11,
+        Interference = 12,
+        Intersection = 13,
+        MassHaulLine = 14,
+        MatchLine = 15,
+        MaterialSection = 16,
+        Parcel = 17,
+        ParcelSegment = 18,
+        ParcelTable = 19,
+        Pipe = 20,
+        PointTable = 21,
+        ProfileView = 22,
+        SampleLine = 23,
+        Section = 24,
+        SectionView = 25,
+        Sheet = 26,
+        Structure = 27,
+        Subassembly = 28,
+        SurveyFigure = 29,
+        TinSurface = 30,
+        ViewFrame = 31
     }
 
     public enum ObjectLayerModifierType

@@ -218,7 +218,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         private IEnumerable<SymbolTableRecord> Records() => Database.OwnedBy(ObjectId).OfType<SymbolTableRecord>();
 
-        public IEnumerator<ObjectId> GetEnumerator() => Records().Select(r => r.ObjectId).GetEnumerator();
+        // what it holds now: the drawing may gain objects while the caller goes through them
+        public IEnumerator<ObjectId> GetEnumerator() => Records().Select(r => r.ObjectId).ToList().GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
@@ -232,7 +233,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public ObjectId AppendEntity(Entity entity) => Database.Add(entity, ObjectId);
 
-        public IEnumerator<ObjectId> GetEnumerator() => Database.OwnedBy(ObjectId).Select(o => o.ObjectId).GetEnumerator();
+        // what it holds now: the drawing may gain objects while the caller goes through them
+        public IEnumerator<ObjectId> GetEnumerator() => Database.OwnedBy(ObjectId).Select(o => o.ObjectId).ToList().GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
@@ -284,6 +286,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public void ReadDwgFile(string fileName, FileShare mode, bool allowCPConversion, string password)
         {
+            if (!File.Exists(fileName))
+            {
+                throw new AcRx.Exception(AcRx.ErrorStatus.FileNotFound);
+            }
             objects.Clear();
             DwgFile.Read(this, fileName);
             AddDefaults();

@@ -1,5 +1,5 @@
 // Stand-in for the host's drawing file: the .dwg is XML, one element per object with its type, handle,
-// owner and public settable properties (plain values as attributes, lists as child elements).
+// owner and public settable properties (plain values as attributes, lists as child elements); [XmlIgnore] ones are computed, not held.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,6 +7,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
+using System.Xml.Serialization;
 using Autodesk.AutoCAD.Geometry;
 
 namespace Autodesk.AutoCAD.DatabaseServices
@@ -14,13 +15,13 @@ namespace Autodesk.AutoCAD.DatabaseServices
     internal static partial class DwgFile
     {
         private static readonly Dictionary<string, Type> types = typeof(DwgFile).Assembly.GetTypes()
-            .Where(t => t.IsClass && !t.IsAbstract && t.IsPublic)
+            .Where(t => (t.IsClass || (t.IsValueType && !t.IsEnum)) && !t.IsAbstract && t.IsPublic)
             .GroupBy(t => t.Name)
             .ToDictionary(g => g.Key, g => g.First());
 
         internal static IEnumerable<PropertyInfo> SettableProperties(Type type) =>
             type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                .Where(p => p.CanRead && p.CanWrite && p.GetSetMethod() != null && p.GetIndexParameters().Length == 0);
+                .Where(p => p.CanRead && p.CanWrite && p.GetSetMethod() != null && p.GetIndexParameters().Length == 0 && !p.IsDefined(typeof(XmlIgnoreAttribute)));
 
         internal static void Write(Database database, string path)
         {
@@ -106,7 +107,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         private static bool IsPlain(Type type) =>
-            type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(object) || type == typeof(Point3d) || type == typeof(ObjectId);
+            type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(object) || type == typeof(Point3d) || type == typeof(Point2d) || type == typeof(Vector3d) || type == typeof(ObjectId);
 
         private static string Format(object value)
         {
@@ -114,6 +115,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
             {
                 case Point3d p:
                     return string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}", p.X, p.Y, p.Z);
+                case Point2d p:
+                    return string.Format(CultureInfo.InvariantCulture, "{0},{1}", p.X, p.Y);
+                case Vector3d v:
+                    return string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}", v.X, v.Y, v.Z);
                 case ObjectId id:
                     return id.IsNull ? "0" : id.Handle.ToString();
                 case IFormattable formattable:
@@ -132,6 +137,15 @@ namespace Autodesk.AutoCAD.DatabaseServices
             if (type == typeof(Point3d))
             {
                 return Point3d.Parse(text);
+            }
+            if (type == typeof(Point2d))
+            {
+                Point3d point = Point3d.Parse(text);
+                return new Point2d(point.X, point.Y);
+            }
+            if (type == typeof(Vector3d))
+            {
+                return Point3d.Parse(text) - Point3d.Origin;
             }
             if (type == typeof(ObjectId))
             {

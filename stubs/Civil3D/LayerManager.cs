@@ -120,6 +120,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public partial class LayerStateLayer
     {
         public string Name { get; set; }
+        public bool IsOff { get; set; }
+        public bool IsFrozen { get; set; }
+        public bool IsLocked { get; set; }
         public bool IsPlottable { get; set; }
         public Color Color { get; set; }
         public string Linetype { get; set; }
@@ -130,6 +133,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal LayerStateLayer Copy() => new LayerStateLayer
         {
             Name = Name,
+            IsOff = IsOff,
+            IsFrozen = IsFrozen,
+            IsLocked = IsLocked,
             IsPlottable = IsPlottable,
             Color = Color == null ? null : new Color { ColorMethod = Color.ColorMethod, ColorIndex = Color.ColorIndex, Red = Color.Red, Green = Color.Green, Blue = Color.Blue },
             Linetype = Linetype,
@@ -184,6 +190,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 state.Layers.Add(new LayerStateLayer
                 {
                     Name = layer.Name,
+                    IsOff = layer.IsOff,
+                    IsFrozen = layer.IsFrozen,
+                    IsLocked = layer.IsLocked,
                     IsPlottable = layer.IsPlottable,
                     Color = layer.Color,
                     Linetype = linetype?.Name,
@@ -195,8 +204,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
             Put(state.Copy());
         }
 
-        // sets the saved properties (those both saved and asked for) on the drawing's layers of the same names;
-        // layers the state did not save are left as they are
+        // sets the saved properties (those both saved and asked for) on the drawing's layers of the same names, adding
+        // the layers the drawing lacks; layers the state did not save are left as they are
         public void RestoreLayerState(string name, ObjectId viewportId, int restoreFlags, LayerStateMasks mask)
         {
             LayerState state = Get(name);
@@ -207,9 +216,22 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 LayerTableRecord layer = Layers.FirstOrDefault(l => string.Equals(l.Name, saved.Name, StringComparison.OrdinalIgnoreCase));
                 if (layer == null)
                 {
-                    continue;
+                    layer = new LayerTableRecord { Name = saved.Name };
+                    database.Add(layer, database.LayerTableId);
                 }
                 LayerStateLayer copy = saved.Copy();
+                if (restore.HasFlag(LayerStateMasks.On))
+                {
+                    layer.IsOff = copy.IsOff;
+                }
+                if (restore.HasFlag(LayerStateMasks.Frozen))
+                {
+                    layer.IsFrozen = copy.IsFrozen;
+                }
+                if (restore.HasFlag(LayerStateMasks.Locked))
+                {
+                    layer.IsLocked = copy.IsLocked;
+                }
                 if (restore.HasFlag(LayerStateMasks.Plot))
                 {
                     layer.IsPlottable = copy.IsPlottable;

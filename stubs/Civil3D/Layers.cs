@@ -26,6 +26,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public string Description { get; set; }
         public bool IsOff { get; set; }
         public bool IsFrozen { get; set; }
+        public bool IsLocked { get; set; }
         public bool IsPlottable { get; set; } = true;
         public string PlotStyleName { get; set; }
         public Transparency Transparency { get; set; } = new Transparency();
@@ -57,17 +58,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public sealed partial class Database
     {
         // the drawing's linetype table (put in the drawing the first time it is asked for)
-        public ObjectId LinetypeTableId
-        {
-            get
-            {
-                LinetypeTable table = objects.Values.OfType<LinetypeTable>().FirstOrDefault();
-                return table != null ? table.ObjectId : Add(new LinetypeTable(), ObjectId.Null);
-            }
-        }
+        public ObjectId LinetypeTableId => TableId<LinetypeTable>();
 
         // takes out of the ids those of objects the drawing uses: an object another one refers to by id or owns,
-        // a layer an entity is on, and the layers 0 and Defpoints
+        // a layer an entity is on, the current layer, and the layers 0 and Defpoints
         public void Purge(ObjectIdCollection ids)
         {
             List<DBObject> all = objects.Values.ToList();
@@ -83,7 +77,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
                     referenced.Add((ObjectId)property.GetValue(obj));
                 }
             }
-            HashSet<string> layersInUse = new HashSet<string>(all.OfType<Entity>().Select(e => e.Layer), StringComparer.OrdinalIgnoreCase) { "0", "Defpoints" };
+            HashSet<string> layersInUse = new HashSet<string>(all.OfType<Entity>().Select(e => e.Layer), StringComparer.OrdinalIgnoreCase)
+                { "0", "Defpoints", (string)ApplicationServices.Application.GetSystemVariable("CLAYER") };
             ids.RemoveAll(id => referenced.Contains(id) || (Find(id.Handle.Value) is LayerTableRecord layer && layersInUse.Contains(layer.Name)));
         }
     }

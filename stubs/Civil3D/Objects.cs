@@ -121,13 +121,28 @@ namespace Autodesk.AutoCAD.DatabaseServices
 namespace Autodesk.AutoCAD.Runtime
 {
     // the class of a drawing object; its DXF name is the class name in capitals, words joined by '_'
-    // and, for Civil objects, after "AECC_" (Alignment: AECC_ALIGNMENT, ProfileView: AECC_PROFILE_VIEW, Line: LINE)
+    // and, for Civil objects, after "AECC_" (Alignment: AECC_ALIGNMENT, ProfileView: AECC_PROFILE_VIEW, Line: LINE),
+    // but for the classes whose host names follow no such rule
     public sealed partial class RXClass
     {
+        private static readonly System.Collections.Generic.Dictionary<string, string> hostNames = new System.Collections.Generic.Dictionary<string, string>
+        {
+            ["Polyline"] = "LWPOLYLINE",
+            ["Polyline2d"] = "POLYLINE",
+            ["Polyline3d"] = "POLYLINE",
+            ["CorridorSection"] = "AECC_SECTION_CORRIDOR",
+            ["MatchLine"] = "AECC_MATCHLINE",
+            ["MaterialSection"] = "AECC_QUANTITY_TAKEOFF_MATERIAL_SECTION",
+            ["SectionView"] = "AECC_GRAPH_SECTION_VIEW",
+            ["SurveyFigure"] = "AECC_SVFIGURE",
+            ["ViewFrame"] = "AECC_VIEWFRAME"
+        };
+
         private RXClass(Type type)
         {
             bool civil = type.Namespace != null && type.Namespace.StartsWith("Autodesk.Civil", StringComparison.Ordinal);
-            DxfName = civil ? "AECC_" + Regex.Replace(type.Name, "(?<=[a-z0-9])(?=[A-Z])", "_").ToUpperInvariant() : type.Name.ToUpperInvariant();
+            DxfName = hostNames.TryGetValue(type.Name, out string hostName) ? hostName
+                : civil ? "AECC_" + Regex.Replace(type.Name, "(?<=[a-z0-9])(?=[A-Z])", "_").ToUpperInvariant() : type.Name.ToUpperInvariant();
         }
 
         public string DxfName { get; }

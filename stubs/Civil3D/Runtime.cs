@@ -46,6 +46,8 @@ namespace Autodesk.AutoCAD.Runtime
         UnknownHandle = 46,
         WasErased = 84,
         InvalidInput = 3,
+        KeyNotFound = 37,
+        FileNotFound = 87,
         NotApplicable = 4,
         InvalidExtents = 150
     }

@@ -24,8 +24,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
             Value = value;
         }
 
-        public short TypeCode { get; }
-        public object Value { get; }
+        // settable so that extended data can be read back from the drawing file
+        public short TypeCode { get; set; }
+        public object Value { get; set; }
     }
 }
 
@@ -111,6 +112,8 @@ namespace Autodesk.AutoCAD.EditorInput
         }
 
         // the answer: handles separated by spaces, or ALL; entities not passing the filter are left out
+        public PromptSelectionResult GetSelection(PromptSelectionOptions options) => GetSelection(options, null);
+
         public PromptSelectionResult GetSelection(PromptSelectionOptions options, SelectionFilter filter)
         {
             string answer = Ask(new SelectionPrompt(string.IsNullOrEmpty(options.MessageForAdding) ? "Select objects" : options.MessageForAdding));

@@ -251,7 +251,7 @@ namespace DalnoLio
             String defaultUrl = "https://help.example/Content/Default.htm")
         {
             // default should be last line in the HelpResources.csv file
-            String reqresfile = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) +
+            String reqresfile = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) +
                 @"\en-US\HelpResources.csv";
             if (File.Exists(reqresfile))
             {

@@ -3,7 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Runtime;
+using DalnoLio.Acad;
 
 [assembly: InternalsVisibleTo("Tests")]
 
@@ -64,6 +67,41 @@ namespace DalnoLio
             job();
         }
 
+        // the text answered at the prompt, or null when cancelled
+        private static string Ask(string message)
+        {
+            Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
+            PromptResult result = ed.GetString(new PromptStringOptions("\n" + message + ": ") { AllowSpaces = true });
+            return result.Status == PromptStatus.OK && result.StringResult.Length > 0 ? result.StringResult : null;
+        }
+
+        // logs the command's use, asks for the source file, then runs the job on it (nothing when cancelled)
+        private static void RunOnFile(string commandName, string extension, Action<string> job)
+        {
+            Run(commandName, () =>
+            {
+                Autodesk.AutoCAD.Windows.OpenFileDialog dialog = new Autodesk.AutoCAD.Windows.OpenFileDialog("Select source file", null, extension, commandName,
+                    Autodesk.AutoCAD.Windows.OpenFileDialog.OpenFileDialogFlags.NoUrls);
+                if (dialog.ShowDialog() == DialogResult.OK)
+                {
+                    job(dialog.Filename);
+                }
+            });
+        }
+
+        // logs the command's use, asks for the source file and a name, then runs the job on them
+        private static void RunOnFileAndName(string commandName, string nameMessage, Action<string, string> job)
+        {
+            RunOnFile(commandName, "dwg", file =>
+            {
+                string name = Ask(nameMessage);
+                if (name != null)
+                {
+                    job(file, name);
+                }
+            });
+        }
+
         [CommandMethod("DalnoLio", "DOTOpenHyperlink", CommandFlags.Modal)]
         public void OpenHyperlink()
         {
@@ -74,6 +112,135 @@ namespace DalnoLio
         public void RotateView()
         {
             Run("DOTRotateView", Acad.Views.RotateView);
+        }
+
+        [CommandMethod("DalnoLio", "DOTAssignObjectLayerDefaults", CommandFlags.Modal)]
+        public void AssignObjectLayerDefaults()
+        {
+            Run("DOTAssignObjectLayerDefaults", () => Layers.AssignObjectlayerDefaults("DOTAssignObjectLayerDefaults"));
+        }
+
+        [CommandMethod("DalnoLio", "DOTApplyLayerState", CommandFlags.Modal)]
+        public void ApplyLayerState()
+        {
+            Run("DOTApplyLayerState", () => Layers.ApplyLayerState("DOTApplyLayerState"));
+        }
+
+        [CommandMethod("DalnoLio", "DOTLayerColorsManager", CommandFlags.Modal)]
+        public void LayerColorsManager()
+        {
+            Run("DOTLayerColorsManager", () => Layers.LayerColorsManager("DOTLayerColorsManager"));
+        }
+
+        [CommandMethod("DalnoLio", "DOTInsertLayers", CommandFlags.Modal)]
+        public void InsertLayers()
+        {
+            RunOnFileAndName("DOTInsertLayers", "Layer names or wildcards, separated by commas", (file, names) => Layers.InsertLayersFromFile(file, names.Split(','), true));
+        }
+
+        [CommandMethod("DalnoLio", "DOTInsertLayerState", CommandFlags.Modal)]
+        public void InsertLayerState()
+        {
+            RunOnFileAndName("DOTInsertLayerState", "Layer state name", (file, name) => Layers.InsertLayerStateFromFile(file, name));
+        }
+
+        [CommandMethod("DalnoLio", "DOTImportLayerState", CommandFlags.Modal)]
+        public void ImportLayerState()
+        {
+            RunOnFile("DOTImportLayerState", "dwg;las", Layers_Support.ImportLayerStateFromFile);
+        }
+
+        [CommandMethod("DalnoLio", "DOTSetCurrentLayer", CommandFlags.Modal)]
+        public void SetCurrentLayer()
+        {
+            Run("DOTSetCurrentLayer", () =>
+            {
+                string layerName = Ask("Layer name");
+                if (layerName != null)
+                {
+                    Layers.SetCurrentLayer(layerName, DalnoLioApplication.Setting("StandardLayersFile"));
+                }
+            });
+        }
+
+        [CommandMethod("DalnoLio", "DOTAssignCDPBreaklineLayers", CommandFlags.Modal)]
+        public void AssignCDPBreaklineLayers()
+        {
+            Run("DOTAssignCDPBreaklineLayers", Layers.AssignCDPBreaklineLayers);
+        }
+
+        [CommandMethod("DalnoLio", "DOTInsertTableStyles", CommandFlags.Modal)]
+        public void InsertTableStyles()
+        {
+            RunOnFile("DOTInsertTableStyles", "dwg", file => Components.InsertTableStylesFromFile(file, true));
+        }
+
+        [CommandMethod("DalnoLio", "DOTInsertMaterialStyles", CommandFlags.Modal)]
+        public void InsertMaterialStyles()
+        {
+            RunOnFile("DOTInsertMaterialStyles", "dwg", file => Components.InsertMaterialStylesFromFile(file, true));
+        }
+
+        [CommandMethod("DalnoLio", "DOTInsertPageSetup", CommandFlags.Modal)]
+        public void InsertPageSetup()
+        {
+            RunOnFileAndName("DOTInsertPageSetup", "Page setup name", (file, name) => Components.InsertPageSetupFromFile(file, name, true));
+        }
+
+        [CommandMethod("DalnoLio", "DOTInsertLinetypes", CommandFlags.Modal)]
+        public void InsertLinetypes()
+        {
+            RunOnFile("DOTInsertLinetypes", "dwg", file => Components.InsertLinetypesFromFile(file, true));
+        }
+
+        [CommandMethod("DalnoLio", "DOTInsertMleaderStyles", CommandFlags.Modal)]
+        public void InsertMleaderStyles()
+        {
+            RunOnFile("DOTInsertMleaderStyles", "dwg", file => Components.InsertMleaderStylesFromFile(file, true));
+        }
+
+        [CommandMethod("DalnoLio", "DOTInsertMleaderStyle", CommandFlags.Modal)]
+        public void InsertMleaderStyle()
+        {
+            RunOnFileAndName("DOTInsertMleaderStyle", "Multileader style name", (file, name) => Components.InsertMleaderStyleFromFile(file, name, true));
+        }
+
+        [CommandMethod("DalnoLio", "DOTInsertTextStyles", CommandFlags.Modal)]
+        public void InsertTextStyles()
+        {
+            RunOnFile("DOTInsertTextStyles", "dwg", file => Components.InsertTextStylesFromFile(Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database, file, true));
+        }
+
+        [CommandMethod("DalnoLio", "DOTInsertDimStyles", CommandFlags.Modal)]
+        public void InsertDimStyles()
+        {
+            RunOnFile("DOTInsertDimStyles", "dwg", file => Components.InsertDimStylesFromFile(file, true));
+        }
+
+        [CommandMethod("DalnoLio", "DOTInsertDimStyle", CommandFlags.Modal)]
+        public void InsertDimStyle()
+        {
+            RunOnFileAndName("DOTInsertDimStyle", "Dimension style name", (file, name) => Components.InsertDimStyleFromFile(file, name, true));
+        }
+
+        [CommandMethod("DalnoLio", "DOTImportViews", CommandFlags.Modal)]
+        public void ImportViews()
+        {
+            Run("DOTImportViews", Components.ImportViews);
+        }
+
+        [CommandMethod("DalnoLio", "DOTADDWISLAYERS", CommandFlags.Modal)]
+        public void AddStandardLayers()
+        {
+            // sent by the layer colors manager: every layer of the standard layers drawing
+            Run("DOTADDWISLAYERS", () => Layers.InsertLayersFromFile(DalnoLioApplication.Setting("StandardLayersFile"), new string[] { "*" }, true));
+        }
+
+        [CommandMethod("DalnoLio", "DOTAddWisLinetypes", CommandFlags.Modal)]
+        public void AddStandardLinetypes()
+        {
+            // sent by the layer state import: the linetypes of the standard linetypes drawing
+            Run("DOTAddWisLinetypes", () => Components.InsertLinetypesFromFile(DalnoLioApplication.Setting("StandardLinetypesFile"), true));
         }
     }
 }

@@ -7,7 +7,6 @@ using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Runtime;
 
-using DalnoLio.Resources.Tools;
 
 using Application = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 
