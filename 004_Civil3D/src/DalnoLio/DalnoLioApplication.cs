@@ -54,8 +54,8 @@ namespace DalnoLio
         }
     }
 
-    // one command a job; helpKey is the command name
-    public class Commands
+    // one command a job; helpKey is the command name (each area's commands may stand in a file of their own, Commands.<Area>.cs)
+    public partial class Commands
     {
         // logs the command's use when the log file exists, then runs it
         private static void Run(string commandName, Action job)
