@@ -196,7 +196,7 @@ namespace Autodesk.AutoCAD.EditorInput
 
     public partial class PromptEntityResult : PromptResult
     {
-        internal PromptEntityResult(PromptStatus status, ObjectId id = default, Point3d picked = default) : base(status)
+        internal PromptEntityResult(PromptStatus status, ObjectId id = default, Point3d picked = default, string keyword = null) : base(status, keyword)
         {
             ObjectId = id;
             PickedPoint = picked;
@@ -218,7 +218,7 @@ namespace Autodesk.AutoCAD.EditorInput
 
     public partial class PromptDoubleResult : PromptResult
     {
-        internal PromptDoubleResult(PromptStatus status, double value = 0) : base(status)
+        internal PromptDoubleResult(PromptStatus status, double value = 0, string keyword = null) : base(status, keyword)
         {
             Value = value;
         }
@@ -419,6 +419,10 @@ namespace Autodesk.AutoCAD.EditorInput
                 {
                     return new PromptEntityResult(PromptStatus.None);
                 }
+                if (options.Keywords.Match(answer) != null)
+                {
+                    return new PromptEntityResult(PromptStatus.Keyword, default, default, options.Keywords.Match(answer));
+                }
                 string[] parts = answer.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
                 Entity entity = long.TryParse(parts[0], NumberStyles.HexNumber, CultureInfo.InvariantCulture, out long handle)
                     ? document.Database.Find(handle) as Entity : null;
@@ -449,6 +453,10 @@ namespace Autodesk.AutoCAD.EditorInput
                 {
                     return options.UseDefaultValue ? new PromptDoubleResult(PromptStatus.OK, options.DefaultValue) : new PromptDoubleResult(PromptStatus.None);
                 }
+                if (options.Keywords.Match(answer) != null)
+                {
+                    return new PromptDoubleResult(PromptStatus.Keyword, 0, options.Keywords.Match(answer));
+                }
                 if (!double.TryParse(answer, NumberStyles.Float, CultureInfo.InvariantCulture, out double value))
                 {
                     WriteMessage("\nRequires numeric distance or two points.");
@@ -457,6 +465,11 @@ namespace Autodesk.AutoCAD.EditorInput
                 if (value < 0 && !options.AllowNegative)
                 {
                     WriteMessage("\nValue must be positive.");
+                    continue;
+                }
+                if (value == 0 && !options.AllowZero)
+                {
+                    WriteMessage("\nValue must be nonzero.");
                     continue;
                 }
                 return new PromptDoubleResult(PromptStatus.OK, value);

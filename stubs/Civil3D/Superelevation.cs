@@ -15,7 +15,21 @@ namespace Autodesk.Civil
         RightInShoulder = 4,
         RightInLane = 5,
         RightOutLane = 6,
-        RightOutShoulder = 7
+        RightOutShoulder = 7,
+        // the same segments under their longer names
+        LeftOutsideShoulder = LeftOutShoulder,
+        LeftOutsideLane = LeftOutLane,
+        LeftInsideLane = LeftInLane,
+        LeftInsideShoulder = LeftInShoulder,
+        RightInsideShoulder = RightInShoulder,
+        RightInsideLane = RightInLane,
+        RightOutsideLane = RightOutLane,
+        RightOutsideShoulder = RightOutShoulder,
+        // the segments of a runout: outside lane, lanes, shoulders (1 paved, 2 earth)
+        Outside = 8,
+        Lanes = 9,
+        Shoulder1 = 10,
+        Shoulder2 = 11
     }
 }
 

@@ -47,6 +47,8 @@ namespace DalnoLio
                     }
                 }
             }
+            Civil3D.ProfileViewElevRangeMenu.Attach("DOTProfileViewElevRange", LogFile);
+            Civil3D.ControlProfileMenu.Attach(Setting("ControlProfilesFile"), "DOTControlProfileEditor", LogFile);
         }
 
         public void Terminate()
