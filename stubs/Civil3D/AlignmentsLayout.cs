@@ -93,6 +93,14 @@ namespace Autodesk.Civil.DatabaseServices
 
     public partial class Alignment
     {
+        // the station of the alignment's start point
+        [System.Xml.Serialization.XmlIgnore]
+        public double ReferencePointStation
+        {
+            get => StartingStation;
+            set => StartingStation = value;
+        }
+
         public ObjectId StyleId { get; set; }
         public ObjectId LabelSetId { get; set; }
 
@@ -324,5 +332,16 @@ namespace Autodesk.Civil.DatabaseServices
     {
         // whether the view is split into stacked parts (held)
         public bool SplitProfileView { get; set; }
+
+        // the drawing point of a station and elevation in the view (one unit a station and an elevation unit)
+        public void FindXYAtStationAndElevation(double station, double elevation, ref double x, ref double y)
+        {
+            if (station < StationStart || station > StationEnd)
+            {
+                throw new PointNotOnEntityException("Station " + station + " is outside profile view " + Name);
+            }
+            x = Location.X + station - StationStart;
+            y = Location.Y + elevation - ElevationMin;
+        }
     }
 }

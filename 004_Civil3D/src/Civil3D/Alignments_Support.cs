@@ -183,6 +183,21 @@ namespace DalnoLio.Civil3D
             }
         }
 
+        // the raw station of the station typed in the box (with or without '+'), NaN and the box red when it is none of the alignment's
+        internal static double GetRawStation(ObjectId alignId, System.Windows.Forms.TextBox txtBx)
+        {
+            double raw = double.NaN;
+            if (double.TryParse(txtBx.Text.Replace("+", ""), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double sta))
+            {
+                raw = GetRawStation(alignId, sta, "Duplicate Station Selection", "Select raw station for station ");
+            }
+            if (double.IsNaN(raw))
+            {
+                txtBx.BackColor = System.Drawing.Color.Red;
+            }
+            return raw;
+        }
+
         // the raw stations between two raw stations (either order) whose station is a whole number of increments, in order
         internal static List<double> GetRawStationSet(ObjectId alignId, double rawStation1, double rawStation2, double increment)
         {

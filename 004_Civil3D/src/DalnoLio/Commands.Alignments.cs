@@ -66,5 +66,29 @@ namespace DalnoLio
                 }
             });
         }
+
+        [CommandMethod("DalnoLio", "DOTCreateAlignmentFromSDMSPIAli", CommandFlags.Modal)]
+        public void CreateAlignmentFromSDMSPIAli()
+        {
+            Run("DOTCreateAlignmentFromSDMSPIAli", () => Alignments.CreateAlignmentFromSDMSPIAli("DOTCreateAlignmentFromSDMSPIAli"));
+        }
+
+        [CommandMethod("DalnoLio", "DOTCreateAlignmentFromSDMSPCPTAli", CommandFlags.Modal)]
+        public void CreateAlignmentFromSDMSPCPTAli()
+        {
+            Run("DOTCreateAlignmentFromSDMSPCPTAli", () => Alignments.CreateAlignmentFromSDMSPCPTAli("DOTCreateAlignmentFromSDMSPCPTAli"));
+        }
+
+        [CommandMethod("DalnoLio", "DOTCheckIntersectionSightDistance", CommandFlags.Modal)]
+        public void CheckIntersectionSightDistance()
+        {
+            Run("DOTCheckIntersectionSightDistance", () => Alignments.CheckIntersectionSightDistance("DOTCheckIntersectionSightDistance"));
+        }
+
+        [CommandMethod("DalnoLio", "DOTCheckProfileSightDistance", CommandFlags.Modal)]
+        public void CheckProfileSightDistance()
+        {
+            Run("DOTCheckProfileSightDistance", () => Alignments.CheckProfileSightDistance("DOTCheckProfileSightDistance"));
+        }
     }
 }
