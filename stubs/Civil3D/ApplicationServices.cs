@@ -19,6 +19,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
         {
             ["OSMODE"] = 4133,
             ["CMDECHO"] = (short)1,
+            ["DYNMODE"] = (short)3,
             ["SNAPANG"] = 0.0,
             ["CVPORT"] = (short)2,
             ["TILEMODE"] = (short)1,

@@ -60,7 +60,11 @@ namespace Autodesk.Civil.DatabaseServices
     public enum PartContextType
     {
         PipeInnerDiameter = 0,
-        PipeOuterDiameter = 1
+        PipeOuterDiameter = 1,
+        PipeWallThickness = 2,
+        StructInnerDiameter = 3,
+        StructWallThickness = 4,
+        StructFloorThickness = 5
     }
 
     // the Civil objects' base: an AutoCAD entity with a description

@@ -352,6 +352,43 @@ namespace DalnoLio.Civil3D
             return names;
         }
 
+        internal static List<string> GetPartFamilyNames(string partsListName, DomainType domain)
+        {
+            var db = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database;
+            var civDoc = CivilApplication.ActiveDocument;
+            List<string> names = new List<string>();
+
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                PartsList pl = tr.GetObject(civDoc.Styles.PartsListSet[partsListName], OpenMode.ForRead) as PartsList;
+                foreach (ObjectId pfId in pl.GetPartFamilyIdsByDomain(domain))
+                {
+                    names.Add((tr.GetObject(pfId, OpenMode.ForRead) as PartFamily).Name);
+                }
+                tr.Commit();
+            }
+            return names;
+        }
+
+        internal static List<string> GetPartSizeNames(string partsListName, string partFamilyName)
+        {
+            var db = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database;
+            var civDoc = CivilApplication.ActiveDocument;
+            List<string> names = new List<string>();
+
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                PartsList pl = tr.GetObject(civDoc.Styles.PartsListSet[partsListName], OpenMode.ForRead) as PartsList;
+                PartFamily pf = tr.GetObject(pl[partFamilyName], OpenMode.ForRead) as PartFamily;
+                for (int i = 0; i < pf.PartSizeCount; i++)
+                {
+                    names.Add((tr.GetObject(pf[i], OpenMode.ForRead) as PartSize).Name);
+                }
+                tr.Commit();
+            }
+            return names;
+        }
+
         internal static bool PipeNetworkIsused(ObjectId pipeNetworkId)
         {
             var doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;

@@ -276,14 +276,14 @@ namespace DalnoLio.Civil3D
             Worksheet xlSht = xlWb.Worksheets[1];
 
             // Using the Excel Dynamic Helper
-            _ = XlUtilities.ExcelAddData(xlSht, ExcelData, 1, 1, true, "Building Excel Workbook...");
+            XlUtilities.ExcelAddData(xlSht, ExcelData, 1, 1, true, "Building Excel Workbook...");
 
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(xlSht);
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(xlWb);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(xlSht)) System.Runtime.InteropServices.Marshal.ReleaseComObject(xlSht);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(xlWb)) System.Runtime.InteropServices.Marshal.ReleaseComObject(xlWb);
 
             xlApp.Visible = true;
             xlApp.DisplayAlerts = true;
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(xlApp);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(xlApp)) System.Runtime.InteropServices.Marshal.ReleaseComObject(xlApp);
         }
 
         #endregion

@@ -47,6 +47,13 @@ namespace DalnoLio
                     }
                 }
             }
+
+            // the pipe network menus
+            Civil3D.MovePipeEndMenu.Attach("DOTMovePipeEnd", LogFile);
+            Civil3D.PipeSeparationAtStructureMenu.Attach("DOTCheckPipeSeparationAtStructure", LogFile);
+            Civil3D.SumpAdjMenu.Attach("DOTAdjustStructureSumps", LogFile);
+            Civil3D.SwapPartsPipeMenu.Attach("DOTSwapNetworkParts", LogFile);
+            Civil3D.SwapPartsStructureMenu.Attach("DOTSwapNetworkParts", LogFile);
         }
 
         public void Terminate()
