@@ -59,7 +59,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                     {
                         continue;
                     }
-                    children.Add(new XElement(property.Name, list.Cast<object>().Select(i => WriteItem(i))));
+                    children.Add(new XElement(property.Name, list.Cast<object>().Select(i => IsPlain(i.GetType()) ? new XElement(i.GetType().Name, Format(i)) : WriteItem(i))));
                 }
                 else if (IsPlain(property.PropertyType))
                 {
@@ -92,9 +92,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 else if (child != null && typeof(IList).IsAssignableFrom(property.PropertyType))
                 {
                     IList list = (IList)(property.GetValue(item) ?? Activator.CreateInstance(property.PropertyType));
+                    Type itemType = property.PropertyType.IsGenericType ? property.PropertyType.GetGenericArguments()[0] : typeof(object);
                     foreach (XElement itemElement in child.Elements())
                     {
-                        list.Add(ReadItem(database, itemElement));
+                        list.Add(IsPlain(itemType) && itemType != typeof(object) ? Parse(database, itemType, itemElement.Value) : ReadItem(database, itemElement));
                     }
                     property.SetValue(item, list);
                 }

@@ -355,12 +355,17 @@ namespace Autodesk.AutoCAD.EditorInput
             return new Point3d(View.CenterPoint.X + (pt.X - screen.X / 2) * scale, View.CenterPoint.Y + (screen.Y / 2 - pt.Y) * scale, 0);
         }
 
-        // runs a command at once: the first value is the command, the others answer its prompts
+        // runs a command at once: the first value is the command, the others answer its prompts (those it does not take are dropped)
         public void Command(params object[] parameter)
         {
             DocumentCollection manager = Application.DocumentManager;
+            int waiting = manager.Answers.Count;
             manager.PushAnswers(parameter.Skip(1).Select(p => p is IFormattable f ? f.ToString(null, CultureInfo.InvariantCulture) : Convert.ToString(p)));
             manager.Execute(Convert.ToString(parameter[0]));
+            while (manager.Answers.Count > waiting)
+            {
+                manager.Answers.Dequeue();
+            }
         }
 
         // Enter is taken only where the options allow none

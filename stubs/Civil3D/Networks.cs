@@ -155,6 +155,9 @@ namespace Autodesk.Civil.DatabaseServices
         public PartType PartType { get; set; }
         public ObjectId StyleId { get; set; }
 
+        // a part of a network referenced from another drawing (a data shortcut) is not changed here
+        public bool IsReferenceObject { get; set; }
+
         // the style of the part's kind of that name
         [XmlIgnore]
         public string StyleName
@@ -172,7 +175,7 @@ namespace Autodesk.Civil.DatabaseServices
         {
             PartFamily family = (PartFamily)partFamilyId.GetObject(OpenMode.ForRead);
             PartSize size = (PartSize)partSizeId.GetObject(OpenMode.ForRead);
-            if (family.Domain != (this is Pipe ? DomainType.Pipe : DomainType.Structure) || size.OwnerId != partFamilyId)
+            if (IsReferenceObject || family.Domain != (this is Pipe ? DomainType.Pipe : DomainType.Structure) || size.OwnerId != partFamilyId)
             {
                 throw new ArgumentException(Name + " cannot take part " + family.Name + " " + size.Name);
             }
@@ -277,8 +280,6 @@ namespace Autodesk.Civil.DatabaseServices
             ids.AddRange(ProfileViewParts.Select(p => p.ProfileViewId).Distinct());
             return ids;
         }
-
-        public ObjectIdCollection GetSectionViewsDisplayingMe() => new ObjectIdCollection();
     }
 
     public partial class Catchment

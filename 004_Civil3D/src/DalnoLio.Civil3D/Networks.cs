@@ -812,7 +812,7 @@ namespace DalnoLio.Civil3D
                     break;
 
                 case "Select":
-                    ids = (Doc_Support.SelectObjects("\nSelect parts", "AECC_DBSTRUCTURE,AECC_DBPIPE", false));
+                    ids = (Doc_Support.SelectObjects("\nSelect parts", "AECC_STRUCTURE,AECC_PIPE", false));
 
                 break;
                 default:
