@@ -90,7 +90,7 @@ namespace Tests
         }
 
         [Fact]
-        public void SwapPartsGivesThePipesTheChosenSizeButNotAReferencedOne()
+        public void SwapPartsGivesThePartsTheChosenSizeButNotAReferencedOne()
         {
             Dialogs.WhenShown<SwapPipesModalDialog>(dialog =>
             {
@@ -98,11 +98,19 @@ namespace Tests
                 Dialogs.Control<ComboBox>(dialog, "cmbBxSize").SelectedItem = "18 inch RCP";
                 Dialogs.Control<Button>(dialog, "btnOk").PerformClick();
             });
-            Run(out HostConsole console, "RCLICK 40 Swap Parts");
+            Dialogs.WhenShown<SwapStructuresModalDialog>(dialog =>
+            {
+                Assert.Equal(new[] { "Concentric Cylindrical Structure", "Null Structure" }, Dialogs.Control<ComboBox>(dialog, "cmbBxFamily").Items.Cast<string>());
+                Dialogs.Control<Button>(dialog, "btnOk").PerformClick();
+            });
+            Run(out HostConsole console, "RCLICK 40 Swap Parts", "RCLICK 32 Swap Parts");
 
             Pipe pipe = Get<Pipe>(console, "P-1");
             Assert.Equal("18 inch RCP", pipe.PartSizeName);
             Assert.Equal(1.5, pipe.InnerHeight);
+            Structure structure = Get<Structure>(console, "MH-3");
+            Assert.Equal("48 inch Manhole", structure.PartSizeName);
+            Assert.Equal(4, structure.InnerDiameterOrWidth);
 
             Dialogs.WhenShown<SwapPipesModalDialog>(dialog => Dialogs.Control<Button>(dialog, "btnOk").PerformClick());
             string output = Run(out console, "DOTSwapNetworkParts", "Pipes", "41 42", "");
