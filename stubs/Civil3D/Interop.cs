@@ -14,7 +14,7 @@ namespace Autodesk.AutoCAD.Interop
         void SendCommand(string Command);
     }
 
-    internal sealed class HostApplication : AcadApplication
+    public sealed partial class HostApplication : AcadApplication
     {
         public AcadDocument ActiveDocument => new HostDocument(ApplicationServices.Application.DocumentManager.MdiActiveDocument);
     }

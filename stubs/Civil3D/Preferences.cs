@@ -28,7 +28,7 @@ namespace Autodesk.AutoCAD.Interop
         void ImportProfile(string ProfileName, string RegFile, bool IncludePathInfo);
     }
 
-    internal sealed class HostPreferences : AcadPreferences, AcadPreferencesFiles, AcadPreferencesProfiles
+    internal sealed partial class HostPreferences : AcadPreferences, AcadPreferencesFiles, AcadPreferencesProfiles
     {
         // the host's key under HKEY_CURRENT_USER; its Profiles subkey holds one subkey per profile, and names the
         // active one in its default value
@@ -75,6 +75,7 @@ namespace Autodesk.AutoCAD.Interop
                     }
                     profiles.SetValue("", value);
                 }
+                CreateProfileKeys(value);
             }
         }
 
@@ -82,7 +83,7 @@ namespace Autodesk.AutoCAD.Interop
         {
             using (RegistryKey profiles = Registry.CurrentUser.CreateSubKey(ProfilesKey))
             {
-                pNames = profiles.GetSubKeyNames();
+                pNames = profiles.GetSubKeyNames().Select(ProfileName).ToArray();
             }
         }
 
@@ -104,6 +105,7 @@ namespace Autodesk.AutoCAD.Interop
         public void ImportProfile(string ProfileName, string RegFile, bool IncludePathInfo)
         {
             string[] lines = File.ReadAllLines(RegFile);
+            CreateProfileKeys(ProfileName);
             RegistryKey profile = Registry.CurrentUser.CreateSubKey(ProfilesKey + @"\" + ProfileName);
             RegistryKey key = null;
             try
