@@ -169,7 +169,7 @@ namespace DalnoLio.Acad
                     p.StartInfo.UseShellExecute = false;
                     p.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                     p.StartInfo.CreateNoWindow = true;
-                    p.StartInfo.Arguments = "export HKEY_CURRENT_USER\\" + Variables.CurrentProfileKey + @"\Dialogs\AllAnavDialogs """ + Path.Combine(saveDirectory, Variables.CurrentProfile + @"_MyPlaces24_3.reg") + @""" /y";
+                    p.StartInfo.Arguments = "export \"HKEY_CURRENT_USER\\" + Variables.CurrentProfileKey + @"\Dialogs\AllAnavDialogs"" """ + Path.Combine(saveDirectory, Variables.CurrentProfile + @"_MyPlaces24_3.reg") + @""" /y";
                     p.Start();
                     p.WaitForExit();
 
@@ -177,7 +177,7 @@ namespace DalnoLio.Acad
                     p.Start();
                     p.WaitForExit();
 
-                    p.StartInfo.Arguments = "export HKEY_CURRENT_USER\\" + Variables.CurrentProfileKey + @"\Toolbars """ + Path.Combine(saveDirectory, Variables.CurrentProfile + @"_Toolbars24_3.reg") + @""" /y";
+                    p.StartInfo.Arguments = "export \"HKEY_CURRENT_USER\\" + Variables.CurrentProfileKey + @"\Toolbars"" """ + Path.Combine(saveDirectory, Variables.CurrentProfile + @"_Toolbars24_3.reg") + @""" /y";
                     p.Start();
                     p.WaitForExit();
 
