@@ -83,7 +83,7 @@ namespace Autodesk.AutoCAD.Interop
         {
             using (RegistryKey profiles = Registry.CurrentUser.CreateSubKey(ProfilesKey))
             {
-                pNames = profiles.GetSubKeyNames().Select(ProfileName).ToArray();
+                pNames = profiles.GetSubKeyNames().Select(StoredName).ToArray();
             }
         }
 

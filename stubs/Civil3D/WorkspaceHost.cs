@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Autodesk.AutoCAD.Interop;
 using Microsoft.Win32;
 
@@ -31,11 +32,12 @@ namespace Autodesk.AutoCAD.Interop
             "General", @"Preferences\AeccUINetwork130", @"Preferences\AeccUiSurvey130", @"Dialogs\AllAnavDialogs", "Command Line Windows", "Toolbars", "Drawing Window"
         };
 
-        // the installed profile always exists, and is the active one when no other is
+        // the installed profile always exists, and is the active one when no other (still there) is
         internal void Start()
         {
             CreateProfileKeys(InstalledProfile);
-            ActiveProfile = ActiveProfile.Length == 0 ? InstalledProfile : ActiveProfile;
+            GetAllProfileNames(out object names);
+            ActiveProfile = ((string[])names).Contains(ActiveProfile, StringComparer.OrdinalIgnoreCase) ? ActiveProfile : InstalledProfile;
         }
 
         // Mono's registry keeps key names in lower case: a profile's key keeps the profile's name in its default value
@@ -54,7 +56,7 @@ namespace Autodesk.AutoCAD.Interop
             }
         }
 
-        private static string ProfileName(string keyName)
+        private static string StoredName(string keyName)
         {
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(ProfilesKey + @"\" + keyName))
             {
