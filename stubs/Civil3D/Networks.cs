@@ -1,5 +1,5 @@
-// Stand-in for the host's pipe networks (Autodesk.Civil.DatabaseServices): networks, pipes, structures, parts lists,
-// part families and sizes, pay items, catchments, computing what their callers read from the data they hold.
+// Stand-in for the host's pipe networks (Autodesk.Civil.DatabaseServices): networks, pipes, structures, parts lists, families and
+// sizes, pay items, catchments, computed from the data they hold; and the styles and parts lists inserting a drawing brings.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -481,6 +481,48 @@ namespace Autodesk.AutoCAD.EditorInput
             IEnumerable<Point3d> candidates = document.Database.Objects.OfType<Curve>().Select(c => c.GetClosestPointTo(input, false))
                 .Concat(document.Database.Objects.OfType<Pipe>().Select(p => new Line(p.StartPoint, p.EndPoint).GetClosestPointTo(input, false)));
             return candidates.DefaultIfEmpty(input).OrderBy(p => p.DistanceTo(input)).First();
+        }
+    }
+}
+
+namespace Autodesk.AutoCAD.DatabaseServices
+{
+    public sealed partial class Database
+    {
+        // what inserting the other drawing brings along: its Civil styles and parts lists (with what they own) that this drawing
+        // lacks by kind and name; the ids the copies hold name the copies, or the styles this drawing kept
+        internal void InsertStyles(Database source)
+        {
+            Dictionary<ObjectId, ObjectId> copied = new Dictionary<ObjectId, ObjectId>();
+            List<DBObject> sources = new List<DBObject>();
+            foreach (StyleBase style in source.Objects.OfType<StyleBase>().Where(s => s.OwnerId.IsNull).ToList())
+            {
+                StyleBase kept = Objects.OfType<StyleBase>().FirstOrDefault(s => s.OwnerId.IsNull && s.GetType() == style.GetType() && string.Equals(s.Name, style.Name, StringComparison.OrdinalIgnoreCase));
+                if (kept != null)
+                {
+                    copied[style.ObjectId] = kept.ObjectId;
+                    continue;
+                }
+                InsertCopy(style, ObjectId.Null, copied, sources);
+            }
+            foreach (DBObject original in sources)
+            {
+                DBObject copy = Find(copied[original.ObjectId].Handle.Value);
+                foreach (System.Reflection.PropertyInfo property in DwgFile.SettableProperties(original.GetType()).Where(p => p.PropertyType == typeof(ObjectId)))
+                {
+                    property.SetValue(copy, copied.TryGetValue((ObjectId)property.GetValue(original), out ObjectId id) ? id : ObjectId.Null);
+                }
+            }
+        }
+
+        private void InsertCopy(DBObject original, ObjectId owner, Dictionary<ObjectId, ObjectId> copied, List<DBObject> sources)
+        {
+            copied[original.ObjectId] = Add((DBObject)DwgFile.Copy(original, this), owner);
+            sources.Add(original);
+            foreach (DBObject child in original.Database.OwnedBy(original.ObjectId).ToList())
+            {
+                InsertCopy(child, copied[original.ObjectId], copied, sources);
+            }
         }
     }
 }
