@@ -38,6 +38,18 @@ namespace Tests
             });
         }
 
+        // Mono's folder dialog: the folder is set on the FolderBrowserDialog, whose OK button takes it
+        internal static void WhenShownFolderDialog(string folder)
+        {
+            const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+            WhenShown<Form>(form => form.GetType().GetField("owner", Private)?.GetValue(form) is FolderBrowserDialog, form =>
+            {
+                FolderBrowserDialog dialog = (FolderBrowserDialog)form.GetType().GetField("owner", Private).GetValue(form);
+                dialog.SelectedPath = folder;
+                ((Button)typeof(FolderBrowserDialog).GetField("okButton", Private).GetValue(dialog)).PerformClick();
+            });
+        }
+
         internal static TControl Control<TControl>(Form form, string name) where TControl : Control => (TControl)form.Controls.Find(name, true).Single();
     }
 }

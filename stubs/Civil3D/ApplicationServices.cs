@@ -21,7 +21,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
             ["CMDECHO"] = (short)1,
             ["SNAPANG"] = 0.0,
             ["CVPORT"] = (short)2,
-            ["TILEMODE"] = (short)1,
+            ["FILEDIA"] = (short)1,
             ["CLAYER"] = "0",
             ["SCREENSIZE"] = new Point2d(1920, 1080)
         };
@@ -44,6 +44,11 @@ namespace Autodesk.AutoCAD.ApplicationServices
                     return view.ViewTwist;
                 case "DWGPREFIX":
                     return Path.GetDirectoryName(DocumentManager.MdiActiveDocument.Name) + Path.DirectorySeparatorChar;
+                case "CTAB":
+                case "TILEMODE":
+                case "DWGTITLED":
+                case "DWGNAME":
+                    return DocumentVariable(name.ToUpperInvariant());
             }
             if (!systemVariables.TryGetValue(name, out object value))
             {
@@ -54,6 +59,10 @@ namespace Autodesk.AutoCAD.ApplicationServices
 
         public static void SetSystemVariable(string name, object value)
         {
+            if (SetDocumentVariable(name, value))
+            {
+                return;
+            }
             systemVariables[name] = value;
         }
 
@@ -123,7 +132,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
 
         public Database Database { get; }
         public Editor Editor { get; }
-        public string Name { get; }
+        public string Name { get; internal set; }
         public GraphicsSystem.Manager GraphicsManager { get; } = new GraphicsSystem.Manager();
 
         // the text runs as script lines once the current command has ended

@@ -275,7 +275,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             }
         }
 
-        public string Filename { get; private set; } = "";
+        public string Filename { get; internal set; } = "";
         public TransactionManager TransactionManager { get; }
         public ObjectId BlockTableId => objects.Values.OfType<BlockTable>().First().ObjectId;
         public ObjectId LayerTableId => objects.Values.OfType<LayerTable>().First().ObjectId;

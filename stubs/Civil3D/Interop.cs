@@ -7,6 +7,7 @@ namespace Autodesk.AutoCAD.Interop
     public partial interface AcadApplication
     {
         AcadDocument ActiveDocument { get; }
+        string Path { get; }
     }
 
     public partial interface AcadDocument
@@ -14,12 +15,16 @@ namespace Autodesk.AutoCAD.Interop
         void SendCommand(string Command);
     }
 
-    internal sealed class HostApplication : AcadApplication
+    // public: the plug-ins reach it through dynamic
+    public sealed class HostApplication : AcadApplication
     {
         public AcadDocument ActiveDocument => new HostDocument(ApplicationServices.Application.DocumentManager.MdiActiveDocument);
+
+        // the host program's folder (with its separator at the end)
+        public string Path => System.IO.Path.GetDirectoryName(typeof(HostApplication).Assembly.Location) + System.IO.Path.DirectorySeparatorChar;
     }
 
-    internal sealed class HostDocument : AcadDocument
+    public sealed class HostDocument : AcadDocument
     {
         private readonly ApplicationServices.Document document;
 
@@ -28,10 +33,20 @@ namespace Autodesk.AutoCAD.Interop
             this.document = document;
         }
 
-        // the host runs the command text; for now it shows it on its command line
+        // the host runs the command text at once, its lines as script lines (a command, then the answers to its prompts)
         public void SendCommand(string Command)
         {
-            ApplicationServices.Application.DocumentManager.Output.WriteLine("Command: " + Command);
+            ApplicationServices.DocumentCollection manager = ApplicationServices.Application.DocumentManager;
+            int rest = manager.Answers.Count;
+            manager.PushAnswers(Command.Split('\n'));
+            while (manager.Answers.Count > rest)
+            {
+                string line = manager.Answers.Dequeue().Trim();
+                if (line.Length > 0)
+                {
+                    manager.Execute(line);
+                }
+            }
         }
     }
 }
@@ -48,6 +63,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
 {
     public static partial class Application
     {
-        public static object AcadApplication { get; } = new HostApplication();
+        public static dynamic AcadApplication { get; } = new HostApplication();
     }
 }

@@ -18,6 +18,7 @@ namespace Autodesk.AutoCAD.Interop
     public partial interface AcadPreferencesFiles
     {
         string ToolPalettePath { get; set; }
+        string PrinterConfigPath { get; }
     }
 
     public partial interface AcadPreferencesProfiles
@@ -52,6 +53,20 @@ namespace Autodesk.AutoCAD.Interop
                 using (RegistryKey general = Registry.CurrentUser.CreateSubKey(ProfilesKey + @"\" + ActiveProfile + @"\General"))
                 {
                     general.SetValue("ToolPalettePath", value);
+                }
+            }
+        }
+
+        // the plotter configurations' folder (made when missing, as the host's install does)
+        public string PrinterConfigPath
+        {
+            get
+            {
+                using (RegistryKey general = Registry.CurrentUser.CreateSubKey(ProfilesKey + @"\" + ActiveProfile + @"\General"))
+                {
+                    string folder = (string)general.GetValue("PrinterConfigDir", Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Autodesk", "Plotters"));
+                    Directory.CreateDirectory(folder);
+                    return folder;
                 }
             }
         }

@@ -136,14 +136,14 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         public bool ModelType { get; set; }
-        public string PlotSettingsName { get; set; }
+        public string PlotSettingsName { get; set; } = "";
         public string PlotConfigurationName { get; set; } = "None";
         public string CanonicalMediaName { get; set; } = "";
 
-        // takes every setting of the other page setup
+        // takes every setting of the other page setup (a layout keeps its name and block)
         public void CopyFrom(DBObject otherObject)
         {
-            foreach (System.Reflection.PropertyInfo property in DwgFile.SettableProperties(GetType()))
+            foreach (System.Reflection.PropertyInfo property in DwgFile.SettableProperties(typeof(PlotSettings)))
             {
                 property.SetValue(this, property.GetValue(otherObject));
             }
@@ -238,6 +238,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
         // same name is left (Ignore) or takes the source's properties (Replace); the objects the copies refer to by id come along.
         public void WblockCloneObjects(ObjectIdCollection identifiers, ObjectId id, IdMapping mapping, DuplicateRecordCloning cloning, bool deferTranslation)
         {
+            if (id.Database != this)
+            {
+                // called on the source drawing: the copies go to the owner's drawing
+                id.Database.WblockCloneObjects(identifiers, id, mapping, cloning, deferTranslation);
+                return;
+            }
             DBObject owner = Find(id.Handle.Value) ?? throw new AcRx.Exception(AcRx.ErrorStatus.InvalidInput);
             foreach (ObjectId sourceId in identifiers)
             {

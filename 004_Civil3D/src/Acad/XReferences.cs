@@ -140,7 +140,7 @@ namespace DalnoLio.Acad
 
                     if (relativePath && Convert.ToInt16(ap.GetSystemVariable("DWGTITLED")) == 1)
                     {
-                        string path = xrefBlock.PathName.RelativePathTo(Path.GetDirectoryName(acCurDb.Filename));
+                        string path = acCurDb.Filename.RelativePathTo(xrefBlock.PathName);
                         xrefBlock.UpgradeOpen();
                         xrefBlock.PathName = path;
                         xrefBlock.DowngradeOpen();

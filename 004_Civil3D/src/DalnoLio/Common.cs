@@ -380,7 +380,7 @@ namespace DalnoLio
                 }
             }
         }
-        internal static string RelativePathTo(string from, string to)
+        internal static string RelativePathTo(this string from, string to)
         {
             /*this method takes a from path and a to path as absolute paths
              * and returns a relative path to use in the sheet manager collection 

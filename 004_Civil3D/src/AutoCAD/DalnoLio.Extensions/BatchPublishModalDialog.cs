@@ -136,7 +136,7 @@ namespace DalnoLio
 
             foreach (string d in copcols)
             {
-                string[] p = d.Split('\\');
+                string[] p = d.Split(Path.DirectorySeparatorChar);
                 cmbBxCol.Items.Add(p[p.Length - 1]);
             }
         }

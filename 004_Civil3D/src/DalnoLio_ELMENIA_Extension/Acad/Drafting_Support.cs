@@ -8,7 +8,7 @@ using System.IO;
 
 namespace DalnoLio.Acad
 {
-    internal class Drafting_Support
+    internal partial class Drafting_Support
     {
         internal static Point3dCollection GetPolylineVertices(ObjectId polylineId)
         {
@@ -246,36 +246,6 @@ namespace DalnoLio.Acad
                 }
 
                 bitmap.Dispose();
-            }
-        }
-
-        internal static void SendObjectToBack(ObjectId objectId)
-        {
-            Database database = Application.DocumentManager.MdiActiveDocument.Database;
-            using (Transaction transaction = database.TransactionManager.StartTransaction())
-            {
-                Entity entity = transaction.GetObject(objectId, OpenMode.ForRead) as Entity;
-                BlockTableRecord blockTableRecord = transaction.GetObject(entity.BlockId, OpenMode.ForRead) as BlockTableRecord;
-                DrawOrderTable drawOrderTable = (transaction.GetObject(blockTableRecord.DrawOrderTableId, OpenMode.ForWrite) as DrawOrderTable);
-                ObjectIdCollection objectIdCollection = new ObjectIdCollection();
-                objectIdCollection.Add(objectId);
-                drawOrderTable.MoveToBottom(objectIdCollection);
-                transaction.Commit();
-            }
-        }
-
-        internal static void BringObjectToFront(ObjectId objectId)
-        {
-            Database database = Application.DocumentManager.MdiActiveDocument.Database;
-            using (Transaction transaction = database.TransactionManager.StartTransaction())
-            {
-                Entity entity = transaction.GetObject(objectId, OpenMode.ForRead) as Entity;
-                BlockTableRecord blockTableRecord = transaction.GetObject(entity.BlockId, OpenMode.ForRead) as BlockTableRecord;
-                DrawOrderTable drawOrderTable = (transaction.GetObject(blockTableRecord.DrawOrderTableId, OpenMode.ForWrite) as DrawOrderTable);
-                ObjectIdCollection objectIdCollection = new ObjectIdCollection();
-                objectIdCollection.Add(objectId);
-                drawOrderTable.MoveToTop(objectIdCollection);
-                transaction.Commit();
             }
         }
 
