@@ -133,7 +133,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public List<PolylineVertex> Vertices { get; set; } = new List<PolylineVertex>();
 
-        internal override List<Point3d> PathPoints() => Vertices.Select(v => v.Location).ToList();
+        internal override List<Point3d> PathPoints() => Vertices.Select(v => v.Location).Concat(Closed && Vertices.Count > 0 ? new[] { Vertices[0].Location } : new Point3d[0]).ToList();
 
         public override void ReverseCurve()
         {

@@ -322,6 +322,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             obj.ObjectId = new ObjectId(this, handle);
             obj.OwnerId = owner;
             objects[handle] = obj;
+            RaiseObjectAppended(obj);
             return obj.ObjectId;
         }
 

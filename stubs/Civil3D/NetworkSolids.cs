@@ -10,6 +10,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 {
     public enum BooleanOperationType
     {
+        BoolIntersect = 1,
         BoolSubtract = 2
     }
 

@@ -106,13 +106,14 @@ namespace DalnoLio.Acad
         /// <summary>
         /// Attaches an image file (path from the drawing's folder) into model space, width by height drawing units
         /// </summary>
-        /// <param name="insertionPoint">the image's upper left corner when upperLeft, else its lower left one</param>
+        /// <param name="insertionPoint">the image's lower left corner</param>
+        /// <param name="transparent">the image's transparency (its background not drawn)</param>
         /// <param name="brightness">0 to 100</param>
         /// <param name="contrast">0 to 100</param>
         /// <param name="boundary">the clip boundary, taken when clip</param>
         /// <param name="layerName">the image's layer ("" for the current one)</param>
-        internal static ObjectId AttachRasterImage(Transaction tr, Database db, string imagePath, double width, double height, Point3d insertionPoint, bool upperLeft,
-            int brightness, int contrast, Point2dCollection boundary, bool clip, string layerName)
+        internal static ObjectId AttachRasterImage(Transaction tr, Database db, string imagePath, double width, double height, Point3d insertionPoint, bool transparent,
+            double brightness, double contrast, Point2dCollection boundary, bool clip, string layerName)
         {
             string name = Path.GetFileNameWithoutExtension(imagePath);
 
@@ -131,8 +132,8 @@ namespace DalnoLio.Acad
 
             RasterImage image = new RasterImage();
             image.ImageDefId = defId;
-            Point3d origin = upperLeft ? new Point3d(insertionPoint.X, insertionPoint.Y - height, insertionPoint.Z) : insertionPoint;
-            image.Orientation = new CoordinateSystem3d(origin, new Vector3d(width, 0, 0), new Vector3d(0, height, 0));
+            image.Orientation = new CoordinateSystem3d(insertionPoint, new Vector3d(width, 0, 0), new Vector3d(0, height, 0));
+            image.ImageTransparency = transparent;
             image.Brightness = (sbyte)brightness;
             image.Contrast = (sbyte)contrast;
             if (!string.IsNullOrEmpty(layerName))
@@ -157,13 +158,13 @@ namespace DalnoLio.Acad
         /// <summary>
         /// Writes the world file of an image (beside it, .png: .pgw, .jpg: .jgw, .tif: .tfw)
         /// </summary>
-        /// <param name="upperLeft">the image's upper left corner</param>
-        internal static void GenerateWorldFile(string imagePath, double width, double height, Point3d upperLeft, double pixelSizeX, double pixelSizeY)
+        /// <param name="lowerLeft">the image's lower left corner (its upper left pixel is height above it)</param>
+        internal static void GenerateWorldFile(string imagePath, double width, double height, Point3d lowerLeft, double pixelSizeX, double pixelSizeY)
         {
             string ext = Path.GetExtension(imagePath);
             string worldFile = Path.ChangeExtension(imagePath, ext.Substring(0, 2) + ext.Substring(ext.Length - 1) + "w");
 
-            string[] text = { pixelSizeX.ToString(), "0", "0", (-pixelSizeY).ToString(), (upperLeft.X + pixelSizeX / 2).ToString(), (upperLeft.Y - pixelSizeY / 2).ToString() };
+            string[] text = { pixelSizeX.ToString(), "0", "0", (-pixelSizeY).ToString(), (lowerLeft.X + pixelSizeX / 2).ToString(), (lowerLeft.Y + height - pixelSizeY / 2).ToString() };
             File.WriteAllLines(worldFile, text);
         }
     }

@@ -577,7 +577,8 @@ namespace DalnoLio.Map3D
             ProjectCollection allProjects = map.Projects;
             DrawingSet activeDrawingSet = activeProject.DrawingSet;
             char newDrive = Path.GetPathRoot(filePath)[0];
-            char rootDrive = Directory.GetDirectoryRoot(Environment.SystemDirectory)[0];
+            // (Mono on Linux has no system directory: the drawing's own root stands for it)
+            char rootDrive = Directory.GetDirectoryRoot(Environment.SystemDirectory.Length > 0 ? Environment.SystemDirectory : filePath)[0];
             if (newDrive != rootDrive)
             { //AcMapAlias.Aliases already exists for mapping drive letter, so need to use this to create a new drive alias
                 Autodesk.Gis.Map.Aliases aliasObject = map.Aliases;

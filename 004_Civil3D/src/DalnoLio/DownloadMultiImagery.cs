@@ -249,7 +249,7 @@ namespace DalnoLio.Map3D
             try
             {
                 // create master image
-                using (MagickImage output = new MagickImage(MagickColor.FromRgb(0,0,0), Xdim, Ydim))
+                using (MagickImage output = new MagickImage(MagickColor.FromRgb(0,0,0), (uint)Xdim, (uint)Ydim))
                 {
                     // set image properties
                     ExifProfile exif = new ExifProfile();
