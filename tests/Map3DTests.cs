@@ -58,9 +58,10 @@ namespace Tests
             Assert.Contains("Parcels is hidden.", output);
             Assert.False(Layer(console, "Parcels").Visible);
 
-            output = Host.Run(null, out console, Load, "DOTLoadMapLayerFromFile", Host.Data("parcels.layer"), "DOTToggleMapLayer", "Parcels", "Off", "DOTToggleMapLayer", "Parcels", "Toggle", "DOTMapHasLayer", "Parcels");
+            output = Host.Run(null, out console, Load, "DOTLoadMapLayerFromFile", Host.Data("parcels.layer"), "DOTToggleMapLayer", "Parcels", "Off", "DOTToggleMapLayer", "Parcels", "Toggle", "DOTMapHasLayer", "Parcels", "DOTRefreshMapLayer", "Parcels");
 
             Assert.True(Layer(console, "Parcels").Visible);
+            Assert.Equal(1, Layer(console, "Parcels").Refreshes);
             Assert.Contains("The map has Parcels.", output);
         }
 
