@@ -247,12 +247,12 @@ namespace DalnoLio.Civil3D
 				//pass
 			}
 
-			Marshal.ReleaseComObject(summarySheet);
-			Marshal.ReleaseComObject(workbook);
+			if (Marshal.IsComObject(summarySheet)) Marshal.ReleaseComObject(summarySheet);
+			if (Marshal.IsComObject(workbook)) Marshal.ReleaseComObject(workbook);
 
 			excelApp.Visible = true;
 			excelApp.DisplayAlerts = true;
-			Marshal.ReleaseComObject(excelApp);
+			if (Marshal.IsComObject(excelApp)) Marshal.ReleaseComObject(excelApp);
 		}
 
 		internal static void ReportLengths(ObjectIdCollection objects, string aliName, int lengthPrecision, int stationPrecision, string filepath, string worksheetName)
@@ -448,7 +448,7 @@ namespace DalnoLio.Civil3D
 						if (MessageBox.Show("Worksheet already exists.\nOverwrite?", "Lengths Report", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)
 						{
 							wb.Close();
-							Marshal.ReleaseComObject(wb);
+							if (Marshal.IsComObject(wb)) Marshal.ReleaseComObject(wb);
 							excelApp.Quit();
 							return;
 						}
@@ -473,8 +473,8 @@ namespace DalnoLio.Civil3D
 					catch (System.Exception e)
 					{
 						MessageBox.Show(e.Message, "Lengths Report", MessageBoxButtons.OK, MessageBoxIcon.Error);
-						Marshal.ReleaseComObject(worksheet);
-						Marshal.ReleaseComObject(wb);
+						if (Marshal.IsComObject(worksheet)) Marshal.ReleaseComObject(worksheet);
+						if (Marshal.IsComObject(wb)) Marshal.ReleaseComObject(wb);
 						excelApp.Quit();
 						return;
 					}
@@ -510,8 +510,8 @@ namespace DalnoLio.Civil3D
 				DataToSort.NumberFormat = @"0+00" + ssAdd;
 				StartStaToSort.NumberFormat = @"0+00" + ssAdd;
 
-				Marshal.ReleaseComObject(DataToSort);
-				Marshal.ReleaseComObject(StartStaToSort);
+				if (Marshal.IsComObject(DataToSort)) Marshal.ReleaseComObject(DataToSort);
+				if (Marshal.IsComObject(StartStaToSort)) Marshal.ReleaseComObject(StartStaToSort);
 
 				Excel.Range dataToSort = worksheet.Range["A3", "G" + Convert.ToString(TotalLength.Count - 1)];
 				Excel.Range firstKeyToSort = dataToSort.Columns[4];
@@ -528,17 +528,17 @@ namespace DalnoLio.Civil3D
 				{
 
 				}
-				Marshal.ReleaseComObject(firstKeyToSort);
-				Marshal.ReleaseComObject(secondKeyToSort);
-				Marshal.ReleaseComObject(dataToSort);
+				if (Marshal.IsComObject(firstKeyToSort)) Marshal.ReleaseComObject(firstKeyToSort);
+				if (Marshal.IsComObject(secondKeyToSort)) Marshal.ReleaseComObject(secondKeyToSort);
+				if (Marshal.IsComObject(dataToSort)) Marshal.ReleaseComObject(dataToSort);
 
-				Marshal.ReleaseComObject(worksheet);
-				Marshal.ReleaseComObject(wb);
+				if (Marshal.IsComObject(worksheet)) Marshal.ReleaseComObject(worksheet);
+				if (Marshal.IsComObject(wb)) Marshal.ReleaseComObject(wb);
 
 				excelApp.Visible = true;
 				excelApp.DisplayAlerts = true;
 
-				Marshal.ReleaseComObject(excelApp);
+				if (Marshal.IsComObject(excelApp)) Marshal.ReleaseComObject(excelApp);
 			}
 		}
 	}

@@ -166,7 +166,7 @@ namespace Autodesk.Civil.DatabaseServices
         public double EndStation { get; set; }
     }
 
-    public partial class Alignment : Entity
+    public partial class Alignment : Feature
     {
         public AlignmentType AlignmentType { get; set; } = AlignmentType.Centerline;
         public bool IsReferenceObject { get; set; }

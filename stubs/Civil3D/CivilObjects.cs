@@ -33,7 +33,7 @@ namespace Autodesk.Civil.DatabaseServices
     {
     }
 
-    public partial class FeatureLine : Entity
+    public partial class FeatureLine : Feature
     {
     }
 

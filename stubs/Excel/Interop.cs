@@ -63,6 +63,7 @@ namespace Microsoft.Office.Interop.Excel
         WorksheetRange Range { get; }
         Range get_Range(object Cell1, object Cell2 = null);
         void Delete();
+        void Activate();
     }
 
     // sht.Range["A1"], sht.Range["A1", "C3"]: the interop's indexed property Worksheet.Range (C# can use indexed
@@ -89,6 +90,17 @@ namespace Microsoft.Office.Interop.Excel
         object AutoFit();
         void Merge(object Across = null);
         object Clear();
+        object RowHeight { get; set; }
+        object WrapText { get; set; }
+        object Name { get; set; }
+        FormatConditions FormatConditions { get; }
+        object AutoFill(Range Destination, XlAutoFillType Type = XlAutoFillType.xlFillDefault);
+        object Sort(object Key1 = null, XlSortOrder Order1 = XlSortOrder.xlAscending, object Key2 = null, object Type = null,
+            XlSortOrder Order2 = XlSortOrder.xlAscending, object Key3 = null, XlSortOrder Order3 = XlSortOrder.xlAscending,
+            XlYesNoGuess Header = XlYesNoGuess.xlNo, object OrderCustom = null, object MatchCase = null,
+            XlSortOrientation Orientation = XlSortOrientation.xlSortRows, XlSortMethod SortMethod = XlSortMethod.xlPinYin,
+            XlSortDataOption DataOption1 = XlSortDataOption.xlSortNormal, XlSortDataOption DataOption2 = XlSortDataOption.xlSortNormal,
+            XlSortDataOption DataOption3 = XlSortDataOption.xlSortNormal);
     }
 
     public enum XlHAlign

@@ -11,7 +11,7 @@ using ClosedXML.Excel;
 
 namespace Microsoft.Office.Interop.Excel
 {
-    internal class WorksheetClass : Worksheet, WorksheetRange
+    internal partial class WorksheetClass : Worksheet, WorksheetRange
     {
         private readonly WorkbookClass workbook;
         internal readonly IXLWorksheet Sheet;
@@ -71,7 +71,7 @@ namespace Microsoft.Office.Interop.Excel
     }
 
     // Public, so that what the dynamic indexer gives can be used dynamically (sht.Cells[1, 1].Value2).
-    public class RangeClass : Range
+    public partial class RangeClass : Range
     {
         internal const int XlError = unchecked((int)0x800A03EC);
         private readonly IXLWorksheet sheet;
@@ -207,7 +207,7 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        private IXLRange Xl()
+        internal IXLRange Xl()
         {
             return sheet.Range(top, left, bottom, right);
         }

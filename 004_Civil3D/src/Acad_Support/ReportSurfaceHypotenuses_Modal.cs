@@ -2,14 +2,12 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using DalnoLio.Data;
 using System.Collections.Generic;
 using DalnoLio.Acad;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.AutoCAD.EditorInput;
-using XYZCoords = DalnoLio.Data.Coords;
 
 namespace DalnoLio.Civil3D
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using DalnoLio.Acad;
-using DalnoLio.Common;
 
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.Colors;
@@ -73,19 +72,19 @@ namespace DalnoLio.Civil3D
             {
                 if (FilePath.Text == "")
                 {
-                    this.FilePath.BackColor = Color.Red;
+                    this.FilePath.BackColor = System.Drawing.Color.Red;
                     missingVals = true;
                 }
                 if (txtBxWS.Text == "")
                 {
-                    this.txtBxWS.BackColor = Color.Red;
+                    this.txtBxWS.BackColor = System.Drawing.Color.Red;
                     missingVals = true;
                 }
             }
 
             if (chkBxLyrFltr.Checked && txtBxLyrFltr.Text == "")
             {
-                this.txtBxLyrFltr.BackColor = Color.Red;
+                this.txtBxLyrFltr.BackColor = System.Drawing.Color.Red;
                 missingVals = true;
             }
 

@@ -5,14 +5,10 @@ using System.Linq;
 using acad = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
-using Autodesk.Aec.DatabaseServices;
-using Autodesk.Aec.ApplicationServices;
 using Autodesk.Civil.DatabaseServices;
 using Autodesk.Civil.ApplicationServices;
 using DalnoLio.Acad;
 using Excel = Microsoft.Office.Interop.Excel;
-using XlDir = Microsoft.Office.Interop.Excel.XlDirection;
-using XlCellProp = Microsoft.Office.Interop.Excel.XlCellPropertyType;
 using Autodesk.AutoCAD.Runtime;
 using System.Runtime.InteropServices;
 
@@ -296,11 +292,11 @@ namespace DalnoLio.Civil3D
             //save file
             try { ob_WorkBook.SaveAs(filePath); } catch { };
 
-            Marshal.ReleaseComObject(ob_WorkSheet);
-            Marshal.ReleaseComObject(ob_WorkBook);
+            if (Marshal.IsComObject(ob_WorkSheet)) Marshal.ReleaseComObject(ob_WorkSheet);
+            if (Marshal.IsComObject(ob_WorkBook)) Marshal.ReleaseComObject(ob_WorkBook);
             _ExcelApp.Visible = true;
             _ExcelApp.DisplayAlerts = true;
-            Marshal.ReleaseComObject(_ExcelApp);
+            if (Marshal.IsComObject(_ExcelApp)) Marshal.ReleaseComObject(_ExcelApp);
         }
 
         internal static void ParcelLegalDesc(ListBox.SelectedObjectCollection parcelNames, string filePath,

@@ -10,6 +10,7 @@ using Autodesk.Civil;
 using Excel = Microsoft.Office.Interop.Excel;
 using Autodesk.AutoCAD.ApplicationServices.Core;
 using OSGeo.MapGuide;
+using SECurve = Autodesk.Civil.DatabaseServices.SuperelevationCurve;
 
 namespace DalnoLio.Civil3D
 {
@@ -236,23 +237,23 @@ namespace DalnoLio.Civil3D
                     XlUtilities.ExcelFitColumns(ws, "A4", "H" + Convert.ToString(dwgsContents.Count));
 
                     // release the objects
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(ws);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(ws)) System.Runtime.InteropServices.Marshal.ReleaseComObject(ws);
                 }
 
                 // delete the original worksheet that comes with the excel file
                 Excel.Worksheet wsDel = wb.Worksheets["Sheet1"];
                 wsDel.Delete();
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(wsDel);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(wsDel)) System.Runtime.InteropServices.Marshal.ReleaseComObject(wsDel);
 
                 // save the wb
                 try { wb.SaveAs(filePath); }
                 catch { }
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(wb);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(wb)) System.Runtime.InteropServices.Marshal.ReleaseComObject(wb);
 
                 // make the excel file visible to the user
                 excel.Visible = true;
                 excel.DisplayAlerts = true;
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(excel);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(excel)) System.Runtime.InteropServices.Marshal.ReleaseComObject(excel);
 
                 // commits the transaction
                 myT.Commit();
@@ -480,7 +481,7 @@ namespace DalnoLio.Civil3D
             Excel.Range headers = ws.Range["A1", letter + "1"];
             headers.RowHeight = 22.5;
             headers.WrapText = true;
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(headers);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(headers)) System.Runtime.InteropServices.Marshal.ReleaseComObject(headers);
 
 
             XlUtilities.ExcelFitColumns(ws, "A1", letter + Convert.ToString(dwgsCount));
@@ -488,11 +489,11 @@ namespace DalnoLio.Civil3D
             // save
             try { wb.SaveAs(fileName); }
             catch { }
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(ws);
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(wb);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(ws)) System.Runtime.InteropServices.Marshal.ReleaseComObject(ws);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(wb)) System.Runtime.InteropServices.Marshal.ReleaseComObject(wb);
             excel.Visible = true;
             excel.DisplayAlerts = true;
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(excel);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(excel)) System.Runtime.InteropServices.Marshal.ReleaseComObject(excel);
         }
     }
 }

@@ -176,7 +176,7 @@ namespace DalnoLio.Civil3D
                 List<string> summary = new List<string>() { "", "", "", "", "TOTAL", "=SUM(F3:F" + Convert.ToString(rows.Count) + ")" };
                 rows.Add(summary);
 
-                Microsoft.Office.Interop.Excel.Application xlApp = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance(System.Runtime.InteropServices.Marshal.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+                Microsoft.Office.Interop.Excel.Application xlApp = new Microsoft.Office.Interop.Excel.Application();
                 xlApp.Visible = false;
                 xlApp.DisplayAlerts = false;
                 Workbook wb;
@@ -217,7 +217,7 @@ namespace DalnoLio.Civil3D
                         if (msg == "No")
                         {
                             wb.Close();
-                            Marshal.ReleaseComObject(wb);
+                            if (Marshal.IsComObject(wb)) Marshal.ReleaseComObject(wb);
                             xlApp.Quit();
                             return;
                         }
@@ -245,8 +245,8 @@ namespace DalnoLio.Civil3D
                     catch (Exception exc)
                     {
                         MessageBox.Show(exc.Message, "Areas Report", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        Marshal.ReleaseComObject(sheet1);
-                        Marshal.ReleaseComObject(wb);
+                        if (Marshal.IsComObject(sheet1)) Marshal.ReleaseComObject(sheet1);
+                        if (Marshal.IsComObject(wb)) Marshal.ReleaseComObject(wb);
                         xlApp.Quit();
                         return;
                     }
@@ -255,18 +255,18 @@ namespace DalnoLio.Civil3D
 
                 XlUtilities.ExcelSetGlobalCellSettings(sheet1, XlHAlign.xlHAlignCenter, XlVAlign.xlVAlignBottom, "Calibri Light", 8);
 
-                XlUtilities.ExcelAddData(sheet1, rows, 1, 1, true, message: "Building Excel Workbook...");
+                XlUtilities.ExcelAddData(sheet1, rows, 1, 1, true, progressMessage: "Building Excel Workbook...");
 
                 XlUtilities.ExcelMergeRange(sheet1, "A1", "F1", XlHAlign.xlHAlignCenter, XlVAlign.xlVAlignBottom);
 
                 XlUtilities.ExcelFitColumns(sheet1, "A2", "F" + Convert.ToString(rows.Count));
 
-                XlUtilities.ExcelUnderlineEveryNRows(sheet1, "A", 7, "F", rows.Count - 1, 5, borderStyle: XlLineStyle.xlContinuous, borderWeight: XlBorderWeight.xlThin);
+                XlUtilities.ExcelUnderlineEveryNRows(sheet1, "A", 7, "F", rows.Count - 1, 5, lineStyle: XlLineStyle.xlContinuous, weight: XlBorderWeight.xlThin);
 
                 XlBordersIndex[] borders = new XlBordersIndex[] { XlBordersIndex.xlEdgeBottom };
-                XlUtilities.ExcelApplyBorderToRange(sheet1, "A" + Convert.ToString(rows.Count - 1), "F" + Convert.ToString(rows.Count - 1), borders, borderWeight: XlBorderWeight.xlMedium);
-                XlUtilities.ExcelApplyBorderToRange(sheet1, "A2", "F2", borders, borderWeight: XlBorderWeight.xlMedium);
-                XlUtilities.ExcelCellFontSettings(sheet1, "A1", "A1", XlHAlign.xlHAlignCenter, XlVAlign.xlVAlignCenter, "Calibri Light", 8, fontDecoration: XlFontDecoration.xlFontBold);
+                XlUtilities.ExcelApplyBorderToRange(sheet1, "A" + Convert.ToString(rows.Count - 1), "F" + Convert.ToString(rows.Count - 1), borders, weight: XlBorderWeight.xlMedium);
+                XlUtilities.ExcelApplyBorderToRange(sheet1, "A2", "F2", borders, weight: XlBorderWeight.xlMedium);
+                XlUtilities.ExcelCellFontSettings(sheet1, "A1", "A1", XlHAlign.xlHAlignCenter, XlVAlign.xlVAlignCenter, "Calibri Light", 8, bold: true);
 
                 Microsoft.Office.Interop.Excel.Range range1 = sheet1.Range["A3", "A" + Convert.ToString(rows.Count - 1)];
                 Microsoft.Office.Interop.Excel.Range range2 = sheet1.Range["C3", "C" + Convert.ToString(rows.Count - 1)];
@@ -274,8 +274,8 @@ namespace DalnoLio.Civil3D
                 if (stationPrecision > 0) formatter = "." + new string('0', stationPrecision);
                 range1.NumberFormat = "0+00" + formatter;
                 range2.NumberFormat = "0+00" + formatter;
-                Marshal.ReleaseComObject(range1);
-                Marshal.ReleaseComObject(range2);
+                if (Marshal.IsComObject(range1)) Marshal.ReleaseComObject(range1);
+                if (Marshal.IsComObject(range2)) Marshal.ReleaseComObject(range2);
 
                 Microsoft.Office.Interop.Excel.Range range = sheet1.Range["A3", "G" + Convert.ToString(rows.Count - 1)];
                 Microsoft.Office.Interop.Excel.Range tool1 = range.Columns[4];
@@ -288,15 +288,15 @@ namespace DalnoLio.Civil3D
                 }
                 catch { }
 
-                Marshal.ReleaseComObject(tool1);
-                Marshal.ReleaseComObject(tool2);
-                Marshal.ReleaseComObject(range);
-                Marshal.ReleaseComObject(sheet1);
-                Marshal.ReleaseComObject(wb);
+                if (Marshal.IsComObject(tool1)) Marshal.ReleaseComObject(tool1);
+                if (Marshal.IsComObject(tool2)) Marshal.ReleaseComObject(tool2);
+                if (Marshal.IsComObject(range)) Marshal.ReleaseComObject(range);
+                if (Marshal.IsComObject(sheet1)) Marshal.ReleaseComObject(sheet1);
+                if (Marshal.IsComObject(wb)) Marshal.ReleaseComObject(wb);
 
                 xlApp.Visible = true;
                 xlApp.DisplayAlerts = true;
-                Marshal.ReleaseComObject(xlApp);
+                if (Marshal.IsComObject(xlApp)) Marshal.ReleaseComObject(xlApp);
             }
         }
 

@@ -213,7 +213,7 @@ namespace Microsoft.Office.Interop.Excel
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
         [DispId(170)]
         [return: MarshalAs(UnmanagedType.IDispatch)]
-        object Item([In][MarshalAs(UnmanagedType.Struct)] object Index);
+        dynamic Item([In][MarshalAs(UnmanagedType.Struct)] object Index);
     }
 
     [ComImport]

@@ -272,7 +272,7 @@ namespace DalnoLio.Civil3D
                 myXlRange.RowHeight = 22.5;
                 myXlRange.WrapText = true;
                 XlUtilities.ExcelFitColumns(xlWorkSheet, "C3", ltr + "4");
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(myXlRange);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(myXlRange)) System.Runtime.InteropServices.Marshal.ReleaseComObject(myXlRange);
                 XlUtilities.ExcelFormatNumbers(xlWorkSheet, "C2", ltr + "2", "0.0000");
                 var ltr1 = XlUtilities.NumberToLetter(reportData[2].Count - 2);
                 XlUtilities.ExcelFormatNumbers(xlWorkSheet, ltr1 + "5", (ltr + Convert.ToString(reportData.Count - 3)), "0.00");
@@ -283,7 +283,7 @@ namespace DalnoLio.Civil3D
                 XlUtilities.ExcelApplyBorderToRange(xlWorkSheet, "A1", ltr + "1", new XlBordersIndex[] { XlBordersIndex.xlEdgeBottom }, XlLineStyle.xlContinuous, XlBorderWeight.xlMedium);
                 XlUtilities.ExcelApplyBorderToRange(xlWorkSheet, "A4", ltr + "4", new XlBordersIndex[] { XlBordersIndex.xlEdgeBottom }, XlLineStyle.xlContinuous, XlBorderWeight.xlMedium);
                 XlUtilities.ExcelApplyBorderToRange(xlWorkSheet, "A" + Convert.ToString(reportData.Count - 4), ltr + Convert.ToString(reportData.Count - 4), new XlBordersIndex[] { XlBordersIndex.xlEdgeBottom }, XlLineStyle.xlContinuous, XlBorderWeight.xlMedium);
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(xlWorkSheet);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(xlWorkSheet)) System.Runtime.InteropServices.Marshal.ReleaseComObject(xlWorkSheet);
 
                 // Save workbook
                 try
@@ -297,7 +297,7 @@ namespace DalnoLio.Civil3D
                 // Show Excel Document
                 xlApp.Visible = true;
                 xlApp.DisplayAlerts = true;
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(xlApp);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(xlApp)) System.Runtime.InteropServices.Marshal.ReleaseComObject(xlApp);
             }
         }
 
@@ -510,7 +510,7 @@ namespace DalnoLio.Civil3D
             myXlRange.RowHeight = 22.5;
             myXlRange.WrapText = true;
             XlUtilities.ExcelFitColumns(xlWorkSheet, "E3", ltr + "4");
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(myXlRange);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(myXlRange)) System.Runtime.InteropServices.Marshal.ReleaseComObject(myXlRange);
             XlUtilities.ExcelFormatNumbers(xlWorkSheet, "E2", ltr + "2", "0.0000");
             var ltr1 = XlUtilities.NumberToLetter(reportData[2].Count - 3);
             var ltr2 = XlUtilities.NumberToLetter(reportData[2].Count - 2);
@@ -523,7 +523,7 @@ namespace DalnoLio.Civil3D
             XlUtilities.ExcelApplyBorderToRange(xlWorkSheet, "A1", ltr + "1", new XlBordersIndex[] { XlBordersIndex.xlEdgeBottom }, XlLineStyle.xlContinuous, XlBorderWeight.xlMedium);
             XlUtilities.ExcelApplyBorderToRange(xlWorkSheet, "A4", ltr + "4", new XlBordersIndex[] { XlBordersIndex.xlEdgeBottom }, XlLineStyle.xlContinuous, XlBorderWeight.xlMedium);
             XlUtilities.ExcelApplyBorderToRange(xlWorkSheet, "A" + Convert.ToString(reportData.Count - 3), ltr3 + Convert.ToString(reportData.Count - 3), new XlBordersIndex[] { XlBordersIndex.xlEdgeBottom }, XlLineStyle.xlContinuous, XlBorderWeight.xlMedium);
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(xlWorkSheet);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(xlWorkSheet)) System.Runtime.InteropServices.Marshal.ReleaseComObject(xlWorkSheet);
 
             // Save workbook
             try
@@ -537,7 +537,7 @@ namespace DalnoLio.Civil3D
             // Show Excel Document
             xlApp.Visible = true;
             xlApp.DisplayAlerts = true;
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(xlApp);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(xlApp)) System.Runtime.InteropServices.Marshal.ReleaseComObject(xlApp);
         }
     }
 

@@ -3,7 +3,6 @@ using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.Civil.ApplicationServices;
 using Autodesk.Civil.DatabaseServices;
-using Autodesk.Gis.Map.Constants;
 using Microsoft.Office.Interop.Excel;
 using System;
 using System.Collections;
@@ -309,7 +308,7 @@ namespace DalnoLio.Civil3D
             row3H.RowHeight = 22.5;
             row3H.WrapText = true;
             XlUtilities.ExcelFitColumns(structFull, "E3", finalCol + "4");
-            Marshal.ReleaseComObject(row3H);
+            if (Marshal.IsComObject(row3H)) Marshal.ReleaseComObject(row3H);
 
             // Number Formatting
             XlUtilities.ExcelFormatNumbers(structFull, "E2", finalCol + "2", "0.0000");
@@ -331,7 +330,7 @@ namespace DalnoLio.Civil3D
             XlUtilities.ExcelApplyBorderToRange(structFull, "A" + Convert.ToString(structureRecordList.Count - 7), finalCol + Convert.ToString(structureRecordList.Count - 7), new[] { XlBordersIndex.xlEdgeBottom }, XlLineStyle.xlContinuous, XlBorderWeight.xlMedium);
 
             // Finish
-            Marshal.ReleaseComObject(structFull);
+            if (Marshal.IsComObject(structFull)) Marshal.ReleaseComObject(structFull);
             try
             {
                 workbook.SaveAs(filePath);
@@ -342,7 +341,7 @@ namespace DalnoLio.Civil3D
             }
             xlApp.Visible = true;
             xlApp.DisplayAlerts = true;
-            Marshal.ReleaseComObject(xlApp);
+            if (Marshal.IsComObject(xlApp)) Marshal.ReleaseComObject(xlApp);
         }
 
         internal static void ReportSlopeStake(string filePath, ObjectId slgId, ObjectId slStartId, ObjectId slEndId, ObjectId surfId, bool weed, double tol=0.00)
@@ -548,11 +547,11 @@ namespace DalnoLio.Civil3D
             }
 
             // Clean up
-            Marshal.ReleaseComObject(ws);
-            Marshal.ReleaseComObject(workbook);
+            if (Marshal.IsComObject(ws)) Marshal.ReleaseComObject(ws);
+            if (Marshal.IsComObject(workbook)) Marshal.ReleaseComObject(workbook);
             xlApp.Visible = true;
             xlApp.DisplayAlerts = true;
-            Marshal.ReleaseComObject(xlApp);
+            if (Marshal.IsComObject(xlApp)) Marshal.ReleaseComObject(xlApp);
         }
     }
 }

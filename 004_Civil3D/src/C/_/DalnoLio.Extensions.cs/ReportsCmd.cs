@@ -4,7 +4,6 @@ using System.IO;
 using System.Windows.Forms;
 using DalnoLio.Civil3D;
 using DalnoLio.Acad;
-using DalnoLio.EXTLOFFICE;
 
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
@@ -214,12 +213,12 @@ namespace DalnoLio.Civil3D
             }
 
             XlUtilities.ExcelFitColumns(sheet, "A5", "G" + endRows);
-            Marshal.ReleaseComObject(sheet);
-            Marshal.ReleaseComObject(workbook);
+            if (Marshal.IsComObject(sheet)) Marshal.ReleaseComObject(sheet);
+            if (Marshal.IsComObject(workbook)) Marshal.ReleaseComObject(workbook);
 
             excelApp.Visible = true;
             excelApp.DisplayAlerts = true;
-            Marshal.ReleaseComObject(excelApp);
+            if (Marshal.IsComObject(excelApp)) Marshal.ReleaseComObject(excelApp);
         }
 
         //REPORT - FEATURE LINE STATION/OFFSET
@@ -344,12 +343,12 @@ namespace DalnoLio.Civil3D
             }
 
             XlUtilities.ExcelFitColumns(sheet, "A7", "F" + endRows);
-            Marshal.ReleaseComObject(sheet);
-            Marshal.ReleaseComObject(workbook);
+            if (Marshal.IsComObject(sheet)) Marshal.ReleaseComObject(sheet);
+            if (Marshal.IsComObject(workbook)) Marshal.ReleaseComObject(workbook);
 
             excelApp.Visible = true;
             excelApp.DisplayAlerts = true;
-            Marshal.ReleaseComObject(excelApp);
+            if (Marshal.IsComObject(excelApp)) Marshal.ReleaseComObject(excelApp);
         }
 
         //REPORT - PARCEL LEGAL DESCRIPTION

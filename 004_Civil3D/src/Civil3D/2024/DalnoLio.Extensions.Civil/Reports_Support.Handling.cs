@@ -223,12 +223,12 @@ namespace DalnoLio.Civil3D
             {
             }
             
-            Marshal.ReleaseComObject(sheet);
-            Marshal.ReleaseComObject(wb);
+            if (Marshal.IsComObject(sheet)) Marshal.ReleaseComObject(sheet);
+            if (Marshal.IsComObject(wb)) Marshal.ReleaseComObject(wb);
 
             excel.Visible = true;
             excel.DisplayAlerts = true;
-            Marshal.ReleaseComObject(excel);
+            if (Marshal.IsComObject(excel)) Marshal.ReleaseComObject(excel);
         }
 
         internal static void ReportPointstoSurfaceCompare(string templatePath, string surfaceName, string saveFile, string pointGroupName = "", string pointFileName = "")
@@ -394,7 +394,7 @@ namespace DalnoLio.Civil3D
             row -= 1;
             var start = dataWS.Range["G14", "G14"];
             start.AutoFill(dataWS.Range["G14", "G" + row.ToString()], Microsoft.Office.Interop.Excel.XlAutoFillType.xlFillDefault);
-            Marshal.ReleaseComObject(start);
+            if (Marshal.IsComObject(start)) Marshal.ReleaseComObject(start);
             var rngZAdj = dataWS.Range["I14", "I14"];
             var rngZAdj2 = dataWS.Range["I14", "I" + row.ToString()];
             rngZAdj.AutoFill(rngZAdj2, Microsoft.Office.Interop.Excel.XlAutoFillType.xlFillDefault);
@@ -403,31 +403,31 @@ namespace DalnoLio.Civil3D
             var rngZD = dataWS.Range["K14", "K" + row.ToString()];
             start2.AutoFill(rngZD, Microsoft.Office.Interop.Excel.XlAutoFillType.xlFillDefault);
             rngZD.Name = "HardDiff";
-            Marshal.ReleaseComObject(start2);
-            Marshal.ReleaseComObject(rngZD);
+            if (Marshal.IsComObject(start2)) Marshal.ReleaseComObject(start2);
+            if (Marshal.IsComObject(rngZD)) Marshal.ReleaseComObject(rngZD);
             var start3 = dataWS.Range["L14", "L14"];
             var rngSD = dataWS.Range["L14", "L" + row.ToString()];
             start3.AutoFill(rngSD, Microsoft.Office.Interop.Excel.XlAutoFillType.xlFillDefault);
             rngSD.Name = "SoftDiff";
-            Marshal.ReleaseComObject(start3);
-            Marshal.ReleaseComObject(rngSD);
+            if (Marshal.IsComObject(start3)) Marshal.ReleaseComObject(start3);
+            if (Marshal.IsComObject(rngSD)) Marshal.ReleaseComObject(rngSD);
 
             var rngCompp = dataWS.Range["A14", "A" + row.ToString()];
             rngCompp.Name = "Point";
-            Marshal.ReleaseComObject(rngCompp);
+            if (Marshal.IsComObject(rngCompp)) Marshal.ReleaseComObject(rngCompp);
             var rngComcy = dataWS.Range["C14", "C" + row.ToString()];
             rngComcy.Name = "X";
-            Marshal.ReleaseComObject(rngComcy);
+            if (Marshal.IsComObject(rngComcy)) Marshal.ReleaseComObject(rngComcy);
             var rngComny = dataWS.Range["D14", "D" + row.ToString()];
             rngComny.Name = "Y";
-            Marshal.ReleaseComObject(rngComny);
+            if (Marshal.IsComObject(rngComny)) Marshal.ReleaseComObject(rngComny);
 
             var formatting = rngZAdj.FormatConditions;
             formatting.Item(1).ModifyAppliesToRange(rngZAdj2);
 
-            Marshal.ReleaseComObject(formatting);
-            Marshal.ReleaseComObject(rngZAdj2);
-            Marshal.ReleaseComObject(rngZAdj);
+            if (Marshal.IsComObject(formatting)) Marshal.ReleaseComObject(formatting);
+            if (Marshal.IsComObject(rngZAdj2)) Marshal.ReleaseComObject(rngZAdj2);
+            if (Marshal.IsComObject(rngZAdj)) Marshal.ReleaseComObject(rngZAdj);
 
             prog.Stop();
 
@@ -435,7 +435,7 @@ namespace DalnoLio.Civil3D
 
             Range fit = dataWS.Columns["M:Q", Type.Missing];
             fit.AutoFit();
-            Marshal.ReleaseComObject(fit);
+            if (Marshal.IsComObject(fit)) Marshal.ReleaseComObject(fit);
 
             resultsWS.Cells[3, 1] = "CREATED BY:  " + Environment.UserName;
             resultsWS.Cells[4, 1] = "CREATED ON:  " + DateTime.Today.ToString("d");
@@ -444,12 +444,12 @@ namespace DalnoLio.Civil3D
 
             wb.Save();
 
-            Marshal.ReleaseComObject(resultsWS);
-            Marshal.ReleaseComObject(dataWS);
-            Marshal.ReleaseComObject(wb);
+            if (Marshal.IsComObject(resultsWS)) Marshal.ReleaseComObject(resultsWS);
+            if (Marshal.IsComObject(dataWS)) Marshal.ReleaseComObject(dataWS);
+            if (Marshal.IsComObject(wb)) Marshal.ReleaseComObject(wb);
             excel.Visible = true;
             excel.DisplayAlerts = true;
-            Marshal.ReleaseComObject(excel);
+            if (Marshal.IsComObject(excel)) Marshal.ReleaseComObject(excel);
         }
     }
 }

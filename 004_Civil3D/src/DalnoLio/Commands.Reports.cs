@@ -1,0 +1,64 @@
+using Autodesk.AutoCAD.Runtime;
+using DalnoLio.Civil3D;
+
+namespace DalnoLio
+{
+    // area M: reports
+    public partial class Commands
+    {
+        [CommandMethod("DalnoLio", "DOTReportAreas", CommandFlags.Modal)]
+        public void ReportAreas()
+        {
+            Run("DOTReportAreas", () => Reports.Areas("DOTReportAreas"));
+        }
+
+        [CommandMethod("DalnoLio", "DOTReportLengths", CommandFlags.Modal)]
+        public void ReportLengths()
+        {
+            Run("DOTReportLengths", () => Reports.Lengths("DOTReportLengths"));
+        }
+
+        [CommandMethod("DalnoLio", "DOTReportCDPIntegrity", CommandFlags.Modal)]
+        public void ReportCDPIntegrity()
+        {
+            Run("DOTReportCDPIntegrity", () =>
+            {
+                bool[] answers = AskYesNo("\nCheck every .zip of a folder?");
+                if (answers != null)
+                {
+                    Reports.CDPIntegrity("DOTReportCDPIntegrity", answers[0]);
+                }
+            });
+        }
+
+        [CommandMethod("DalnoLio", "DOTReportFeatureLineDescriptions", CommandFlags.Modal)]
+        public void ReportFeatureLineDescriptions()
+        {
+            Run("DOTReportFeatureLineDescriptions", Reports.FeatureLineDescriptions);
+        }
+
+        [CommandMethod("DalnoLio", "DOTReportFeatureLineStationOffsets", CommandFlags.Modal)]
+        public void ReportFeatureLineStationOffsets()
+        {
+            Run("DOTReportFeatureLineStationOffsets", Reports.FeatureLineStationOffsets);
+        }
+
+        [CommandMethod("DalnoLio", "DOTReportSlopeStakes", CommandFlags.Modal)]
+        public void ReportSlopeStakes()
+        {
+            Run("DOTReportSlopeStakes", () => Reports.SlopeStakes("DOTReportSlopeStakes"));
+        }
+
+        [CommandMethod("DalnoLio", "DOTReportStationOffsetElevation", CommandFlags.Modal)]
+        public void ReportStationOffsetElevation()
+        {
+            Run("DOTReportStationOffsetElevation", () => Reports.StationOffsetElevation("DOTReportStationOffsetElevation"));
+        }
+
+        [CommandMethod("DalnoLio", "DOTReportStyles", CommandFlags.Modal)]
+        public void ReportStyles()
+        {
+            Run("DOTReportStyles", Reports.StylesReport);
+        }
+    }
+}

@@ -1,0 +1,92 @@
+using System;
+using System.IO;
+using System.Linq;
+using AcCoreConsole;
+using ClosedXML.Excel;
+using Xunit;
+
+namespace Tests
+{
+    // part 004's reports (area M) on data/reports.dwg: alignment CL along y=0, surface EG, sample lines, feature lines FL and FL2,
+    // two area polylines, styles Basic (used by CL) and Unused; each test works on a copy in a folder of its own
+    public class ReportTests
+    {
+        private static string Load => "NETLOAD \"" + Path.Combine(Host.Bin, "DalnoLio.dll") + "\"";
+
+        // runs the script on a copy of the drawing; the workbooks Excel is left showing are written into the folder
+        private static string Run(string folder, out HostConsole console, params string[] script)
+        {
+            string drawing = Path.Combine(folder, "reports.dwg");
+            File.Copy(Host.Data("reports.dwg"), drawing, true);
+            Environment.SetEnvironmentVariable("EXCEL_STANDIN_OUTPUT", folder);
+            try
+            {
+                return Host.Run(drawing, out console, new[] { Load }.Concat(script).ToArray());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("EXCEL_STANDIN_OUTPUT", null);
+            }
+        }
+
+        // the sheet's used rows, each as its cells' text from column A to the last one used
+        private static string[][] Rows(string workbook, int sheet = 1)
+        {
+            using (XLWorkbook book = new XLWorkbook(workbook))
+            {
+                IXLWorksheet ws = book.Worksheet(sheet);
+                int last = ws.LastColumnUsed().ColumnNumber();
+                return ws.Rows(1, ws.LastRowUsed().RowNumber()).Select(r => Enumerable.Range(1, last).Select(c => r.Cell(c).GetString()).ToArray()).ToArray();
+            }
+        }
+
+        private static string[] Trimmed(string[] row) => Enumerable.Reverse(Enumerable.Reverse(row).SkipWhile(c => c == "")).ToArray();
+
+        [Fact]
+        public void StylesReportListsEachStyleWithWhoMadeItAndWhetherTheDrawingUsesIt()
+        {
+            string folder = Host.TempFolder();
+            Run(folder, out HostConsole console, "DOTReportStyles");
+
+            string[] lines = File.ReadAllLines(Path.Combine(folder, "reports.dwg_StyleReport.csv"));
+            Assert.Equal(new[]
+            {
+                "StyleType,Name,CreatedBy,DateCreated,ModifiedBy,DateModified,IsUsed",
+                "AlignmentStyle,Basic,Designer,2024-03-01 08:00,Checker,2024-04-02 09:30,True",
+                "AlignmentStyle,Unused,Designer,2024-03-01 08:00,Designer,2024-03-01 08:00,False"
+            }, lines);
+        }
+
+        [Fact]
+        public void FeatureLineDescriptionsGiveEachCourseItsDistanceAndBearing()
+        {
+            string folder = Host.TempFolder();
+            Run(folder, out HostConsole console, "DOTReportFeatureLineDescriptions", "50", "No");
+
+            string[][] rows = Rows(Directory.GetFiles(folder, "Book*.xlsx").Single()).Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "FL(50):" }, rows[4]);
+            // the elevation point left out: east 100 ft, then north 100 ft
+            Assert.Equal(new[] { "", "N", "20.00", "E", "0.00", "Z", "100.00" }, rows[5]);
+            Assert.Equal(new[] { "", "2D DISTANCE", "100.00'", "BEARING", "N90° 00' 00\"E" }, rows[6]);
+            Assert.Equal(new[] { "", "2D DISTANCE", "100.00'", "BEARING", "N00° 00' 00\"E" }, rows[8]);
+            Assert.Equal(new[] { "", "N", "120.00", "E", "100.00", "Z", "103.00" }, rows[9]);
+            Assert.Equal(10, rows.Length);
+        }
+
+        [Fact]
+        public void FeatureLineStationOffsetsSayWhenAPointIsOffTheAlignment()
+        {
+            string folder = Host.TempFolder();
+            Run(folder, out HostConsole console, "DOTReportFeatureLineStationOffsets", "20", "50 51", "Yes");
+
+            string[][] rows = Rows(Directory.GetFiles(folder, "Book*.xlsx").Single()).Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "ALIGNMENT: CL" }, rows[4]);
+            Assert.Equal(new[] { "FL(50):", "STATION", "OFFSET", "NORTHING", "EASTING", "ELEVATION" }, rows[6]);
+            // left of the alignment is a negative offset; the elevation point is in
+            Assert.Equal(new[] { "", "0+50.00", "-20.00", "20.00", "50.00", "100.50" }, rows[8]);
+            Assert.Equal(new[] { "", "1+00.00", "-120.00", "120.00", "100.00", "103.00" }, rows[10]);
+            Assert.Equal(new[] { "", "9+50.00", "10.00", "-10.00", "950.00", "99.00" }, rows[13]);
+            Assert.Equal(new[] { "", "OUT OF RANGE", "", "-10.00", "1100.00", "99.00" }, rows[14]);
+        }
+    }
+}
