@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using DalnoLio.Civil3D;
 using AcCoreConsole;
 using ClosedXML.Excel;
 using Xunit;
@@ -30,11 +32,11 @@ namespace Tests
         }
 
         // the sheet's used rows, each as its cells' text from column A to the last one used
-        private static string[][] Rows(string workbook, int sheet = 1)
+        private static string[][] Rows(string workbook, string sheet = null)
         {
             using (XLWorkbook book = new XLWorkbook(workbook))
             {
-                IXLWorksheet ws = book.Worksheet(sheet);
+                IXLWorksheet ws = sheet == null ? book.Worksheet(1) : book.Worksheet(sheet);
                 int last = ws.LastColumnUsed().ColumnNumber();
                 return ws.Rows(1, ws.LastRowUsed().RowNumber()).Select(r => Enumerable.Range(1, last).Select(c => r.Cell(c).GetString()).ToArray()).ToArray();
             }
@@ -87,6 +89,53 @@ namespace Tests
             Assert.Equal(new[] { "", "1+00.00", "-120.00", "120.00", "100.00", "103.00" }, rows[10]);
             Assert.Equal(new[] { "", "9+50.00", "10.00", "-10.00", "950.00", "99.00" }, rows[13]);
             Assert.Equal(new[] { "", "OUT OF RANGE", "", "-10.00", "1100.00", "99.00" }, rows[14]);
+        }
+    
+        // the dialog's objects (picked at its prompt), alignment CL, the workbook and its sheet, then Create
+        private static void AnswerAlignmentReport<T>(string workbook, string worksheet, Action<T> alsoSet = null) where T : Form
+        {
+            Dialogs.WhenShown<T>(dialog =>
+            {
+                Dialogs.Control<Button>(dialog, "btnSelObjs").PerformClick();
+                Dialogs.Control<ComboBox>(dialog, "alignmentsCB").SelectedItem = "CL";
+                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
+                Dialogs.Control<TextBox>(dialog, "txtBxWS").Text = worksheet;
+                alsoSet?.Invoke(dialog);
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+        }
+
+        [Fact]
+        public void AreasReportSortsTheAreasByStationWithTheirSideAndTotal()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "areas.xlsx");
+            AnswerAlignmentReport<ReportAreasModalDialog>(workbook, "Areas");
+            Run(folder, out HostConsole console, "DOTReportAreas", "60 61");
+
+            string[][] rows = Rows(workbook, "Areas").Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "2D AREAS" }, rows[0]);
+            // drawn first, the polyline left of 1+00 to 2+00 sorts after the one right of 0+20 to 0+50
+            // square yards, no decimals
+            Assert.Equal(new[] { "020", "-", "050", "RT", "CL", "100", "C-AREA" }, rows[2]);
+            Assert.Equal(new[] { "100", "-", "200", "LT", "CL", "556", "C-AREA" }, rows[3]);
+            Assert.Equal(new[] { "", "", "", "", "TOTAL", "=SUM(F3:F4)" }, rows[4]);
+        }
+
+        [Fact]
+        public void LengthsReportGivesAFeatureLineItsLengthIn3D()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "lengths.xlsx");
+            AnswerAlignmentReport<ReportLengthsModalDialog>(workbook, "Lengths", dialog => Dialogs.Control<NumericUpDown>(dialog, "lenPrec").Value = 3);
+            Run(folder, out HostConsole console, "DOTReportLengths", "50 61");
+
+            string[][] rows = Rows(workbook, "Lengths").Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "3D LENGTHS" }, rows[0]);
+            // FL: 100 ft east rising 1 ft, then 100 ft north rising 2 ft; the closed polyline: 120 ft around 0+20 to 0+50
+            Assert.Equal(new[] { "000", "-", "100", "LT", "CL", (Math.Sqrt(10001) + Math.Sqrt(10004)).ToString("F3"), "0" }, rows[2]);
+            Assert.Equal(new[] { "020", "-", "050", "RT", "CL", "120.000", "C-AREA" }, rows[3]);
         }
     }
 }

@@ -1,5 +1,8 @@
 // Stand-in for what the report jobs call on Excel ranges and sheets: sort, fill down, range names, row height, wrap,
 // the conditional formats a template holds, the active sheet.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using ClosedXML.Excel;
 
@@ -90,7 +93,8 @@ namespace Microsoft.Office.Interop.Excel
             return true;
         }
 
-        // the range's rows sorted by up to three key columns (the header row kept when there is one)
+        // the range's rows sorted by up to three key columns (the header row kept when there is one), as Excel sorts: numbers
+        // (and text Excel would have taken as one) before text, blanks last
         public object Sort(object Key1 = null, XlSortOrder Order1 = XlSortOrder.xlAscending, object Key2 = null, object Type = null,
             XlSortOrder Order2 = XlSortOrder.xlAscending, object Key3 = null, XlSortOrder Order3 = XlSortOrder.xlAscending,
             XlYesNoGuess Header = XlYesNoGuess.xlNo, object OrderCustom = null, object MatchCase = null,
@@ -98,17 +102,45 @@ namespace Microsoft.Office.Interop.Excel
             XlSortDataOption DataOption1 = XlSortDataOption.xlSortNormal, XlSortDataOption DataOption2 = XlSortDataOption.xlSortNormal,
             XlSortDataOption DataOption3 = XlSortDataOption.xlSortNormal)
         {
-            IXLRange range = Header == XlYesNoGuess.xlYes ? sheet.Range(top + 1, left, bottom, right) : Xl();
+            int first = Header == XlYesNoGuess.xlYes ? top + 1 : top;
+            List<XLCellValue[]> rows = Enumerable.Range(first, bottom - first + 1)
+                .Select(r => Enumerable.Range(left, right - left + 1).Select(c => sheet.Cell(r, c).Value).ToArray()).ToList();
+            IOrderedEnumerable<XLCellValue[]> sorted = rows.OrderBy(r => 0);
             foreach ((object key, XlSortOrder order) in new[] { (Key1, Order1), (Key2, Order2), (Key3, Order3) })
             {
                 if (key is RangeClass column)
                 {
-                    range.SortColumns.Add(column.left - left + 1, order == XlSortOrder.xlAscending ? XLSortOrder.Ascending : XLSortOrder.Descending);
+                    int index = column.left - left;
+                    sorted = order == XlSortOrder.xlAscending ? sorted.ThenBy(r => SortKey(r[index]), SortKeys) : sorted.ThenByDescending(r => SortKey(r[index]), SortKeys);
                 }
             }
-            range.Sort();
+            List<XLCellValue[]> result = sorted.ToList();
+            for (int r = 0; r < result.Count; r++)
+            {
+                for (int c = 0; c < result[r].Length; c++)
+                {
+                    sheet.Cell(first + r, left + c).Value = result[r][c];
+                }
+            }
             return true;
         }
+
+        private static (int, double, string) SortKey(XLCellValue value)
+        {
+            if (value.IsBlank)
+            {
+                return (2, 0, "");
+            }
+            if (value.IsUnifiedNumber)
+            {
+                return (0, value.GetUnifiedNumber(), "");
+            }
+            string text = value.ToString();
+            return double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out double number) ? (0, number, "") : (1, 0, text);
+        }
+
+        private static readonly IComparer<(int, double, string)> SortKeys = Comparer<(int, double, string)>.Create((a, b) =>
+            a.Item1 != b.Item1 ? a.Item1.CompareTo(b.Item1) : a.Item2 != b.Item2 ? a.Item2.CompareTo(b.Item2) : string.Compare(a.Item3, b.Item3, StringComparison.OrdinalIgnoreCase));
     }
 
     internal class FormatConditionsClass : FormatConditions
