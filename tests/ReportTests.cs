@@ -137,5 +137,72 @@ namespace Tests
             Assert.Equal(new[] { "000", "-", "100", "LT", "CL", (Math.Sqrt(10001) + Math.Sqrt(10004)).ToString("F3"), "0" }, rows[2]);
             Assert.Equal(new[] { "020", "-", "050", "RT", "CL", "120.000", "C-AREA" }, rows[3]);
         }
+    
+        [Fact]
+        public void StationOffsetElevationReadsTheSurfaceAtTheOffsetsGivenAndWhereObjectsCross()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "soe.xlsx");
+            Dialogs.WhenShown<ReportSOEModalDialog>(dialog =>
+            {
+                Dialogs.Control<TextBox>(dialog, "txtBxStationStart").Text = "1+00.00";
+                Dialogs.Control<TextBox>(dialog, "txtBxStationEnd").Text = "2+00.00";
+                Dialogs.Control<NumericUpDown>(dialog, "staInc").Value = 50;
+                Dialogs.Control<ListBox>(dialog, "lstBxSurfs").SelectedItem = "EG";
+                Dialogs.Control<CheckBox>(dialog, "chkOsVals").Checked = true;
+                Dialogs.Control<TextBox>(dialog, "txtBxOsVals").Text = "-50, 0, 25";
+                Dialogs.Control<CheckBox>(dialog, "chkBxEnts").Checked = true;
+                Dialogs.Control<Button>(dialog, "btnSelEnts").PerformClick();
+                Dialogs.Control<TextBox>(dialog, "txtBxFilePath").Text = workbook;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            Run(folder, out HostConsole console, "DOTReportStationOffsetElevation", "60");
+
+            string[][] rows = Rows(workbook).Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "START STATION: 1+00.00" }, rows[5]);
+            Assert.Equal(new[] { "END STATION: 2+00.00" }, rows[6]);
+            // the crowned surface falls 2 ft in 100 ft each side; the polyline left of 1+00 to 2+00 is crossed at 10 and 60 left
+            string[][] table = rows.SkipWhile(r => r.FirstOrDefault() != "STATION").ToArray();
+            Assert.Equal(new[] { "STATION", "OFFSET", "ELEVATION" }, table[0]);
+            Assert.Equal(new[] { "1+00.00", "-60.00", "98.80" }, table[1]);
+            Assert.Equal(new[] { "1+00.00", "-50.00", "99.00" }, table[2]);
+            Assert.Equal(new[] { "1+00.00", "-10.00", "99.80" }, table[3]);
+            Assert.Equal(new[] { "1+00.00", "0.00", "100.00" }, table[4]);
+            Assert.Equal(new[] { "1+00.00", "25.00", "99.50" }, table[5]);
+            Assert.Equal(new[] { "1+50.00", "-60.00", "98.80" }, table[6]);
+            Assert.Equal(new[] { "2+00.00", "25.00", "99.50" }, table[15]);
+            Assert.Equal(16, table.Length);
+        }
+    
+        // the sample lines 41 to 42 of EG, collinear section points weeded out or not
+        private static string[][] SlopeStakes(bool weed)
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "stakes.xlsx");
+            Dialogs.WhenShown<ReportSlopeStakeModalDialog>(dialog =>
+            {
+                Dialogs.Control<Button>(dialog, "btnStartSampleLine").PerformClick();
+                Dialogs.Control<Button>(dialog, "btnEndSampleLine").PerformClick();
+                Dialogs.Control<CheckBox>(dialog, "chkBxWeed").Checked = weed;
+                Dialogs.Control<TextBox>(dialog, "txtBxWeed").Text = "0.001";
+                Dialogs.Control<TextBox>(dialog, "txtBxFilePath").Text = workbook;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            Run(folder, out HostConsole console, "DOTReportSlopeStakes", "41", "42");
+            return Rows(workbook).Select(Trimmed).SkipWhile(r => r.FirstOrDefault() != "STATION").Skip(1).Where(r => r.Length > 0).ToArray();
+        }
+
+        [Fact]
+        public void SlopeStakesGiveTheSectionPointsAndSlopesLeavingOutCollinearOnesWhenAsked()
+        {
+            // the section crosses a triangle edge of the crowned surface 10 ft right at 1+00: a point on the same slope
+            Assert.Contains(new[] { "", "10", "99.8" }, SlopeStakes(false));
+
+            string[][] rows = SlopeStakes(true);
+            string[][] section = { new[] { "", "", "", "", "", "", "0.02" }, new[] { "", "0", "100" }, new[] { "", "", "", "", "", "", "-0.02" }, new[] { "", "50", "99" } };
+            Assert.Equal(new[] { new[] { "1+00.00", "-50", "99" } }.Concat(section).Concat(new[] { new[] { "2+00.00", "-50", "99" } }).Concat(section), rows);
+        }
     }
 }

@@ -65,12 +65,13 @@ namespace Autodesk.AutoCAD.DatabaseServices
         // the curve flattened onto the XY plane
         public Curve GetOrthoProjectedCurve(Plane planeToProjectOn) => new Polyline(PathPoints().Select(p => new Point3d(p.X, p.Y, 0)));
 
-        // the points where the curve crosses the argument (the argument's ends extended when asked)
+        // the points where the curve crosses the argument (the ends extended as asked)
         public void IntersectWith(Entity entityPointer, Intersect intersectType, Point3dCollection points, IntPtr thisGraphicSystemMarker, IntPtr otherGraphicSystemMarker)
         {
             List<Point3d> mine = PathPoints();
             List<Point3d> other = ((Curve)entityPointer).PathPoints();
             bool extendOther = intersectType == Intersect.ExtendArgument || intersectType == Intersect.ExtendBoth;
+            bool extendThis = intersectType == Intersect.ExtendThis || intersectType == Intersect.ExtendBoth;
             for (int i = 0; i < mine.Count - 1; i++)
             {
                 for (int j = 0; j < other.Count - 1; j++)
@@ -85,7 +86,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                     Vector3d w = other[j] - mine[i];
                     double t = (w.X * d2.Y - w.Y * d2.X) / cross;
                     double u = (w.X * d1.Y - w.Y * d1.X) / cross;
-                    if (t >= -1e-9 && t <= 1 + 1e-9 && (extendOther || (u >= -1e-9 && u <= 1 + 1e-9)))
+                    if ((extendThis || (t >= -1e-9 && t <= 1 + 1e-9)) && (extendOther || (u >= -1e-9 && u <= 1 + 1e-9)))
                     {
                         Point3d hit = mine[i] + d1 * t;
                         if (!points.Any(p => p.DistanceTo(hit) < 1e-6))
