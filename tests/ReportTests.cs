@@ -204,5 +204,34 @@ namespace Tests
             string[][] section = { new[] { "", "", "", "", "", "", "0.02" }, new[] { "", "0", "100" }, new[] { "", "", "", "", "", "", "-0.02" }, new[] { "", "50", "99" } };
             Assert.Equal(new[] { new[] { "1+00.00", "-50", "99" } }.Concat(section).Concat(new[] { new[] { "2+00.00", "-50", "99" } }).Concat(section), rows);
         }
+    
+        [Fact]
+        public void CDPIntegrityPassesOnlyPlain2010DrawingsAndSingleSurfaceFootLandXML()
+        {
+            string folder = Host.TempFolder();
+            string package = Path.Combine(folder, "cdp.zip");
+            string workbook = Path.Combine(folder, "cdp-check.xlsx");
+            System.IO.Compression.ZipFile.CreateFromDirectory(Host.Data("cdp"), package);
+            Dialogs.WhenShown<ReportCDPIntegrityModalDialog>(dialog =>
+            {
+                Dialogs.Control<TextBox>(dialog, "txtBxTrgt").Text = package;
+                Dialogs.Control<TextBox>(dialog, "txtBxSave").Text = workbook;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            Run(folder, out HostConsole console, "DOTReportCDPIntegrity", "No");
+
+            string[][] rows = Rows(workbook).Select(Trimmed).ToArray();
+            // the files as they stand in the package's folder, unpacked where its name says
+            Assert.Equal(new[] { "METADATA:", "cdp/CDP-meta.docx" }, rows[0]);
+            Assert.Equal(new[] { "DT1773:", "NOT PRESENT" }, rows[1]);
+            string[] Row(string file) => rows.Single(r => r.Length > 1 && r[1] == "cdp/" + file).Skip(2).ToArray();
+            Assert.Equal(new[] { "PASS" }, Row("Plan.dwg"));
+            Assert.Equal(new[] { "FAIL", "Contains XRefs.", "Database contains Civil 3D objects.Export to AutoCAD required." }, Row("Civil.dwg"));
+            Assert.Equal(new[] { "FAIL", "DWG not version 2010. Export to AutoCAD 2010 DWG." }, Row("Old.dwg"));
+            Assert.Equal(new[] { "PASS" }, Row("EG.xml"));
+            Assert.Equal(new[] { "FAIL", "Units are not US Survey Foot.", "Contains breakline data." }, Row("Design.xml"));
+            Assert.Equal(new[] { "FAIL", "Extraneous file." }, Row("Plan.bak"));
+        }
     }
 }

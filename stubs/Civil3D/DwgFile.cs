@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
@@ -35,7 +36,13 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         internal static void Read(Database database, string path)
         {
-            foreach (XElement element in XDocument.Load(path).Root.Elements())
+            // a drawing may start with its version line (AC1024: AutoCAD 2010), as a .dwg file starts with its version
+            string text = File.ReadAllText(path);
+            if (text.StartsWith("AC", StringComparison.Ordinal))
+            {
+                text = text.Substring(text.IndexOf('\n') + 1);
+            }
+            foreach (XElement element in XDocument.Parse(text).Root.Elements())
             {
                 DBObject obj = (DBObject)ReadItem(database, element);
                 database.Add(obj, database.IdOf(ParseHandle((string)element.Attribute("Owner"))), ParseHandle((string)element.Attribute("Handle")));
