@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
@@ -31,6 +32,15 @@ namespace DalnoLio
                 return "";
             }
             return Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), value);
+        }
+
+        // a setting holding a list of paths separated by ';'
+        internal static List<string> SettingList(string name)
+        {
+            string value;
+            Settings.TryGetValue(name, out value);
+            return (value ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(path => Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), path.Trim())).ToList();
         }
 
         public void Initialize()
