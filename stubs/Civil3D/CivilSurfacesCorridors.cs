@@ -50,7 +50,18 @@ namespace Autodesk.Civil.DatabaseServices
     public partial class Corridor : Entity
     {
         public bool IsOutOfDate { get; set; }
-        public CorridorSurfaceCollection CorridorSurfaces { get; set; } = new CorridorSurfaceCollection();
+        private CorridorSurfaceCollection corridorSurfaces = new CorridorSurfaceCollection();
+
+        // the collection knows its corridor (it makes the surfaces' objects in the corridor's drawing)
+        public CorridorSurfaceCollection CorridorSurfaces
+        {
+            get
+            {
+                corridorSurfaces.Corridor = this;
+                return corridorSurfaces;
+            }
+            set => corridorSurfaces = value;
+        }
 
         public void Rebuild()
         {

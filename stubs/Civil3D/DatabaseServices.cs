@@ -151,8 +151,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
             EndPoint = pointer2;
         }
 
-        public Point3d StartPoint { get; set; }
-        public Point3d EndPoint { get; set; }
+        public override Point3d StartPoint { get; set; }
+        public override Point3d EndPoint { get; set; }
 
         public override Extents3d? Bounds => new Extents3d(
             new Point3d(Math.Min(StartPoint.X, EndPoint.X), Math.Min(StartPoint.Y, EndPoint.Y), Math.Min(StartPoint.Z, EndPoint.Z)),

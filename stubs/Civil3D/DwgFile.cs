@@ -59,7 +59,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                     {
                         continue;
                     }
-                    children.Add(new XElement(property.Name, list.Cast<object>().Select(i => WriteItem(i))));
+                    children.Add(new XElement(property.Name, list.Cast<object>().Select(i => IsPlain(i.GetType()) ? new XElement(i.GetType().Name, Format(i)) : WriteItem(i))));
                 }
                 else if (IsPlain(property.PropertyType))
                 {
@@ -92,9 +92,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 else if (child != null && typeof(IList).IsAssignableFrom(property.PropertyType))
                 {
                     IList list = (IList)(property.GetValue(item) ?? Activator.CreateInstance(property.PropertyType));
+                    Type itemType = property.PropertyType.GetInterfaces().Concat(new[] { property.PropertyType })
+                        .FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IList<>))?.GetGenericArguments()[0];
                     foreach (XElement itemElement in child.Elements())
                     {
-                        list.Add(ReadItem(database, itemElement));
+                        // a list of plain values (points, ids, names) holds each as the text of its element
+                        list.Add(itemType != null && IsPlain(itemType) ? Parse(database, itemType, itemElement.Value) : ReadItem(database, itemElement));
                     }
                     property.SetValue(item, list);
                 }

@@ -53,7 +53,8 @@ namespace Autodesk.AutoCAD.EditorInput
             keywords.Add(globalName);
         }
 
-        internal string Match(string answer) => keywords.FirstOrDefault(k => string.Equals(k, answer.Trim(), StringComparison.OrdinalIgnoreCase));
+        // a keyword of several words is known by its first (the host's keyword list is separated by spaces)
+        internal string Match(string answer) => keywords.Select(k => k.Split(' ')[0]).FirstOrDefault(k => string.Equals(k, answer.Trim(), StringComparison.OrdinalIgnoreCase));
 
         internal string Display => keywords.Count == 0 ? "" : " [" + string.Join("/", keywords) + "]";
 
@@ -379,7 +380,8 @@ namespace Autodesk.AutoCAD.EditorInput
         public PromptResult GetString(PromptStringOptions options)
         {
             string answer = Ask(options);
-            return IsCancel(answer) ? new PromptResult(PromptStatus.Cancel) : new PromptResult(PromptStatus.OK, answer);
+            return IsCancel(answer) ? new PromptResult(PromptStatus.Cancel)
+                : new PromptResult(PromptStatus.OK, answer.Length == 0 && options.UseDefaultValue ? options.DefaultValue : answer);
         }
 
         public void WriteMessage(string message, params object[] parameter)

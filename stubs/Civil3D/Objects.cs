@@ -140,6 +140,7 @@ namespace Autodesk.AutoCAD.Runtime
 
         private RXClass(Type type)
         {
+            Type = type;
             bool civil = type.Namespace != null && type.Namespace.StartsWith("Autodesk.Civil", StringComparison.Ordinal);
             DxfName = hostNames.TryGetValue(type.Name, out string hostName) ? hostName
                 : civil ? "AECC_" + Regex.Replace(type.Name, "(?<=[a-z0-9])(?=[A-Z])", "_").ToUpperInvariant() : type.Name.ToUpperInvariant();

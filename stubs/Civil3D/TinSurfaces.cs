@@ -81,7 +81,7 @@ namespace Autodesk.Civil.DatabaseServices
         // the elevation on the triangle holding x,y; outside every triangle the point is not on the surface
         public override double FindElevationAtXY(double x, double y)
         {
-            foreach (Triangle triangle in Triangles())
+            foreach (Triangle triangle in Shows(x, y) ? Triangles() : new List<Triangle>())
             {
                 if (triangle.Elevation(x, y, out double elevation))
                 {
@@ -96,10 +96,10 @@ namespace Autodesk.Civil.DatabaseServices
         {
             List<Point3d> points = Points.Select(p => p.Location)
                 .Concat(BreaklineOperations.SelectMany(o => o.Breaklines).SelectMany(b => b.Points).Select(p => p.Location))
-                .ToList();
+                .Where(p => Clips(p)).ToList();
             if (triangulatedFrom == null || !triangulatedFrom.SequenceEqual(points))
             {
-                triangles = Triangulate(points);
+                triangles = Triangulate(points).Where(Fits).ToList();
                 triangulatedFrom = points;
             }
             return triangles;

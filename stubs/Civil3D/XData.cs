@@ -57,7 +57,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
     }
 
-    public partial class Polyline3d : Entity
+    public partial class Polyline3d : Curve
     {
     }
 }

@@ -57,6 +57,10 @@ namespace DalnoLio
                     }
                 }
             }
+
+            // the context menus, each with its command name and the log file
+            Civil3D.LabelAssemblyMenu.Attach("DOTLabelAssemblies", LogFile);
+            Civil3D.CopyAssemblyMenu.Attach("DOTCopyAssembly", LogFile);
         }
 
         public void Terminate()

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 
 namespace DalnoLio.Civil3D
 {
-    class TinSurfaces_Support
+    partial class TinSurfaces_Support
     {
         /// <summary>
         /// Boolean representing whether or not a line already exists as a breakline definition in the surface's breakline definition.

@@ -1,0 +1,29 @@
+// Stand-in for the host's prompt defaults (Autodesk.AutoCAD.EditorInput): a string prompt's default value, taken on
+// Enter, and a number prompt's AllowNone.
+namespace Autodesk.AutoCAD.EditorInput
+{
+    public partial class PromptStringOptions
+    {
+        private string defaultValue;
+
+        public bool UseDefaultValue { get; set; }
+
+        public string DefaultValue
+        {
+            get => defaultValue;
+            set
+            {
+                defaultValue = value;
+                UseDefaultValue = true;
+            }
+        }
+
+        internal override string DefaultText => UseDefaultValue ? DefaultValue : null;
+    }
+
+    public partial class PromptDoubleOptions
+    {
+        // whether Enter alone answers the prompt (PromptStatus.None)
+        public bool AllowNone { get; set; }
+    }
+}
