@@ -1,6 +1,6 @@
 // Stand-in for the host's assemblies (Autodesk.Civil.DatabaseServices): assemblies and their subassemblies with their
-// parameters, importing an assembly from a drawing, code set styles, the general link/marker/shape label styles with
-// their expressions, the point label styles; and multiline text with a field (Autodesk.AutoCAD.DatabaseServices).
+// parameters, importing an assembly from a drawing, the expressions of the general link/marker/shape labels; and
+// multiline text with a field (Autodesk.AutoCAD.DatabaseServices).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -95,23 +95,6 @@ namespace Autodesk.Civil.DatabaseServices
 
 namespace Autodesk.Civil.DatabaseServices.Styles
 {
-    public partial class CodeSetStyle : StyleBase
-    {
-    }
-
-    public sealed partial class CodeSetStyleCollection : StyleCollectionBase<CodeSetStyle>
-    {
-        internal CodeSetStyleCollection(Database database) : base(database)
-        {
-        }
-    }
-
-    // the kind of labels a label style (or expression) belongs to: GeneralLink, GeneralMarker, GeneralShape, Point
-    public partial class LabelStyle
-    {
-        public string Kind { get; set; }
-    }
-
     // an expression of a kind of labels: its name and formula
     public partial class Expression : DBObject
     {
@@ -136,54 +119,26 @@ namespace Autodesk.Civil.DatabaseServices.Styles
             ?? throw new ArgumentException("No expression named " + name);
     }
 
-    // the label styles of one kind, and that kind's expressions
-    public sealed partial class LabelStyleCollection : IEnumerable<ObjectId>
+    // the label styles, and the expressions of one kind of labels
+    public sealed partial class LabelStyleCollection
     {
-        private readonly Database database;
+        private readonly Database expressionsDatabase;
         private readonly string kind;
 
-        internal LabelStyleCollection(Database database, string kind)
+        internal LabelStyleCollection(Database database, string kind) : this(database)
         {
-            this.database = database;
+            expressionsDatabase = database;
             this.kind = kind;
         }
 
-        public ExpressionCollection Expressions => new ExpressionCollection(database, kind);
-
-        public IEnumerator<ObjectId> GetEnumerator() =>
-            database.Objects.OfType<LabelStyle>().Where(s => s.Kind == kind).Select(s => s.ObjectId).ToList().GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
-    }
-
-    public sealed partial class PointLabelStylesRoot
-    {
-        internal PointLabelStylesRoot(Database database)
-        {
-            LabelStyles = new LabelStyleCollection(database, "Point");
-        }
-
-        public LabelStyleCollection LabelStyles { get; }
+        public ExpressionCollection Expressions => new ExpressionCollection(expressionsDatabase, kind);
     }
 
     public sealed partial class LabelStylesRoot
     {
-        private readonly Database database;
-
-        internal LabelStylesRoot(Database database)
-        {
-            this.database = database;
-        }
-
         public LabelStyleCollection GeneralLinkLabelStyles => new LabelStyleCollection(database, "GeneralLink");
         public LabelStyleCollection GeneralMarkerLabelStyles => new LabelStyleCollection(database, "GeneralMarker");
         public LabelStyleCollection GeneralShapeLabelStyles => new LabelStyleCollection(database, "GeneralShape");
-        public PointLabelStylesRoot PointLabelStyles => new PointLabelStylesRoot(database);
-    }
-
-    public sealed partial class StylesRoot
-    {
-        public CodeSetStyleCollection CodeSetStyles => new CodeSetStyleCollection(database);
-        public LabelStylesRoot LabelStyles => new LabelStylesRoot(database);
     }
 }
 

@@ -92,12 +92,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 else if (child != null && typeof(IList).IsAssignableFrom(property.PropertyType))
                 {
                     IList list = (IList)(property.GetValue(item) ?? Activator.CreateInstance(property.PropertyType));
-                    Type itemType = property.PropertyType.GetInterfaces().Concat(new[] { property.PropertyType })
-                        .FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IList<>))?.GetGenericArguments()[0];
+                    Type itemType = property.PropertyType.IsGenericType ? property.PropertyType.GetGenericArguments()[0] : typeof(object);
                     foreach (XElement itemElement in child.Elements())
                     {
-                        // a list of plain values (points, ids, names) holds each as the text of its element
-                        list.Add(itemType != null && IsPlain(itemType) ? Parse(database, itemType, itemElement.Value) : ReadItem(database, itemElement));
+                        list.Add(IsPlain(itemType) && itemType != typeof(object) ? Parse(database, itemType, itemElement.Value) : ReadItem(database, itemElement));
                     }
                     property.SetValue(item, list);
                 }

@@ -148,6 +148,10 @@ namespace Autodesk.AutoCAD.Runtime
 
         public string DxfName { get; }
 
+        internal Type Type { get; }
+
         internal static RXClass Of(Type type) => new RXClass(type);
+
+        public static RXClass GetClass(Type type) => new RXClass(type);
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the host's curves and entities the surface jobs read (Autodesk.AutoCAD.DatabaseServices): a curve's
 // parameters, points, area, projection and offset; 2D and 3D polylines (3D vertices are objects of the polyline), points,
-// MPolygon loops; the runtime class's name and derivation.
+// MPolygon loops; whether a runtime class derives from another.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -323,21 +323,6 @@ namespace Autodesk.AutoCAD.Runtime
 {
     public sealed partial class RXClass
     {
-        private static readonly System.Collections.Generic.Dictionary<string, string> classNames = new System.Collections.Generic.Dictionary<string, string>
-        {
-            ["Polyline2d"] = "AcDb2dPolyline",
-            ["Polyline3d"] = "AcDb3dPolyline",
-            ["DBPoint"] = "AcDbPoint",
-            ["DBText"] = "AcDbText",
-            ["MText"] = "AcDbMText"
-        };
-
-        internal Type Type { get; }
-
-        // the host's class name: AcDb (AutoCAD) or AeccDb (Civil) and the type's name
-        public string Name => classNames.TryGetValue(Type.Name, out string name) ? name
-            : (Type.Namespace.StartsWith("Autodesk.Civil", StringComparison.Ordinal) ? "AeccDb" : "AcDb") + Type.Name;
-
         public bool IsDerivedFrom(RXClass other) => other.Type.IsAssignableFrom(Type);
     }
 }

@@ -58,7 +58,13 @@ namespace DalnoLio
                 }
             }
 
-            // the context menus, each with its command name and the log file
+            // the pipe network menus
+            Civil3D.MovePipeEndMenu.Attach("DOTMovePipeEnd", LogFile);
+            Civil3D.PipeSeparationAtStructureMenu.Attach("DOTCheckPipeSeparationAtStructure", LogFile);
+            Civil3D.SumpAdjMenu.Attach("DOTAdjustStructureSumps", LogFile);
+            Civil3D.SwapPartsPipeMenu.Attach("DOTSwapNetworkParts", LogFile);
+            Civil3D.SwapPartsStructureMenu.Attach("DOTSwapNetworkParts", LogFile);
+            // the assembly menus
             Civil3D.LabelAssemblyMenu.Attach("DOTLabelAssemblies", LogFile);
             Civil3D.CopyAssemblyMenu.Attach("DOTCopyAssembly", LogFile);
         }
