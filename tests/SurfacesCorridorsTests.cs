@@ -245,5 +245,27 @@ namespace Tests
             console.RunScript(new[] { "DOTResetSubassemblyCodes", "42", "" });
             Assert.Equal("Curb", Code(curb, "SPCode1"));
         }
+
+        [Fact]
+        public void PointStylesAndTheirLabelStylesComeFromTheDrawing()
+        {
+            Run(out HostConsole console, "DOTImportPointStyles", Host.Data("styles.dwg"));
+            Assert.NotNull(Named<PointStyle>(console, "Spot"));
+            Assert.NotNull(Named<PointStyle>(console, "Control"));
+            Assert.NotNull(Named<LabelStyle>(console, "Point# Elev"));
+
+            Assert.Contains("Source file does not exist.", Run(out console, "DOTImportPointStyles", Host.Data("missing.dwg")));
+        }
+
+        [Fact]
+        public void CodeSetStylesComeByNameOrAllOverwritingTheirNamesakes()
+        {
+            Run(out HostConsole console, "DOTImportCodeSetStyles", Host.Data("styles.dwg"), "All Codes, Missing");
+            Assert.Equal("Every code labeled", Named<CodeSetStyle>(console, "All Codes").Description);
+            Assert.Null(Named<CodeSetStyle>(console, "Pavement Only"));
+
+            Run(out console, "DOTImportAllCodeSetStyles", Host.Data("styles.dwg"));
+            Assert.Equal(new[] { "All Codes", "Pavement Only" }, console.Document.Database.Objects.OfType<CodeSetStyle>().Select(c => c.Name));
+        }
     }
 }

@@ -1,8 +1,9 @@
+using System.Linq;
 using Autodesk.AutoCAD.Runtime;
 
 namespace DalnoLio
 {
-    // the surface, corridor and assembly jobs (area L)
+    // the surface, corridor, assembly and style jobs (area L)
     public partial class Commands
     {
         [CommandMethod("DalnoLio", "DOTCreateCorridorSurfaces", CommandFlags.Modal)]
@@ -69,6 +70,25 @@ namespace DalnoLio
         public void ResetSubassemblyCodes()
         {
             Run("DOTResetSubassemblyCodes", () => Civil3D.Assemblies.ResetSubassemblyCodes(DalnoLioApplication.SettingList("SubassemblyCatalogs")));
+        }
+
+        [CommandMethod("DalnoLio", "DOTImportPointStyles", CommandFlags.Modal)]
+        public void ImportPointStyles()
+        {
+            RunOnFile("DOTImportPointStyles", "dwg", Civil3D.Styles.ImportPointStylesFromFile);
+        }
+
+        [CommandMethod("DalnoLio", "DOTImportCodeSetStyles", CommandFlags.Modal)]
+        public void ImportCodeSetStyles()
+        {
+            RunOnFileAndName("DOTImportCodeSetStyles", "Code set style names, separated by commas",
+                (file, names) => Civil3D.Styles.ImportCodeSetStylesFromFile(file, names.Split(',').Select(n => n.Trim()).ToList()));
+        }
+
+        [CommandMethod("DalnoLio", "DOTImportAllCodeSetStyles", CommandFlags.Modal)]
+        public void ImportAllCodeSetStyles()
+        {
+            RunOnFile("DOTImportAllCodeSetStyles", "dwg", Civil3D.Styles.ImportAllCodeSetStylesFromFile);
         }
     }
 }
