@@ -1,5 +1,4 @@
-// Stand-in for the host's prompt defaults (Autodesk.AutoCAD.EditorInput): a string prompt's default value, taken on
-// Enter, and a number prompt's AllowNone.
+// Stand-in for the host's prompt defaults (Autodesk.AutoCAD.EditorInput): a string prompt's default value, taken on Enter.
 namespace Autodesk.AutoCAD.EditorInput
 {
     public partial class PromptStringOptions
@@ -19,11 +18,5 @@ namespace Autodesk.AutoCAD.EditorInput
         }
 
         internal override string DefaultText => UseDefaultValue ? DefaultValue : null;
-    }
-
-    public partial class PromptDoubleOptions
-    {
-        // whether Enter alone answers the prompt (PromptStatus.None)
-        public bool AllowNone { get; set; }
     }
 }

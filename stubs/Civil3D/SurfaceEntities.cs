@@ -1,6 +1,6 @@
 // Stand-in for the host's curves and entities the surface jobs read (Autodesk.AutoCAD.DatabaseServices): a curve's
-// parameters, points, area, projection and offset; 2D and 3D polylines (3D vertices are objects of the polyline), points,
-// MPolygon loops; whether a runtime class derives from another.
+// parameters (a 3D polyline's count its vertices), area and offset; 2D and 3D polylines (3D vertices are objects of the
+// polyline), points, MPolygon loops; whether a runtime class derives from another.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,17 +8,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using Autodesk.AutoCAD.Geometry;
 using AcRx = Autodesk.AutoCAD.Runtime;
-
-namespace Autodesk.AutoCAD.Geometry
-{
-    public partial class Plane
-    {
-        // the XY plane
-        public Plane() : this(Point3d.Origin, Vector3d.ZAxis)
-        {
-        }
-    }
-}
 
 namespace Autodesk.AutoCAD.DatabaseServices
 {
@@ -39,37 +28,27 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public event EventHandler Modified;
     }
 
-    // the parameter of a curve through vertices runs from 0 at the first vertex, one a segment
+    // a curve's parameter is the distance along its path (a 3D polyline's: one a segment)
     public abstract partial class Curve
     {
-        [XmlIgnore]
-        public virtual Point3d StartPoint
-        {
-            get => GetPointAtParameter(StartParam);
-            set => throw new AcRx.Exception(AcRx.ErrorStatus.NotApplicable);
-        }
-
-        [XmlIgnore]
-        public virtual Point3d EndPoint
-        {
-            get => GetPointAtParameter(EndParam);
-            set => throw new AcRx.Exception(AcRx.ErrorStatus.NotApplicable);
-        }
-
         public virtual double StartParam => 0;
-        public virtual double EndParam => Path.Segments;
-        public virtual double Area => Path.Area;
+        public virtual double EndParam
+        {
+            get
+            {
+                List<Point3d> path = PathPoints();
+                return Enumerable.Range(0, Math.Max(path.Count - 1, 0)).Sum(i => path[i].DistanceTo(path[i + 1]));
+            }
+        }
 
-        public virtual Point3d GetPointAtParameter(double value) => Path.PointAt(value);
-        public virtual double GetParameterAtPoint(Point3d point) => Path.ParameterAt(point);
-        public virtual Curve GetOrthoProjectedCurve(Plane planeToProjectOn) => new Polyline3d(Poly3dType.SimplePoly, Path.ProjectedOn(planeToProjectOn), Path.Closed);
+        // shoelace area in XY, the path closed by its chord
+        public double Area => new VertexPath(PathPoints(), true).Area;
+
+        public virtual Point3d GetPointAtParameter(double value) => GetPointAtDist(value);
 
         // right of the direction of travel for a positive distance
-        public virtual DBObjectCollection GetOffsetCurves(double offsetDist) =>
-            new DBObjectCollection { new Polyline3d(Poly3dType.SimplePoly, Path.Offset(offsetDist), Path.Closed) };
-
-        // the vertices the curve runs through; a curve without vertices has none of the members above
-        internal virtual VertexPath Path => throw new AcRx.Exception(AcRx.ErrorStatus.NotApplicable);
+        public DBObjectCollection GetOffsetCurves(double offsetDist) =>
+            new DBObjectCollection { new Polyline(new VertexPath(PathPoints(), false).Offset(offsetDist)) };
     }
 
     // straight segments through points, closed or not
@@ -189,7 +168,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         // the outline of an entity made of vertices (polylines), for boundaries
-        internal static VertexPath Of(Entity entity) => entity is Curve curve ? curve.Path
+        internal static VertexPath Of(Entity entity) => entity is Curve curve ? new VertexPath(curve.PathPoints(), false)
             : throw new AcRx.Exception(AcRx.ErrorStatus.NotApplicable);
     }
 
@@ -229,7 +208,18 @@ namespace Autodesk.AutoCAD.DatabaseServices
             return Database.OwnedBy(ObjectId).OfType<PolylineVertex3d>().ToList();
         }
 
-        internal override VertexPath Path => new VertexPath(Vertices().Select(v => v.Position), Closed);
+        private VertexPath Path => new VertexPath(Vertices().Select(v => v.Position), Closed);
+
+        // the vertices in order (a closed one back to its first)
+        internal override List<Point3d> PathPoints()
+        {
+            List<Point3d> points = Vertices().Select(v => v.Position).ToList();
+            return Path.Closed ? points.Concat(points.Take(1)).ToList() : points;
+        }
+
+        public override double EndParam => Path.Segments;
+        public override Point3d GetPointAtParameter(double value) => Path.PointAt(value);
+        public override double GetParameterAtPoint(Point3d point) => Path.ParameterAt(point);
 
         public override Point3d GetClosestPointTo(Point3d givenPoint, bool extend) => Path.ClosestPoint(givenPoint);
 
@@ -246,29 +236,15 @@ namespace Autodesk.AutoCAD.DatabaseServices
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
-    // a lightweight polyline: its 2D vertices at its elevation
-    public partial class Polyline : Curve
-    {
-        public List<Point2d> Points { get; set; } = new List<Point2d>();
-        public bool Closed { get; set; }
-        public double Elevation { get; set; }
-
-        internal override VertexPath Path => new VertexPath(Points.Select(p => new Point3d(p.X, p.Y, Elevation)), Closed);
-
-        public override Point3d GetClosestPointTo(Point3d givenPoint, bool extend) => Path.ClosestPoint(givenPoint);
-        public override Vector3d GetFirstDerivative(Point3d point) => throw new AcRx.Exception(AcRx.ErrorStatus.NotApplicable);
-        public override Plane GetPlane() => new Plane(new Point3d(0, 0, Elevation), Vector3d.ZAxis);
-    }
-
     // a 2D polyline: its vertices as held
     public partial class Polyline2d : Curve
     {
         public List<Point3d> Points { get; set; } = new List<Point3d>();
         public bool Closed { get; set; }
 
-        internal override VertexPath Path => new VertexPath(Points, Closed);
+        internal override List<Point3d> PathPoints() => Closed ? Points.Concat(Points.Take(1)).ToList() : Points.ToList();
 
-        public override Point3d GetClosestPointTo(Point3d givenPoint, bool extend) => Path.ClosestPoint(givenPoint);
+        public override Point3d GetClosestPointTo(Point3d givenPoint, bool extend) => new VertexPath(Points, Closed).ClosestPoint(givenPoint);
         public override Vector3d GetFirstDerivative(Point3d point) => throw new AcRx.Exception(AcRx.ErrorStatus.NotApplicable);
         public override Plane GetPlane() => new Plane(Point3d.Origin, Vector3d.ZAxis);
     }
@@ -294,12 +270,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public void AppendLoopFromBoundary(Polyline polyline, bool excludeCrossing, double tolerance)
         {
-            loops.Add(new VertexPath(polyline.Path.Points, true));
+            loops.Add(new VertexPath(polyline.PathPoints(), true));
         }
 
         public void AppendLoopFromBoundary(Polyline2d polyline, bool excludeCrossing, double tolerance)
         {
-            loops.Add(new VertexPath(polyline.Path.Points, true));
+            loops.Add(new VertexPath(polyline.PathPoints(), true));
         }
 
         // the loops holding the point, and each loop whose edge it is on once more

@@ -64,6 +64,10 @@ namespace DalnoLio
             Civil3D.SumpAdjMenu.Attach("DOTAdjustStructureSumps", LogFile);
             Civil3D.SwapPartsPipeMenu.Attach("DOTSwapNetworkParts", LogFile);
             Civil3D.SwapPartsStructureMenu.Attach("DOTSwapNetworkParts", LogFile);
+
+            // the alignment and profile menus
+            Civil3D.ProfileViewElevRangeMenu.Attach("DOTProfileViewElevRange", LogFile);
+            Civil3D.ControlProfileMenu.Attach(Setting("ControlProfilesFile"), "DOTControlProfileEditor", LogFile);
             // the assembly menus
             Civil3D.LabelAssemblyMenu.Attach("DOTLabelAssemblies", LogFile);
             Civil3D.CopyAssemblyMenu.Attach("DOTCopyAssembly", LogFile);
