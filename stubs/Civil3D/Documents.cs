@@ -24,6 +24,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
             documents.AddRange(OpenDocuments.ToList());
             documents.Add(document);
             MdiActiveDocument = document;
+            DocumentActivated?.Invoke(this, new DocumentCollectionEventArgs(document));
             return document;
         }
 

@@ -17,7 +17,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         private static readonly Dictionary<string, Type> types = typeof(DwgFile).Assembly.GetTypes()
             .Where(t => (t.IsClass || (t.IsValueType && !t.IsEnum)) && !t.IsAbstract && t.IsPublic)
             .GroupBy(t => t.Name)
-            .ToDictionary(g => g.Key, g => g.First());
+            .ToDictionary(g => g.Key, g => g.OrderBy(t => t.Namespace.StartsWith("Autodesk.Civil", StringComparison.Ordinal)).First()); // an AutoCAD type before a Civil one of its name
 
         internal static IEnumerable<PropertyInfo> SettableProperties(Type type) =>
             type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
