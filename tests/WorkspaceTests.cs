@@ -322,7 +322,7 @@ namespace Tests
             Assert.Equal("pipe extension", File.ReadAllText(Path.Combine(newAec, "Sump.dwg")));
             Assert.Equal(new[] { "netload", "\"" + Path.Combine(newMyC3D, "Publish", "BatchPublish.dll") + "\"", "DOTBatchPublishDSD" },
                 File.ReadAllLines(Path.Combine(newMyC3D, "Publish", "Publish.scr")));
-            Assert.Equal("\"" + Path.GetDirectoryName(typeof(Application).Assembly.Location) + "\\accoreconsole.exe\" /p \"" + Installed + "\" /s \""
+            Assert.Equal("\"" + Path.GetDirectoryName(typeof(Application).Assembly.Location) + "/\\accoreconsole.exe\" /p \"" + Installed + "\" /s \""
                 + Path.Combine(newMyC3D, "Publish", "Publish.scr") + "\"", File.ReadAllLines(Path.Combine(newMyC3D, "Publish", "Publish.bat")).Single());
         }
 
@@ -338,7 +338,7 @@ namespace Tests
 
             Assert.Equal(Installed, Profiles.ActiveProfile);
             Assert.DoesNotContain(profile, ProfileNames());
-            Assert.Contains("Command: quit \n", output);
+            Assert.Contains("Command: quit\nUnknown command \"QUIT\".", output);
             Assert.Contains("Cannot reset the <<C3D_Imperial>> profile.", output);
         }
 

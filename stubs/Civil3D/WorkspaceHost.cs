@@ -10,18 +10,6 @@ using Microsoft.Win32;
 
 namespace Autodesk.AutoCAD.Interop
 {
-    public partial interface AcadApplication
-    {
-        string Path { get; }
-    }
-
-    // public: the code reads it through dynamic, whose binder sees the members of public types only
-    public sealed partial class HostApplication
-    {
-        // the folder of the host program (its API assembly stands beside it)
-        public string Path => System.IO.Path.GetDirectoryName(typeof(HostApplication).Assembly.Location);
-    }
-
     internal sealed partial class HostPreferences
     {
         internal const string InstalledProfile = "<<C3D_Imperial>>";
@@ -93,7 +81,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
             if (!File.Exists(menu))
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(menu));
-                File.Copy(Path.Combine(((AcadApplication)AcadApplication).Path, "C3D.cuix"), menu);
+                File.Copy(Path.Combine(Path.GetDirectoryName(typeof(HostApplication).Assembly.Location), "C3D.cuix"), menu);
             }
         }
     }
