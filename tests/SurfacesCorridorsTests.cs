@@ -267,5 +267,80 @@ namespace Tests
             Run(out console, "DOTImportAllCodeSetStyles", Host.Data("styles.dwg"));
             Assert.Equal(new[] { "All Codes", "Pavement Only" }, console.Document.Database.Objects.OfType<CodeSetStyle>().Select(c => c.Name));
         }
+
+        private static string Udp(HostConsole console, uint number, string name) =>
+            console.Document.Database.Objects.OfType<CogoPoint>().Single(p => p.PointNumber == number).UDPValues.SingleOrDefault(v => v.Name == name)?.Value;
+
+        // opens the point dialog on data/points.dwg, sets it as the test says and clicks OK; the dialog stays open
+        private static PointSOUDPModelessDialog PointDialog(out HostConsole console, string conflict)
+        {
+            Host.Run(Host.Data("points.dwg"), out console, Load, "DOTPointSOUDP");
+            PointSOUDPModelessDialog dialog = Application.OpenForms.OfType<PointSOUDPModelessDialog>().Single();
+            Dialogs.Control<ComboBox>(dialog, "cmbBxPG").SelectedItem = "Structures";
+            Dialogs.Control<CheckBox>(dialog, "chkBxAli1").Checked = true;
+            Dialogs.Control<ComboBox>(dialog, "cmbBxAli1").SelectedItem = "CL";
+            Dialogs.Control<CheckBox>(dialog, "chkBxAli2").Checked = true;
+            Dialogs.Control<ComboBox>(dialog, "cmbBxAli2").SelectedItem = "Side";
+            Dialogs.Control<CheckBox>(dialog, "chkBxDetectRad").Checked = true;
+            Dialogs.Control<ComboBox>(dialog, "cmbBxConflict").SelectedItem = conflict;
+            Dialogs.Control<NumericUpDown>(dialog, "intPrec").Value = 2;
+            Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+            return dialog;
+        }
+
+        [Fact]
+        public void PointPropertiesHoldTheStationOffsetAndSideOfEachAlignmentAndTheRadiusAroundThePoint()
+        {
+            PointSOUDPModelessDialog dialog = PointDialog(out HostConsole console, "Use Smallest");
+            try
+            {
+                Assert.True(PointSOUDPModelessDialog.IsRunning);
+                Assert.Equal("CL", Udp(console, 1, "ALIGNMENT1"));
+                Assert.Equal("Main line", Udp(console, 1, "ALIGNDESC1"));
+                Assert.Equal(50, double.Parse(Udp(console, 1, "STA1")));
+                Assert.Equal(10, double.Parse(Udp(console, 1, "OFFSET1")));
+                Assert.Equal("RT", Udp(console, 1, "ALIGN_SIDE1"));
+                Assert.Equal("LT", Udp(console, 2, "ALIGN_SIDE1"));
+                Assert.Equal(60, double.Parse(Udp(console, 1, "OFFSET2")));
+                // point 3 lies past the alignments' ends; no arc is around it
+                Assert.Equal("OutOfRange", Udp(console, 3, "ALIGNDESC1"));
+                Assert.Equal("25.00", Udp(console, 1, "RADIUS"));
+                Assert.Equal("10.00", Udp(console, 2, "RADIUS"));
+                Assert.Null(Udp(console, 3, "RADIUS"));
+                Assert.Equal("USWI-ALIGNMENTS", Named<PointGroup>(console, "Structures").Classification);
+
+                Dialogs.Control<Button>(dialog, "btnClearRad").PerformClick();
+                Assert.Equal("", Udp(console, 1, "RADIUS"));
+            }
+            finally
+            {
+                Dialogs.Control<Button>(dialog, "btnCancel").PerformClick();
+            }
+            Assert.False(PointSOUDPModelessDialog.IsRunning);
+        }
+
+        [Fact]
+        public void SeveralRadiiAroundAPointAreChosenFromWhenPrompted()
+        {
+            string[] radii = null;
+            Dialogs.WhenShown<RadChooserModalDialog>(chooser =>
+            {
+                ListBox list = Dialogs.Control<ListBox>(chooser, "lstBxRadii");
+                radii = list.Items.Cast<string>().ToArray();
+                list.SelectedIndex = 1;
+                Dialogs.Control<Button>(chooser, "btnOk").PerformClick();
+            });
+            PointSOUDPModelessDialog dialog = PointDialog(out HostConsole console, "Prompt");
+            try
+            {
+                Assert.Equal(new[] { "10.00", "30.00" }, radii);
+                Assert.Equal("30.00", Udp(console, 2, "RADIUS"));
+                Assert.Equal("25.00", Udp(console, 1, "RADIUS"));
+            }
+            finally
+            {
+                dialog.Close();
+            }
+        }
     }
 }

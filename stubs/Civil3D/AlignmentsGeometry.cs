@@ -63,7 +63,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         // the curve flattened onto the XY plane
-        public Curve GetOrthoProjectedCurve(Plane planeToProjectOn) => new Polyline(PathPoints().Select(p => new Point3d(p.X, p.Y, 0)));
+        public virtual Curve GetOrthoProjectedCurve(Plane planeToProjectOn) => new Polyline(PathPoints().Select(p => new Point3d(p.X, p.Y, 0)));
 
         // the points where the curve crosses the argument (the argument's ends extended when asked)
         public void IntersectWith(Entity entityPointer, Intersect intersectType, Point3dCollection points, IntPtr thisGraphicSystemMarker, IntPtr otherGraphicSystemMarker)
@@ -97,7 +97,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             }
         }
 
-        public Curve3d GetGeCurve()
+        public virtual Curve3d GetGeCurve()
         {
             List<Point3d> path = PathPoints();
             List<Curve3d> pieces = new List<Curve3d>();

@@ -731,7 +731,7 @@ namespace DalnoLio.Civil3D
                                     {
                                         foreach (Curve3d gePr in expCurves)
                                         {
-                                            if (!gePr.IsLinear(ref line3d))
+                                            if (!gePr.IsLinear(out line3d))
                                             {
                                                 CircularArc3d radius = (CircularArc3d)gePr;
                                                 Point3d center = radius.Center;
@@ -751,7 +751,7 @@ namespace DalnoLio.Civil3D
                                     }
                                     else
                                     {
-                                        if (!gCurve.IsLinear(ref line3d))
+                                        if (!gCurve.IsLinear(out line3d))
                                         {
                                             CircularArc3d radius = (CircularArc3d)gCurve;
                                             Point3d center = radius.Center;
@@ -820,7 +820,7 @@ namespace DalnoLio.Civil3D
 
                                             foreach (Curve3d gePr in expCurves)
                                             {
-                                                if (!gePr.IsLinear(ref l3d))
+                                                if (!gePr.IsLinear(out l3d))
                                                 {
                                                     CircularArc3d radius = (CircularArc3d)gePr;
                                                     Point3d center = radius.Center;

@@ -3,7 +3,7 @@ using Autodesk.AutoCAD.Runtime;
 
 namespace DalnoLio
 {
-    // the surface, corridor, assembly and style jobs (area L)
+    // the surface, corridor, assembly, style and COGO point jobs (area L)
     public partial class Commands
     {
         [CommandMethod("DalnoLio", "DOTCreateCorridorSurfaces", CommandFlags.Modal)]
@@ -70,6 +70,19 @@ namespace DalnoLio
         public void ResetSubassemblyCodes()
         {
             Run("DOTResetSubassemblyCodes", () => Civil3D.Assemblies.ResetSubassemblyCodes(DalnoLioApplication.SettingList("SubassemblyCatalogs")));
+        }
+
+        [CommandMethod("DalnoLio", "DOTPointSOUDP", CommandFlags.Modal)]
+        public void PointSOUDP()
+        {
+            Run("DOTPointSOUDP", () =>
+            {
+                if (!Civil3D.PointSOUDPModelessDialog.IsRunning)
+                {
+                    Autodesk.AutoCAD.ApplicationServices.Application.ShowModelessDialog(Autodesk.AutoCAD.ApplicationServices.Application.MainWindow.Handle,
+                        new Civil3D.PointSOUDPModelessDialog("DOTPointSOUDP"), false);
+                }
+            });
         }
 
         [CommandMethod("DalnoLio", "DOTImportPointStyles", CommandFlags.Modal)]
