@@ -278,8 +278,8 @@ namespace DalnoLio.Civil3D
     {
       Common.GetHelpResources(
         HelpKey,
-        internalHTML: true,                         // show intranet-based helpfile
-        externalHTML: @"https://kb.example/Content/Default.htm"
+        true,                                       // show intranet-based helpfile
+        @"https://kb.example/Content/Default.htm"
       );
     }
 

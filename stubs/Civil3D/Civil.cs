@@ -165,7 +165,6 @@ namespace Autodesk.Civil.DatabaseServices
     public partial class Alignment : Entity
     {
         public AlignmentType AlignmentType { get; set; } = AlignmentType.Centerline;
-        public bool IsReferenceObject { get; set; }
         public double StartingStation { get; set; }
         public AlignmentEntityCollection Entities { get; set; } = new AlignmentEntityCollection();
         public List<StationEquation> StationEquations { get; set; } = new List<StationEquation>();

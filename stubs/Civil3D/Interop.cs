@@ -1,5 +1,7 @@
 // Stand-in for the host's COM automation API (Autodesk.AutoCAD.Interop): the application and its active document,
 // to which commands are sent.
+using System.Collections.Generic;
+using System.Linq;
 using Autodesk.AutoCAD.Interop;
 
 namespace Autodesk.AutoCAD.Interop
@@ -38,7 +40,15 @@ namespace Autodesk.AutoCAD.Interop
         {
             ApplicationServices.DocumentCollection manager = ApplicationServices.Application.DocumentManager;
             int rest = manager.Answers.Count;
-            manager.PushAnswers(Command.Split('\n'));
+            List<string> lines = Command.Split('\n').ToList();
+            // a space ends the command's name: what follows it on the line answers its first prompt (an AutoLISP expression stays whole)
+            int space = lines[0].StartsWith("(") ? -1 : lines[0].IndexOf(' ');
+            if (space > 0)
+            {
+                lines.Insert(1, lines[0].Substring(space + 1).TrimEnd());
+                lines[0] = lines[0].Substring(0, space);
+            }
+            manager.PushAnswers(lines);
             while (manager.Answers.Count > rest)
             {
                 string line = manager.Answers.Dequeue().Trim();

@@ -14,7 +14,7 @@ using MsgBox = System.Windows.Forms.MessageBox;
 
 namespace DalnoLio
 {
-    public static class Common
+    public static partial class Common
     {
         #region File Dialog
         internal static string PromptFilePath(string defaultCsv, string regName, string promptMessage,

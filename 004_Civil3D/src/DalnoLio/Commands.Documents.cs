@@ -1,0 +1,98 @@
+using System.Linq;
+using Autodesk.AutoCAD.EditorInput;
+using Autodesk.AutoCAD.Runtime;
+using DalnoLio.Acad;
+using DalnoLio.Civil3D;
+
+namespace DalnoLio
+{
+    // area H: documents and project files
+    public partial class Commands
+    {
+        // a setting naming several files (';' between), each from the DLL's folder
+        private static string[] SettingPaths(string name)
+        {
+            string value;
+            if (!DalnoLioApplication.Settings.TryGetValue(name, out value) || value.Length == 0)
+            {
+                return new string[0];
+            }
+            string folder = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
+            return value.Split(';').Select(path => System.IO.Path.Combine(folder, path.Trim())).ToArray();
+        }
+
+        // the text answered at the prompt ("" for Enter), or null when cancelled
+        private static string AskOrEmpty(string message)
+        {
+            Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
+            PromptResult result = ed.GetString(new PromptStringOptions("\n" + message + ": ") { AllowSpaces = true });
+            return result.Status == PromptStatus.OK ? result.StringResult : null;
+        }
+
+        [CommandMethod("DalnoLio", "DOTCreateObjectFolders", CommandFlags.Modal)]
+        public void CreateObjectFolders()
+        {
+            Run("DOTCreateObjectFolders", () => Doc.CreateObjectFolders(DalnoLioApplication.Setting("ObjectFoldersFile")));
+        }
+
+        [CommandMethod("DalnoLio", "DOTToggleRefTemplates", CommandFlags.Modal)]
+        public void ToggleRefTemplates()
+        {
+            Run("DOTToggleRefTemplates", () =>
+            {
+                Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
+                PromptKeywordOptions options = new PromptKeywordOptions("\nReference templates");
+                options.Keywords.Add("On");
+                options.Keywords.Add("Off");
+                PromptResult state = ed.GetKeywords(options);
+                string logFile = state.Status == PromptStatus.OK ? AskOrEmpty("Log file <none>") : null;
+                if (logFile != null)
+                {
+                    Doc.ToggleRefTemplates(state.StringResult == "On", SettingPaths("ReferenceTemplates"), logFile);
+                }
+            });
+        }
+
+        [CommandMethod("DalnoLio", "DOTCreateDrawing", CommandFlags.Session)]
+        public void CreateDrawing()
+        {
+            Run("DOTCreateDrawing", () => Doc.CreateDrawing(DalnoLioApplication.Setting("DrawingTemplate")));
+        }
+
+        [CommandMethod("DalnoLio", "DOTSyncProjectFiles", CommandFlags.Session)]
+        public void SyncProjectFiles()
+        {
+            Run("DOTSyncProjectFiles", () => Doc.SyncProjectFiles(SettingPaths("ReferenceTemplates"), "DOTSyncProjectFiles"));
+        }
+
+        [CommandMethod("DalnoLio", "DOTLoadReferenceTemplatePathUpdateEvent", CommandFlags.Modal)]
+        public void LoadReferenceTemplatePathUpdateEvent()
+        {
+            // sent by the project sync: the template paths' text to find (';' between), its replacement, the names to
+            // remove (';' between) and the log file; the listener edits the reference templates when they are attached next
+            Run("DOTLoadReferenceTemplatePathUpdateEvent", () =>
+            {
+                string find = AskOrEmpty("Find");
+                string replace = find == null ? null : AskOrEmpty("Replace");
+                string remove = replace == null ? null : AskOrEmpty("Remove");
+                string logFile = remove == null ? null : AskOrEmpty("Log file");
+                if (logFile != null)
+                {
+                    new ReferenceTemplates(find, replace, remove, logFile).AddReferenceTemplateListener();
+                }
+            });
+        }
+
+        [CommandMethod("DalnoLio", "DOTPurgeRefs", CommandFlags.Modal)]
+        public void PurgeRefs()
+        {
+            Run("DOTPurgeRefs", () =>
+            {
+                using (PurgeRefsModalDialog dialog = new PurgeRefsModalDialog("DOTPurgeRefs"))
+                {
+                    Autodesk.AutoCAD.ApplicationServices.Application.ShowModalDialog(Autodesk.AutoCAD.ApplicationServices.Application.MainWindow.Handle, dialog, false);
+                }
+            });
+        }
+    }
+}
