@@ -9,7 +9,6 @@ namespace Autodesk.AutoCAD.Interop
     public partial interface AcadApplication
     {
         AcadDocument ActiveDocument { get; }
-        string Path { get; }
     }
 
     public partial interface AcadDocument
@@ -17,15 +16,12 @@ namespace Autodesk.AutoCAD.Interop
         void SendCommand(string Command);
     }
 
-    // public: the plug-ins reach it through dynamic
-    public sealed class HostApplication : AcadApplication
+    public sealed partial class HostApplication : AcadApplication
     {
         public AcadDocument ActiveDocument => new HostDocument(ApplicationServices.Application.DocumentManager.MdiActiveDocument);
-
-        // the host program's folder (with its separator at the end)
-        public string Path => System.IO.Path.GetDirectoryName(typeof(HostApplication).Assembly.Location) + System.IO.Path.DirectorySeparatorChar;
     }
 
+    // public: the plug-ins reach it through dynamic
     public sealed class HostDocument : AcadDocument
     {
         private readonly ApplicationServices.Document document;

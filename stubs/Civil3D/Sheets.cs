@@ -231,26 +231,10 @@ namespace Autodesk.AutoCAD.Geometry
 
 namespace Autodesk.AutoCAD.EditorInput
 {
-    public partial class PromptIntegerOptions : PromptOptions
+    public partial class PromptIntegerOptions
     {
-        public PromptIntegerOptions(string message) : base(message)
-        {
-        }
-
-        public int LowerLimit { get; set; } = int.MinValue;
         public int UpperLimit { get; set; } = int.MaxValue;
         public bool AllowNone { get; set; }
-        public int DefaultValue { get; set; }
-    }
-
-    public partial class PromptIntegerResult : PromptResult
-    {
-        internal PromptIntegerResult(PromptStatus status, int value = 0) : base(status)
-        {
-            Value = value;
-        }
-
-        public int Value { get; }
     }
 
     // the default is shown and taken only where UseDefaultValue says so (not used yet)
@@ -266,38 +250,6 @@ namespace Autodesk.AutoCAD.EditorInput
 
     public sealed partial class Editor
     {
-        // a whole number within the options' limits; Enter is taken only where the options allow none
-        public PromptIntegerResult GetInteger(PromptIntegerOptions options)
-        {
-            while (true)
-            {
-                string answer = Ask(options);
-                if (IsCancel(answer))
-                {
-                    return new PromptIntegerResult(PromptStatus.Cancel);
-                }
-                if (answer.Length == 0)
-                {
-                    if (options.AllowNone)
-                    {
-                        return new PromptIntegerResult(PromptStatus.None);
-                    }
-                    continue;
-                }
-                if (!int.TryParse(answer, NumberStyles.Integer, CultureInfo.InvariantCulture, out int value))
-                {
-                    WriteMessage("\nRequires an integer value.");
-                    continue;
-                }
-                if (value < options.LowerLimit || value > options.UpperLimit)
-                {
-                    WriteMessage("\nValue must be between " + options.LowerLimit + " and " + options.UpperLimit + ".");
-                    continue;
-                }
-                return new PromptIntegerResult(PromptStatus.OK, value);
-            }
-        }
-
         public void SetImpliedSelection(SelectionSet selectionSet)
         {
             SetImpliedSelection(selectionSet.GetObjectIds());

@@ -69,8 +69,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public double Z { get; set; }
     }
 
-    // an insert of a block (or an xref) at a point
-    public partial class BlockReference : Entity
+    // an insert of a block (or an xref) at a point, scaled
+    public partial class BlockReference
     {
         private BlockReference()
         {
@@ -82,8 +82,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             BlockTableRecord = blockTableRecord;
         }
 
-        public Point3d Position { get; set; }
-        public ObjectId BlockTableRecord { get; set; }
         public Scale3d ScaleFactors { get; set; } = new Scale3d(1);
     }
 

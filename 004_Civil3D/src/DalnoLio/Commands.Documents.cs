@@ -21,14 +21,6 @@ namespace DalnoLio
             return value.Split(';').Select(path => System.IO.Path.Combine(folder, path.Trim())).ToArray();
         }
 
-        // the text answered at the prompt ("" for Enter), or null when cancelled
-        private static string AskOrEmpty(string message)
-        {
-            Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
-            PromptResult result = ed.GetString(new PromptStringOptions("\n" + message + ": ") { AllowSpaces = true });
-            return result.Status == PromptStatus.OK ? result.StringResult : null;
-        }
-
         [CommandMethod("DalnoLio", "DOTCreateObjectFolders", CommandFlags.Modal)]
         public void CreateObjectFolders()
         {
@@ -45,7 +37,7 @@ namespace DalnoLio
                 options.Keywords.Add("On");
                 options.Keywords.Add("Off");
                 PromptResult state = ed.GetKeywords(options);
-                string logFile = state.Status == PromptStatus.OK ? AskOrEmpty("Log file <none>") : null;
+                string logFile = state.Status == PromptStatus.OK ? AskText("\nLog file <none>: ") : null;
                 if (logFile != null)
                 {
                     Doc.ToggleRefTemplates(state.StringResult == "On", SettingPaths("ReferenceTemplates"), logFile);
@@ -72,10 +64,10 @@ namespace DalnoLio
             // remove (';' between) and the log file; the listener edits the reference templates when they are attached next
             Run("DOTLoadReferenceTemplatePathUpdateEvent", () =>
             {
-                string find = AskOrEmpty("Find");
-                string replace = find == null ? null : AskOrEmpty("Replace");
-                string remove = replace == null ? null : AskOrEmpty("Remove");
-                string logFile = remove == null ? null : AskOrEmpty("Log file");
+                string find = AskText("\nFind: ");
+                string replace = find == null ? null : AskText("\nReplace: ");
+                string remove = replace == null ? null : AskText("\nRemove: ");
+                string logFile = remove == null ? null : AskText("\nLog file: ");
                 if (logFile != null)
                 {
                     new ReferenceTemplates(find, replace, remove, logFile).AddReferenceTemplateListener();

@@ -1,4 +1,3 @@
-using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Runtime;
 using DalnoLio.Acad;
 
@@ -7,18 +6,6 @@ namespace DalnoLio
     // area G: xrefs and sheets
     public partial class Commands
     {
-        // Yes or No at the prompt (Enter: Yes), or null when cancelled
-        private static bool? AskYesNo(string message)
-        {
-            Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
-            PromptKeywordOptions options = new PromptKeywordOptions("\n" + message);
-            options.Keywords.Add("Yes");
-            options.Keywords.Add("No");
-            options.Keywords.Default = "Yes";
-            PromptResult result = ed.GetKeywords(options);
-            return result.Status == PromptStatus.OK ? result.StringResult == "Yes" : (bool?)null;
-        }
-
         [CommandMethod("DalnoLio", "DOTOverlayXRefOnLayer", CommandFlags.Modal)]
         public void OverlayXRefOnLayer()
         {
@@ -30,13 +17,10 @@ namespace DalnoLio
         {
             Run("DOTXRefsToOverlayAndRelativePathOnLayer", () =>
             {
-                bool? uniqueLayer = AskYesNo("Put each xref on its own layer");
-                bool? relativePath = uniqueLayer == null ? null : AskYesNo("Make the paths relative");
-                bool? overlay = relativePath == null ? null : AskYesNo("Make the xrefs overlays");
-                bool? lockLayer = overlay == null ? null : AskYesNo("Lock the xref layers");
-                if (lockLayer != null)
+                bool[] answers = AskYesNo("\nPut each xref on its own layer", "\nMake the paths relative", "\nMake the xrefs overlays", "\nLock the xref layers");
+                if (answers != null)
                 {
-                    XReferences.XRefsToOverlayAndRelativePathOnLayer(uniqueLayer.Value, relativePath.Value, overlay.Value, lockLayer.Value);
+                    XReferences.XRefsToOverlayAndRelativePathOnLayer(answers[0], answers[1], answers[2], answers[3]);
                 }
             });
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
@@ -33,6 +34,15 @@ namespace DalnoLio
             return Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), value);
         }
 
+        // a setting holding a list of paths separated by ';'
+        internal static List<string> SettingList(string name)
+        {
+            string value;
+            Settings.TryGetValue(name, out value);
+            return (value ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(path => Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), path.Trim())).ToList();
+        }
+
         public void Initialize()
         {
             string settingsFile = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "DalnoLio.settings");
@@ -47,6 +57,17 @@ namespace DalnoLio
                     }
                 }
             }
+
+            // the pipe network menus
+            Civil3D.MovePipeEndMenu.Attach("DOTMovePipeEnd", LogFile);
+            Civil3D.PipeSeparationAtStructureMenu.Attach("DOTCheckPipeSeparationAtStructure", LogFile);
+            Civil3D.SumpAdjMenu.Attach("DOTAdjustStructureSumps", LogFile);
+            Civil3D.SwapPartsPipeMenu.Attach("DOTSwapNetworkParts", LogFile);
+            Civil3D.SwapPartsStructureMenu.Attach("DOTSwapNetworkParts", LogFile);
+
+            // the alignment and profile menus
+            Civil3D.ProfileViewElevRangeMenu.Attach("DOTProfileViewElevRange", LogFile);
+            Civil3D.ControlProfileMenu.Attach(Setting("ControlProfilesFile"), "DOTControlProfileEditor", LogFile);
         }
 
         public void Terminate()
