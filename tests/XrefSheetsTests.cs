@@ -157,7 +157,7 @@ namespace Tests
         {
             AcadApp.SetSystemVariable("OSMODE", (short)4133);
             string output = Run(Host.Data("sheets.dwg"), out HostConsole console, "DOTAlignViewport",
-                "SETVAR CTAB", "Layout1", "DOTAlignViewport", "0.5,0.5", "6.5,4", "100,100", "110,110", "Width");
+                "CTAB", "Layout1", "DOTAlignViewport", "0.5,0.5", "6.5,4", "100,100", "110,110", "Width");
 
             Assert.Contains("Command must be run from Layout.", output);
             // the point in the paper viewport only is asked again; A is drawn over B where they overlap
@@ -264,7 +264,7 @@ namespace Tests
         public void CaptureImageWritesTheViewportsImageAndWorldFileAndPlacesItUnderTheImagery()
         {
             string drawing = Sheets();
-            string output = Run(drawing, out HostConsole console, "SETVAR CTAB", "Layout1", "DOTCaptureImage", "DalnoLio_Aerial", "3,4",
+            string output = Run(drawing, out HostConsole console, "CTAB", "Layout1", "DOTCaptureImage", "DalnoLio_Aerial", "3,4",
                 "DOTCaptureImage", "DalnoLio_Aerial", "3,4");
 
             string png = Path.Combine(Path.GetDirectoryName(drawing), "sheets_21_51.png");

@@ -9,6 +9,7 @@ namespace Autodesk.AutoCAD.Interop
     public partial interface AcadApplication
     {
         AcadDocument ActiveDocument { get; }
+        string Path { get; }
     }
 
     public partial interface AcadDocument
@@ -19,9 +20,11 @@ namespace Autodesk.AutoCAD.Interop
     public sealed partial class HostApplication : AcadApplication
     {
         public AcadDocument ActiveDocument => new HostDocument(ApplicationServices.Application.DocumentManager.MdiActiveDocument);
+
+        // the host program's folder (with its separator at the end)
+        public string Path => System.IO.Path.GetDirectoryName(typeof(HostApplication).Assembly.Location) + System.IO.Path.DirectorySeparatorChar;
     }
 
-    // public: the plug-ins reach it through dynamic
     public sealed class HostDocument : AcadDocument
     {
         private readonly ApplicationServices.Document document;

@@ -231,12 +231,6 @@ namespace Autodesk.AutoCAD.Geometry
 
 namespace Autodesk.AutoCAD.EditorInput
 {
-    public partial class PromptIntegerOptions
-    {
-        public int UpperLimit { get; set; } = int.MaxValue;
-        public bool AllowNone { get; set; }
-    }
-
     // the default is shown and taken only where UseDefaultValue says so (not used yet)
     public partial class PromptStringOptions
     {

@@ -69,8 +69,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public double Z { get; set; }
     }
 
-    // an insert of a block (or an xref) at a point, scaled
-    public partial class BlockReference
+    // an insert of a block (or an xref) at a point
+    public partial class BlockReference : Entity
     {
         private BlockReference()
         {

@@ -1,3 +1,4 @@
+using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Runtime;
 using DalnoLio.Acad;
 
@@ -17,7 +18,7 @@ namespace DalnoLio
         {
             Run("DOTXRefsToOverlayAndRelativePathOnLayer", () =>
             {
-                bool[] answers = AskYesNo("\nPut each xref on its own layer", "\nMake the paths relative", "\nMake the xrefs overlays", "\nLock the xref layers");
+                bool[] answers = AskYesNo("\nPut each xref on its own layer?", "\nMake the paths relative?", "\nMake the xrefs overlays?", "\nLock the xref layers?");
                 if (answers != null)
                 {
                     XReferences.XRefsToOverlayAndRelativePathOnLayer(answers[0], answers[1], answers[2], answers[3]);
