@@ -155,8 +155,7 @@ namespace Autodesk.Civil.DatabaseServices
         public PartType PartType { get; set; }
         public ObjectId StyleId { get; set; }
 
-        // a part of a network referenced from another drawing (a data shortcut) is not changed here
-        public bool IsReferenceObject { get; set; }
+        // a part of a network referenced from another drawing (a data shortcut, IsReferenceObject) is not changed here
 
         // the style of the part's kind of that name
         [XmlIgnore]

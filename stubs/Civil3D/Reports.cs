@@ -208,6 +208,9 @@ namespace Autodesk.Civil.DatabaseServices
     public partial class CogoPoint
     {
         public double Elevation => Location.Z;
+
+        // the description as the description keys leave it: the drawing has none here, so the raw one
+        public string FullDescription => RawDescription;
     }
 
     public partial class Parcel

@@ -16,45 +16,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         Empty = 4
     }
 
-    public enum AttachmentPoint
-    {
-        TopLeft = 1,
-        TopCenter = 2,
-        TopRight = 3,
-        MiddleLeft = 4,
-        MiddleCenter = 5,
-        MiddleRight = 6,
-        BottomLeft = 7,
-        BottomCenter = 8,
-        BottomRight = 9
-    }
-
-    public enum AnnotativeStates
-    {
-        NotApplicable = 0,
-        False = 1,
-        True = 2
-    }
-
     public abstract partial class Curve
     {
-        // the plan area its path encloses (closed back to its start)
-        public double Area
-        {
-            get
-            {
-                List<Point3d> path = PathPoints();
-                double twice = 0;
-                for (int i = 0; i < path.Count; i++)
-                {
-                    Point3d a = path[i];
-                    Point3d b = path[(i + 1) % path.Count];
-                    twice += a.X * b.Y - b.X * a.Y;
-                }
-                return Math.Abs(twice) / 2;
-            }
-        }
-
         // the crossings in plan (the plane is the XY plane)
         public void IntersectWith(Entity entityPointer, Intersect intersectType, Plane projectionPlane, Point3dCollection points, IntPtr thisGraphicSystemMarker, IntPtr otherGraphicSystemMarker)
         {
@@ -90,40 +53,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public CircularArc2d GetArcSegment2dAt(int index) => throw new Runtime.Exception(Runtime.ErrorStatus.InvalidInput);
     }
 
-    // an arc counterclockwise from its start angle to its end angle
-    public partial class Arc : Curve
+    public partial class Arc
     {
-        public Point3d Center { get; set; }
-        public double Radius { get; set; }
-        public double StartAngle { get; set; }
-        public double EndAngle { get; set; }
-
-        private double TotalAngle => (EndAngle - StartAngle) - 2 * Math.PI * Math.Floor((EndAngle - StartAngle) / (2 * Math.PI));
-
-        public double Length => Radius * TotalAngle;
-
-        private Point3d PointAt(double angle) => Center + new Vector3d(Math.Cos(angle), Math.Sin(angle), 0) * Radius;
-
-        public new Point3d StartPoint => PointAt(StartAngle);
-        public new Point3d EndPoint => PointAt(EndAngle);
-
-        internal override List<Point3d> PathPoints()
-        {
-            int steps = Math.Max((int)Math.Ceiling(Length), 1);
-            return Enumerable.Range(0, steps + 1).Select(i => PointAt(StartAngle + TotalAngle * i / steps)).ToList();
-        }
-
-        public override Point3d GetClosestPointTo(Point3d givenPoint, bool extend) => new Polyline(PathPoints()).GetClosestPointTo(givenPoint, extend);
-        public override Vector3d GetFirstDerivative(Point3d point) => Vector3d.ZAxis.CrossProduct(point - Center);
-        public override Plane GetPlane() => new Plane();
-    }
-
-    public partial class MText : Entity
-    {
-        public Point3d Location { get; set; }
-        public string Contents { get; set; } = "";
-        public AttachmentPoint Attachment { get; set; } = AttachmentPoint.TopLeft;
-        public AnnotativeStates Annotative { get; set; } = AnnotativeStates.False;
+        public double Length => Radius * Sweep;
     }
 
     public sealed partial class Database
@@ -183,13 +115,6 @@ namespace Autodesk.AutoCAD.Geometry
 
     public partial class PointOnCurve3d : IDisposable
     {
-        internal PointOnCurve3d(Point3d point)
-        {
-            Point = point;
-        }
-
-        public Point3d Point { get; }
-
         public void Dispose()
         {
         }
@@ -210,6 +135,13 @@ namespace Autodesk.AutoCAD.Geometry
         // the points where its pieces meet, from start to end
         public PointOnCurve3d[] GetSamplePoints(double fromParameter, double toParameter, double approximationEpsilon) =>
             SamplePath().Select(p => new PointOnCurve3d(p)).ToArray();
+    }
+
+    // a circle: points around it
+    public partial class CircularArc3d
+    {
+        internal override List<Point3d> SamplePath() =>
+            start == end ? GetSamplePoints(360).Select(p => p.Point).Concat(GetSamplePoints(1).Select(p => p.Point)).ToList() : base.SamplePath();
     }
 
     public partial class CompositeCurve3d
@@ -236,12 +168,5 @@ namespace Autodesk.AutoCAD.EditorInput
     public static partial class EditorExtension
     {
         public static EditorUserInteraction StartUserInteraction(this Editor editor, System.Windows.Forms.Control modalForm) => editor.StartUserInteraction(modalForm);
-    }
-
-    public partial class PromptStringOptions
-    {
-        public bool UseDefaultValue { get; set; }
-
-        internal override string DefaultText => UseDefaultValue ? DefaultValue : null;
     }
 }

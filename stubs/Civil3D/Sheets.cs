@@ -231,12 +231,6 @@ namespace Autodesk.AutoCAD.Geometry
 
 namespace Autodesk.AutoCAD.EditorInput
 {
-    // the default is shown and taken only where UseDefaultValue says so (not used yet)
-    public partial class PromptStringOptions
-    {
-        public string DefaultValue { get; set; }
-    }
-
     public partial class SelectionSet
     {
         public static SelectionSet FromObjectIds(ObjectId[] ids) => new SelectionSet(ids);
