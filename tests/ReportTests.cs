@@ -233,5 +233,78 @@ namespace Tests
             Assert.Equal(new[] { "FAIL", "Units are not US Survey Foot.", "Contains breakline data." }, Row("Design.xml"));
             Assert.Equal(new[] { "FAIL", "Extraneous file." }, Row("Plan.bak"));
         }
+    
+        [Fact]
+        public void CourseTableGivesEachCourseItsBearingAndDistanceAndTheClosure()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "courses.xlsx");
+            Dialogs.WhenShown<ReportCourseTableModalDialog>(dialog =>
+            {
+                Dialogs.Control<Button>(dialog, "selPtsButton").PerformClick();
+                Dialogs.Control<CheckBox>(dialog, "chkBxPtNm").Checked = true;
+                Dialogs.Control<CheckBox>(dialog, "chkBxPtDesc").Checked = false;
+                Dialogs.Control<CheckBox>(dialog, "chkBxPtCoord").Checked = false;
+                Dialogs.Control<CheckBox>(dialog, "chkBxClosure").Checked = true;
+                Dialogs.Control<NumericUpDown>(dialog, "distPrec").Value = 2;
+                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            Run(folder, out HostConsole console, "DOTReportCourseTable", "71 72 73 74 75");
+
+            string[][] rows = Rows(workbook).Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "FROM PT #", "FROM PT NAME", "TO PT #", "TO PT NAME", "BEARING/LC BEARING", "DISTANCE/LC LENGTH", "CURVE LENGTH", "CURVE RADIUS" }, rows[4]);
+            Assert.Equal(new[] { "1", "NW", "2", "NE", "N90° 00' 00\"E", "100.00'", "-", "-" }, rows[5]);
+            Assert.Equal(new[] { "2", "NE", "3", "SE", "S00° 00' 00\"W", "100.00'", "-", "-" }, rows[6]);
+            Assert.Equal(new[] { "3", "SE", "4", "SW", "N90° 00' 00\"W", "100.00'", "-", "-" }, rows[7]);
+            Assert.Equal(new[] { "4", "SW", "5", "NW2", "N00° 00' 00\"E", "99.95'", "-", "-" }, rows[8]);
+            // the courses end 0.05 ft short of the first point: 399.95 ft around
+            Assert.Equal(new[] { "ERROR NORTHING", "ERROR EASTING", "ERROR CLOSURE", "PRECISION" }, rows[9]);
+            Assert.Equal(new[] { "0.050", "0.000", "0.050", "1:7999" }, rows[10]);
+        }
+    
+        [Fact]
+        public void ParcelLegalDescriptionWalksTheBoundaryFromTheControlPointWithTheHeaderAsked()
+        {
+            string folder = Host.TempFolder();
+            string description = Path.Combine(folder, "legal.txt");
+            Dialogs.WhenShown<ReportParcelLegalDescModalDialog>(dialog =>
+            {
+                Dialogs.Control<ListBox>(dialog, "listBox1").SelectedItem = "Parcel 7";
+                Dialogs.Control<CheckBox>(dialog, "ctrlPtCheckBox").Checked = true;
+                Dialogs.Control<ComboBox>(dialog, "ptCmbBox").SelectedItem = 4u;
+                Dialogs.Control<CheckBox>(dialog, "trCheckBox").Checked = true;
+                Dialogs.Control<ComboBox>(dialog, "qqCmbBox").SelectedItem = "NE";
+                Dialogs.Control<ComboBox>(dialog, "qCmbBox").SelectedItem = "SW";
+                Dialogs.Control<TextBox>(dialog, "secTextBox").Text = "12";
+                Dialogs.Control<TextBox>(dialog, "townTextBox").Text = "7n";
+                Dialogs.Control<TextBox>(dialog, "rangeTextBox").Text = "9e";
+                Dialogs.Control<TextBox>(dialog, "townshipTextBox").Text = "Madison";
+                Dialogs.Control<ComboBox>(dialog, "ctyCmbBox").SelectedItem = "DANE";
+                Dialogs.Control<TextBox>(dialog, "FilePath").Text = description;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            // the text file is written, then opened (Mono cannot shell-execute it: the platform's limit, as for a URL)
+            Run(folder, out HostConsole console, "DOTReportParcelLegalDescription");
+
+            string[] lines = File.ReadAllLines(description).Where(l => l.Length > 0).ToArray();
+            Assert.Equal(new[]
+            {
+                "LEGAL DESCRIPTION FOR PARCEL Parcel 7",
+                "FEE TITLE FOR THE OWNER'S INTEREST IN LAND CONTAINED WITHIN THE FOLLOWING DESCRIBED AS",
+                "BEING PART OF THE NE 1/4 OF THE SW 1/4 OF SECTION 12, T 7N, R 9E",
+                "LOCATED WITHIN THE TOWN OF MADISON, DANE COUNTY, WISCONSIN.",
+                "BEGINNING AT N 100.00 E 500.00",
+                "THENCE N00° 00' 00.00\"E AND DISTANCE OF 100.00 FEET TO THE POINT OF BEGINNING;",
+                "THENCE N90° 00' 00.00\"E A DISTANCE OF 100.00 FEET;",
+                "THENCE S00° 00' 00.00\"W A DISTANCE OF 100.00 FEET;",
+                "THENCE N90° 00' 00.00\"W A DISTANCE OF 100.00 FEET;",
+                "THENCE N00° 00' 00.00\"E A DISTANCE OF 100.00 FEET;",
+                "SAID PARCEL CONTAINS 0.23 ACRES OF LAND, MORE OR LESS, FOR HIGHWAY PURPOSES",
+                "======================================="
+            }, lines);
+        }
     }
 }

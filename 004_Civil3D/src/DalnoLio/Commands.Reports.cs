@@ -1,3 +1,4 @@
+using System;
 using Autodesk.AutoCAD.Runtime;
 using DalnoLio.Civil3D;
 
@@ -16,6 +17,12 @@ namespace DalnoLio
         public void ReportLengths()
         {
             Run("DOTReportLengths", () => Reports.Lengths("DOTReportLengths"));
+        }
+
+        [CommandMethod("DalnoLio", "DOTReportCourseTable", CommandFlags.Modal)]
+        public void ReportCourseTable()
+        {
+            Run("DOTReportCourseTable", () => Reports.CourseTable("DOTReportCourseTable"));
         }
 
         [CommandMethod("DalnoLio", "DOTReportCDPIntegrity", CommandFlags.Modal)]
@@ -41,6 +48,14 @@ namespace DalnoLio
         public void ReportFeatureLineStationOffsets()
         {
             Run("DOTReportFeatureLineStationOffsets", Reports.FeatureLineStationOffsets);
+        }
+
+        [CommandMethod("DalnoLio", "DOTReportParcelLegalDescription", CommandFlags.Modal)]
+        public void ReportParcelLegalDescription()
+        {
+            DalnoLioApplication.Settings.TryGetValue("Counties", out string counties);
+            Run("DOTReportParcelLegalDescription", () => Reports.ParcelLegalDescription("DOTReportParcelLegalDescription",
+                (counties ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)));
         }
 
         [CommandMethod("DalnoLio", "DOTReportSlopeStakes", CommandFlags.Modal)]
