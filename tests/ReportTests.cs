@@ -231,6 +231,7 @@ namespace Tests
             Assert.Equal(new[] { "FAIL", "DWG not version 2010. Export to AutoCAD 2010 DWG." }, Row("Old.dwg"));
             Assert.Equal(new[] { "PASS" }, Row("EG.xml"));
             Assert.Equal(new[] { "FAIL", "Units are not US Survey Foot.", "Contains breakline data." }, Row("Design.xml"));
+            Assert.Equal(new[] { "FAIL", "Contains multiple surfaces.", "Contains boundary data." }, Row("Existing.xml"));
             Assert.Equal(new[] { "FAIL", "Extraneous file." }, Row("Plan.bak"));
         }
     
