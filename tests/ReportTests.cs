@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using DalnoLio.Civil3D;
 using AcCoreConsole;
+using Autodesk.AutoCAD.DatabaseServices;
 using ClosedXML.Excel;
 using Xunit;
 
@@ -111,8 +112,12 @@ namespace Tests
         {
             string folder = Host.TempFolder();
             string workbook = Path.Combine(folder, "areas.xlsx");
-            AnswerAlignmentReport<ReportAreasModalDialog>(workbook, "Areas");
+            AnswerAlignmentReport<ReportAreasModalDialog>(workbook, "Areas", dialog => Dialogs.Control<Button>(dialog, "btnLbls").PerformClick());
             Run(folder, out HostConsole console, "DOTReportAreas", "60 61");
+
+            // a label at the middle of each area
+            Assert.Equal(new[] { "556 SY at (150,35,0)", "100 SY at (35,-25,0)" },
+                console.Document.Database.Objects.OfType<MText>().Select(t => t.Contents + " at " + t.Location));
 
             string[][] rows = Rows(workbook, "Areas").Select(Trimmed).ToArray();
             Assert.Equal(new[] { "2D AREAS" }, rows[0]);
