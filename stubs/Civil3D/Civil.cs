@@ -166,10 +166,9 @@ namespace Autodesk.Civil.DatabaseServices
         public double EndStation { get; set; }
     }
 
-    public partial class Alignment : Entity
+    public partial class Alignment : Feature
     {
         public AlignmentType AlignmentType { get; set; } = AlignmentType.Centerline;
-        public bool IsReferenceObject { get; set; }
         public double StartingStation { get; set; }
         public AlignmentEntityCollection Entities { get; set; } = new AlignmentEntityCollection();
         public List<StationEquation> StationEquations { get; set; } = new List<StationEquation>();

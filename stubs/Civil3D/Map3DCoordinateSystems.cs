@@ -22,33 +22,23 @@ namespace OSGeo.MapGuide
 
     public partial class MgCoordinateSystemFactory : MgDisposable
     {
-        public MgCoordinateSystemCatalog GetCatalog() => new MgCoordinateSystemCatalog();
-
         public MgCoordinateSystemTransform GetTransform(MgCoordinateSystem source, MgCoordinateSystem target) => new MgCoordinateSystemTransform(source, target);
 
         public string ConvertCoordinateSystemCodeToWkt(string csCode) => GetCatalog().GetCoordinateSystemDictionary().GetCoordinateSystem(csCode).Wkt;
 
         public string ConvertEpsgCodeToWkt(int epsgCode) =>
-            (MgCoordinateSystemDictionary.Systems.FirstOrDefault(s => s.EpsgCode == epsgCode) ?? throw new MgException("No coordinate system of EPSG code " + epsgCode)).Wkt;
+            (MgCoordinateSystemCatalog.Systems.Values.FirstOrDefault(s => s.EpsgCode == epsgCode) ?? throw new ArgumentException("No coordinate system of EPSG code " + epsgCode + " in the catalog.")).Wkt;
 
         public string ConvertWktToCoordinateSystemCode(string wkt) =>
-            (MgCoordinateSystemDictionary.Systems.FirstOrDefault(s => s.Wkt == wkt) ?? throw new MgException("No coordinate system of that WKT")).CsCode;
+            (MgCoordinateSystemCatalog.Systems.Values.FirstOrDefault(s => s.Wkt == wkt) ?? throw new ArgumentException("No coordinate system of that WKT in the catalog.")).Code;
     }
 
     public partial class MgCoordinateSystemCatalog : MgDisposable
     {
-        public MgCoordinateSystemDictionary GetCoordinateSystemDictionary() => new MgCoordinateSystemDictionary();
     }
 
     public partial class MgCoordinateSystemDictionary : MgDisposable
     {
-        private static List<MgCoordinateSystem> systems;
-
-        internal static List<MgCoordinateSystem> Systems => systems ?? (systems = File.ReadAllLines(Path.Combine(Path.GetDirectoryName(typeof(MgCoordinateSystem).Assembly.Location), "CoordinateSystems.csv"))
-            .Where(l => l.Length > 0 && !l.StartsWith("#")).Select(l => new MgCoordinateSystem(l.Split(new[] { ',' }, 10))).ToList());
-
-        public MgCoordinateSystem GetCoordinateSystem(string csName) =>
-            Systems.FirstOrDefault(s => string.Equals(s.CsCode, csName, StringComparison.OrdinalIgnoreCase)) ?? throw new MgException("Coordinate system not found: " + csName);
     }
 
     // a system of the catalog: geographic (LL), pseudo Mercator (MRCAT) or transverse Mercator (TM)
@@ -56,13 +46,18 @@ namespace OSGeo.MapGuide
     {
         private const double A = 6378137.0;
         private const double F = 1 / 298.257222101;
-        private readonly string projection;
-        private readonly double lon0, lat0, k0, falseEasting, falseNorthing, unit;
+        private string projection;
+        private double lon0, lat0, k0, falseEasting, falseNorthing, unit;
 
-        internal MgCoordinateSystem(string[] fields)
+        // the catalog's systems by code, from CoordinateSystems.csv
+        internal static Dictionary<string, MgCoordinateSystem> ReadCatalog() => File.ReadAllLines(Path.Combine(Path.GetDirectoryName(typeof(MgCoordinateSystem).Assembly.Location), "CoordinateSystems.csv"))
+            .Where(l => l.Length > 0 && !l.StartsWith("#")).Select(l => new MgCoordinateSystem(l.Split(new[] { ',' }, 10)))
+            .ToDictionary(s => s.Code, StringComparer.OrdinalIgnoreCase);
+
+        private MgCoordinateSystem(string[] fields)
         {
             double[] values = fields.Skip(3).Take(6).Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray();
-            CsCode = fields[0];
+            Code = fields[0];
             EpsgCode = int.Parse(fields[1], CultureInfo.InvariantCulture);
             projection = fields[2];
             lon0 = values[0];
@@ -74,9 +69,7 @@ namespace OSGeo.MapGuide
             Description = fields[9];
         }
 
-        public string CsCode { get; }
         public int EpsgCode { get; }
-        public string Description { get; }
 
         internal string Wkt
         {
@@ -85,10 +78,10 @@ namespace OSGeo.MapGuide
                 string geographic = "GEOGCS[\"LL83\",DATUM[\"NAD83\",SPHEROID[\"GRS1980\",6378137.000,298.25722210]],PRIMEM[\"Greenwich\",0],UNIT[\"Degree\",0.017453292519943295]]";
                 if (projection == "LL")
                 {
-                    return geographic.Replace("LL83", CsCode);
+                    return geographic.Replace("LL83", Code);
                 }
                 string name = projection == "TM" ? "Transverse_Mercator" : "Popular_Visualisation_Pseudo_Mercator";
-                return FormattableString.Invariant($"PROJCS[\"{CsCode}\",{geographic},PROJECTION[\"{name}\"],PARAMETER[\"false_easting\",{falseEasting / unit}],PARAMETER[\"false_northing\",{falseNorthing / unit}],PARAMETER[\"scale_factor\",{k0}],PARAMETER[\"central_meridian\",{lon0}],PARAMETER[\"latitude_of_origin\",{lat0}],UNIT[\"{(unit == 1 ? "Meter" : "Foot_US")}\",{unit}]]");
+                return FormattableString.Invariant($"PROJCS[\"{Code}\",{geographic},PROJECTION[\"{name}\"],PARAMETER[\"false_easting\",{falseEasting / unit}],PARAMETER[\"false_northing\",{falseNorthing / unit}],PARAMETER[\"scale_factor\",{k0}],PARAMETER[\"central_meridian\",{lon0}],PARAMETER[\"latitude_of_origin\",{lat0}],UNIT[\"{(unit == 1 ? "Meter" : "Foot_US")}\",{unit}]]");
             }
         }
 

@@ -1,6 +1,6 @@
 // Stand-in for the host's drawing API the Map 3D jobs use (Autodesk.AutoCAD.*): closed polylines and their area, regions
-// (a closed loop clipped by another), MPolygon loops, corner prompts, the point monitor and transient graphics, objects appended
-// to a drawing, an image definition's found file, and the end of a command.
+// (a closed loop clipped by another), corner prompts, the point monitor and transient graphics, objects appended
+// to a drawing, an image definition's found file, and the end of a command. Members other stand-ins also hold are marked.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -29,15 +29,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public partial class Polyline
     {
-        [XmlIgnore]
-        public int NumberOfVertices => Vertices.Count;
-
         public Point2d GetPoint2dAt(int index) => new Point2d(Vertices[index].Location.X, Vertices[index].Location.Y);
-
-        public void AddVertexAt(int index, Point2d pt, double bulge, double startWidth, double endWidth)
-        {
-            Vertices.Insert(index, new PolylineVertex { Location = new Point3d(pt.X, pt.Y, 0) });
-        }
     }
 
     public partial class Vertex2d : Entity
@@ -45,40 +37,19 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Point3d Position { get; set; }
     }
 
-    // a 2D polyline: its vertices are objects it owns
-    public partial class Polyline2d : Entity, IEnumerable<ObjectId>
+    // a 2D polyline's vertex objects (those it owns)
+    public partial class Polyline2d : IEnumerable<ObjectId>
     {
         public IEnumerator<ObjectId> GetEnumerator() => Database.OwnedBy(ObjectId).Select(o => o.ObjectId).ToList().GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
-    public partial class DBObjectCollection : IDisposable
-    {
-        public void Dispose()
-        {
-        }
-    }
     // --- end of the drafting stand-ins' members
 
     // a closed polyline runs back to its first vertex
     public partial class Polyline
     {
         public bool Closed { get; set; }
-
-        // the area inside the closed path (shoelace)
-        public double Area
-        {
-            get
-            {
-                List<Point3d> path = PathPoints();
-                double twice = 0;
-                for (int i = 0; i < path.Count - 1; i++)
-                {
-                    twice += path[i].X * path[i + 1].Y - path[i + 1].X * path[i].Y;
-                }
-                return Closed ? Math.Abs(twice) / 2 : 0;
-            }
-        }
 
         public override Extents3d? Bounds => Vertices.Count == 0 ? (Extents3d?)null
             : new Extents3d(new Point3d(Vertices.Min(v => v.Location.X), Vertices.Min(v => v.Location.Y), 0), new Point3d(Vertices.Max(v => v.Location.X), Vertices.Max(v => v.Location.Y), 0));
@@ -149,44 +120,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             {
                 entitySet.Add(new Line(Loop[i], Loop[(i + 1) % Loop.Count]));
             }
-        }
-    }
-
-    // a polygon of loops; a point is inside the loops around it
-    public partial class MPolygon : Entity
-    {
-        private readonly List<List<Point3d>> loops = new List<List<Point3d>>();
-
-        public void AppendLoopFromBoundary(Polyline plBoundary, bool excludeCrossing, double tolerance)
-        {
-            if (plBoundary.Vertices.Count < 3)
-            {
-                throw new Runtime.Exception(Runtime.ErrorStatus.InvalidInput);
-            }
-            loops.Add(plBoundary.Vertices.Select(v => v.Location).ToList());
-        }
-
-        public IntegerCollection IsPointInsideMPolygon(Point3d worldPoint, double tolerance)
-        {
-            IntegerCollection inside = new IntegerCollection();
-            for (int i = 0; i < loops.Count; i++)
-            {
-                List<Point3d> loop = loops[i];
-                bool odd = false;
-                for (int j = 0, k = loop.Count - 1; j < loop.Count; k = j++)
-                {
-                    if ((loop[j].Y > worldPoint.Y) != (loop[k].Y > worldPoint.Y)
-                        && worldPoint.X < (loop[k].X - loop[j].X) * (worldPoint.Y - loop[j].Y) / (loop[k].Y - loop[j].Y) + loop[j].X)
-                    {
-                        odd = !odd;
-                    }
-                }
-                if (odd)
-                {
-                    inside.Add(i);
-                }
-            }
-            return inside;
         }
     }
 
@@ -313,21 +246,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
         {
             CommandEnded?.Invoke(this, new CommandEventArgs(globalCommandName));
         }
-    }
-}
-
-namespace Autodesk.AutoCAD.DatabaseServices
-{
-    // --- also held by the drafting stand-ins (area D): theirs stay at the merge
-    public partial class Polyline3d : IEnumerable<ObjectId>
-    {
-        public IEnumerator<ObjectId> GetEnumerator() => Database.OwnedBy(ObjectId).Select(o => o.ObjectId).ToList().GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
-    }
-
-    public partial class PolylineVertex3d : Entity
-    {
-        public Point3d Position { get; set; }
     }
 }
 

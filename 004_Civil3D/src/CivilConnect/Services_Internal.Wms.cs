@@ -36,7 +36,7 @@ namespace DalnoLio.Map3D
                 string wkt = factory.ConvertEpsgCodeToWkt(epsgCode);
                 return CreateWmsConfig("EPSG:" + epsgCode.ToString(CultureInfo.InvariantCulture), factory.ConvertWktToCoordinateSystemCode(wkt), schemaName, layerNames, className, backgroundColor, transparent, imageFormat, styleName);
             }
-            catch (MgException)
+            catch (ArgumentException)
             {
                 return new byte[0];
             }
@@ -50,7 +50,7 @@ namespace DalnoLio.Map3D
             {
                 wkt = new MgCoordinateSystemFactory().ConvertCoordinateSystemCodeToWkt(coordinateSystemCode);
             }
-            catch (MgException)
+            catch (ArgumentException)
             {
                 return new byte[0];
             }

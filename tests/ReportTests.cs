@@ -1,0 +1,316 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DalnoLio.Civil3D;
+using AcCoreConsole;
+using Autodesk.AutoCAD.DatabaseServices;
+using ClosedXML.Excel;
+using Xunit;
+
+namespace Tests
+{
+    // part 004's reports (area M) on data/reports.dwg: alignment CL along y=0, surface EG, sample lines, feature lines FL and FL2,
+    // two area polylines, styles Basic (used by CL) and Unused; each test works on a copy in a folder of its own
+    public class ReportTests
+    {
+        private static string Load => "NETLOAD \"" + Path.Combine(Host.Bin, "DalnoLio.dll") + "\"";
+
+        // runs the script on a copy of the drawing; the workbooks Excel is left showing are written into the folder
+        private static string Run(string folder, out HostConsole console, params string[] script)
+        {
+            string drawing = Path.Combine(folder, "reports.dwg");
+            File.Copy(Host.Data("reports.dwg"), drawing, true);
+            Environment.SetEnvironmentVariable("EXCEL_STANDIN_OUTPUT", folder);
+            try
+            {
+                return Host.Run(drawing, out console, new[] { Load }.Concat(script).ToArray());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("EXCEL_STANDIN_OUTPUT", null);
+            }
+        }
+
+        // the sheet's used rows, each as its cells' text from column A to the last one used
+        private static string[][] Rows(string workbook, string sheet = null)
+        {
+            using (XLWorkbook book = new XLWorkbook(workbook))
+            {
+                IXLWorksheet ws = sheet == null ? book.Worksheet(1) : book.Worksheet(sheet);
+                int last = ws.LastColumnUsed().ColumnNumber();
+                return ws.Rows(1, ws.LastRowUsed().RowNumber()).Select(r => Enumerable.Range(1, last).Select(c => r.Cell(c).GetString()).ToArray()).ToArray();
+            }
+        }
+
+        private static string[] Trimmed(string[] row) => Enumerable.Reverse(Enumerable.Reverse(row).SkipWhile(c => c == "")).ToArray();
+
+        [Fact]
+        public void StylesReportListsEachStyleWithWhoMadeItAndWhetherTheDrawingUsesIt()
+        {
+            string folder = Host.TempFolder();
+            Run(folder, out HostConsole console, "DOTReportStyles");
+
+            string[] lines = File.ReadAllLines(Path.Combine(folder, "reports.dwg_StyleReport.csv"));
+            Assert.Equal(new[]
+            {
+                "StyleType,Name,CreatedBy,DateCreated,ModifiedBy,DateModified,IsUsed",
+                "AlignmentStyle,Basic,Designer,2024-03-01 08:00,Checker,2024-04-02 09:30,True",
+                "AlignmentStyle,Unused,Designer,2024-03-01 08:00,Designer,2024-03-01 08:00,False"
+            }, lines);
+        }
+
+        [Fact]
+        public void FeatureLineDescriptionsGiveEachCourseItsDistanceAndBearing()
+        {
+            string folder = Host.TempFolder();
+            Run(folder, out HostConsole console, "DOTReportFeatureLineDescriptions", "50", "No");
+
+            string[][] rows = Rows(Directory.GetFiles(folder, "Book*.xlsx").Single()).Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "FL(50):" }, rows[4]);
+            // the elevation point left out: east 100 ft, then north 100 ft
+            Assert.Equal(new[] { "", "N", "20.00", "E", "0.00", "Z", "100.00" }, rows[5]);
+            Assert.Equal(new[] { "", "2D DISTANCE", "100.00'", "BEARING", "N90° 00' 00\"E" }, rows[6]);
+            Assert.Equal(new[] { "", "2D DISTANCE", "100.00'", "BEARING", "N00° 00' 00\"E" }, rows[8]);
+            Assert.Equal(new[] { "", "N", "120.00", "E", "100.00", "Z", "103.00" }, rows[9]);
+            Assert.Equal(10, rows.Length);
+        }
+
+        [Fact]
+        public void FeatureLineStationOffsetsSayWhenAPointIsOffTheAlignment()
+        {
+            string folder = Host.TempFolder();
+            Run(folder, out HostConsole console, "DOTReportFeatureLineStationOffsets", "20", "50 51", "Yes");
+
+            string[][] rows = Rows(Directory.GetFiles(folder, "Book*.xlsx").Single()).Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "ALIGNMENT: CL" }, rows[4]);
+            Assert.Equal(new[] { "FL(50):", "STATION", "OFFSET", "NORTHING", "EASTING", "ELEVATION" }, rows[6]);
+            // left of the alignment is a negative offset; the elevation point is in
+            Assert.Equal(new[] { "", "0+50.00", "-20.00", "20.00", "50.00", "100.50" }, rows[8]);
+            Assert.Equal(new[] { "", "1+00.00", "-120.00", "120.00", "100.00", "103.00" }, rows[10]);
+            Assert.Equal(new[] { "", "9+50.00", "10.00", "-10.00", "950.00", "99.00" }, rows[13]);
+            Assert.Equal(new[] { "", "OUT OF RANGE", "", "-10.00", "1100.00", "99.00" }, rows[14]);
+        }
+    
+        // the dialog's objects (picked at its prompt), alignment CL, the workbook and its sheet, then Create
+        private static void AnswerAlignmentReport<T>(string workbook, string worksheet, Action<T> alsoSet = null) where T : Form
+        {
+            Dialogs.WhenShown<T>(dialog =>
+            {
+                Dialogs.Control<Button>(dialog, "btnSelObjs").PerformClick();
+                Dialogs.Control<ComboBox>(dialog, "alignmentsCB").SelectedItem = "CL";
+                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
+                Dialogs.Control<TextBox>(dialog, "txtBxWS").Text = worksheet;
+                alsoSet?.Invoke(dialog);
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+        }
+
+        [Fact]
+        public void AreasReportSortsTheAreasByStationWithTheirSideAndTotal()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "areas.xlsx");
+            AnswerAlignmentReport<ReportAreasModalDialog>(workbook, "Areas", dialog => Dialogs.Control<Button>(dialog, "btnLbls").PerformClick());
+            Run(folder, out HostConsole console, "DOTReportAreas", "60 61");
+
+            // a label at the middle of each area
+            Assert.Equal(new[] { "556 SY at (150,35,0)", "100 SY at (35,-25,0)" },
+                console.Document.Database.Objects.OfType<MText>().Select(t => t.Contents + " at " + t.Location));
+
+            string[][] rows = Rows(workbook, "Areas").Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "2D AREAS" }, rows[0]);
+            // drawn first, the polyline left of 1+00 to 2+00 sorts after the one right of 0+20 to 0+50
+            // square yards, no decimals
+            Assert.Equal(new[] { "020", "-", "050", "RT", "CL", "100", "C-AREA" }, rows[2]);
+            Assert.Equal(new[] { "100", "-", "200", "LT", "CL", "556", "C-AREA" }, rows[3]);
+            Assert.Equal(new[] { "", "", "", "", "TOTAL", "=SUM(F3:F4)" }, rows[4]);
+        }
+
+        [Fact]
+        public void LengthsReportGivesAFeatureLineItsLengthIn3D()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "lengths.xlsx");
+            AnswerAlignmentReport<ReportLengthsModalDialog>(workbook, "Lengths", dialog => Dialogs.Control<NumericUpDown>(dialog, "lenPrec").Value = 3);
+            Run(folder, out HostConsole console, "DOTReportLengths", "50 61");
+
+            string[][] rows = Rows(workbook, "Lengths").Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "3D LENGTHS" }, rows[0]);
+            // FL: 100 ft east rising 1 ft, then 100 ft north rising 2 ft; the closed polyline: 120 ft around 0+20 to 0+50
+            Assert.Equal(new[] { "000", "-", "100", "LT", "CL", (Math.Sqrt(10001) + Math.Sqrt(10004)).ToString("F3"), "0" }, rows[2]);
+            Assert.Equal(new[] { "020", "-", "050", "RT", "CL", "120.000", "C-AREA" }, rows[3]);
+        }
+    
+        [Fact]
+        public void StationOffsetElevationReadsTheSurfaceAtTheOffsetsGivenAndWhereObjectsCross()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "soe.xlsx");
+            Dialogs.WhenShown<ReportSOEModalDialog>(dialog =>
+            {
+                Dialogs.Control<TextBox>(dialog, "txtBxStationStart").Text = "1+00.00";
+                Dialogs.Control<TextBox>(dialog, "txtBxStationEnd").Text = "2+00.00";
+                Dialogs.Control<NumericUpDown>(dialog, "staInc").Value = 50;
+                Dialogs.Control<ListBox>(dialog, "lstBxSurfs").SelectedItem = "EG";
+                Dialogs.Control<CheckBox>(dialog, "chkOsVals").Checked = true;
+                Dialogs.Control<TextBox>(dialog, "txtBxOsVals").Text = "-50, 0, 25";
+                Dialogs.Control<CheckBox>(dialog, "chkBxEnts").Checked = true;
+                Dialogs.Control<Button>(dialog, "btnSelEnts").PerformClick();
+                Dialogs.Control<TextBox>(dialog, "txtBxFilePath").Text = workbook;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            Run(folder, out HostConsole console, "DOTReportStationOffsetElevation", "60");
+
+            string[][] rows = Rows(workbook).Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "START STATION: 1+00.00" }, rows[5]);
+            Assert.Equal(new[] { "END STATION: 2+00.00" }, rows[6]);
+            // the crowned surface falls 2 ft in 100 ft each side; the polyline left of 1+00 to 2+00 is crossed at 10 and 60 left
+            string[][] table = rows.SkipWhile(r => r.FirstOrDefault() != "STATION").ToArray();
+            Assert.Equal(new[] { "STATION", "OFFSET", "ELEVATION" }, table[0]);
+            Assert.Equal(new[] { "1+00.00", "-60.00", "98.80" }, table[1]);
+            Assert.Equal(new[] { "1+00.00", "-50.00", "99.00" }, table[2]);
+            Assert.Equal(new[] { "1+00.00", "-10.00", "99.80" }, table[3]);
+            Assert.Equal(new[] { "1+00.00", "0.00", "100.00" }, table[4]);
+            Assert.Equal(new[] { "1+00.00", "25.00", "99.50" }, table[5]);
+            Assert.Equal(new[] { "1+50.00", "-60.00", "98.80" }, table[6]);
+            Assert.Equal(new[] { "2+00.00", "25.00", "99.50" }, table[15]);
+            Assert.Equal(16, table.Length);
+        }
+    
+        // the sample lines 41 to 42 of EG, collinear section points weeded out or not
+        private static string[][] SlopeStakes(bool weed)
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "stakes.xlsx");
+            Dialogs.WhenShown<ReportSlopeStakeModalDialog>(dialog =>
+            {
+                Dialogs.Control<Button>(dialog, "btnStartSampleLine").PerformClick();
+                Dialogs.Control<Button>(dialog, "btnEndSampleLine").PerformClick();
+                Dialogs.Control<CheckBox>(dialog, "chkBxWeed").Checked = weed;
+                Dialogs.Control<TextBox>(dialog, "txtBxWeed").Text = "0.001";
+                Dialogs.Control<TextBox>(dialog, "txtBxFilePath").Text = workbook;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            Run(folder, out HostConsole console, "DOTReportSlopeStakes", "41", "42");
+            return Rows(workbook).Select(Trimmed).SkipWhile(r => r.FirstOrDefault() != "STATION").Skip(1).Where(r => r.Length > 0).ToArray();
+        }
+
+        [Fact]
+        public void SlopeStakesGiveTheSectionPointsAndSlopesLeavingOutCollinearOnesWhenAsked()
+        {
+            // the section crosses a triangle edge of the crowned surface 10 ft right at 1+00: a point on the same slope
+            Assert.Contains(new[] { "", "10", "99.8" }, SlopeStakes(false));
+
+            string[][] rows = SlopeStakes(true);
+            string[][] section = { new[] { "", "", "", "", "", "", "0.02" }, new[] { "", "0", "100" }, new[] { "", "", "", "", "", "", "-0.02" }, new[] { "", "50", "99" } };
+            Assert.Equal(new[] { new[] { "1+00.00", "-50", "99" } }.Concat(section).Concat(new[] { new[] { "2+00.00", "-50", "99" } }).Concat(section), rows);
+        }
+    
+        [Fact]
+        public void CDPIntegrityPassesOnlyPlain2010DrawingsAndSingleSurfaceFootLandXML()
+        {
+            string folder = Host.TempFolder();
+            string package = Path.Combine(folder, "cdp.zip");
+            string workbook = Path.Combine(folder, "cdp-check.xlsx");
+            System.IO.Compression.ZipFile.CreateFromDirectory(Host.Data("cdp"), package);
+            Dialogs.WhenShown<ReportCDPIntegrityModalDialog>(dialog =>
+            {
+                Dialogs.Control<TextBox>(dialog, "txtBxTrgt").Text = package;
+                Dialogs.Control<TextBox>(dialog, "txtBxSave").Text = workbook;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            Run(folder, out HostConsole console, "DOTReportCDPIntegrity", "No");
+
+            string[][] rows = Rows(workbook).Select(Trimmed).ToArray();
+            // the files as they stand in the package's folder, unpacked where its name says
+            Assert.Equal(new[] { "METADATA:", "cdp/CDP-meta.docx" }, rows[0]);
+            Assert.Equal(new[] { "DT1773:", "NOT PRESENT" }, rows[1]);
+            string[] Row(string file) => rows.Single(r => r.Length > 1 && r[1] == "cdp/" + file).Skip(2).ToArray();
+            Assert.Equal(new[] { "PASS" }, Row("Plan.dwg"));
+            Assert.Equal(new[] { "FAIL", "Contains XRefs.", "Database contains Civil 3D objects.Export to AutoCAD required." }, Row("Civil.dwg"));
+            Assert.Equal(new[] { "FAIL", "DWG not version 2010. Export to AutoCAD 2010 DWG." }, Row("Old.dwg"));
+            Assert.Equal(new[] { "PASS" }, Row("EG.xml"));
+            Assert.Equal(new[] { "FAIL", "Units are not US Survey Foot.", "Contains breakline data." }, Row("Design.xml"));
+            Assert.Equal(new[] { "FAIL", "Contains multiple surfaces.", "Contains boundary data." }, Row("Existing.xml"));
+            Assert.Equal(new[] { "FAIL", "Extraneous file." }, Row("Plan.bak"));
+        }
+    
+        [Fact]
+        public void CourseTableGivesEachCourseItsBearingAndDistanceAndTheClosure()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "courses.xlsx");
+            Dialogs.WhenShown<ReportCourseTableModalDialog>(dialog =>
+            {
+                Dialogs.Control<Button>(dialog, "selPtsButton").PerformClick();
+                Dialogs.Control<CheckBox>(dialog, "chkBxPtNm").Checked = true;
+                Dialogs.Control<CheckBox>(dialog, "chkBxPtDesc").Checked = false;
+                Dialogs.Control<CheckBox>(dialog, "chkBxPtCoord").Checked = false;
+                Dialogs.Control<CheckBox>(dialog, "chkBxClosure").Checked = true;
+                Dialogs.Control<NumericUpDown>(dialog, "distPrec").Value = 2;
+                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            Run(folder, out HostConsole console, "DOTReportCourseTable", "71 72 73 74 75");
+
+            string[][] rows = Rows(workbook).Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "FROM PT #", "FROM PT NAME", "TO PT #", "TO PT NAME", "BEARING/LC BEARING", "DISTANCE/LC LENGTH", "CURVE LENGTH", "CURVE RADIUS" }, rows[4]);
+            Assert.Equal(new[] { "1", "NW", "2", "NE", "N90° 00' 00\"E", "100.00'", "-", "-" }, rows[5]);
+            Assert.Equal(new[] { "2", "NE", "3", "SE", "S00° 00' 00\"W", "100.00'", "-", "-" }, rows[6]);
+            Assert.Equal(new[] { "3", "SE", "4", "SW", "N90° 00' 00\"W", "100.00'", "-", "-" }, rows[7]);
+            Assert.Equal(new[] { "4", "SW", "5", "NW2", "N00° 00' 00\"E", "99.95'", "-", "-" }, rows[8]);
+            // the courses end 0.05 ft short of the first point: 399.95 ft around
+            Assert.Equal(new[] { "ERROR NORTHING", "ERROR EASTING", "ERROR CLOSURE", "PRECISION" }, rows[9]);
+            Assert.Equal(new[] { "0.050", "0.000", "0.050", "1:7999" }, rows[10]);
+        }
+    
+        [Fact]
+        public void ParcelLegalDescriptionWalksTheBoundaryFromTheControlPointWithTheHeaderAsked()
+        {
+            string folder = Host.TempFolder();
+            string description = Path.Combine(folder, "legal.txt");
+            Dialogs.WhenShown<ReportParcelLegalDescModalDialog>(dialog =>
+            {
+                Dialogs.Control<ListBox>(dialog, "listBox1").SelectedItem = "Parcel 7";
+                Dialogs.Control<CheckBox>(dialog, "ctrlPtCheckBox").Checked = true;
+                Dialogs.Control<ComboBox>(dialog, "ptCmbBox").SelectedItem = 4u;
+                Dialogs.Control<CheckBox>(dialog, "trCheckBox").Checked = true;
+                Dialogs.Control<ComboBox>(dialog, "qqCmbBox").SelectedItem = "NE";
+                Dialogs.Control<ComboBox>(dialog, "qCmbBox").SelectedItem = "SW";
+                Dialogs.Control<TextBox>(dialog, "secTextBox").Text = "12";
+                Dialogs.Control<TextBox>(dialog, "townTextBox").Text = "7n";
+                Dialogs.Control<TextBox>(dialog, "rangeTextBox").Text = "9e";
+                Dialogs.Control<TextBox>(dialog, "townshipTextBox").Text = "Madison";
+                Dialogs.Control<ComboBox>(dialog, "ctyCmbBox").SelectedItem = "DANE";
+                Dialogs.Control<TextBox>(dialog, "FilePath").Text = description;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            // the text file is written, then opened (Mono cannot shell-execute it: the platform's limit, as for a URL)
+            Run(folder, out HostConsole console, "DOTReportParcelLegalDescription");
+
+            string[] lines = File.ReadAllLines(description).Where(l => l.Length > 0).ToArray();
+            Assert.Equal(new[]
+            {
+                "LEGAL DESCRIPTION FOR PARCEL Parcel 7",
+                "FEE TITLE FOR THE OWNER'S INTEREST IN LAND CONTAINED WITHIN THE FOLLOWING DESCRIBED AS",
+                "BEING PART OF THE NE 1/4 OF THE SW 1/4 OF SECTION 12, T 7N, R 9E",
+                "LOCATED WITHIN THE TOWN OF MADISON, DANE COUNTY, WISCONSIN.",
+                "BEGINNING AT N 100.00 E 500.00",
+                "THENCE N00° 00' 00.00\"E AND DISTANCE OF 100.00 FEET TO THE POINT OF BEGINNING;",
+                "THENCE N90° 00' 00.00\"E A DISTANCE OF 100.00 FEET;",
+                "THENCE S00° 00' 00.00\"W A DISTANCE OF 100.00 FEET;",
+                "THENCE N90° 00' 00.00\"W A DISTANCE OF 100.00 FEET;",
+                "THENCE N00° 00' 00.00\"E A DISTANCE OF 100.00 FEET;",
+                "SAID PARCEL CONTAINS 0.23 ACRES OF LAND, MORE OR LESS, FOR HIGHWAY PURPOSES",
+                "======================================="
+            }, lines);
+        }
+    }
+}
