@@ -26,7 +26,7 @@ namespace Autodesk.AutoCAD.Windows
 
         public string Filename { get; private set; }
 
-        // the next answer is the file name; Enter or Esc cancel
+        // the next answer is the file name (the dialog gives it whole, from the current folder); Enter or Esc cancel
         public DialogResult ShowDialog()
         {
             PromptResult result = AcApp.DocumentManager.MdiActiveDocument.Editor.GetString(new PromptStringOptions("\n" + title + " Enter file name") { AllowSpaces = true });
@@ -34,7 +34,7 @@ namespace Autodesk.AutoCAD.Windows
             {
                 return DialogResult.Cancel;
             }
-            Filename = result.StringResult;
+            Filename = System.IO.Path.GetFullPath(result.StringResult);
             return DialogResult.OK;
         }
     }
