@@ -109,6 +109,11 @@ namespace OSGeo.MapGuide
                 case "LL":
                     return new MgCoordinate(longitude, latitude);
                 case "MRCAT":
+                    // the projection's square ends at 85.05 degrees of latitude
+                    if (Math.Abs(latitude) > 85.0511287798 || Math.Abs(longitude) > 180)
+                    {
+                        throw new ArgumentOutOfRangeException(nameof(latitude), "Outside of the coordinate system's range.");
+                    }
                     return Projected(A * lon, A * Math.Log(Math.Tan(Math.PI / 4 + lat / 2)));
                 default:
                     return TransverseMercatorForward(lon, lat);
