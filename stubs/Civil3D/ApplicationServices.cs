@@ -23,7 +23,11 @@ namespace Autodesk.AutoCAD.ApplicationServices
             ["CVPORT"] = (short)2,
             ["TILEMODE"] = (short)1,
             ["CLAYER"] = "0",
-            ["SCREENSIZE"] = new Point2d(1920, 1080)
+            ["SCREENSIZE"] = new Point2d(1920, 1080),
+            ["CANNOSCALE"] = "1:1",
+            ["CMLEADERSTYLE"] = "Standard",
+            ["CELTSCALE"] = 1.0,
+            ["CELTYPE"] = "BYLAYER"
         };
 
         public static DocumentCollection DocumentManager { get; } = new DocumentCollection();
@@ -44,6 +48,10 @@ namespace Autodesk.AutoCAD.ApplicationServices
                     return view.ViewTwist;
                 case "DWGPREFIX":
                     return Path.GetDirectoryName(DocumentManager.MdiActiveDocument.Name) + Path.DirectorySeparatorChar;
+                case "DWGTITLED":
+                    return (short)(DocumentManager.MdiActiveDocument.Database.Filename.Length > 0 ? 1 : 0);
+                case "CANNOSCALEVALUE":
+                    return AnnotationScale.Parse((string)systemVariables["CANNOSCALE"]).Scale;
             }
             if (!systemVariables.TryGetValue(name, out object value))
             {
@@ -54,7 +62,9 @@ namespace Autodesk.AutoCAD.ApplicationServices
 
         public static void SetSystemVariable(string name, object value)
         {
+            CheckSystemVariable(name, value);
             systemVariables[name] = value;
+            SystemVariableSet(name);
         }
 
         public static void ShowAlertDialog(string message)

@@ -5,6 +5,8 @@ namespace Autodesk.AutoCAD.Colors
 {
     public enum ColorMethod
     {
+        ByLayer = 192,
+        ByBlock = 193,
         ByColor = 194,
         ByAci = 195
     }
@@ -24,7 +26,7 @@ namespace Autodesk.AutoCAD.Colors
 
         public short ColorIndex
         {
-            get => IsByAci ? colorIndex : NearestIndex(red, green, blue);
+            get => ColorMethod != ColorMethod.ByColor ? colorIndex : NearestIndex(red, green, blue);
             set => colorIndex = value;
         }
 

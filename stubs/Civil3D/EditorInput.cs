@@ -26,13 +26,15 @@ namespace Autodesk.AutoCAD.EditorInput
     public enum UserInputControls
     {
         Accept3dCoordinates = 0x80,
-        GovernedByUCSDetect = 0x2000
+        GovernedByUCSDetect = 0x2000,
+        UseBasePointElevation = 0x4000
     }
 
     public enum CursorType
     {
         NotSet = -1,
-        Crosshair = 0
+        Crosshair = 0,
+        RubberBand = 2
     }
 
     public enum SamplerStatus
@@ -379,7 +381,7 @@ namespace Autodesk.AutoCAD.EditorInput
         public PromptResult GetString(PromptStringOptions options)
         {
             string answer = Ask(options);
-            return IsCancel(answer) ? new PromptResult(PromptStatus.Cancel) : new PromptResult(PromptStatus.OK, answer);
+            return IsCancel(answer) ? new PromptResult(PromptStatus.Cancel) : new PromptResult(PromptStatus.OK, answer.Length == 0 && options.UseDefaultValue ? options.DefaultValue : answer);
         }
 
         public void WriteMessage(string message, params object[] parameter)

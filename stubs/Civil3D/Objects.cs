@@ -17,11 +17,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
             Erase(true);
         }
 
-        // erasing takes the object out of the drawing; unerasing puts it back under its handle
+        // erasing takes the object (and what it owns: a block's entities) out of the drawing; unerasing puts it back under its handle
         public void Erase(bool erasing)
         {
             if (erasing && !IsErased)
             {
+                Database.OwnedBy(ObjectId).ToList().ForEach(o => o.Erase());
                 Database.Remove(this);
             }
             else if (!erasing && IsErased)
@@ -128,6 +129,8 @@ namespace Autodesk.AutoCAD.Runtime
         private static readonly System.Collections.Generic.Dictionary<string, string> hostNames = new System.Collections.Generic.Dictionary<string, string>
         {
             ["Polyline"] = "LWPOLYLINE",
+            ["BlockReference"] = "INSERT",
+            ["DBText"] = "TEXT",
             ["Polyline2d"] = "POLYLINE",
             ["Polyline3d"] = "POLYLINE",
             ["CorridorSection"] = "AECC_SECTION_CORRIDOR",

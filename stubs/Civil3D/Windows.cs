@@ -13,6 +13,7 @@ namespace Autodesk.AutoCAD.Windows
         public enum OpenFileDialogFlags
         {
             NoUrls = 16,
+            DoNotTransferRemoteFiles = 64,
             DefaultIsFolder = 256
         }
 

@@ -47,6 +47,14 @@ namespace DalnoLio
                     }
                 }
             }
+
+            // block references: "Add/Update mask"
+            string maskLayer;
+            string maskColor;
+            if (Settings.TryGetValue("MaskLayer", out maskLayer) && Settings.TryGetValue("MaskColor", out maskColor))
+            {
+                MaskBlockMenu.Attach(maskLayer, Autodesk.AutoCAD.Colors.Color.FromColorIndex(Autodesk.AutoCAD.Colors.ColorMethod.ByAci, short.Parse(maskColor)), "DOTAddMask", LogFile);
+            }
         }
 
         public void Terminate()

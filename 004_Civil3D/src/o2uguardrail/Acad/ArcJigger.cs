@@ -38,6 +38,78 @@ namespace DalnoLio.Acad
 
     Curve3d[] lnOffsets = new Curve3d[2];
 
+    // asks the line, arc or circle the arc starts tangent to and its radius, then drags its end point (keywords: RAdius,
+    // TangentTo, REverse, Flip); true when the end point was picked
+    public static bool JigArc(Arc arc)
+    {
+      Editor ed = Application.DocumentManager.MdiActiveDocument.Editor;
+      ArcJigger jigger = new ArcJigger(arc);
+      if (!jigger.GetTangentTo(ed) || !jigger.GetRadius(ed))
+        return false;
+      while (true)
+      {
+        PromptResult result = ed.Drag(jigger);
+        if (result.Status != PromptStatus.Keyword)
+          return result.Status == PromptStatus.OK;
+        if (result.StringResult == "RAdius" && !jigger.GetRadius(ed))
+          return false;
+        if (result.StringResult == "TangentTo" && !jigger.GetTangentTo(ed))
+          return false;
+        if (result.StringResult == "REverse")
+          jigger.Reverse = !jigger.Reverse;
+        if (result.StringResult == "Flip")
+          jigger.Flip = !jigger.Flip;
+      }
+    }
+
+    // the curve to be tangent to; the arc starts at the point picked on it
+    bool GetTangentTo(Editor ed)
+    {
+      PromptEntityOptions options = new PromptEntityOptions("\nSelect line, arc or circle to be tangent to: ");
+      options.SetRejectMessage("\nMust be a line, arc or circle.");
+      options.AddAllowedClass(typeof(Line), true);
+      options.AddAllowedClass(typeof(Arc), true);
+      options.AddAllowedClass(typeof(Circle), true);
+      PromptEntityResult result = ed.GetEntity(options);
+      if (result.Status != PromptStatus.OK)
+        return false;
+      using (Transaction tr = Application.DocumentManager.MdiActiveDocument.Database.TransactionManager.StartTransaction())
+      {
+        Entity ent = (Entity)tr.GetObject(result.ObjectId, OpenMode.ForRead);
+        ln = null;
+        circ = null;
+        if (ent is Line line)
+        {
+          ln = new Line3d(line.StartPoint, line.EndPoint);
+          StartPt = ln.GetNormalPoint(result.PickedPoint).Point;
+        }
+        else if (ent is Arc arc)
+          circ = new CircularArc3d(arc.Center, arc.Normal, arc.Radius);
+        else
+          circ = new CircularArc3d(((Circle)ent).Center, ((Circle)ent).Normal, ((Circle)ent).Radius);
+        if (circ != null)
+          StartPt = circ.GetClosestPointTo(result.PickedPoint).Point;
+        tr.Commit();
+      }
+      if (Radius > 0)
+        SetRadius(Radius);
+      return true;
+    }
+
+    bool GetRadius(Editor ed)
+    {
+      PromptDoubleOptions options = new PromptDoubleOptions("\nEnter radius: ");
+      options.AllowNegative = false;
+      options.AllowZero = false;
+      if (Radius > 0)
+        options.DefaultValue = Radius;
+      PromptDoubleResult result = ed.GetDouble(options);
+      if (result.Status != PromptStatus.OK)
+        return false;
+      SetRadius(result.Value);
+      return true;
+    }
+
     public void SetRadius(double rad)
     {
       Radius = rad;

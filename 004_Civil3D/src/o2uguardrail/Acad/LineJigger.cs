@@ -21,6 +21,47 @@ namespace DalnoLio.Acad
       Normal = ent.Normal;
     }
 
+    // asks the arc or circle the line is tangent to, then drags the line's end point (keywords: Reverse takes the other
+    // tangent, TangentTo and PerpendicularTo ask the arc or circle again); true when the end point was picked
+    public static bool JigLine(Line line)
+    {
+      Editor ed = Application.DocumentManager.MdiActiveDocument.Editor;
+      LineJigger jigger = new LineJigger(line);
+      if (!jigger.GetCircle(ed))
+        return false;
+      while (true)
+      {
+        PromptResult result = ed.Drag(jigger);
+        if (result.Status != PromptStatus.Keyword)
+          return result.Status == PromptStatus.OK;
+        if (result.StringResult == "Reverse")
+          jigger.Reverse = !jigger.Reverse;
+        else if (!jigger.GetCircle(ed))
+          return false;
+      }
+    }
+
+    bool GetCircle(Editor ed)
+    {
+      PromptEntityOptions options = new PromptEntityOptions("\nSelect arc or circle to be tangent to: ");
+      options.SetRejectMessage("\nMust be an arc or circle.");
+      options.AddAllowedClass(typeof(Arc), true);
+      options.AddAllowedClass(typeof(Circle), true);
+      PromptEntityResult result = ed.GetEntity(options);
+      if (result.Status != PromptStatus.OK)
+        return false;
+      using (Transaction tr = Application.DocumentManager.MdiActiveDocument.Database.TransactionManager.StartTransaction())
+      {
+        DBObject obj = tr.GetObject(result.ObjectId, OpenMode.ForRead);
+        if (obj is Arc arc)
+          circ = new CircularArc3d(arc.Center, arc.Normal, arc.Radius);
+        else
+          circ = new CircularArc3d(((Circle)obj).Center, ((Circle)obj).Normal, ((Circle)obj).Radius);
+        tr.Commit();
+      }
+      return true;
+    }
+
     protected override SamplerStatus Sampler(JigPrompts prompts)
     {
       JigPromptPointOptions jigOpts = new JigPromptPointOptions("\nSelect end point:");

@@ -228,7 +228,6 @@ namespace DalnoLio.Acad
             ed.UpdateScreen();
         }
 
-        [CommandMethod("DalnoLio", "WDOT_Create_Typicals_Mleader", CommandFlags.UsePickSet | CommandFlags.DocExclusiveLock)]
         public static void DrawMultileader(string sourceDwg)
         {
             Document doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
@@ -258,7 +257,6 @@ namespace DalnoLio.Acad
             ed.UpdateScreen();
         }
 
-        [CommandMethod("DalnoLio", "WDOT_Create_Mapping", CommandFlags.Session)]
         public static void CreateMappingFile(string textStylesFile, string linetypesFile, string layersFile,
             string markerSymbolsFile, string defaultTextStyle)
         {
@@ -469,7 +467,6 @@ namespace DalnoLio.Acad
             }
         }
 
-        [CommandMethod("DalnoLio", "WDOT_Create_Photo_Markers_Per_Photo", CommandFlags.Session)]
         public static void CreatePhotoMarkerPerPhoto(string blockFile, string blockName)
         {
             Document doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;

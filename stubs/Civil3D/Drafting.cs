@@ -1,0 +1,521 @@
+// Stand-in for the host's drafting objects (Autodesk.AutoCAD.DatabaseServices): entity color, linetype and moving, block
+// references (exploding, dynamic properties), arcs, circles, polylines, MText, 2D solids, draw order, inserting a drawing as a block.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Xml.Serialization;
+using Autodesk.AutoCAD.Colors;
+using Autodesk.AutoCAD.Geometry;
+using AcRx = Autodesk.AutoCAD.Runtime;
+
+namespace Autodesk.AutoCAD.DatabaseServices
+{
+    public enum AnnotativeStates
+    {
+        False = 0,
+        True = 1,
+        NotApplicable = 2
+    }
+
+    public enum AttachmentPoint
+    {
+        TopLeft = 1,
+        TopCenter = 2,
+        TopRight = 3,
+        MiddleLeft = 4,
+        MiddleCenter = 5,
+        MiddleRight = 6,
+        BottomLeft = 7,
+        BottomCenter = 8,
+        BottomRight = 9
+    }
+
+    public abstract partial class DBObject
+    {
+        // the annotation scales the object is shown at
+        internal List<ObjectContext> Contexts { get; } = new List<ObjectContext>();
+
+        public void AddContext(ObjectContext context)
+        {
+            if (context != null && !Contexts.Any(c => c.Name == context.Name))
+            {
+                Contexts.Add(context);
+            }
+        }
+    }
+
+    public abstract partial class Entity
+    {
+        public Color Color { get; set; } = Color.FromColorIndex(ColorMethod.ByLayer, 256);
+        public LineWeight LineWeight { get; set; } = LineWeight.ByLayer;
+        public string Linetype { get; set; } = "ByLayer";
+        public double LinetypeScale { get; set; } = 1;
+
+        // 256: by layer, 0: by block
+        [XmlIgnore]
+        public int ColorIndex
+        {
+            get => Color.ColorIndex;
+            set => Color = Color.FromColorIndex(value == 256 ? ColorMethod.ByLayer : value == 0 ? ColorMethod.ByBlock : ColorMethod.ByAci, (short)value);
+        }
+
+        // the block (model space or a block definition) holding the entity
+        public ObjectId BlockId => OwnerId;
+
+        // an entity with no geometry of its own cannot be moved
+        public virtual void TransformBy(Matrix3d transform)
+        {
+            throw new AcRx.Exception(AcRx.ErrorStatus.NotApplicable);
+        }
+
+        // the angle in the XY plane of a direction once transformed from a point
+        internal static double TransformedAngle(Matrix3d transform, Point3d from, double angle)
+        {
+            Vector3d v = transform.Apply(from + new Vector3d(Math.Cos(angle), Math.Sin(angle), 0)) - transform.Apply(from);
+            return new Vector2d(v.X, v.Y).Angle;
+        }
+
+        // how long a unit length across a direction becomes
+        internal static double TransformedLength(Matrix3d transform, Point3d from, double angle) =>
+            (transform.Apply(from + new Vector3d(-Math.Sin(angle), Math.Cos(angle), 0)) - transform.Apply(from)).Length;
+    }
+
+    public partial class Line
+    {
+        public Vector3d Normal { get; set; } = Vector3d.ZAxis;
+
+        public override void TransformBy(Matrix3d transform)
+        {
+            StartPoint = transform.Apply(StartPoint);
+            EndPoint = transform.Apply(EndPoint);
+        }
+    }
+
+    public partial class DBText
+    {
+        public ObjectId TextStyleId { get; set; }
+        public double WidthFactor { get; set; } = 1;
+
+        [XmlIgnore]
+        public string TextStyleName => TextStyles.NameOf(TextStyleId);
+
+        public override void TransformBy(Matrix3d transform)
+        {
+            Height *= TransformedLength(transform, Position, Rotation);
+            Rotation = TransformedAngle(transform, Position, Rotation);
+            Position = transform.Apply(Position);
+        }
+    }
+
+    internal static class TextStyles
+    {
+        internal static string NameOf(ObjectId id) => id.IsValid ? ((TextStyleTableRecord)id.GetObject(OpenMode.ForRead)).Name : "Standard";
+    }
+
+    // multiline text: its contents hold the format codes, its text is the plain text
+    public partial class MText : Entity
+    {
+        public Point3d Location { get; set; }
+        public string Contents { get; set; } = "";
+        public double TextHeight { get; set; } = 0.2;
+        public double Width { get; set; }
+        public double Rotation { get; set; }
+        public AttachmentPoint Attachment { get; set; } = AttachmentPoint.TopLeft;
+        public ObjectId TextStyleId { get; set; }
+        public AnnotativeStates Annotative { get; set; } = AnnotativeStates.False;
+
+        [XmlIgnore]
+        public string TextStyleName => TextStyles.NameOf(TextStyleId);
+
+        [XmlIgnore]
+        public string Text => Regex.Replace(Regex.Replace(Contents ?? "", @"\\P", "\n"), @"\\[A-Za-z][^;\\{}]*;|[{}]", "");
+
+        // the height of its lines
+        [XmlIgnore]
+        public double Height
+        {
+            get => TextHeight * Text.Split('\n').Length;
+            set => TextHeight = value / Text.Split('\n').Length;
+        }
+
+        public override void TransformBy(Matrix3d transform)
+        {
+            TextHeight *= TransformedLength(transform, Location, Rotation);
+            Rotation = TransformedAngle(transform, Location, Rotation);
+            Location = transform.Apply(Location);
+        }
+    }
+
+    public partial class Circle : Curve
+    {
+        public Point3d Center { get; set; }
+        public double Radius { get; set; }
+        public Vector3d Normal { get; set; } = Vector3d.ZAxis;
+
+        public override Point3d GetClosestPointTo(Point3d givenPoint, bool extend) => new CircularArc3d(Center, Normal, Radius).GetClosestPointTo(givenPoint).Point;
+        public override Vector3d GetFirstDerivative(Point3d point) => Normal.CrossProduct(point - Center);
+        public override Plane GetPlane() => new Plane(Center, Normal);
+
+        public override void TransformBy(Matrix3d transform)
+        {
+            Point3d onCircle = transform.Apply(Center + new Vector3d(Radius, 0, 0));
+            Center = transform.Apply(Center);
+            Radius = Center.DistanceTo(onCircle);
+        }
+    }
+
+    // an arc counterclockwise from its start angle to its end angle
+    public partial class Arc : Curve
+    {
+        public Arc()
+        {
+        }
+
+        public Arc(Point3d center, double radius, double startAngle, double endAngle)
+        {
+            Center = center;
+            Radius = radius;
+            StartAngle = startAngle;
+            EndAngle = endAngle;
+        }
+
+        public Point3d Center { get; set; }
+        public double Radius { get; set; }
+        public Vector3d Normal { get; set; } = Vector3d.ZAxis;
+
+        private double startAngle;
+        private double endAngle;
+
+        public double StartAngle
+        {
+            get => startAngle;
+            set => startAngle = Normalized(value);
+        }
+
+        public double EndAngle
+        {
+            get => endAngle;
+            set => endAngle = Normalized(value);
+        }
+
+        private static double Normalized(double angle) => angle - 2 * Math.PI * Math.Floor(angle / (2 * Math.PI));
+
+        [XmlIgnore]
+        public double TotalAngle => Normalized(EndAngle - StartAngle);
+
+        [XmlIgnore]
+        public double Length => Radius * TotalAngle;
+
+        private Point3d PointAt(double angle) => Center + new Vector3d(Math.Cos(angle), Math.Sin(angle), 0) * Radius;
+
+        [XmlIgnore]
+        public Point3d StartPoint => PointAt(StartAngle);
+
+        [XmlIgnore]
+        public Point3d EndPoint => PointAt(EndAngle);
+
+        public Point3d GetPointAtDist(double value) => PointAt(StartAngle + value / Radius);
+
+        public override Point3d GetClosestPointTo(Point3d givenPoint, bool extend) => new CircularArc3d(Center, Normal, Radius).GetClosestPointTo(givenPoint).Point;
+        public override Vector3d GetFirstDerivative(Point3d point) => Normal.CrossProduct(point - Center);
+        public override Plane GetPlane() => new Plane(Center, Normal);
+
+        // start, end and center moved; a mirrored arc runs the other way
+        public override void TransformBy(Matrix3d transform)
+        {
+            Point3d start = transform.Apply(StartPoint);
+            Point3d end = transform.Apply(EndPoint);
+            CoordinateSystem3d axes = transform.CoordinateSystem3d;
+            bool mirrored = axes.Xaxis.CrossProduct(axes.Yaxis).Z < 0;
+            Center = transform.Apply(Center);
+            Radius = Center.DistanceTo(start);
+            double a = (start - Center).AngleOnPlane(new Plane());
+            double b = (end - Center).AngleOnPlane(new Plane());
+            StartAngle = mirrored ? b : a;
+            EndAngle = mirrored ? a : b;
+        }
+    }
+
+    // a lightweight polyline: its vertices are the data it holds
+    public partial class Polyline : Curve
+    {
+        public List<Vertex2d> Vertices { get; set; } = new List<Vertex2d>();
+        public bool Closed { get; set; }
+
+        [XmlIgnore]
+        public int NumberOfVertices => Vertices.Count;
+
+        public Point2d GetPoint2dAt(int index) => new Point2d(Vertices[index].Position.X, Vertices[index].Position.Y);
+
+        public void AddVertexAt(int index, Point2d pt, double bulge, double startWidth, double endWidth)
+        {
+            Vertices.Insert(index, new Vertex2d(new Point3d(pt.X, pt.Y, 0), bulge, startWidth, endWidth, 0));
+        }
+
+        public override Point3d GetClosestPointTo(Point3d givenPoint, bool extend) =>
+            Enumerable.Range(0, Math.Max(0, NumberOfVertices - 1)).Select(i => new Line(Vertices[i].Position, Vertices[i + 1].Position).GetClosestPointTo(givenPoint, false))
+                .OrderBy(p => p.DistanceTo(givenPoint)).DefaultIfEmpty(NumberOfVertices > 0 ? Vertices[0].Position : givenPoint).First();
+
+        public override Vector3d GetFirstDerivative(Point3d point) => throw new AcRx.Exception(AcRx.ErrorStatus.NotApplicable);
+        public override Plane GetPlane() => new Plane();
+
+        public override void TransformBy(Matrix3d transform)
+        {
+            Vertices.ForEach(v => v.Position = transform.Apply(v.Position));
+        }
+    }
+
+    public partial class Vertex2d : Entity
+    {
+        private Vertex2d()
+        {
+        }
+
+        public Vertex2d(Point3d position, double bulge, double startWidth, double endWidth, double tangent)
+        {
+            Position = position;
+            Bulge = bulge;
+        }
+
+        public Point3d Position { get; set; }
+        public double Bulge { get; set; }
+    }
+
+    // a 2D polyline: its vertices are objects it owns
+    public partial class Polyline2d : Entity, IEnumerable<ObjectId>
+    {
+        public IEnumerator<ObjectId> GetEnumerator() => Database.OwnedBy(ObjectId).Select(o => o.ObjectId).ToList().GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    public partial class Polyline3d : IEnumerable<ObjectId>
+    {
+        public IEnumerator<ObjectId> GetEnumerator() => Database.OwnedBy(ObjectId).Select(o => o.ObjectId).ToList().GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    public partial class PolylineVertex3d : Entity
+    {
+        public Point3d Position { get; set; }
+    }
+
+    // a filled area of three or four corners
+    public partial class Solid : Entity
+    {
+        public Solid()
+        {
+        }
+
+        public Solid(Point3d pointer1, Point3d pointer2, Point3d pointer3, Point3d pointer4)
+        {
+            Point1 = pointer1;
+            Point2 = pointer2;
+            Point3 = pointer3;
+            Point4 = pointer4;
+        }
+
+        public Point3d Point1 { get; set; }
+        public Point3d Point2 { get; set; }
+        public Point3d Point3 { get; set; }
+        public Point3d Point4 { get; set; }
+
+        public override Extents3d? Bounds
+        {
+            get
+            {
+                Point3d[] points = { Point1, Point2, Point3, Point4 };
+                return new Extents3d(new Point3d(points.Min(p => p.X), points.Min(p => p.Y), points.Min(p => p.Z)), new Point3d(points.Max(p => p.X), points.Max(p => p.Y), points.Max(p => p.Z)));
+            }
+        }
+
+        public override void TransformBy(Matrix3d transform)
+        {
+            Point1 = transform.Apply(Point1);
+            Point2 = transform.Apply(Point2);
+            Point3 = transform.Apply(Point3);
+            Point4 = transform.Apply(Point4);
+        }
+    }
+
+    // a dynamic property of a block: its name and value (the definition gives each reference its own)
+    public partial class DynamicBlockReferenceProperty
+    {
+        public string PropertyName { get; set; }
+        public object Value { get; set; }
+    }
+
+    public partial class DynamicBlockReferencePropertyCollection : List<DynamicBlockReferenceProperty>
+    {
+    }
+
+    public partial class BlockTableRecord
+    {
+        public Point3d Origin { get; set; }
+
+        // the dynamic properties of the block with their default values
+        public DynamicBlockReferencePropertyCollection DynamicProperties { get; set; } = new DynamicBlockReferencePropertyCollection();
+
+        [XmlIgnore]
+        public bool IsAnonymous => Name != null && Name.StartsWith("*U", StringComparison.OrdinalIgnoreCase);
+
+        [XmlIgnore]
+        public bool IsLayout => Name != null && (Name.Equals(ModelSpace, StringComparison.OrdinalIgnoreCase) || Name.StartsWith("*Paper_Space", StringComparison.OrdinalIgnoreCase));
+
+        [XmlIgnore]
+        public bool IsDynamicBlock => DynamicProperties.Count > 0;
+
+        // the block's draw order (made the first time it is asked for)
+        [XmlIgnore]
+        public ObjectId DrawOrderTableId
+        {
+            get
+            {
+                DrawOrderTable table = Database.Objects.OfType<DrawOrderTable>().FirstOrDefault(t => t.BlockId == ObjectId);
+                return table != null ? table.ObjectId : Database.Add(new DrawOrderTable { BlockId = ObjectId }, ObjectId.Null);
+            }
+        }
+    }
+
+    // the order the entities of a block are drawn in: first drawn first
+    public partial class DrawOrderTable : DBObject
+    {
+        public ObjectId BlockId { get; set; }
+
+        // the order where it was changed; the other entities follow their handles
+        internal List<ObjectId> Order { get; } = new List<ObjectId>();
+
+        public ObjectIdCollection GetFullDrawOrder(byte honorSortentsMask)
+        {
+            List<ObjectId> all = Database.OwnedBy(BlockId).OfType<Entity>().Select(e => e.ObjectId).ToList();
+            List<ObjectId> placed = Order.Where(all.Contains).ToList();
+            return new ObjectIdCollection(placed.Concat(all.Except(placed)).ToArray());
+        }
+
+        public void MoveToBottom(ObjectIdCollection objectIds)
+        {
+            List<ObjectId> order = GetFullDrawOrder(0).Except(objectIds).ToList();
+            Order.Clear();
+            Order.AddRange(objectIds.Concat(order));
+        }
+
+        public void MoveToTop(ObjectIdCollection objectIds)
+        {
+            List<ObjectId> order = GetFullDrawOrder(0).Except(objectIds).ToList();
+            Order.Clear();
+            Order.AddRange(order.Concat(objectIds));
+        }
+    }
+
+    // an insert of a block: drawn at its position, rotated and scaled
+    public partial class BlockReference : Entity
+    {
+        private BlockReference()
+        {
+        }
+
+        // takes the block's dynamic properties with their default values
+        public BlockReference(Point3d position, ObjectId blockTableRecord)
+        {
+            Position = position;
+            BlockTableRecord = blockTableRecord;
+            foreach (DynamicBlockReferenceProperty property in ((BlockTableRecord)blockTableRecord.GetObject(OpenMode.ForRead)).DynamicProperties)
+            {
+                DynamicBlockReferencePropertyCollection.Add(new DynamicBlockReferenceProperty { PropertyName = property.PropertyName, Value = property.Value });
+            }
+        }
+
+        public Point3d Position { get; set; }
+        public ObjectId BlockTableRecord { get; set; }
+        public double Rotation { get; set; }
+        public Scale3d ScaleFactors { get; set; } = new Scale3d(1);
+        public DynamicBlockReferencePropertyCollection DynamicBlockReferencePropertyCollection { get; set; } = new DynamicBlockReferencePropertyCollection();
+
+        [XmlIgnore]
+        public string Name => ((BlockTableRecord)BlockTableRecord.GetObject(OpenMode.ForRead)).Name;
+
+        [XmlIgnore]
+        public bool IsDynamicBlock => DynamicBlockReferencePropertyCollection.Count > 0;
+
+        // from the block's coordinates to the world
+        [XmlIgnore]
+        public Matrix3d BlockTransform
+        {
+            get
+            {
+                Point3d origin = ((BlockTableRecord)BlockTableRecord.GetObject(OpenMode.ForRead)).Origin;
+                return Matrix3d.Displacement(Position - Point3d.Origin) * Matrix3d.Rotation(Rotation, Vector3d.ZAxis, Point3d.Origin)
+                    * Matrix3d.Scaling(ScaleFactors) * Matrix3d.Displacement(Point3d.Origin - origin);
+            }
+        }
+
+        public override Extents3d? Bounds
+        {
+            get
+            {
+                List<Point3d> corners = new List<Point3d>();
+                foreach (Entity entity in BlockTableRecord.Database.OwnedBy(BlockTableRecord).OfType<Entity>())
+                {
+                    if (entity.Bounds is Extents3d box)
+                    {
+                        corners.Add(BlockTransform.Apply(box.MinPoint));
+                        corners.Add(BlockTransform.Apply(box.MaxPoint));
+                        corners.Add(BlockTransform.Apply(new Point3d(box.MinPoint.X, box.MaxPoint.Y, 0)));
+                        corners.Add(BlockTransform.Apply(new Point3d(box.MaxPoint.X, box.MinPoint.Y, 0)));
+                    }
+                }
+                return corners.Count == 0 ? (Extents3d?)null
+                    : new Extents3d(new Point3d(corners.Min(p => p.X), corners.Min(p => p.Y), 0), new Point3d(corners.Max(p => p.X), corners.Max(p => p.Y), 0));
+            }
+        }
+
+        // copies of the block's entities, placed as the reference draws them
+        public override void Explode(DBObjectCollection entitySet)
+        {
+            foreach (Entity entity in BlockTableRecord.Database.OwnedBy(BlockTableRecord).OfType<Entity>().ToList())
+            {
+                Entity copy = (Entity)DwgFile.Copy(entity, BlockTableRecord.Database);
+                copy.TransformBy(BlockTransform);
+                entitySet.Add(copy);
+            }
+        }
+
+        public override void TransformBy(Matrix3d transform)
+        {
+            CoordinateSystem3d axes = transform.CoordinateSystem3d;
+            ScaleFactors = new Scale3d(ScaleFactors.X * axes.Xaxis.Length, ScaleFactors.Y * axes.Yaxis.Length, ScaleFactors.Z * axes.Zaxis.Length);
+            Rotation = TransformedAngle(transform, Position, Rotation);
+            Position = transform.Apply(Position);
+        }
+    }
+
+    public partial class DBObjectCollection : IDisposable
+    {
+        public void Dispose()
+        {
+        }
+    }
+
+    public sealed partial class Database
+    {
+        // a new block of the other drawing's model space entities, with the layers and blocks they use (those this drawing
+        // has are kept)
+        public ObjectId Insert(string blockName, Database dataBase, bool preserveSourceDatabase)
+        {
+            BlockTableRecord block = new BlockTableRecord { Name = blockName };
+            ((BlockTable)Find(BlockTableId.Handle.Value)).Add(block);
+            IdMapping mapping = new IdMapping();
+            LayerTable sourceLayers = (LayerTable)dataBase.Find(dataBase.LayerTableId.Handle.Value);
+            foreach (Entity entity in dataBase.OwnedBy(dataBase.ModelSpaceId).OfType<Entity>().ToList())
+            {
+                if (sourceLayers.Has(entity.Layer))
+                {
+                    Clone(sourceLayers[entity.Layer], Find(LayerTableId.Handle.Value), mapping, DuplicateRecordCloning.Ignore);
+                }
+                Clone(entity.ObjectId, block, mapping, DuplicateRecordCloning.Ignore);
+            }
+            return block.ObjectId;
+        }
+    }
+}

@@ -1,0 +1,85 @@
+// Stand-in for the host's Civil assemblies as drafting sees them (Autodesk.Civil.DatabaseServices): an assembly's location
+// and groups, its subassemblies (owned by it, each in a named group) drawn by lines and texts around their origin, which they
+// explode into; and the drawing's coordinate system code (Autodesk.Civil.Settings).
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Serialization;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
+
+namespace Autodesk.Civil.DatabaseServices
+{
+    public partial class Assembly
+    {
+        public Point3d Location { get; set; }
+
+        // one group a group name of its subassemblies, in the order they come
+        [XmlIgnore]
+        public AssemblyGroupCollection Groups
+        {
+            get
+            {
+                AssemblyGroupCollection groups = new AssemblyGroupCollection();
+                groups.AddRange(Database.OwnedBy(ObjectId).OfType<Subassembly>().Select(s => s.GroupName).Distinct().Select(name => new AssemblyGroup(this, name)));
+                return groups;
+            }
+        }
+    }
+
+    public partial class AssemblyGroupCollection : List<AssemblyGroup>
+    {
+    }
+
+    public partial class AssemblyGroup
+    {
+        private readonly Assembly assembly;
+
+        internal AssemblyGroup(Assembly assembly, string name)
+        {
+            this.assembly = assembly;
+            Name = name;
+        }
+
+        public string Name { get; }
+
+        public ObjectIdCollection GetSubassemblyIds() =>
+            new ObjectIdCollection(assembly.Database.OwnedBy(assembly.ObjectId).OfType<Subassembly>().Where(s => s.GroupName == Name).Select(s => s.ObjectId).ToArray());
+    }
+
+    public partial class Subassembly
+    {
+        public Point3d Origin { get; set; }
+        public string GroupName { get; set; } = "";
+
+        // what it draws: lines and texts, placed from its origin
+        public DBObjectCollection Geometry { get; set; } = new DBObjectCollection();
+
+        // a reference, at the origin, to a new anonymous block of what it draws
+        public override void Explode(DBObjectCollection entitySet)
+        {
+            BlockTable blocks = (BlockTable)Database.BlockTableId.GetObject(OpenMode.ForWrite);
+            int number = 1;
+            while (blocks.Has("*U" + number))
+            {
+                number++;
+            }
+            BlockTableRecord block = new BlockTableRecord { Name = "*U" + number };
+            ObjectId blockId = blocks.Add(block);
+            foreach (AutoCAD.DatabaseServices.Entity entity in Geometry.OfType<AutoCAD.DatabaseServices.Entity>())
+            {
+                block.AppendEntity((AutoCAD.DatabaseServices.Entity)DwgFile.Copy(entity, Database));
+            }
+            entitySet.Add(new BlockReference(Origin, blockId));
+        }
+
+    }
+}
+
+namespace Autodesk.Civil.Settings
+{
+    public partial class SettingsUnitZone
+    {
+        // "." when the drawing has none
+        public string CoordinateSystemCode { get; set; } = ".";
+    }
+}

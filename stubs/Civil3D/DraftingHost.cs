@@ -1,0 +1,368 @@
+// Stand-in for the host's drafting services: entity jigs, integer prompts, annotation scales (CANNOSCALE), the current
+// multileader style, point monitor and system variable events, command classes, and Map 3D's coordinate systems
+// (OSGeo.MapGuide: LL84 longitude/latitude and the spherical Web Mercator WGS84.PseudoMercator in meters).
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.DatabaseServices;
+
+namespace Autodesk.AutoCAD.Runtime
+{
+    // names the class holding an assembly's commands (the host looks no further than the attributes of the methods here)
+    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
+    public sealed partial class CommandClassAttribute : Attribute
+    {
+        public CommandClassAttribute(Type type)
+        {
+            Type = type;
+        }
+
+        public Type Type { get; }
+    }
+}
+
+namespace Autodesk.AutoCAD.Publishing
+{
+    // no member is used yet (this keeps the namespace)
+    internal static class DraftingNamespaceHolder
+    {
+    }
+}
+
+namespace Autodesk.AutoCAD.DatabaseServices
+{
+    public partial class ObjectContext
+    {
+        public string Name { get; internal set; }
+    }
+
+    // an annotation scale named "<paper>:<drawing>", each a number and an optional unit (IN, FT, MM, CM, M)
+    public partial class AnnotationScale : ObjectContext
+    {
+        public double PaperUnits { get; internal set; }
+        public double DrawingUnits { get; internal set; }
+        public double Scale => PaperUnits / DrawingUnits;
+
+        private static readonly System.Collections.Generic.Dictionary<string, double> inches = new System.Collections.Generic.Dictionary<string, double>(StringComparer.OrdinalIgnoreCase)
+        {
+            [""] = 1, ["IN"] = 1, ["\""] = 1, ["FT"] = 12, ["'"] = 12, ["MM"] = 1 / 25.4, ["CM"] = 1 / 2.54, ["M"] = 1000 / 25.4
+        };
+
+        // null when the name is no scale
+        internal static AnnotationScale Parse(string name)
+        {
+            Match match = Regex.Match(name ?? "", @"^\s*([\d.]+)\s*(\S*)\s*:\s*([\d.]+)\s*(\S*)\s*$");
+            if (!match.Success || !inches.ContainsKey(match.Groups[2].Value) || !inches.ContainsKey(match.Groups[4].Value))
+            {
+                return null;
+            }
+            double paper = double.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture) * inches[match.Groups[2].Value];
+            double drawing = double.Parse(match.Groups[3].Value, CultureInfo.InvariantCulture) * inches[match.Groups[4].Value];
+            return new AnnotationScale { Name = name.Trim(), PaperUnits = paper / Math.Min(paper, drawing), DrawingUnits = drawing / Math.Min(paper, drawing) };
+        }
+    }
+
+    public partial class ObjectContextCollection
+    {
+        internal ObjectContextCollection(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; }
+
+        // an annotation scale by its name (null when the name is none)
+        public ObjectContext GetContext(string name) => Name == "ACDB_ANNOTATIONSCALES" ? AnnotationScale.Parse(name) : null;
+    }
+
+    public partial class ObjectContextManager
+    {
+        public ObjectContextCollection GetContextCollection(string collectionName) => new ObjectContextCollection(collectionName);
+    }
+
+    public sealed partial class Database
+    {
+        public ObjectContextManager ObjectContextManager { get; } = new ObjectContextManager();
+
+        // the current annotation scale (CANNOSCALE)
+        public AnnotationScale Cannoscale => AnnotationScale.Parse((string)Application.GetSystemVariable("CANNOSCALE"));
+    }
+}
+
+namespace Autodesk.AutoCAD.ApplicationServices
+{
+    public delegate void SystemVariableChangedEventHandler(object sender, SystemVariableChangedEventArgs e);
+
+    public sealed partial class SystemVariableChangedEventArgs : EventArgs
+    {
+        internal SystemVariableChangedEventArgs(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; }
+    }
+
+    public static partial class Application
+    {
+        public static event SystemVariableChangedEventHandler SystemVariableChanged;
+
+        // what the host refuses to set: a current multileader style or annotation scale the drawing does not have
+        private static void CheckSystemVariable(string name, object value)
+        {
+            Database database = DocumentManager.MdiActiveDocument?.Database;
+            bool known = true;
+            if (name.Equals("CMLEADERSTYLE", StringComparison.OrdinalIgnoreCase) && database != null)
+            {
+                known = ((DBDictionary)database.MLeaderStyleDictionaryId.GetObject(OpenMode.ForRead)).Contains(Convert.ToString(value));
+            }
+            else if (name.Equals("CANNOSCALE", StringComparison.OrdinalIgnoreCase))
+            {
+                known = AnnotationScale.Parse(Convert.ToString(value)) != null;
+            }
+            if (!known)
+            {
+                throw new Runtime.Exception(Runtime.ErrorStatus.InvalidInput);
+            }
+        }
+
+        private static void SystemVariableSet(string name)
+        {
+            SystemVariableChanged?.Invoke(null, new SystemVariableChangedEventArgs(name));
+        }
+    }
+}
+
+namespace Autodesk.AutoCAD.EditorInput
+{
+    using Autodesk.AutoCAD.Geometry;
+
+    public enum ObjectSnapMasks
+    {
+        NoSnap = 0,
+        Perpendicular = 128,
+        Tangent = 256
+    }
+
+    public partial class InputPointContext
+    {
+        public ObjectSnapMasks ObjectSnapOverrides { get; internal set; }
+    }
+
+    public partial class PointMonitorEventArgs : EventArgs
+    {
+        public InputPointContext Context { get; } = new InputPointContext();
+    }
+
+    // a jig that drags one entity: the sampler takes the input, the update reshapes the entity
+    public abstract partial class EntityJig : Jig
+    {
+        protected EntityJig(Entity entity)
+        {
+            Entity = entity;
+        }
+
+        protected Entity Entity { get; }
+
+        protected abstract SamplerStatus Sampler(JigPrompts prompts);
+        protected abstract bool Update();
+
+        internal override SamplerStatus Sample(JigPrompts prompts)
+        {
+            SamplerStatus status = Sampler(prompts);
+            if (status == SamplerStatus.OK && prompts.LastResult?.Status == PromptStatus.OK)
+            {
+                Update();
+            }
+            return status;
+        }
+    }
+
+    public partial class JigPromptPointOptions
+    {
+        public Point3d BasePoint { get; set; }
+        public bool UseBasePoint { get; set; }
+    }
+
+    public partial class PromptDoubleOptions
+    {
+        public bool AllowZero { get; set; } = true;
+        public bool AllowNone { get; set; }
+    }
+
+    public partial class PromptStringOptions
+    {
+        private string defaultValue;
+
+        public bool UseDefaultValue { get; set; }
+
+        public string DefaultValue
+        {
+            get => defaultValue;
+            set
+            {
+                defaultValue = value;
+                UseDefaultValue = true;
+            }
+        }
+
+        internal override string DefaultText => UseDefaultValue ? DefaultValue : null;
+    }
+
+    public partial class PromptIntegerOptions : PromptOptions
+    {
+        private int defaultValue;
+
+        public PromptIntegerOptions(string message) : base(message)
+        {
+        }
+
+        public bool AllowNegative { get; set; }
+        public bool AllowZero { get; set; } = true;
+        public bool AllowNone { get; set; }
+        public bool AllowArbitraryInput { get; set; }
+        public bool UseDefaultValue { get; set; }
+
+        public int DefaultValue
+        {
+            get => defaultValue;
+            set
+            {
+                defaultValue = value;
+                UseDefaultValue = true;
+            }
+        }
+
+        internal override string DefaultText => UseDefaultValue ? DefaultValue.ToString(CultureInfo.InvariantCulture) : null;
+    }
+
+    public partial class PromptIntegerResult : PromptResult
+    {
+        internal PromptIntegerResult(PromptStatus status, int value = 0) : base(status)
+        {
+            Value = value;
+        }
+
+        public int Value { get; }
+    }
+
+    public sealed partial class Editor
+    {
+        public PromptIntegerResult GetInteger(PromptIntegerOptions options)
+        {
+            while (true)
+            {
+                string answer = Ask(options);
+                if (IsCancel(answer))
+                {
+                    return new PromptIntegerResult(PromptStatus.Cancel);
+                }
+                if (answer.Length == 0)
+                {
+                    return options.UseDefaultValue ? new PromptIntegerResult(PromptStatus.OK, options.DefaultValue) : new PromptIntegerResult(PromptStatus.None);
+                }
+                if (!int.TryParse(answer, NumberStyles.Integer, CultureInfo.InvariantCulture, out int value))
+                {
+                    WriteMessage("\nRequires an integer value.");
+                }
+                else if (value < 0 && !options.AllowNegative)
+                {
+                    WriteMessage("\nValue must be positive.");
+                }
+                else if (value == 0 && !options.AllowZero)
+                {
+                    WriteMessage("\nValue must be nonzero.");
+                }
+                else
+                {
+                    return new PromptIntegerResult(PromptStatus.OK, value);
+                }
+            }
+        }
+    }
+}
+
+namespace OSGeo.MapGuide
+{
+    public partial class MgCoordinate
+    {
+        internal MgCoordinate(double x, double y)
+        {
+            X = x;
+            Y = y;
+        }
+
+        public double X { get; }
+        public double Y { get; }
+    }
+
+    public partial class MgCoordinateSystem
+    {
+        internal MgCoordinateSystem(string code)
+        {
+            Code = code;
+        }
+
+        public string Code { get; }
+
+        internal bool IsGeographic => Code == "LL84";
+    }
+
+    public partial class MgCoordinateSystemDictionary
+    {
+        private static readonly string[] codes = { "LL84", "WGS84.PseudoMercator" };
+
+        public MgCoordinateSystem GetCoordinateSystem(string code)
+        {
+            string known = codes.FirstOrDefault(c => string.Equals(c, code, StringComparison.OrdinalIgnoreCase));
+            return known != null ? new MgCoordinateSystem(known) : throw new ArgumentException("Coordinate system not found: " + code);
+        }
+    }
+
+    public partial class MgCoordinateSystemCatalog
+    {
+        public MgCoordinateSystemDictionary GetCoordinateSystemDictionary() => new MgCoordinateSystemDictionary();
+    }
+
+    public partial class MgCoordinateSystemFactory
+    {
+        public MgCoordinateSystemCatalog GetCatalog() => new MgCoordinateSystemCatalog();
+
+        public MgTransform GetTransform(MgCoordinateSystem source, MgCoordinateSystem target) => new MgTransform(source, target);
+    }
+
+    // from one coordinate system to another: longitude/latitude (degrees) to and from spherical Web Mercator (meters)
+    public partial class MgTransform
+    {
+        private const double Radius = 6378137;
+        private const double MaxLatitude = 85.0511287798;
+        private readonly MgCoordinateSystem source;
+        private readonly MgCoordinateSystem target;
+
+        internal MgTransform(MgCoordinateSystem source, MgCoordinateSystem target)
+        {
+            this.source = source;
+            this.target = target;
+        }
+
+        // a point outside the target's range throws
+        public MgCoordinate Transform(double x, double y)
+        {
+            if (source.IsGeographic == target.IsGeographic)
+            {
+                return new MgCoordinate(x, y);
+            }
+            if (source.IsGeographic)
+            {
+                if (Math.Abs(y) > MaxLatitude || Math.Abs(x) > 180)
+                {
+                    throw new ArgumentOutOfRangeException(nameof(y), "Outside of the coordinate system's range.");
+                }
+                return new MgCoordinate(Radius * x * Math.PI / 180, Radius * Math.Log(Math.Tan(Math.PI / 4 + y * Math.PI / 360)));
+            }
+            return new MgCoordinate(x / Radius * 180 / Math.PI, (2 * Math.Atan(Math.Exp(y / Radius)) - Math.PI / 2) * 180 / Math.PI);
+        }
+    }
+}
