@@ -38,6 +38,17 @@ namespace Tests
             });
         }
 
+        // Mono's folder dialog: its form belongs to the FolderBrowserDialog, which takes the folder and closes with OK
+        internal static void WhenShownFolderDialog(string folder)
+        {
+            const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+            WhenShown<Form>(form => form.GetType().GetField("owner", Private)?.GetValue(form) is FolderBrowserDialog, form =>
+            {
+                ((FolderBrowserDialog)form.GetType().GetField("owner", Private).GetValue(form)).SelectedPath = folder;
+                form.DialogResult = DialogResult.OK;
+            });
+        }
+
         internal static TControl Control<TControl>(Form form, string name) where TControl : Control => (TControl)form.Controls.Find(name, true).Single();
     }
 }

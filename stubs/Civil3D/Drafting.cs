@@ -158,6 +158,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public override Vector3d GetFirstDerivative(Point3d point) => Normal.CrossProduct(point - Center);
         public override Plane GetPlane() => new Plane(Center, Normal);
 
+        public override Extents3d? Bounds => new Extents3d(Center - new Vector3d(Radius, Radius, 0), Center + new Vector3d(Radius, Radius, 0));
+
         public override void TransformBy(Matrix3d transform)
         {
             Point3d onCircle = transform.Apply(Center + new Vector3d(Radius, 0, 0));
@@ -217,6 +219,17 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Point3d EndPoint => PointAt(EndAngle);
 
         public Point3d GetPointAtDist(double value) => PointAt(StartAngle + value / Radius);
+
+        // its ends and the quadrant points it passes
+        public override Extents3d? Bounds
+        {
+            get
+            {
+                Point3d[] points = new[] { 0, 0.5, 1, 1.5 }.Where(q => Normalized(q * Math.PI - StartAngle) <= TotalAngle).Select(q => PointAt(q * Math.PI))
+                    .Concat(new[] { StartPoint, EndPoint }).ToArray();
+                return new Extents3d(new Point3d(points.Min(p => p.X), points.Min(p => p.Y), 0), new Point3d(points.Max(p => p.X), points.Max(p => p.Y), 0));
+            }
+        }
 
         public override Point3d GetClosestPointTo(Point3d givenPoint, bool extend) => new CircularArc3d(Center, Normal, Radius).GetClosestPointTo(givenPoint).Point;
         public override Vector3d GetFirstDerivative(Point3d point) => Normal.CrossProduct(point - Center);

@@ -109,12 +109,13 @@ namespace Autodesk.AutoCAD.ApplicationServices
     {
         public static event SystemVariableChangedEventHandler SystemVariableChanged;
 
-        // what the host refuses to set: a current multileader style or annotation scale the drawing does not have
+        // what the host refuses to set: a current multileader style the drawing does not have (every drawing has Standard)
+        // or an annotation scale of a name that is none
         private static void CheckSystemVariable(string name, object value)
         {
             Database database = DocumentManager.MdiActiveDocument?.Database;
             bool known = true;
-            if (name.Equals("CMLEADERSTYLE", StringComparison.OrdinalIgnoreCase) && database != null)
+            if (name.Equals("CMLEADERSTYLE", StringComparison.OrdinalIgnoreCase) && database != null && !"Standard".Equals(value))
             {
                 known = ((DBDictionary)database.MLeaderStyleDictionaryId.GetObject(OpenMode.ForRead)).Contains(Convert.ToString(value));
             }

@@ -60,15 +60,16 @@ namespace Autodesk.AutoCAD.DatabaseServices
         // the drawing's linetype table (put in the drawing the first time it is asked for)
         public ObjectId LinetypeTableId => TableId<LinetypeTable>();
 
-        // takes out of the ids those of objects the drawing uses: an object another one refers to by id or owns,
-        // a layer an entity is on, the current layer, and the layers 0 and Defpoints
+        // takes out of the ids those of objects the drawing uses: an object another one refers to by id or owns (a block
+        // is not used by its own entities), a layer an entity is on, the current layer, the layers 0 and Defpoints, a
+        // linetype an entity names, the linetypes ByLayer, ByBlock and Continuous, and the text style Standard
         public void Purge(ObjectIdCollection ids)
         {
             List<DBObject> all = objects.Values.ToList();
             HashSet<ObjectId> referenced = new HashSet<ObjectId>();
             foreach (DBObject obj in all)
             {
-                if (!obj.OwnerId.IsNull)
+                if (!obj.OwnerId.IsNull && !(obj is Entity))
                 {
                     referenced.Add(obj.OwnerId);
                 }
@@ -79,7 +80,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
             }
             HashSet<string> layersInUse = new HashSet<string>(all.OfType<Entity>().Select(e => e.Layer), StringComparer.OrdinalIgnoreCase)
                 { "0", "Defpoints", (string)ApplicationServices.Application.GetSystemVariable("CLAYER") };
-            ids.RemoveAll(id => referenced.Contains(id) || (Find(id.Handle.Value) is LayerTableRecord layer && layersInUse.Contains(layer.Name)));
+            HashSet<string> linetypesInUse = new HashSet<string>(all.OfType<Entity>().Select(e => e.Linetype), StringComparer.OrdinalIgnoreCase) { "ByLayer", "ByBlock", "Continuous" };
+            ids.RemoveAll(id => referenced.Contains(id) || (Find(id.Handle.Value) is LayerTableRecord layer && layersInUse.Contains(layer.Name))
+                || (Find(id.Handle.Value) is LinetypeTableRecord linetype && linetypesInUse.Contains(linetype.Name))
+                || (Find(id.Handle.Value) is TextStyleTableRecord style && style.Name == "Standard"));
         }
     }
 }
