@@ -136,7 +136,7 @@ namespace Autodesk.AutoCAD.Geometry
             return points.Count == 0 ? null : points.ToArray();
         }
 
-        internal abstract List<Point3d> Intersections(Curve3d entity);
+        internal virtual List<Point3d> Intersections(Curve3d entity) => throw new NotSupportedException(GetType().Name + " is not intersected here.");
     }
 
     // an unbounded line through two points
