@@ -38,6 +38,7 @@ namespace Microsoft.Office.Interop.Excel
     {
         Sheets Worksheets { get; }
         Sheets Sheets { get; }
+        Names Names { get; }
         void Save();
         void SaveAs(object Filename, object FileFormat = null, object Password = null, object WriteResPassword = null,
             object ReadOnlyRecommended = null, object CreateBackup = null,

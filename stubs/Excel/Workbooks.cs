@@ -118,6 +118,8 @@ namespace Microsoft.Office.Interop.Excel
 
         public Sheets Sheets => sheets;
 
+        public Names Names => new NamesClass(Book);
+
         public void Save()
         {
             if (FullName == null)

@@ -95,7 +95,7 @@ namespace DalnoLio.Acad
         {
             var namedRanges = new List<string[]>();
 
-            var obj = System.Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+            var obj = new Excel.Application();
             Excel.Application xlApp = (Excel.Application)obj;
 
             xlApp.DisplayAlerts = false;
@@ -115,13 +115,13 @@ namespace DalnoLio.Acad
 
                 string[] nameAndSheet = new string[2] { refToSheet.Split('!')[0], name.Name };
                 namedRanges.Add(nameAndSheet);
-                Marshal.ReleaseComObject(name);
+                if (Marshal.IsComObject(name)) Marshal.ReleaseComObject(name);
             }
-            Marshal.ReleaseComObject(names);
+            if (Marshal.IsComObject(names)) Marshal.ReleaseComObject(names);
             workBook.Close(false);
-            Marshal.ReleaseComObject(workBook);
+            if (Marshal.IsComObject(workBook)) Marshal.ReleaseComObject(workBook);
             xlApp.Quit();
-            Marshal.ReleaseComObject(xlApp);
+            if (Marshal.IsComObject(xlApp)) Marshal.ReleaseComObject(xlApp);
 
             return namedRanges;
         }
