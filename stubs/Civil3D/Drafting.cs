@@ -251,49 +251,28 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
     }
 
-    // a lightweight polyline: its vertices are the data it holds
-    public partial class Polyline : Curve
+    // a lightweight polyline (straight segments: a bulge is not kept)
+    public partial class Polyline
     {
-        public List<Vertex2d> Vertices { get; set; } = new List<Vertex2d>();
-        public bool Closed { get; set; }
-
         [XmlIgnore]
         public int NumberOfVertices => Vertices.Count;
 
-        public Point2d GetPoint2dAt(int index) => new Point2d(Vertices[index].Position.X, Vertices[index].Position.Y);
+        public Point2d GetPoint2dAt(int index) => new Point2d(Vertices[index].Location.X, Vertices[index].Location.Y);
 
         public void AddVertexAt(int index, Point2d pt, double bulge, double startWidth, double endWidth)
         {
-            Vertices.Insert(index, new Vertex2d(new Point3d(pt.X, pt.Y, 0), bulge, startWidth, endWidth, 0));
+            Vertices.Insert(index, new PolylineVertex { Location = new Point3d(pt.X, pt.Y, 0) });
         }
-
-        public override Point3d GetClosestPointTo(Point3d givenPoint, bool extend) =>
-            Enumerable.Range(0, Math.Max(0, NumberOfVertices - 1)).Select(i => new Line(Vertices[i].Position, Vertices[i + 1].Position).GetClosestPointTo(givenPoint, false))
-                .OrderBy(p => p.DistanceTo(givenPoint)).DefaultIfEmpty(NumberOfVertices > 0 ? Vertices[0].Position : givenPoint).First();
-
-        public override Vector3d GetFirstDerivative(Point3d point) => throw new AcRx.Exception(AcRx.ErrorStatus.NotApplicable);
-        public override Plane GetPlane() => new Plane();
 
         public override void TransformBy(Matrix3d transform)
         {
-            Vertices.ForEach(v => v.Position = transform.Apply(v.Position));
+            Vertices.ForEach(v => v.Location = transform.Apply(v.Location));
         }
     }
 
     public partial class Vertex2d : Entity
     {
-        private Vertex2d()
-        {
-        }
-
-        public Vertex2d(Point3d position, double bulge, double startWidth, double endWidth, double tangent)
-        {
-            Position = position;
-            Bulge = bulge;
-        }
-
         public Point3d Position { get; set; }
-        public double Bulge { get; set; }
     }
 
     // a 2D polyline: its vertices are objects it owns
@@ -439,9 +418,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             }
         }
 
-        public Point3d Position { get; set; }
-        public ObjectId BlockTableRecord { get; set; }
-        public double Rotation { get; set; }
         public Scale3d ScaleFactors { get; set; } = new Scale3d(1);
         public DynamicBlockReferencePropertyCollection DynamicBlockReferencePropertyCollection { get; set; } = new DynamicBlockReferencePropertyCollection();
 
@@ -450,18 +426,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         [XmlIgnore]
         public bool IsDynamicBlock => DynamicBlockReferencePropertyCollection.Count > 0;
-
-        // from the block's coordinates to the world
-        [XmlIgnore]
-        public Matrix3d BlockTransform
-        {
-            get
-            {
-                Point3d origin = ((BlockTableRecord)BlockTableRecord.GetObject(OpenMode.ForRead)).Origin;
-                return Matrix3d.Displacement(Position - Point3d.Origin) * Matrix3d.Rotation(Rotation, Vector3d.ZAxis, Point3d.Origin)
-                    * Matrix3d.Scaling(ScaleFactors) * Matrix3d.Displacement(Point3d.Origin - origin);
-            }
-        }
 
         public override Extents3d? Bounds
         {

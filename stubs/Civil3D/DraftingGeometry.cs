@@ -66,34 +66,14 @@ namespace Autodesk.AutoCAD.Geometry
 
     public partial class Plane
     {
-        // the XY plane of the world
-        public Plane() : this(Point3d.Origin, Vector3d.ZAxis)
-        {
-        }
-
-        // the plane of two axes; the first is the plane's X axis
+        // the plane of two axes
         public Plane(Point3d origin, Vector3d uAxis, Vector3d vAxis) : this(origin, uAxis.CrossProduct(vAxis))
         {
-            xAxis = uAxis.GetNormal();
         }
-
-        private readonly Vector3d? xAxis;
-
-        // the plane's X axis: the first axis it was given, else by the arbitrary axis rule
-        internal Vector3d XAxis => xAxis ?? Matrix3d.PlaneToWorld(Normal).CoordinateSystem3d.Xaxis;
     }
 
     public partial struct Vector3d
     {
-        // the angle, 0 to 2 pi counterclockwise about the plane's normal, from the plane's X axis to this vector projected on it
-        public double AngleOnPlane(Plane plane)
-        {
-            Vector3d x = plane.XAxis;
-            Vector3d y = plane.Normal.CrossProduct(x);
-            double angle = Math.Atan2(DotProduct(y), DotProduct(x));
-            return angle < 0 ? angle + 2 * Math.PI : angle;
-        }
-
         // the angle, 0 to 2 pi counterclockwise about the reference vector, from this vector to the other
         public double GetAngleTo(Vector3d vector, Vector3d referenceVector)
         {
@@ -123,12 +103,8 @@ namespace Autodesk.AutoCAD.Geometry
         public Point3d Point { get; }
     }
 
-    public abstract partial class Curve3d : IDisposable
+    public abstract partial class Curve3d
     {
-        public void Dispose()
-        {
-        }
-
         // the points both curves pass through, or null when they have none
         public Point3d[] IntersectWith(Curve3d entity)
         {
@@ -142,16 +118,9 @@ namespace Autodesk.AutoCAD.Geometry
     // an unbounded line through two points
     public partial class Line3d : Curve3d
     {
-        public Line3d(Point3d point1, Point3d point2)
-        {
-            PointOnLine = point1;
-            Direction = (point2 - point1).GetNormal();
-        }
+        private Vector3d Unit => Direction.GetNormal();
 
-        public Point3d PointOnLine { get; }
-        public Vector3d Direction { get; }
-
-        public PointOnCurve3d GetNormalPoint(Point3d point) => new PointOnCurve3d(PointOnLine + Direction * (point - PointOnLine).DotProduct(Direction));
+        public PointOnCurve3d GetNormalPoint(Point3d point) => new PointOnCurve3d(PointOnLine + Unit * (point - PointOnLine).DotProduct(Unit));
 
         public double GetDistanceTo(Point3d point) => point.DistanceTo(GetNormalPoint(point).Point);
 
@@ -159,7 +128,7 @@ namespace Autodesk.AutoCAD.Geometry
         public Curve3d[] GetTrimmedOffset(double distance, Vector3d planeNormal, OffsetCurveExtensionType extensionType)
         {
             Vector3d side = Direction.CrossProduct(planeNormal).GetNormal() * distance;
-            return new Curve3d[] { new Line3d(PointOnLine + side, PointOnLine + side + Direction) };
+            return new Curve3d[] { new Line3d(PointOnLine + side, PointOnLine + side + Unit) };
         }
 
         internal override List<Point3d> Intersections(Curve3d entity)
@@ -169,13 +138,13 @@ namespace Autodesk.AutoCAD.Geometry
                 return circle.Intersections(this);
             }
             Line3d other = (Line3d)entity;
-            Vector3d across = Direction.CrossProduct(other.Direction);
+            Vector3d across = Unit.CrossProduct(other.Unit);
             if (across.Length < 1e-12)
             {
                 return new List<Point3d>();
             }
-            double t = (other.PointOnLine - PointOnLine).CrossProduct(other.Direction).DotProduct(across) / across.DotProduct(across);
-            return new List<Point3d> { PointOnLine + Direction * t };
+            double t = (other.PointOnLine - PointOnLine).CrossProduct(other.Unit).DotProduct(across) / across.DotProduct(across);
+            return new List<Point3d> { PointOnLine + Unit * t };
         }
     }
 
@@ -190,8 +159,6 @@ namespace Autodesk.AutoCAD.Geometry
         }
 
         public Point3d Center { get; }
-        public Vector3d Normal { get; }
-        public double Radius { get; }
 
         private Vector3d InPlane(Point3d point)
         {
@@ -220,10 +187,10 @@ namespace Autodesk.AutoCAD.Geometry
                 if (d <= Radius + Tolerance.Global.EqualPoint)
                 {
                     double half = Math.Sqrt(Math.Max(0, Radius * Radius - d * d));
-                    points.Add(foot - line.Direction * half);
+                    points.Add(foot - line.Direction.GetNormal() * half);
                     if (half > Tolerance.Global.EqualPoint)
                     {
-                        points.Add(foot + line.Direction * half);
+                        points.Add(foot + line.Direction.GetNormal() * half);
                     }
                 }
                 return points;

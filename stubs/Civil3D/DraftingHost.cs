@@ -187,12 +187,6 @@ namespace Autodesk.AutoCAD.EditorInput
         public bool UseBasePoint { get; set; }
     }
 
-    public partial class PromptDoubleOptions
-    {
-        public bool AllowZero { get; set; } = true;
-        public bool AllowNone { get; set; }
-    }
-
     public partial class PromptStringOptions
     {
         private string defaultValue;
@@ -212,76 +206,12 @@ namespace Autodesk.AutoCAD.EditorInput
         internal override string DefaultText => UseDefaultValue ? DefaultValue : null;
     }
 
-    public partial class PromptIntegerOptions : PromptOptions
+    // what the host refuses at an integer prompt
+    public partial class PromptIntegerOptions
     {
-        private int defaultValue;
-
-        public PromptIntegerOptions(string message) : base(message)
-        {
-        }
-
         public bool AllowNegative { get; set; }
         public bool AllowZero { get; set; } = true;
-        public bool AllowNone { get; set; }
         public bool AllowArbitraryInput { get; set; }
-        public bool UseDefaultValue { get; set; }
-
-        public int DefaultValue
-        {
-            get => defaultValue;
-            set
-            {
-                defaultValue = value;
-                UseDefaultValue = true;
-            }
-        }
-
-        internal override string DefaultText => UseDefaultValue ? DefaultValue.ToString(CultureInfo.InvariantCulture) : null;
-    }
-
-    public partial class PromptIntegerResult : PromptResult
-    {
-        internal PromptIntegerResult(PromptStatus status, int value = 0) : base(status)
-        {
-            Value = value;
-        }
-
-        public int Value { get; }
-    }
-
-    public sealed partial class Editor
-    {
-        public PromptIntegerResult GetInteger(PromptIntegerOptions options)
-        {
-            while (true)
-            {
-                string answer = Ask(options);
-                if (IsCancel(answer))
-                {
-                    return new PromptIntegerResult(PromptStatus.Cancel);
-                }
-                if (answer.Length == 0)
-                {
-                    return options.UseDefaultValue ? new PromptIntegerResult(PromptStatus.OK, options.DefaultValue) : new PromptIntegerResult(PromptStatus.None);
-                }
-                if (!int.TryParse(answer, NumberStyles.Integer, CultureInfo.InvariantCulture, out int value))
-                {
-                    WriteMessage("\nRequires an integer value.");
-                }
-                else if (value < 0 && !options.AllowNegative)
-                {
-                    WriteMessage("\nValue must be positive.");
-                }
-                else if (value == 0 && !options.AllowZero)
-                {
-                    WriteMessage("\nValue must be nonzero.");
-                }
-                else
-                {
-                    return new PromptIntegerResult(PromptStatus.OK, value);
-                }
-            }
-        }
     }
 }
 

@@ -64,6 +64,10 @@ namespace DalnoLio
             Civil3D.SumpAdjMenu.Attach("DOTAdjustStructureSumps", LogFile);
             Civil3D.SwapPartsPipeMenu.Attach("DOTSwapNetworkParts", LogFile);
             Civil3D.SwapPartsStructureMenu.Attach("DOTSwapNetworkParts", LogFile);
+            // the alignment and profile menus
+            Civil3D.ProfileViewElevRangeMenu.Attach("DOTProfileViewElevRange", LogFile);
+            Civil3D.ControlProfileMenu.Attach(Setting("ControlProfilesFile"), "DOTControlProfileEditor", LogFile);
+
             // block references: "Add/Update mask"
             string maskLayer;
             string maskColor;
@@ -71,7 +75,6 @@ namespace DalnoLio
             {
                 MaskBlockMenu.Attach(maskLayer, Autodesk.AutoCAD.Colors.Color.FromColorIndex(Autodesk.AutoCAD.Colors.ColorMethod.ByAci, short.Parse(maskColor)), "DOTAddMask", LogFile);
             }
-
         }
 
         public void Terminate()
