@@ -1,9 +1,12 @@
-// Stand-in for the host's annotation objects (Autodesk.AutoCAD.DatabaseServices and GraphicsInterface): text style fonts,
-// data links to Excel ranges (read with ClosedXML, as the host's AcExcel adapter reads them) and the tables they fill.
+// Stand-in for the host's annotation objects (Autodesk.AutoCAD.DatabaseServices, EditorInput and GraphicsInterface): text
+// style fonts, data links to Excel ranges (read with ClosedXML, as the host's AcExcel adapter reads them) and the tables they
+// fill, fields (an object's property), annotation scales of objects, multileaders, Civil section sheets, selection keywords.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Xml.Serialization;
 using Autodesk.AutoCAD.Geometry;
 using ClosedXML.Excel;
@@ -179,5 +182,218 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         public override Extents3d? Bounds => new Extents3d(new Point3d(Position.X, Position.Y - Height, 0), new Point3d(Position.X + Width, Position.Y, 0));
+    }
+}
+
+namespace Autodesk.AutoCAD.DatabaseServices
+{
+    // a field: its code names an object (by id) and the property it shows, "%<\AcObjProp Object(%<\_ObjId <id>>%).<property>>%"
+    public partial class Field : DBObject
+    {
+        public Field()
+        {
+        }
+
+        public Field(string value)
+        {
+            FieldCode = value;
+        }
+
+        public string FieldCode { get; set; }
+        public string Value { get; set; } = "";
+
+        public string GetFieldCode() => FieldCode;
+
+        // the property's value of the object the code names ("####" when there is none)
+        public void Evaluate()
+        {
+            Match match = Regex.Match(FieldCode ?? "", @"_ObjId (\d+)>%\)\.(\w+)");
+            Database database = Database ?? ApplicationServices.Application.DocumentManager.MdiActiveDocument.Database;
+            DBObject obj = match.Success ? database.Find(long.Parse(match.Groups[1].Value)) : null;
+            object value = obj?.GetType().GetProperty(match.Groups[2].Value)?.GetValue(obj);
+            Value = value == null ? "####" : Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+        }
+    }
+
+    public partial struct ObjectId
+    {
+        // the object's address in the host; here its handle
+        public IntPtr OldIdPtr => new IntPtr(handle);
+    }
+
+    public partial class MText
+    {
+        // the field the text shows, owned by it
+        public ObjectId FieldId { get; set; }
+
+        [XmlIgnore]
+        public bool HasFields => FieldId.IsValid;
+
+        public ObjectId GetField() => FieldId;
+
+        // the text shows the field's value
+        public void SetField(Field field)
+        {
+            FieldId = field.ObjectId.IsNull ? Database.Add(field, ObjectId) : field.ObjectId;
+            Contents = field.Value;
+        }
+    }
+
+    public abstract partial class DBObject
+    {
+        public bool HasContext(ObjectContext context) => Contexts.Any(c => c.Name == context.Name);
+
+        public void RemoveContext(ObjectContext context)
+        {
+            Contexts.RemoveAll(c => c.Name == context.Name);
+        }
+    }
+
+    // the drawing's annotation scales: the current one, those of the viewports and those objects are shown at
+    public partial class ObjectContextCollection : IEnumerable<ObjectContext>
+    {
+        public IEnumerator<ObjectContext> GetEnumerator()
+        {
+            Database database = ApplicationServices.Application.DocumentManager.MdiActiveDocument.Database;
+            IEnumerable<string> names = new[] { database.Cannoscale.Name }
+                .Concat(database.Objects.OfType<Viewport>().Where(v => v.AnnotationScale != null).Select(v => v.AnnotationScale.Name))
+                .Concat(database.Objects.SelectMany(o => o.Contexts).Select(c => c.Name));
+            return names.Distinct().Select(n => (ObjectContext)AnnotationScale.Parse(n) ?? new ObjectContext { Name = n }).ToList().GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    public enum MoveType
+    {
+        MoveAllPoints = 0,
+        MoveAllExceptArrowHeaderPoints = 1,
+        MoveContentAndDoglegPoints = 2
+    }
+
+    // a multileader: leader lines from their first vertices (the arrowheads) to the dogleg, and its text or block
+    public partial class MLeader : Entity
+    {
+        public ContentType ContentType { get; set; } = ContentType.MTextContent;
+        public MText MText { get; set; }
+        public ObjectId BlockContentId { get; set; }
+        public Point3d BlockPosition { get; set; }
+        public double BlockRotation { get; set; }
+        public Vector3d Dogleg { get; set; } = Vector3d.XAxis;
+        public List<PolylineVertex> FirstVertices { get; set; } = new List<PolylineVertex>();
+
+        // one leader, of as many lines as first vertices
+        public ArrayList GetLeaderIndexes() => new ArrayList { 0 };
+
+        public ArrayList GetLeaderLineIndexes(int leaderIndex) => new ArrayList(Enumerable.Range(0, FirstVertices.Count).ToList());
+
+        public Vector3d GetDogleg(int leaderIndex) => Dogleg;
+
+        public Point3d GetFirstVertex(int leaderLineIndex) => FirstVertices[leaderLineIndex].Location;
+
+        public void SetFirstVertex(int leaderLineIndex, Point3d point)
+        {
+            FirstVertices[leaderLineIndex].Location = point;
+        }
+
+        public override void TransformBy(Matrix3d transform)
+        {
+            FirstVertices.ForEach(v => v.Location = transform.Apply(v.Location));
+            Dogleg = transform.Apply(Point3d.Origin + Dogleg) - transform.Apply(Point3d.Origin);
+            BlockRotation = TransformedAngle(transform, BlockPosition, BlockRotation);
+            BlockPosition = transform.Apply(BlockPosition);
+            MText?.TransformBy(transform);
+        }
+
+        public void MoveMLeader(Vector3d moveVector, MoveType moveType)
+        {
+            List<Point3d> arrowheads = FirstVertices.Select(v => v.Location).ToList();
+            TransformBy(Matrix3d.Displacement(moveVector));
+            if (moveType != MoveType.MoveAllPoints)
+            {
+                FirstVertices.Select((v, i) => v.Location = arrowheads[i]).ToList();
+            }
+        }
+
+        // its content (a block reference or the text) and a line from each first vertex to the content
+        public override void Explode(DBObjectCollection entitySet)
+        {
+            Point3d landing = ContentType == ContentType.BlockContent ? BlockPosition : MText?.Location ?? BlockPosition;
+            if (ContentType == ContentType.BlockContent)
+            {
+                entitySet.Add(new BlockReference(BlockPosition, BlockContentId) { Rotation = BlockRotation });
+            }
+            else if (MText != null)
+            {
+                entitySet.Add((Entity)DwgFile.Copy(MText, Database));
+            }
+            FirstVertices.ForEach(v => entitySet.Add(new Line(v.Location, landing)));
+        }
+    }
+}
+
+namespace Autodesk.Civil.DatabaseServices
+{
+    using Autodesk.AutoCAD.DatabaseServices;
+
+    // a section sheet: its frame, from its lower left corner
+    public partial class Sheet
+    {
+        public string Name { get; set; }
+        public Point3d Position { get; set; }
+        public double Width { get; set; }
+        public double Height { get; set; }
+
+        public override Extents3d? Bounds => new Extents3d(Position, Position + new Vector3d(Width, Height, 0));
+    }
+}
+
+namespace Autodesk.AutoCAD.Runtime
+{
+    public partial class Exception
+    {
+        public Exception(ErrorStatus errorStatus, string message) : base(message)
+        {
+            ErrorStatus = errorStatus;
+        }
+    }
+
+    public sealed partial class RXClass
+    {
+        public bool IsDerivedFrom(RXClass other) => other.Type.IsAssignableFrom(Type);
+    }
+}
+
+namespace Autodesk.AutoCAD.EditorInput
+{
+    public delegate void SelectionTextInputEventHandler(object sender, SelectionTextInputEventArgs e);
+
+    public sealed partial class SelectionTextInputEventArgs : EventArgs
+    {
+        internal SelectionTextInputEventArgs(string input)
+        {
+            Input = input;
+        }
+
+        public string Input { get; }
+    }
+
+    public partial class KeywordCollection
+    {
+        public string GetDisplayString(bool showNoDefault) => Display.Trim();
+    }
+
+    public partial class PromptSelectionOptions
+    {
+        public KeywordCollection Keywords { get; } = new KeywordCollection();
+        public string MessageForRemoval { get; set; }
+
+        // a keyword answered at the selection prompt
+        public event SelectionTextInputEventHandler KeywordInput;
+
+        internal void OnKeywordInput(string keyword)
+        {
+            KeywordInput?.Invoke(this, new SelectionTextInputEventArgs(keyword));
+        }
     }
 }

@@ -22,6 +22,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
             ["DYNMODE"] = (short)3,
             ["SNAPANG"] = 0.0,
             ["CVPORT"] = (short)2,
+            ["CTAB"] = "Model",
             ["TILEMODE"] = (short)1,
             ["CLAYER"] = "0",
             ["SCREENSIZE"] = new Point2d(1920, 1080),

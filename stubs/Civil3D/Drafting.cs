@@ -34,8 +34,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public abstract partial class DBObject
     {
-        // the annotation scales the object is shown at
-        internal List<ObjectContext> Contexts { get; } = new List<ObjectContext>();
+        // the annotation scales the object is shown at (by name)
+        public List<ObjectContext> Contexts { get; set; } = new List<ObjectContext>();
 
         public void AddContext(ObjectContext context)
         {
@@ -101,6 +101,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
         [XmlIgnore]
         public string TextStyleName => TextStyles.NameOf(TextStyleId);
 
+        // its characters side by side from its position (unrotated)
+        public override Extents3d? Bounds => new Extents3d(Position, Position + new Vector3d((TextString ?? "").Length * Height * WidthFactor, Height, 0));
+
         public override void TransformBy(Matrix3d transform)
         {
             Height *= TransformedLength(transform, Position, Rotation);
@@ -139,6 +142,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
             get => TextHeight * Text.Split('\n').Length;
             set => TextHeight = value / Text.Split('\n').Length;
         }
+
+        // its longest line from its location (unrotated, attachment left out)
+        public override Extents3d? Bounds => new Extents3d(Location, Location + new Vector3d(Text.Split('\n').Max(l => l.Length) * TextHeight, Height, 0));
 
         public override void TransformBy(Matrix3d transform)
         {
@@ -419,6 +425,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         public Scale3d ScaleFactors { get; set; } = new Scale3d(1);
+        public Vector3d Normal { get; set; } = Vector3d.ZAxis;
         public DynamicBlockReferencePropertyCollection DynamicBlockReferencePropertyCollection { get; set; } = new DynamicBlockReferencePropertyCollection();
 
         [XmlIgnore]

@@ -35,7 +35,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 {
     public partial class ObjectContext
     {
-        public string Name { get; internal set; }
+        public string Name { get; set; }
     }
 
     // an annotation scale named "<paper>:<drawing>", each a number and an optional unit (IN, FT, MM, CM, M)

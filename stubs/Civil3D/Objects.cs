@@ -131,6 +131,7 @@ namespace Autodesk.AutoCAD.Runtime
             ["Polyline"] = "LWPOLYLINE",
             ["BlockReference"] = "INSERT",
             ["DBText"] = "TEXT",
+            ["MLeader"] = "MULTILEADER",
             ["Polyline2d"] = "POLYLINE",
             ["Polyline3d"] = "POLYLINE",
             ["CorridorSection"] = "AECC_SECTION_CORRIDOR",

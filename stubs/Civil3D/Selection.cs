@@ -121,6 +121,13 @@ namespace Autodesk.AutoCAD.EditorInput
             {
                 return new PromptSelectionResult(PromptStatus.Cancel, null);
             }
+            // a keyword goes to the options' handler, then the prompt is asked again
+            string keyword = options.Keywords.Match(answer);
+            if (keyword != null)
+            {
+                options.OnKeywordInput(keyword);
+                return GetSelection(options, filter);
+            }
             List<Entity> selectable = Selectable(filter).ToList();
             if (answer.Equals("ALL", StringComparison.OrdinalIgnoreCase))
             {

@@ -59,7 +59,7 @@ namespace DalnoLio.Acad
 
                 if (pr.StringResult == "Individual")
                 {
-                    sheetIds = Acad.Doc_Support.SelectObjects("\nSelect Sheets", "AECC_SHEET");
+                    sheetIds = Acad.Doc_Support.SelectObjects("\nSelect Sheets", "AECC_SHEET", false);
                 }
 
                 foreach (ObjectId entId in userBTR)
@@ -488,7 +488,6 @@ namespace DalnoLio.Acad
         }
 
         //call dialog to set text style, size, and width factor
-        [CommandMethod("cmd_RegisterTextStyleChange", CommandFlags.Modal)]
         public static void SetTextStyle(Dictionary<string, List<double>> textStyles, string textStylesSourceFile, string helpKey)
         {
             if (SetTextStyleModelessDialog.IsRunning == false)
