@@ -49,15 +49,20 @@ namespace Tests
         public void ViewportAnnotationTurnsToTheTwistAndKeepsOnlyTheViewportsScale()
         {
             string output = Run(Host.Data("annotation.dwg"), out HostConsole console, "cmd_RotateviewportAnno",
-                "SETVAR TILEMODE 0", "SETVAR CTAB Layout1", "cmd_RotateviewportAnno", "50,50", "5,4", "40 41 42 43 44 30");
+                "SETVAR TILEMODE 0", "SETVAR CTAB Layout1", "cmd_RotateviewportAnno", "50,50", "5,4", "40 41 42 43 44 30 45");
 
             Assert.Contains("Command must be run from Layout.", output);
-            Assert.Contains("6 objects rotated.", output);
+            Assert.Contains("7 objects rotated.", output);
             Assert.Equal(-0.5, Object<MText>(console, "40").Rotation);
             Assert.Equal(new[] { "1:20" }, Object<MText>(console, "40").Contexts.Select(c => c.Name));
             Assert.Equal(-0.5, Object<DBText>(console, "41").Rotation);
             Assert.Equal(2 * Math.PI - 0.5, Object<BlockReference>(console, "42").Rotation, 9);
             Assert.Equal(-0.5, Object<MLeader>(console, "43").MText.Rotation);
+            // the block of a multileader turns about its position (nudged), its arrowhead stays
+            MLeader block = Object<MLeader>(console, "45");
+            Assert.Equal(2 * Math.PI - 0.5, block.BlockRotation, 6);
+            Assert.Equal(new Point3d(70.01, 20.01, 0.01).X, block.BlockPosition.X, 9);
+            Assert.Equal(new Point3d(68, 16, 0), block.GetFirstVertex(0));
             Assert.Equal(0, Object<DBText>(console, "30").Rotation);
             AcadApp.SetSystemVariable("TILEMODE", (short)1);
         }
