@@ -38,15 +38,22 @@ namespace Tests
             });
         }
 
-        // Mono's folder dialog: its form belongs to the FolderBrowserDialog, which takes the folder and closes with OK
+        // Mono's folder dialog: the folder is set on the FolderBrowserDialog, whose OK button takes it
         internal static void WhenShownFolderDialog(string folder)
         {
             const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
             WhenShown<Form>(form => form.GetType().GetField("owner", Private)?.GetValue(form) is FolderBrowserDialog, form =>
             {
-                ((FolderBrowserDialog)form.GetType().GetField("owner", Private).GetValue(form)).SelectedPath = folder;
-                form.DialogResult = DialogResult.OK;
+                FolderBrowserDialog dialog = (FolderBrowserDialog)form.GetType().GetField("owner", Private).GetValue(form);
+                dialog.SelectedPath = folder;
+                ((Button)typeof(FolderBrowserDialog).GetField("okButton", Private).GetValue(dialog)).PerformClick();
             });
+        }
+
+        // Mono's message box: the button of that text is clicked
+        internal static void WhenShownMessageBox(string button)
+        {
+            WhenShown<Form>(form => form.GetType().Name == "MessageBoxForm", form => form.Controls.OfType<Button>().Single(b => b.Text == button).PerformClick());
         }
 
         internal static TControl Control<TControl>(Form form, string name) where TControl : Control => (TControl)form.Controls.Find(name, true).Single();

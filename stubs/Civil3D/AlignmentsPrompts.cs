@@ -20,7 +20,9 @@ namespace Autodesk.AutoCAD.EditorInput
         }
 
         public bool UseDefaultValue { get; set; }
+        public bool AllowNone { get; set; }
         public int LowerLimit { get; set; } = int.MinValue;
+        public int UpperLimit { get; set; } = int.MaxValue;
 
         public int DefaultValue
         {
@@ -47,7 +49,7 @@ namespace Autodesk.AutoCAD.EditorInput
 
     public sealed partial class Editor
     {
-        // Enter takes the default; a number below the lower limit is asked again
+        // Enter takes the default, or none where the options allow it; a number outside the limits is asked again
         public PromptIntegerResult GetInteger(PromptIntegerOptions options)
         {
             while (true)
@@ -59,16 +61,20 @@ namespace Autodesk.AutoCAD.EditorInput
                 }
                 if (answer.Length == 0)
                 {
-                    return options.UseDefaultValue ? new PromptIntegerResult(PromptStatus.OK, options.DefaultValue) : new PromptIntegerResult(PromptStatus.None);
+                    if (options.UseDefaultValue || options.AllowNone)
+                    {
+                        return options.UseDefaultValue ? new PromptIntegerResult(PromptStatus.OK, options.DefaultValue) : new PromptIntegerResult(PromptStatus.None);
+                    }
+                    continue;
                 }
                 if (!int.TryParse(answer, NumberStyles.Integer, CultureInfo.InvariantCulture, out int value))
                 {
                     WriteMessage("\nRequires an integer value.");
                     continue;
                 }
-                if (value < options.LowerLimit)
+                if (value < options.LowerLimit || value > options.UpperLimit)
                 {
-                    WriteMessage("\nValue must be " + options.LowerLimit + " or more.");
+                    WriteMessage("\nValue must be between " + options.LowerLimit + " and " + options.UpperLimit + ".");
                     continue;
                 }
                 return new PromptIntegerResult(PromptStatus.OK, value);

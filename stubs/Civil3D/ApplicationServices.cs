@@ -22,8 +22,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
             ["DYNMODE"] = (short)3,
             ["SNAPANG"] = 0.0,
             ["CVPORT"] = (short)2,
-            ["CTAB"] = "Model",
-            ["TILEMODE"] = (short)1,
+            ["FILEDIA"] = (short)1,
             ["CLAYER"] = "0",
             ["SCREENSIZE"] = new Point2d(1920, 1080),
             ["CANNOSCALE"] = "1:1",
@@ -50,8 +49,11 @@ namespace Autodesk.AutoCAD.ApplicationServices
                     return view.ViewTwist;
                 case "DWGPREFIX":
                     return Path.GetDirectoryName(DocumentManager.MdiActiveDocument.Name) + Path.DirectorySeparatorChar;
+                case "CTAB":
+                case "TILEMODE":
                 case "DWGTITLED":
-                    return (short)(DocumentManager.MdiActiveDocument.Database.Filename.Length > 0 ? 1 : 0);
+                case "DWGNAME":
+                    return DocumentVariable(name.ToUpperInvariant());
                 case "CANNOSCALEVALUE":
                     return AnnotationScale.Parse((string)systemVariables["CANNOSCALE"]).Scale;
             }
@@ -64,6 +66,10 @@ namespace Autodesk.AutoCAD.ApplicationServices
 
         public static void SetSystemVariable(string name, object value)
         {
+            if (SetDocumentVariable(name, value))
+            {
+                return;
+            }
             CheckSystemVariable(name, value);
             systemVariables[name] = value;
             SystemVariableSet(name);
@@ -135,7 +141,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
 
         public Database Database { get; }
         public Editor Editor { get; }
-        public string Name { get; }
+        public string Name { get; internal set; }
         public GraphicsSystem.Manager GraphicsManager { get; } = new GraphicsSystem.Manager();
 
         // the text runs as script lines once the current command has ended

@@ -61,9 +61,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             set => Color = Color.FromColorIndex(value == 256 ? ColorMethod.ByLayer : value == 0 ? ColorMethod.ByBlock : ColorMethod.ByAci, (short)value);
         }
 
-        // the block (model space or a block definition) holding the entity
-        public ObjectId BlockId => OwnerId;
-
         // an entity with no geometry of its own cannot be moved
         public virtual void TransformBy(Matrix3d transform)
         {
@@ -363,68 +360,17 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         [XmlIgnore]
         public bool IsDynamicBlock => DynamicProperties.Count > 0;
-
-        // the block's draw order (made the first time it is asked for)
-        [XmlIgnore]
-        public ObjectId DrawOrderTableId
-        {
-            get
-            {
-                DrawOrderTable table = Database.Objects.OfType<DrawOrderTable>().FirstOrDefault(t => t.BlockId == ObjectId);
-                return table != null ? table.ObjectId : Database.Add(new DrawOrderTable { BlockId = ObjectId }, ObjectId.Null);
-            }
-        }
     }
 
-    // the order the entities of a block are drawn in: first drawn first
-    public partial class DrawOrderTable : DBObject
+    public partial class DrawOrderTable
     {
-        public ObjectId BlockId { get; set; }
-
-        // the order where it was changed; the other entities follow their handles
-        internal List<ObjectId> Order { get; } = new List<ObjectId>();
-
-        public ObjectIdCollection GetFullDrawOrder(byte honorSortentsMask)
-        {
-            List<ObjectId> all = Database.OwnedBy(BlockId).OfType<Entity>().Select(e => e.ObjectId).ToList();
-            List<ObjectId> placed = Order.Where(all.Contains).ToList();
-            return new ObjectIdCollection(placed.Concat(all.Except(placed)).ToArray());
-        }
-
-        public void MoveToBottom(ObjectIdCollection objectIds)
-        {
-            List<ObjectId> order = GetFullDrawOrder(0).Except(objectIds).ToList();
-            Order.Clear();
-            Order.AddRange(objectIds.Concat(order));
-        }
-
-        public void MoveToTop(ObjectIdCollection objectIds)
-        {
-            List<ObjectId> order = GetFullDrawOrder(0).Except(objectIds).ToList();
-            Order.Clear();
-            Order.AddRange(order.Concat(objectIds));
-        }
+        // the block's entities in the order they are drawn
+        public ObjectIdCollection GetFullDrawOrder(byte honorSortentsMask) => new ObjectIdCollection(Drawn().ToArray());
     }
 
     // an insert of a block: drawn at its position, rotated and scaled
     public partial class BlockReference : Entity
     {
-        private BlockReference()
-        {
-        }
-
-        // takes the block's dynamic properties with their default values
-        public BlockReference(Point3d position, ObjectId blockTableRecord)
-        {
-            Position = position;
-            BlockTableRecord = blockTableRecord;
-            foreach (DynamicBlockReferenceProperty property in ((BlockTableRecord)blockTableRecord.GetObject(OpenMode.ForRead)).DynamicProperties)
-            {
-                DynamicBlockReferencePropertyCollection.Add(new DynamicBlockReferenceProperty { PropertyName = property.PropertyName, Value = property.Value });
-            }
-        }
-
-        public Scale3d ScaleFactors { get; set; } = new Scale3d(1);
         public Vector3d Normal { get; set; } = Vector3d.ZAxis;
         public DynamicBlockReferencePropertyCollection DynamicBlockReferencePropertyCollection { get; set; } = new DynamicBlockReferencePropertyCollection();
 

@@ -32,6 +32,7 @@ namespace Autodesk.AutoCAD.Geometry
         public double Z { get; set; }
     }
 
+    // settable so that an image's orientation can be read back from the drawing file
     public partial struct CoordinateSystem3d
     {
         public CoordinateSystem3d(Point3d origin, Vector3d xAxis, Vector3d yAxis)
@@ -39,13 +40,12 @@ namespace Autodesk.AutoCAD.Geometry
             Origin = origin;
             Xaxis = xAxis;
             Yaxis = yAxis;
-            Zaxis = xAxis.CrossProduct(yAxis);
         }
 
-        public Point3d Origin { get; }
-        public Vector3d Xaxis { get; }
-        public Vector3d Yaxis { get; }
-        public Vector3d Zaxis { get; }
+        public Point3d Origin { get; set; }
+        public Vector3d Xaxis { get; set; }
+        public Vector3d Yaxis { get; set; }
+        public Vector3d Zaxis => Xaxis.CrossProduct(Yaxis);
     }
 
     public partial struct Matrix3d

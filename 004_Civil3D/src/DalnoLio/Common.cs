@@ -14,7 +14,7 @@ using MsgBox = System.Windows.Forms.MessageBox;
 
 namespace DalnoLio
 {
-    public static class Common
+    public static partial class Common
     {
         #region File Dialog
         internal static string PromptFilePath(string defaultCsv, string regName, string promptMessage,
@@ -380,7 +380,7 @@ namespace DalnoLio
                 }
             }
         }
-        internal static string RelativePathTo(string from, string to)
+        internal static string RelativePathTo(this string from, string to)
         {
             /*this method takes a from path and a to path as absolute paths
              * and returns a relative path to use in the sheet manager collection 
