@@ -103,6 +103,15 @@ namespace Tests
                 Assert.Equal("Font: txt", Dialogs.Control<Label>(dialog, "lblFont").Text);
                 Assert.Equal("0.08", Dialogs.Control<TextBox>(dialog, "txtBxHeight").Text);
                 styles.SelectedIndex = 0;
+                // a height of 0 is refused
+                Dialogs.Control<TextBox>(dialog, "txtBxHeight").Text = "0";
+                Dialogs.WhenShownMessageBox("OK");
+                AcadApp.DocumentManager.PushAnswers(new[] { "30" });
+                Dialogs.Control<Button>(dialog, "btnApply").PerformClick();
+                Assert.Equal("30", AcadApp.DocumentManager.Answers.Dequeue());
+                Assert.Equal("Standard", Object<DBText>(console, "30").TextStyleName);
+
+                Dialogs.Control<TextBox>(dialog, "txtBxHeight").Text = "0.12";
                 AcadApp.DocumentManager.PushAnswers(new[] { "30 31" });
                 Dialogs.Control<Button>(dialog, "btnApply").PerformClick();
 
@@ -127,7 +136,10 @@ namespace Tests
             string drawing = Path.Combine(folder, "annotation.dwg");
             File.Copy(Host.Data("annotation.dwg"), drawing);
             File.Copy(Host.Data("quantities.xlsx"), Path.Combine(folder, "quantities.xlsx"));
-            Run(drawing, out HostConsole console, "DOTCreateDataLinksAndTables");
+            StringWriter output = new StringWriter();
+            HostConsole console = new HostConsole(output);
+            console.Open(drawing);
+            console.RunScript(new[] { Load, "DOTCreateDataLinksAndTables" });
             CreateDataLinksTabModelessDialog dialog = Application.OpenForms.OfType<CreateDataLinksTabModelessDialog>().Single();
             try
             {
@@ -137,9 +149,10 @@ namespace Tests
                 styles.SelectedItem = "Quantities";
                 Dialogs.Control<TextBox>(dialog, "txtBxWorkbook").Text = Path.Combine(folder, "quantities.xlsx");
                 CheckedListBox ranges = Dialogs.Control<CheckedListBox>(dialog, "chkLstBxRanges");
-                Assert.Equal(new[] { "Culverts[Quantities]", "GeneralNotes[Notes]" }, ranges.Items.Cast<string>());
+                Assert.Equal(new[] { "Culverts[Quantities]", "GeneralNotes[Notes]", "Removed[#REF]" }, ranges.Items.Cast<string>());
                 ranges.SetItemChecked(0, true);
                 ranges.SetItemChecked(1, true);
+                ranges.SetItemChecked(2, true);
                 Dialogs.Control<CheckBox>(dialog, "chkBxRelativePath").Checked = true;
                 AcadApp.DocumentManager.PushAnswers(new[] { "10,20" });
                 Dialogs.Control<Button>(dialog, "btnCreate").PerformClick();
@@ -159,6 +172,10 @@ namespace Tests
             Assert.Equal("Riprap", tables[0].Values.Single(c => c.Row == 2 && c.Column == 0).TextString);
             Assert.Equal("120", tables[0].Values.Single(c => c.Row == 1 && c.Column == 2).TextString);
             Assert.Equal("Quantities", ((TableStyle)tables[1].TableStyle.GetObject(OpenMode.ForRead)).Name);
+
+            // a name whose sheet was deleted: its link is made, its table cannot be
+            Assert.NotNull(console.Document.Database.Objects.OfType<DataLink>().SingleOrDefault(l => l.Name == "Removed#quantities"));
+            Assert.Contains("Table for Data Link 'Removed#quantities' could not be created.", output.ToString());
         }
     }
 }
