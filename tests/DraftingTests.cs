@@ -203,6 +203,23 @@ namespace Tests
         }
 
         [Fact]
+        public void ArcTangentToACircleTouchesItOutsideOrInsideAndReverseTurnsItTheOtherWay()
+        {
+            Run(out HostConsole console, "WDOT_DrawArcTangent", "51 2,20", "1", "4,23", "WDOT_DrawArcTangent", "51 2,20", "1", "REverse", "4,23",
+                "WDOT_DrawArcTangent", "51 2,20", "3", "10,20", "WDOT_DrawArcTangent", "51 2,20", "3", "Flip", "10,20");
+
+            Arc[] arcs = InModelSpace<Arc>(console).OrderBy(a => a.Handle.Value).ToArray();
+            Point3d circle = new Point3d(0, 20, 0);
+            Assert.Equal(3, arcs[0].Center.DistanceTo(circle), 9);
+            Assert.Equal(arcs[0].Center, arcs[1].Center);
+            Assert.Equal(arcs[0].StartAngle, arcs[1].EndAngle, 9);
+            Assert.Equal(arcs[0].EndAngle, arcs[1].StartAngle, 9);
+            // a radius larger than the circle's: inside it, or (Flip) outside
+            Assert.Equal(1, arcs[2].Center.DistanceTo(circle), 9);
+            Assert.Equal(5, arcs[3].Center.DistanceTo(circle), 9);
+        }
+
+        [Fact]
         public void LineTangentRunsFromTheCircleToThePickedPointOnTheReversedSide()
         {
             Run(out HostConsole console, "WDOT_DrawLineTangent", "51", "Reverse", "10,20");
