@@ -187,58 +187,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
 namespace Autodesk.AutoCAD.DatabaseServices
 {
-    // a field: its code names an object (by id) and the property it shows, "%<\AcObjProp Object(%<\_ObjId <id>>%).<property>>%"
-    public partial class Field : DBObject
-    {
-        public Field()
-        {
-        }
-
-        public Field(string value)
-        {
-            FieldCode = value;
-        }
-
-        public string FieldCode { get; set; }
-        public string Value { get; set; } = "";
-
-        public string GetFieldCode() => FieldCode;
-
-        // the property's value of the object the code names ("####" when there is none)
-        public void Evaluate()
-        {
-            Match match = Regex.Match(FieldCode ?? "", @"_ObjId (\d+)>%\)\.(\w+)");
-            Database database = Database ?? ApplicationServices.Application.DocumentManager.MdiActiveDocument.Database;
-            DBObject obj = match.Success ? database.Find(long.Parse(match.Groups[1].Value)) : null;
-            object value = obj?.GetType().GetProperty(match.Groups[2].Value)?.GetValue(obj);
-            Value = value == null ? "####" : Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
-        }
-    }
-
-    public partial struct ObjectId
-    {
-        // the object's address in the host; here its handle
-        public IntPtr OldIdPtr => new IntPtr(handle);
-    }
-
-    public partial class MText
-    {
-        // the field the text shows, owned by it
-        public ObjectId FieldId { get; set; }
-
-        [XmlIgnore]
-        public bool HasFields => FieldId.IsValid;
-
-        public ObjectId GetField() => FieldId;
-
-        // the text shows the field's value
-        public void SetField(Field field)
-        {
-            FieldId = field.ObjectId.IsNull ? Database.Add(field, ObjectId) : field.ObjectId;
-            Contents = field.Value;
-        }
-    }
-
     public abstract partial class DBObject
     {
         public bool HasContext(ObjectContext context) => Contexts.Any(c => c.Name == context.Name);
@@ -358,10 +306,6 @@ namespace Autodesk.AutoCAD.Runtime
         }
     }
 
-    public sealed partial class RXClass
-    {
-        public bool IsDerivedFrom(RXClass other) => other.Type.IsAssignableFrom(Type);
-    }
 }
 
 namespace Autodesk.AutoCAD.EditorInput

@@ -12,26 +12,6 @@ using AcRx = Autodesk.AutoCAD.Runtime;
 
 namespace Autodesk.AutoCAD.DatabaseServices
 {
-    public enum AnnotativeStates
-    {
-        False = 0,
-        True = 1,
-        NotApplicable = 2
-    }
-
-    public enum AttachmentPoint
-    {
-        TopLeft = 1,
-        TopCenter = 2,
-        TopRight = 3,
-        MiddleLeft = 4,
-        MiddleCenter = 5,
-        MiddleRight = 6,
-        BottomLeft = 7,
-        BottomCenter = 8,
-        BottomRight = 9
-    }
-
     public abstract partial class DBObject
     {
         // the annotation scales the object is shown at (by name)
@@ -115,16 +95,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
     }
 
     // multiline text: its contents hold the format codes, its text is the plain text
-    public partial class MText : Entity
+    public partial class MText
     {
-        public Point3d Location { get; set; }
-        public string Contents { get; set; } = "";
-        public double TextHeight { get; set; } = 0.2;
         public double Width { get; set; }
         public double Rotation { get; set; }
-        public AttachmentPoint Attachment { get; set; } = AttachmentPoint.TopLeft;
         public ObjectId TextStyleId { get; set; }
-        public AnnotativeStates Annotative { get; set; } = AnnotativeStates.False;
 
         [XmlIgnore]
         public string TextStyleName => TextStyles.NameOf(TextStyleId);
@@ -172,7 +147,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     }
 
     // an arc counterclockwise from its start angle to its end angle
-    public partial class Arc : Curve
+    public partial class Arc
     {
         public Arc()
         {
@@ -186,25 +161,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             EndAngle = endAngle;
         }
 
-        public Point3d Center { get; set; }
-        public double Radius { get; set; }
-        public Vector3d Normal { get; set; } = Vector3d.ZAxis;
-
-        private double startAngle;
-        private double endAngle;
-
-        public double StartAngle
-        {
-            get => startAngle;
-            set => startAngle = Normalized(value);
-        }
-
-        public double EndAngle
-        {
-            get => endAngle;
-            set => endAngle = Normalized(value);
-        }
-
         private static double Normalized(double angle) => angle - 2 * Math.PI * Math.Floor(angle / (2 * Math.PI));
 
         [XmlIgnore]
@@ -212,14 +168,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         [XmlIgnore]
         public double Length => Radius * TotalAngle;
-
-        private Point3d PointAt(double angle) => Center + new Vector3d(Math.Cos(angle), Math.Sin(angle), 0) * Radius;
-
-        [XmlIgnore]
-        public Point3d StartPoint => PointAt(StartAngle);
-
-        [XmlIgnore]
-        public Point3d EndPoint => PointAt(EndAngle);
 
         public Point3d GetPointAtDist(double value) => PointAt(StartAngle + value / Radius);
 
@@ -229,20 +177,16 @@ namespace Autodesk.AutoCAD.DatabaseServices
             get
             {
                 Point3d[] points = new[] { 0, 0.5, 1, 1.5 }.Where(q => Normalized(q * Math.PI - StartAngle) <= TotalAngle).Select(q => PointAt(q * Math.PI))
-                    .Concat(new[] { StartPoint, EndPoint }).ToArray();
+                    .Concat(new[] { PointAt(StartAngle), PointAt(EndAngle) }).ToArray();
                 return new Extents3d(new Point3d(points.Min(p => p.X), points.Min(p => p.Y), 0), new Point3d(points.Max(p => p.X), points.Max(p => p.Y), 0));
             }
         }
 
-        public override Point3d GetClosestPointTo(Point3d givenPoint, bool extend) => new CircularArc3d(Center, Normal, Radius).GetClosestPointTo(givenPoint).Point;
-        public override Vector3d GetFirstDerivative(Point3d point) => Normal.CrossProduct(point - Center);
-        public override Plane GetPlane() => new Plane(Center, Normal);
-
         // start, end and center moved; a mirrored arc runs the other way
         public override void TransformBy(Matrix3d transform)
         {
-            Point3d start = transform.Apply(StartPoint);
-            Point3d end = transform.Apply(EndPoint);
+            Point3d start = transform.Apply(PointAt(StartAngle));
+            Point3d end = transform.Apply(PointAt(EndAngle));
             CoordinateSystem3d axes = transform.CoordinateSystem3d;
             bool mirrored = axes.Xaxis.CrossProduct(axes.Yaxis).Z < 0;
             Center = transform.Apply(Center);
@@ -278,22 +222,21 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Point3d Position { get; set; }
     }
 
-    // a 2D polyline: its vertices are objects it owns
-    public partial class Polyline2d : Entity, IEnumerable<ObjectId>
+    // a 2D polyline: its points, as vertex objects it owns when they are gone through
+    public partial class Polyline2d : IEnumerable<ObjectId>
     {
-        public IEnumerator<ObjectId> GetEnumerator() => Database.OwnedBy(ObjectId).Select(o => o.ObjectId).ToList().GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
-    }
+        public IEnumerator<ObjectId> GetEnumerator()
+        {
+            List<Vertex2d> vertices = Database.OwnedBy(ObjectId).OfType<Vertex2d>().ToList();
+            if (!vertices.Select(v => v.Position).SequenceEqual(Points))
+            {
+                vertices.ForEach(v => v.Erase());
+                Points.ForEach(p => Database.Add(new Vertex2d { Position = p }, ObjectId));
+            }
+            return Database.OwnedBy(ObjectId).OfType<Vertex2d>().Select(v => v.ObjectId).ToList().GetEnumerator();
+        }
 
-    public partial class Polyline3d : IEnumerable<ObjectId>
-    {
-        public IEnumerator<ObjectId> GetEnumerator() => Database.OwnedBy(ObjectId).Select(o => o.ObjectId).ToList().GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
-    }
-
-    public partial class PolylineVertex3d : Entity
-    {
-        public Point3d Position { get; set; }
     }
 
     // a filled area of three or four corners
@@ -417,13 +360,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             ScaleFactors = new Scale3d(ScaleFactors.X * axes.Xaxis.Length, ScaleFactors.Y * axes.Yaxis.Length, ScaleFactors.Z * axes.Zaxis.Length);
             Rotation = TransformedAngle(transform, Position, Rotation);
             Position = transform.Apply(Position);
-        }
-    }
-
-    public partial class DBObjectCollection : IDisposable
-    {
-        public void Dispose()
-        {
         }
     }
 

@@ -1,5 +1,5 @@
-// Stand-in for the host's Civil assemblies as drafting sees them (Autodesk.Civil.DatabaseServices): an assembly's location
-// and groups, its subassemblies (owned by it, each in a named group) drawn by lines and texts around their origin, which they
+// Stand-in for the host's Civil assemblies as drafting sees them (Autodesk.Civil.DatabaseServices): an assembly's groups,
+// its subassemblies (by their AssemblyId, each in a named group) drawn by lines and texts around their origin, which they
 // explode into; and the drawing's coordinate system code (Autodesk.Civil.Settings).
 using System.Collections.Generic;
 using System.Linq;
@@ -11,8 +11,6 @@ namespace Autodesk.Civil.DatabaseServices
 {
     public partial class Assembly
     {
-        public Point3d Location { get; set; }
-
         // one group a group name of its subassemblies, in the order they come
         [XmlIgnore]
         public AssemblyGroupCollection Groups
@@ -20,7 +18,7 @@ namespace Autodesk.Civil.DatabaseServices
             get
             {
                 AssemblyGroupCollection groups = new AssemblyGroupCollection();
-                groups.AddRange(Database.OwnedBy(ObjectId).OfType<Subassembly>().Select(s => s.GroupName).Distinct().Select(name => new AssemblyGroup(this, name)));
+                groups.AddRange(Database.Objects.OfType<Subassembly>().Where(s => s.AssemblyId == ObjectId).Select(s => s.GroupName).Distinct().Select(name => new AssemblyGroup(this, name)));
                 return groups;
             }
         }
@@ -43,7 +41,7 @@ namespace Autodesk.Civil.DatabaseServices
         public string Name { get; }
 
         public ObjectIdCollection GetSubassemblyIds() =>
-            new ObjectIdCollection(assembly.Database.OwnedBy(assembly.ObjectId).OfType<Subassembly>().Where(s => s.GroupName == Name).Select(s => s.ObjectId).ToArray());
+            new ObjectIdCollection(assembly.Database.Objects.OfType<Subassembly>().Where(s => s.AssemblyId == assembly.ObjectId && s.GroupName == Name).Select(s => s.ObjectId).ToArray());
     }
 
     public partial class Subassembly

@@ -93,16 +93,6 @@ namespace Autodesk.AutoCAD.Geometry
         public static Vector3d operator -(Vector3d a, Vector3d b) => new Vector3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
     }
 
-    public partial class PointOnCurve3d
-    {
-        internal PointOnCurve3d(Point3d point)
-        {
-            Point = point;
-        }
-
-        public Point3d Point { get; }
-    }
-
     public abstract partial class Curve3d
     {
         // the points both curves pass through, or null when they have none
@@ -151,15 +141,6 @@ namespace Autodesk.AutoCAD.Geometry
     // a circle (the whole of it) in the plane of its normal
     public partial class CircularArc3d : Curve3d
     {
-        public CircularArc3d(Point3d center, Vector3d normal, double radius)
-        {
-            Center = center;
-            Normal = normal.GetNormal();
-            Radius = radius;
-        }
-
-        public Point3d Center { get; }
-
         private Vector3d InPlane(Point3d point)
         {
             Vector3d v = point - Center;

@@ -187,25 +187,6 @@ namespace Autodesk.AutoCAD.EditorInput
         public bool UseBasePoint { get; set; }
     }
 
-    public partial class PromptStringOptions
-    {
-        private string defaultValue;
-
-        public bool UseDefaultValue { get; set; }
-
-        public string DefaultValue
-        {
-            get => defaultValue;
-            set
-            {
-                defaultValue = value;
-                UseDefaultValue = true;
-            }
-        }
-
-        internal override string DefaultText => UseDefaultValue ? DefaultValue : null;
-    }
-
     // what the host refuses at an integer prompt
     public partial class PromptIntegerOptions
     {

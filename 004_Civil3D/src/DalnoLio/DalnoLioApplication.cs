@@ -67,6 +67,9 @@ namespace DalnoLio
             // the alignment and profile menus
             Civil3D.ProfileViewElevRangeMenu.Attach("DOTProfileViewElevRange", LogFile);
             Civil3D.ControlProfileMenu.Attach(Setting("ControlProfilesFile"), "DOTControlProfileEditor", LogFile);
+            // the assembly menus
+            Civil3D.LabelAssemblyMenu.Attach("DOTLabelAssemblies", LogFile);
+            Civil3D.CopyAssemblyMenu.Attach("DOTCopyAssembly", LogFile);
 
             // block references: "Add/Update mask"
             string maskLayer;

@@ -10,7 +10,6 @@ using Autodesk.AutoCAD.Geometry;
 using Autodesk.Civil.DatabaseServices;
 
 using Application = Autodesk.AutoCAD.ApplicationServices.Core.Application;
-using View = Autodesk.AutoCAD.DatabaseServices.View;
 
 namespace DalnoLio.Civil3D
 {
