@@ -5,6 +5,8 @@ using System.Linq;
 using Autodesk.AutoCAD.Runtime;
 using DalnoLio.Acad;
 
+[assembly: CommandClass(typeof(DalnoLio.Acad.Annotate))]
+
 namespace DalnoLio
 {
     // area E: annotation and tables

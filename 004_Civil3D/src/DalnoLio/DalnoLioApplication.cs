@@ -10,6 +10,8 @@ using Autodesk.AutoCAD.Runtime;
 using DalnoLio.Acad;
 
 [assembly: InternalsVisibleTo("Tests")]
+// Drafting.cs names its class with CommandClass, so the host looks for commands only in the classes named so
+[assembly: CommandClass(typeof(DalnoLio.Commands))]
 
 namespace DalnoLio
 {
