@@ -166,9 +166,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         [XmlIgnore]
         public double TotalAngle => Normalized(EndAngle - StartAngle);
 
-        [XmlIgnore]
-        public double Length => Radius * TotalAngle;
-
         public Point3d GetPointAtDist(double value) => PointAt(StartAngle + value / Radius);
 
         // its ends and the quadrant points it passes
@@ -201,15 +198,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     // a lightweight polyline (straight segments: a bulge is not kept)
     public partial class Polyline
     {
-        [XmlIgnore]
-        public int NumberOfVertices => Vertices.Count;
-
         public Point2d GetPoint2dAt(int index) => new Point2d(Vertices[index].Location.X, Vertices[index].Location.Y);
-
-        public void AddVertexAt(int index, Point2d pt, double bulge, double startWidth, double endWidth)
-        {
-            Vertices.Insert(index, new PolylineVertex { Location = new Point3d(pt.X, pt.Y, 0) });
-        }
 
         public override void TransformBy(Matrix3d transform)
         {

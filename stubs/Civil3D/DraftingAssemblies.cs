@@ -1,6 +1,6 @@
 // Stand-in for the host's Civil assemblies as drafting sees them (Autodesk.Civil.DatabaseServices): an assembly's groups,
 // its subassemblies (by their AssemblyId, each in a named group) drawn by lines and texts around their origin, which they
-// explode into; and the drawing's coordinate system code (Autodesk.Civil.Settings).
+// explode into.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
@@ -70,14 +70,5 @@ namespace Autodesk.Civil.DatabaseServices
             entitySet.Add(new BlockReference(Origin, blockId));
         }
 
-    }
-}
-
-namespace Autodesk.Civil.Settings
-{
-    public partial class SettingsUnitZone
-    {
-        // "." when the drawing has none
-        public string CoordinateSystemCode { get; set; } = ".";
     }
 }

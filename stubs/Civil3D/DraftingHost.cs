@@ -212,36 +212,21 @@ namespace OSGeo.MapGuide
 
     public partial class MgCoordinateSystem
     {
-        internal MgCoordinateSystem(string code)
-        {
-            Code = code;
-        }
-
-        public string Code { get; }
-
         internal bool IsGeographic => Code == "LL84";
     }
 
-    public partial class MgCoordinateSystemDictionary
-    {
-        private static readonly string[] codes = { "LL84", "WGS84.PseudoMercator" };
-
-        public MgCoordinateSystem GetCoordinateSystem(string code)
-        {
-            string known = codes.FirstOrDefault(c => string.Equals(c, code, StringComparison.OrdinalIgnoreCase));
-            return known != null ? new MgCoordinateSystem(known) : throw new ArgumentException("Coordinate system not found: " + code);
-        }
-    }
-
+    // the catalog knows the longitude/latitude system LL84 and the spherical Web Mercator
     public partial class MgCoordinateSystemCatalog
     {
-        public MgCoordinateSystemDictionary GetCoordinateSystemDictionary() => new MgCoordinateSystemDictionary();
+        static MgCoordinateSystemCatalog()
+        {
+            Systems["LL84"] = new MgCoordinateSystem { Code = "LL84", Description = "Lat Long WGS84, degrees" };
+            Systems["WGS84.PseudoMercator"] = new MgCoordinateSystem { Code = "WGS84.PseudoMercator", Description = "WGS84 Web Mercator (spherical), meters" };
+        }
     }
 
     public partial class MgCoordinateSystemFactory
     {
-        public MgCoordinateSystemCatalog GetCatalog() => new MgCoordinateSystemCatalog();
-
         public MgTransform GetTransform(MgCoordinateSystem source, MgCoordinateSystem target) => new MgTransform(source, target);
     }
 
