@@ -175,7 +175,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public override Plane GetPlane() => new Plane();
     }
 
-    // an insert of a block: its block's entities moved to the position, turned by the rotation
+    // an insert of a block: its block's entities (from its origin) scaled, turned by the rotation and moved to the position
     public partial class BlockReference : Entity
     {
         private ObjectId dynamicBlockTableRecord;
@@ -184,14 +184,17 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public double Rotation { get; set; }
         public ObjectId BlockTableRecord { get; set; }
 
-        // the dynamic block the insert comes from (its own block when it is no anonymous copy of one)
+        // the dynamic block the insert comes from (its own block when it is no anonymous copy of one; not written, so that a
+        // copy of the insert follows its own block)
+        [System.Xml.Serialization.XmlIgnore]
         public ObjectId DynamicBlockTableRecord
         {
             get => dynamicBlockTableRecord.IsNull ? BlockTableRecord : dynamicBlockTableRecord;
             set => dynamicBlockTableRecord = value;
         }
 
-        public Matrix3d BlockTransform => Matrix3d.Displacement(Position - Point3d.Origin) * Matrix3d.Rotation(Rotation, Vector3d.ZAxis, Point3d.Origin);
+        public Matrix3d BlockTransform => Matrix3d.Displacement(Position - Point3d.Origin) * Matrix3d.Rotation(Rotation, Vector3d.ZAxis, Point3d.Origin)
+            * Matrix3d.Scaling(ScaleFactors) * Matrix3d.Displacement(Point3d.Origin - ((BlockTableRecord)BlockTableRecord.GetObject(OpenMode.ForRead)).Origin);
     }
 
     public partial class GroupMember

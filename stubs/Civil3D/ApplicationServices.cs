@@ -24,7 +24,11 @@ namespace Autodesk.AutoCAD.ApplicationServices
             ["CVPORT"] = (short)2,
             ["FILEDIA"] = (short)1,
             ["CLAYER"] = "0",
-            ["SCREENSIZE"] = new Point2d(1920, 1080)
+            ["SCREENSIZE"] = new Point2d(1920, 1080),
+            ["CANNOSCALE"] = "1:1",
+            ["CMLEADERSTYLE"] = "Standard",
+            ["CELTSCALE"] = 1.0,
+            ["CELTYPE"] = "BYLAYER"
         };
 
         public static DocumentCollection DocumentManager { get; } = new DocumentCollection();
@@ -50,6 +54,8 @@ namespace Autodesk.AutoCAD.ApplicationServices
                 case "DWGTITLED":
                 case "DWGNAME":
                     return DocumentVariable(name.ToUpperInvariant());
+                case "CANNOSCALEVALUE":
+                    return AnnotationScale.Parse((string)systemVariables["CANNOSCALE"]).Scale;
             }
             if (!systemVariables.TryGetValue(name, out object value))
             {
@@ -64,7 +70,9 @@ namespace Autodesk.AutoCAD.ApplicationServices
             {
                 return;
             }
+            CheckSystemVariable(name, value);
             systemVariables[name] = value;
+            SystemVariableSet(name);
         }
 
         public static void ShowAlertDialog(string message)

@@ -166,13 +166,13 @@ namespace OSGeo.MapGuide
         }
     }
 
-    // from one system of the catalog to another, through longitude and latitude
-    public partial class MgCoordinateSystemTransform : MgDisposable
+    // from one system of the catalog to another, through longitude and latitude (a point outside the target's range throws)
+    public partial class MgTransform : MgDisposable
     {
         private readonly MgCoordinateSystem source;
         private readonly MgCoordinateSystem target;
 
-        internal MgCoordinateSystemTransform(MgCoordinateSystem source, MgCoordinateSystem target)
+        internal MgTransform(MgCoordinateSystem source, MgCoordinateSystem target)
         {
             this.source = source;
             this.target = target;
@@ -182,6 +182,13 @@ namespace OSGeo.MapGuide
         {
             MgCoordinate lonLat = source.ConvertToLonLat(x, y);
             return target.ConvertFromLonLat(lonLat.X, lonLat.Y);
+        }
+    }
+
+    public partial class MgCoordinateSystemTransform : MgTransform
+    {
+        internal MgCoordinateSystemTransform(MgCoordinateSystem source, MgCoordinateSystem target) : base(source, target)
+        {
         }
     }
 
@@ -224,7 +231,7 @@ namespace OSGeo.MapGuide
 
         public MgCoordinateIterator Coordinates => new MgCoordinateIterator(ring.Points);
 
-        public MgPolygon Transform(MgCoordinateSystemTransform transform) => new MgPolygon(new MgLinearRing(ring.Points.Select(p => transform.Transform(p.X, p.Y))));
+        public MgPolygon Transform(MgTransform transform) => new MgPolygon(new MgLinearRing(ring.Points.Select(p => transform.Transform(p.X, p.Y))));
 
         public MgEnvelope Envelope() => new MgEnvelope(ring.Points.Min(p => p.X), ring.Points.Min(p => p.Y), ring.Points.Max(p => p.X), ring.Points.Max(p => p.Y));
     }

@@ -1,6 +1,6 @@
 // Stand-in for the host's drawing API the Map 3D jobs use (Autodesk.AutoCAD.*): closed polylines and their area, regions
 // (a closed loop clipped by another), corner prompts, the point monitor and transient graphics, objects appended
-// to a drawing, an image definition's found file, and the end of a command. Members other stand-ins also hold are marked.
+// to a drawing, an image definition's found file, and the end of a command.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,39 +13,6 @@ using Autodesk.AutoCAD.Geometry;
 
 namespace Autodesk.AutoCAD.DatabaseServices
 {
-    // --- the members the drafting stand-ins (Drafting.cs of area D) also hold (there the color by layer and block): theirs stay at the merge
-    public abstract partial class Entity
-    {
-        public Color Color { get; set; } = Color.FromColorIndex(ColorMethod.ByAci, 256);
-
-        // 256: by layer, 0: by block
-        [XmlIgnore]
-        public int ColorIndex
-        {
-            get => Color.ColorIndex;
-            set => Color = Color.FromColorIndex(ColorMethod.ByAci, (short)value);
-        }
-    }
-
-    public partial class Polyline
-    {
-        public Point2d GetPoint2dAt(int index) => new Point2d(Vertices[index].Location.X, Vertices[index].Location.Y);
-    }
-
-    public partial class Vertex2d : Entity
-    {
-        public Point3d Position { get; set; }
-    }
-
-    // a 2D polyline's vertex objects (those it owns)
-    public partial class Polyline2d : IEnumerable<ObjectId>
-    {
-        public IEnumerator<ObjectId> GetEnumerator() => Database.OwnedBy(ObjectId).Select(o => o.ObjectId).ToList().GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
-    }
-
-    // --- end of the drafting stand-ins' members
-
     // a closed polyline runs back to its first vertex
     public partial class Polyline
     {
@@ -170,24 +137,17 @@ namespace Autodesk.AutoCAD.EditorInput
         public Point3d BasePoint { get; set; }
     }
 
-    public partial class PointMonitorEventArgs : EventArgs
+    public partial class PointMonitorEventArgs
     {
         internal PointMonitorEventArgs(Point3d rawPoint)
         {
-            Context = new InputPointContext(rawPoint);
+            Context.RawPoint = rawPoint;
         }
-
-        public InputPointContext Context { get; }
     }
 
     public partial class InputPointContext
     {
-        internal InputPointContext(Point3d rawPoint)
-        {
-            RawPoint = rawPoint;
-        }
-
-        public Point3d RawPoint { get; }
+        public Point3d RawPoint { get; internal set; }
     }
 
     public delegate void PointMonitorEventHandler(object sender, PointMonitorEventArgs e);

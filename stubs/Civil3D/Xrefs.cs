@@ -55,20 +55,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             meters.TryGetValue(from, out double f) && meters.TryGetValue(to, out double t) ? f / t : 1;
     }
 
-    public partial struct Scale3d
-    {
-        public Scale3d(double factor)
-        {
-            X = factor;
-            Y = factor;
-            Z = factor;
-        }
-
-        public double X { get; set; }
-        public double Y { get; set; }
-        public double Z { get; set; }
-    }
-
     // an insert of a block (or an xref) at a point
     public partial class BlockReference : Entity
     {
@@ -76,10 +62,15 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
         }
 
+        // takes the block's dynamic properties with their default values
         public BlockReference(Point3d position, ObjectId blockTableRecord)
         {
             Position = position;
             BlockTableRecord = blockTableRecord;
+            foreach (DynamicBlockReferenceProperty property in ((BlockTableRecord)blockTableRecord.GetObject(OpenMode.ForRead)).DynamicProperties)
+            {
+                DynamicBlockReferencePropertyCollection.Add(new DynamicBlockReferenceProperty { PropertyName = property.PropertyName, Value = property.Value });
+            }
         }
 
         public Scale3d ScaleFactors { get; set; } = new Scale3d(1);
@@ -197,20 +188,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 return database;
             }
         }
-    }
-
-    public partial struct CoordinateSystem3d
-    {
-        public CoordinateSystem3d(Point3d origin, Vector3d xAxis, Vector3d yAxis)
-        {
-            Origin = origin;
-            Xaxis = xAxis;
-            Yaxis = yAxis;
-        }
-
-        public Point3d Origin { get; set; }
-        public Vector3d Xaxis { get; set; }
-        public Vector3d Yaxis { get; set; }
     }
 
     // an image file the drawing refers to, held in the image dictionary under its name

@@ -10,6 +10,8 @@ using Autodesk.AutoCAD.Runtime;
 using DalnoLio.Acad;
 
 [assembly: InternalsVisibleTo("Tests")]
+// Drafting.cs names its class with CommandClass, so the host looks for commands only in the classes named so
+[assembly: CommandClass(typeof(DalnoLio.Commands))]
 
 namespace DalnoLio
 {
@@ -64,13 +66,20 @@ namespace DalnoLio
             Civil3D.SumpAdjMenu.Attach("DOTAdjustStructureSumps", LogFile);
             Civil3D.SwapPartsPipeMenu.Attach("DOTSwapNetworkParts", LogFile);
             Civil3D.SwapPartsStructureMenu.Attach("DOTSwapNetworkParts", LogFile);
-
             // the alignment and profile menus
             Civil3D.ProfileViewElevRangeMenu.Attach("DOTProfileViewElevRange", LogFile);
             Civil3D.ControlProfileMenu.Attach(Setting("ControlProfilesFile"), "DOTControlProfileEditor", LogFile);
             // the assembly menus
             Civil3D.LabelAssemblyMenu.Attach("DOTLabelAssemblies", LogFile);
             Civil3D.CopyAssemblyMenu.Attach("DOTCopyAssembly", LogFile);
+
+            // block references: "Add/Update mask"
+            string maskLayer;
+            string maskColor;
+            if (Settings.TryGetValue("MaskLayer", out maskLayer) && Settings.TryGetValue("MaskColor", out maskColor))
+            {
+                MaskBlockMenu.Attach(maskLayer, Autodesk.AutoCAD.Colors.Color.FromColorIndex(Autodesk.AutoCAD.Colors.ColorMethod.ByAci, short.Parse(maskColor)), "DOTAddMask", LogFile);
+            }
         }
 
         public void Terminate()
