@@ -2,7 +2,9 @@
 // library beside the plug-in (lib*.so) is loaded with its own symbols first, so that one bundling its own GLib (Magick.NET's)
 // and the system's (under WinForms) do not meet.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Runtime.InteropServices;
 
 namespace AcCoreConsole
@@ -15,9 +17,30 @@ namespace AcCoreConsole
         [DllImport("libc", EntryPoint = "dlopen")]
         private static extern IntPtr DlOpen(string fileName, int flags);
 
+        private static readonly List<string> pluginFolders = new List<string>();
+
+        private static Assembly ResolvePluginAssembly(object sender, ResolveEventArgs args)
+        {
+            string name = new AssemblyName(args.Name).Name + ".dll";
+            foreach (string folder in pluginFolders)
+            {
+                if (File.Exists(Path.Combine(folder, name)))
+                {
+                    return Assembly.LoadFrom(Path.Combine(folder, name));
+                }
+            }
+            return null;
+        }
+
         // a library of another machine kind does not load, and is left
         private static void LoadNativeLibraries(string folder)
         {
+            if (!pluginFolders.Contains(folder))
+            {
+                pluginFolders.Add(folder);
+                AppDomain.CurrentDomain.AssemblyResolve -= ResolvePluginAssembly;
+                AppDomain.CurrentDomain.AssemblyResolve += ResolvePluginAssembly;
+            }
             if (Environment.OSVersion.Platform != PlatformID.Unix)
             {
                 return;
