@@ -12,11 +12,18 @@ namespace Tests
 
         private static void WhenShown<T>(Func<T, bool> which, Action<T> answer) where T : Form
         {
+            // an answer not taken within half a minute (its test ended early) is dropped, so that it answers no later test
+            DateTime until = DateTime.Now.AddSeconds(30);
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += (sender, e) =>
             {
                 T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && which(f));
-                if (form != null)
+                if (form == null && DateTime.Now > until)
+                {
+                    timer.Stop();
+                    timer.Dispose();
+                }
+                else if (form != null)
                 {
                     timer.Stop();
                     timer.Dispose();
