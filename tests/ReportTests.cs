@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DalnoLio.Civil3D;
@@ -311,6 +312,35 @@ namespace Tests
                 "SAID PARCEL CONTAINS 0.23 ACRES OF LAND, MORE OR LESS, FOR HIGHWAY PURPOSES",
                 "======================================="
             }, lines);
+        }
+
+        [Fact]
+        public void SuperelevationReportGivesTheCrossSlopesAtEachCriticalStationAndSaysWhichArePastTheEnd()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "super.xlsx");
+            Color unset = Color.Empty;
+            Dialogs.WhenShown<ReportSuperelevationModalDialog>(dialog =>
+            {
+                // only the superelevated alignment is offered; no file: nothing written
+                Assert.Equal(new[] { "SE" }, Dialogs.Control<ListBox>(dialog, "lstBxAligns").Items.Cast<string>());
+                Dialogs.Control<ListBox>(dialog, "lstBxAligns").SelectedItem = "SE";
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                unset = Dialogs.Control<TextBox>(dialog, "FilePath").BackColor;
+                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            Run(folder, out HostConsole console, "DOTReportSuperelevation");
+
+            Assert.Equal(Color.Red, unset);
+            string[][] rows = Rows(workbook, "SE").Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "SUPERELEVATION REPORT FOR 'SE'" }, rows[0]);
+            Assert.Equal(new[] { "CURVE 1" }, rows[4]);
+            Assert.Equal(new[] { "EnterSuperelevation", "1+00.00", "-0.04", "-0.02", "-0.02", "-0.04" }, rows[5]);
+            Assert.Equal(new[] { "StartFullSuperelevation", "2+00.00", "0.06", "0.06", "-0.06", "-0.06" }, rows[6]);
+            Assert.Equal(new[] { "LevelPoint", "'11+00.00' is outside of alignment range.", "-0.04", "-0.02", "-0.02", "-0.04" }, rows[7]);
+            Assert.Equal(8, rows.Length);
         }
     }
 }

@@ -75,5 +75,11 @@ namespace DalnoLio
         {
             Run("DOTReportStyles", Reports.StylesReport);
         }
+
+        [CommandMethod("DalnoLio", "DOTReportSuperelevation", CommandFlags.Modal)]
+        public void ReportSuperelevation()
+        {
+            Run("DOTReportSuperelevation", () => Reports.Superelevation("DOTReportSuperelevation"));
+        }
     }
 }
