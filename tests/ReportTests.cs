@@ -342,5 +342,30 @@ namespace Tests
             Assert.Equal(new[] { "LevelPoint", "'11+00.00' is outside of alignment range.", "-0.04", "-0.02", "-0.02", "-0.04" }, rows[7]);
             Assert.Equal(8, rows.Length);
         }
+
+        [Fact]
+        public void UnitsAndZoneReportGivesEachDrawingItsUnitsAndSaysWhichCannotBeRead()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "units.xlsx");
+            string notADrawing = Path.Combine(folder, "notes.dwg");
+            File.WriteAllText(notADrawing, "not a drawing");
+            Dialogs.WhenShown<ReportUnitsZoneModalDialog>(dialog =>
+            {
+                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
+                Dialogs.WhenShownFileDialog(Host.Data("units.dwg"));
+                Dialogs.Control<Button>(dialog, "btnAdd").PerformClick();
+                Dialogs.Control<ListBox>(dialog, "lstBxDwgs").Items.Add(notADrawing);
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            Run(folder, out HostConsole console, "DOTReportUnitsZone");
+
+            string[][] rows = Rows(workbook, "UnitsAndZone").Select(Trimmed).ToArray();
+            Assert.Equal("DRAWING", rows[0][0]);
+            // no coordinate system set: none in the catalog
+            Assert.Equal(new[] { Host.Data("units.dwg"), "Meters", "InternationalFoot", "Unspecified", "USSurveyFoot", "CTB", "", "None", "None" }, rows[1]);
+            Assert.Equal(new[] { notADrawing, "File error", "File error", "File error", "File error", ".", "None", "None" }, rows[2]);
+        }
     }
 }

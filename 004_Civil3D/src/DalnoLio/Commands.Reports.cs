@@ -81,5 +81,11 @@ namespace DalnoLio
         {
             Run("DOTReportSuperelevation", () => Reports.Superelevation("DOTReportSuperelevation"));
         }
+
+        [CommandMethod("DalnoLio", "DOTReportUnitsZone", CommandFlags.Modal)]
+        public void ReportUnitsZone()
+        {
+            Run("DOTReportUnitsZone", () => Reports.UnitsAndZone("DOTReportUnitsZone"));
+        }
     }
 }
