@@ -367,5 +367,43 @@ namespace Tests
             Assert.Equal(new[] { Host.Data("units.dwg"), "Meters", "InternationalFoot", "Unspecified", "USSurveyFoot", "CTB", "", "None", "None" }, rows[1]);
             Assert.Equal(new[] { notADrawing, "File error", "File error", "File error", "File error", ".", "None", "None" }, rows[2]);
         }
+
+        [Fact]
+        public void PointsToSurfaceReportFillsTheTemplateWithEachPointsSurfaceElevationAndListsThoseOffIt()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "points.xlsx");
+            string points = Path.Combine(folder, "points.txt");
+            File.WriteAllLines(points, new[] { "P1 100 0 100.5 HARD EDGE", "P2 150 -50 98.75 GRASS", "P3 2000 0 100 HARD OFF" });
+            Color unset = Color.Empty;
+            Dialogs.WhenShown<ReportPointsToSurfaceModalDialog>(dialog =>
+            {
+                // a point file that is not there: nothing written
+                Dialogs.Control<RadioButton>(dialog, "rdoPointFile").Checked = true;
+                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
+                Dialogs.Control<TextBox>(dialog, "txtBxPointFile").Text = points + ".missing";
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                unset = Dialogs.Control<TextBox>(dialog, "txtBxPointFile").BackColor;
+                Dialogs.Control<TextBox>(dialog, "txtBxPointFile").Text = points;
+                Dialogs.WhenShown<DalnoLio.ListBoxModalDialog>(lines =>
+                {
+                    ListBox items = Dialogs.Control<ListBox>(lines, "lstBxItems");
+                    for (int i = 0; i < items.Items.Count; i++) items.SetSelected(i, true);
+                    Dialogs.Control<Button>(lines, "btnOk").PerformClick();
+                });
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            Run(folder, out HostConsole console, "DOTReportPointsToSurface");
+
+            Assert.Equal(Color.Red, unset);
+            Assert.False(File.Exists(Path.Combine(folder, "points.xlsx.missing")));
+            string[][] rows = Rows(workbook, "PointData").Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "SURFACE:", "EG" }, rows[7]);
+            // line, name, X, Y, Z, the surface's Z, then the template's differences (hard and soft by the code)
+            Assert.Equal(new[] { "1", "P1", "100", "0", "100.5", "100", "0.5", "", "0.5", "HARD", "0.5", "", "HARD EDGE", "", "3", "P3", "HARD OFF" }, rows[13]);
+            Assert.Equal(new[] { "2", "P2", "150", "-50", "98.75", "99", "-0.25", "", "-0.25", "GRASS", "", "-0.25", "GRASS" }, rows[14].Take(13).ToArray());
+            Assert.Equal(new[] { "POINTS NOT ON THE SURFACE:", "1" }, Rows(workbook, "Results").Select(Trimmed).ToArray()[25]);
+        }
     }
 }

@@ -87,5 +87,11 @@ namespace DalnoLio
         {
             Run("DOTReportUnitsZone", () => Reports.UnitsAndZone("DOTReportUnitsZone"));
         }
+
+        [CommandMethod("DalnoLio", "DOTReportPointsToSurface", CommandFlags.Modal)]
+        public void ReportPointsToSurface()
+        {
+            Run("DOTReportPointsToSurface", () => Reports.PointsToSurfaceComparison(DalnoLioApplication.Setting("PointsToSurfaceTemplate"), "DOTReportPointsToSurface"));
+        }
     }
 }
