@@ -405,5 +405,25 @@ namespace Tests
             Assert.Equal(new[] { "2", "P2", "150", "-50", "98.75", "99", "-0.25", "", "-0.25", "GRASS", "", "-0.25", "GRASS" }, rows[14].Take(13).ToArray());
             Assert.Equal(new[] { "POINTS NOT ON THE SURFACE:", "1" }, Rows(workbook, "Results").Select(Trimmed).ToArray()[25]);
         }
+
+        [Fact]
+        public void SurfaceAreasReportGivesThePlanAndSlopedAreaOfEachSurfaceChosen()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "areas.xlsx");
+            Dialogs.WhenShown<Report3DSurfAreasModalDialog>(dialog =>
+            {
+                Dialogs.Control<ListBox>(dialog, "lstBxSurfs").SelectedItem = "EG";
+                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            Run(folder, out HostConsole console, "DOTReport3DSurfaceAreas");
+
+            string[][] rows = Rows(workbook, "SurfaceAreas").Select(Trimmed).ToArray();
+            // 1000 x 200 in plan; each half of the crown rises 2 ft over 100 ft
+            Assert.Equal(new[] { "EG", "200000.00", (2000 * Math.Sqrt(10004)).ToString("F2"), "4.591", (2000 * Math.Sqrt(10004) / 43560).ToString("F3") }, rows[5]);
+            Assert.Equal(6, rows.Length);
+        }
     }
 }

@@ -93,5 +93,11 @@ namespace DalnoLio
         {
             Run("DOTReportPointsToSurface", () => Reports.PointsToSurfaceComparison(DalnoLioApplication.Setting("PointsToSurfaceTemplate"), "DOTReportPointsToSurface"));
         }
+
+        [CommandMethod("DalnoLio", "DOTReport3DSurfaceAreas", CommandFlags.Modal)]
+        public void Report3DSurfaceAreas()
+        {
+            Run("DOTReport3DSurfaceAreas", () => Reports.SurfaceAreas("DOTReport3DSurfaceAreas"));
+        }
     }
 }
