@@ -425,5 +425,31 @@ namespace Tests
             Assert.Equal(new[] { "EG", "200000.00", (2000 * Math.Sqrt(10004)).ToString("F2"), "4.591", (2000 * Math.Sqrt(10004) / 43560).ToString("F3") }, rows[5]);
             Assert.Equal(6, rows.Length);
         }
+
+        [Fact]
+        public void AlignmentDescriptionsGiveEachLineItsBearingAndEachCurveItsRadiusDeltaAndChord()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "describe.xlsx");
+            Dialogs.WhenShown<ReportAlignDescModalDialog>(dialog =>
+            {
+                Dialogs.Control<ListBox>(dialog, "lstBxAligns").SelectedItem = "RAMP";
+                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            Run(folder, out HostConsole console, "DOTReportAlignmentDescriptions");
+
+            string[][] rows = Rows(workbook, "AlignmentReport").Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "RAMP:" }, rows[4]);
+            Assert.Equal(new[] { "", "STA", "0+00.00", "N", "800.00", "E", "0.00" }, rows[5]);
+            Assert.Equal(new[] { "", "LINE", "DISTANCE", "100.00'", "BEARING", "N90° 00' 00\"E" }, rows[6]);
+            Assert.Equal(new[] { "", "STA", "1+00.00", "N", "800.00", "E", "100.00" }, rows[7]);
+            // a quarter circle to the left: 157.08 ft along, 141.42 ft across, heading northeast
+            Assert.Equal(new[] { "", "CURVE", "RADIUS", "100.00'", "LENGTH", "157.08'", "DELTA", "90° 00' 00\" LT", "CHORD", "141.42'", "CHORD BEARING", "N45° 00' 00\"E" }, rows[8]);
+            Assert.Equal(new[] { "", "STA", "2+57.08", "N", "900.00", "E", "200.00" }, rows[9]);
+            Assert.Equal(new[] { "", "LINE", "DISTANCE", "100.00'", "BEARING", "N00° 00' 00\"E" }, rows[10]);
+            Assert.Equal(new[] { "", "STA", "3+57.08", "N", "1000.00", "E", "200.00" }, rows[11]);
+        }
     }
 }

@@ -99,5 +99,11 @@ namespace DalnoLio
         {
             Run("DOTReport3DSurfaceAreas", () => Reports.SurfaceAreas("DOTReport3DSurfaceAreas"));
         }
+
+        [CommandMethod("DalnoLio", "DOTReportAlignmentDescriptions", CommandFlags.Modal)]
+        public void ReportAlignmentDescriptions()
+        {
+            Run("DOTReportAlignmentDescriptions", () => Reports.AlignmentDescriptions("DOTReportAlignmentDescriptions"));
+        }
     }
 }
