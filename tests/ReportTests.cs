@@ -18,10 +18,12 @@ namespace Tests
         private static string Load => "NETLOAD \"" + Path.Combine(Host.Bin, "DalnoLio.dll") + "\"";
 
         // runs the script on a copy of the drawing; the workbooks Excel is left showing are written into the folder
-        private static string Run(string folder, out HostConsole console, params string[] script)
+        private static string Run(string folder, out HostConsole console, params string[] script) => RunOn("reports.dwg", folder, out console, script);
+
+        private static string RunOn(string name, string folder, out HostConsole console, params string[] script)
         {
-            string drawing = Path.Combine(folder, "reports.dwg");
-            File.Copy(Host.Data("reports.dwg"), drawing, true);
+            string drawing = Path.Combine(folder, name);
+            File.Copy(Host.Data(name), drawing, true);
             Environment.SetEnvironmentVariable("EXCEL_STANDIN_OUTPUT", folder);
             try
             {
@@ -450,6 +452,38 @@ namespace Tests
             Assert.Equal(new[] { "", "STA", "2+57.08", "N", "900.00", "E", "200.00" }, rows[9]);
             Assert.Equal(new[] { "", "LINE", "DISTANCE", "100.00'", "BEARING", "N00° 00' 00\"E" }, rows[10]);
             Assert.Equal(new[] { "", "STA", "3+57.08", "N", "1000.00", "E", "200.00" }, rows[11]);
+        }
+
+        [Fact]
+        public void CulvertQuantitiesGiveEachCulvertItsStationLengthAndInvertsWithTheTotals()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "culverts.xlsx");
+            Color unset = Color.Empty;
+            Dialogs.WhenShown<ReportPipeNetworkQTOModalDialog>(dialog =>
+            {
+                // the deployment's pay item file is offered; one that is not there stops the report
+                Assert.EndsWith("PayItems.csv", Dialogs.Control<TextBox>(dialog, "txtBxPayItemFile").Text);
+                string payItems = Dialogs.Control<TextBox>(dialog, "txtBxPayItemFile").Text;
+                Dialogs.Control<ListBox>(dialog, "lstBxNetworks").SelectedItem = "Culverts";
+                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
+                Dialogs.Control<TextBox>(dialog, "txtBxPayItemFile").Text = payItems + ".missing";
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                unset = Dialogs.Control<TextBox>(dialog, "txtBxPayItemFile").BackColor;
+                Dialogs.Control<TextBox>(dialog, "txtBxPayItemFile").Text = payItems;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            RunOn("qto.dwg", folder, out HostConsole console, "DOTReportCulvertAndStormQTO");
+
+            Assert.Equal(Color.Red, unset);
+            string[][] rows = Rows(workbook, "Culverts").Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "CULVERT PIPE SUMMARY" }, rows[0]);
+            Assert.Equal(new[] { "", "", "601.0415" }, rows[1].Take(3).ToArray());
+            Assert.Equal(new[] { "", "", "STORM SEWER PIPE REINFORCED CONCRETE CLASS III 15-INCH" }, rows[2].Take(3).ToArray());
+            // across the alignment at 2+00, 60 ft; inverts at the pipe's ends, the higher first
+            Assert.Equal(new[] { "2+00.00", "CL", "60", "", "", "", "94.38", "93.38" }, rows[4]);
+            Assert.Equal(new[] { "", "TOTALS", "=SUM(C5:C5)" }, rows[5].Take(3).ToArray());
         }
     }
 }

@@ -105,5 +105,11 @@ namespace DalnoLio
         {
             Run("DOTReportAlignmentDescriptions", () => Reports.AlignmentDescriptions("DOTReportAlignmentDescriptions"));
         }
+
+        [CommandMethod("DalnoLio", "DOTReportCulvertAndStormQTO", CommandFlags.Modal)]
+        public void ReportCulvertAndStormQTO()
+        {
+            Run("DOTReportCulvertAndStormQTO", () => Reports.CulvertAndStormQTO("DOTReportCulvertAndStormQTO"));
+        }
     }
 }
