@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Drawing;
 using System.Linq;
+using Application = System.Windows.Forms.Application;
 using System.Windows.Forms;
 using DalnoLio.Civil3D;
 using AcCoreConsole;
@@ -484,6 +485,44 @@ namespace Tests
             // across the alignment at 2+00, 60 ft; inverts at the pipe's ends, the higher first
             Assert.Equal(new[] { "2+00.00", "CL", "60", "", "", "", "94.38", "93.38" }, rows[4]);
             Assert.Equal(new[] { "", "TOTALS", "=SUM(C5:C5)" }, rows[5].Take(3).ToArray());
+        }
+
+        [Fact]
+        public void EarthworkDetailGivesTheCutAndFillAtEachSampleLineAndTheVolumesBetween()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "earthwork.xlsx");
+            Run(folder, out HostConsole console, "DOTReportEarthworkDetail");
+            ReportEarthworkDetailModelessDialog dialog = Application.OpenForms.OfType<ReportEarthworkDetailModelessDialog>().Single();
+            bool[] red;
+            try
+            {
+                Assert.True(ReportEarthworkDetailModelessDialog.IsRunning);
+                Assert.Equal("SLG (CL)", Dialogs.Control<ComboBox>(dialog, "cmbBxSLG").SelectedItem);
+                // the same surface twice: nothing written
+                Dialogs.Control<ComboBox>(dialog, "cmbBxEG").SelectedItem = "EG";
+                Dialogs.Control<ComboBox>(dialog, "cmbBxFG").SelectedItem = "EG";
+                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                red = new[] { "cmbBxEG", "cmbBxFG", "FilePath" }.Select(n => Dialogs.Control<Control>(dialog, n).BackColor == Color.Red).ToArray();
+                Assert.False(File.Exists(workbook));
+
+                Dialogs.Control<ComboBox>(dialog, "cmbBxFG").SelectedItem = "FG";
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+            }
+            finally
+            {
+                dialog.Close();
+            }
+            Assert.False(ReportEarthworkDetailModelessDialog.IsRunning);
+
+            Assert.Equal(new[] { false, true, false }, red);
+            string[][] rows = Rows(workbook, "Earthwork").Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "ALIGNMENT:", "CL" }, rows[5]);
+            // the crown (100 at the centerline, 99 at 50 ft out) crosses FG (99.6) 20 ft each side: 8 SF of cut, 18 SF of fill
+            Assert.Equal(new[] { "1+00.00", "100", "8", "18", "0", "0", "0", "0" }, rows[10]);
+            Assert.Equal(new[] { "2+00.00", "200", "8", "18", "29.63", "66.67", "29.63", "66.67" }, rows[11]);
+            Assert.Equal(new[] { "3+00.00", "300", "8", "18", "29.63", "66.67", "59.26", "133.34" }, rows[12]);
         }
     }
 }

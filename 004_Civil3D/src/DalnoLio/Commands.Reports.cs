@@ -111,5 +111,11 @@ namespace DalnoLio
         {
             Run("DOTReportCulvertAndStormQTO", () => Reports.CulvertAndStormQTO("DOTReportCulvertAndStormQTO"));
         }
+
+        [CommandMethod("DalnoLio", "DOTReportEarthworkDetail", CommandFlags.Modal)]
+        public void ReportEarthworkDetail()
+        {
+            Run("DOTReportEarthworkDetail", () => Reports.EarthworkDetail(DalnoLioApplication.Setting("EarthworkTemplate"), "DOTReportEarthworkDetail"));
+        }
     }
 }
