@@ -524,5 +524,28 @@ namespace Tests
             Assert.Equal(new[] { "2+00.00", "200", "8", "18", "29.63", "66.67", "29.63", "66.67" }, rows[11]);
             Assert.Equal(new[] { "3+00.00", "300", "8", "18", "29.63", "66.67", "59.26", "133.34" }, rows[12]);
         }
+
+        [Fact]
+        public void StormSewerStructuresTakeTheAdjustmentRingOffTheirDepth()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "structures.xlsx");
+            Dialogs.WhenShown<ReportPipeNetworkQTOModalDialog>(dialog =>
+            {
+                Dialogs.Control<ListBox>(dialog, "lstBxNetworks").SelectedItem = "Storm";
+                Dialogs.Control<RadioButton>(dialog, "rdoStructures").Checked = true;
+                Dialogs.Control<NumericUpDown>(dialog, "numRingHeight").Value = 6;
+                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            RunOn("qto.dwg", folder, out HostConsole console, "DOTReportCulvertAndStormQTO");
+
+            string[][] rows = Rows(workbook, "Structures").Select(Trimmed).ToArray();
+            // rim less sump less the 6 inch ring; 20 ft right of CL
+            Assert.Equal(new[] { "MH-1", "4+00.00", "20.00' RT", "CL", "1", "100.00", "92.00", "7.50" }, rows[4]);
+            Assert.Equal(new[] { "MH-2", "5+00.00", "20.00' RT", "CL", "1", "101.00", "93.00", "7.50" }, rows[5]);
+            Assert.EndsWith("6-INCH ADJUSTMENT RING HEIGHT", rows.Last().Last());
+        }
     }
 }
