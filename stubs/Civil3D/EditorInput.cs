@@ -26,13 +26,15 @@ namespace Autodesk.AutoCAD.EditorInput
     public enum UserInputControls
     {
         Accept3dCoordinates = 0x80,
-        GovernedByUCSDetect = 0x2000
+        GovernedByUCSDetect = 0x2000,
+        UseBasePointElevation = 0x4000
     }
 
     public enum CursorType
     {
         NotSet = -1,
-        Crosshair = 0
+        Crosshair = 0,
+        RubberBand = 2
     }
 
     public enum SamplerStatus
