@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Drawing;
 using System.Linq;
+using Application = System.Windows.Forms.Application;
 using System.Windows.Forms;
 using DalnoLio.Civil3D;
 using AcCoreConsole;
@@ -17,10 +19,12 @@ namespace Tests
         private static string Load => "NETLOAD \"" + Path.Combine(Host.Bin, "DalnoLio.dll") + "\"";
 
         // runs the script on a copy of the drawing; the workbooks Excel is left showing are written into the folder
-        private static string Run(string folder, out HostConsole console, params string[] script)
+        private static string Run(string folder, out HostConsole console, params string[] script) => RunOn("reports.dwg", folder, out console, script);
+
+        private static string RunOn(string name, string folder, out HostConsole console, params string[] script)
         {
-            string drawing = Path.Combine(folder, "reports.dwg");
-            File.Copy(Host.Data("reports.dwg"), drawing, true);
+            string drawing = Path.Combine(folder, name);
+            File.Copy(Host.Data(name), drawing, true);
             Environment.SetEnvironmentVariable("EXCEL_STANDIN_OUTPUT", folder);
             try
             {
@@ -311,6 +315,237 @@ namespace Tests
                 "SAID PARCEL CONTAINS 0.23 ACRES OF LAND, MORE OR LESS, FOR HIGHWAY PURPOSES",
                 "======================================="
             }, lines);
+        }
+
+        [Fact]
+        public void SuperelevationReportGivesTheCrossSlopesAtEachCriticalStationAndSaysWhichArePastTheEnd()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "super.xlsx");
+            Color unset = Color.Empty;
+            Dialogs.WhenShown<ReportSuperelevationModalDialog>(dialog =>
+            {
+                // only the superelevated alignment is offered; no file: nothing written
+                Assert.Equal(new[] { "SE" }, Dialogs.Control<ListBox>(dialog, "lstBxAligns").Items.Cast<string>());
+                Dialogs.Control<ListBox>(dialog, "lstBxAligns").SelectedItem = "SE";
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                unset = Dialogs.Control<TextBox>(dialog, "FilePath").BackColor;
+                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            Run(folder, out HostConsole console, "DOTReportSuperelevation");
+
+            Assert.Equal(Color.Red, unset);
+            string[][] rows = Rows(workbook, "SE").Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "SUPERELEVATION REPORT FOR 'SE'" }, rows[0]);
+            Assert.Equal(new[] { "CURVE 1" }, rows[4]);
+            Assert.Equal(new[] { "EnterSuperelevation", "1+00.00", "-0.04", "-0.02", "-0.02", "-0.04" }, rows[5]);
+            Assert.Equal(new[] { "StartFullSuperelevation", "2+00.00", "0.06", "0.06", "-0.06", "-0.06" }, rows[6]);
+            Assert.Equal(new[] { "LevelPoint", "'11+00.00' is outside of alignment range.", "-0.04", "-0.02", "-0.02", "-0.04" }, rows[7]);
+            Assert.Equal(8, rows.Length);
+        }
+
+        [Fact]
+        public void UnitsAndZoneReportGivesEachDrawingItsUnitsAndSaysWhichCannotBeRead()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "units.xlsx");
+            string notADrawing = Path.Combine(folder, "notes.dwg");
+            File.WriteAllText(notADrawing, "not a drawing");
+            Dialogs.WhenShown<ReportUnitsZoneModalDialog>(dialog =>
+            {
+                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
+                Dialogs.WhenShownFileDialog(Host.Data("units.dwg"));
+                Dialogs.Control<Button>(dialog, "btnAdd").PerformClick();
+                Dialogs.Control<ListBox>(dialog, "lstBxDwgs").Items.Add(notADrawing);
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            Run(folder, out HostConsole console, "DOTReportUnitsZone");
+
+            string[][] rows = Rows(workbook, "UnitsAndZone").Select(Trimmed).ToArray();
+            Assert.Equal("DRAWING", rows[0][0]);
+            // no coordinate system set: none in the catalog
+            Assert.Equal(new[] { Host.Data("units.dwg"), "Meters", "InternationalFoot", "Unspecified", "USSurveyFoot", "CTB", "", "None", "None" }, rows[1]);
+            Assert.Equal(new[] { notADrawing, "File error", "File error", "File error", "File error", ".", "None", "None" }, rows[2]);
+        }
+
+        [Fact]
+        public void PointsToSurfaceReportFillsTheTemplateWithEachPointsSurfaceElevationAndListsThoseOffIt()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "points.xlsx");
+            string points = Path.Combine(folder, "points.txt");
+            File.WriteAllLines(points, new[] { "P1 100 0 100.5 HARD EDGE", "P2 150 -50 98.75 GRASS", "P3 2000 0 100 HARD OFF" });
+            Color unset = Color.Empty;
+            Dialogs.WhenShown<ReportPointsToSurfaceModalDialog>(dialog =>
+            {
+                // a point file that is not there: nothing written
+                Dialogs.Control<RadioButton>(dialog, "rdoPointFile").Checked = true;
+                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
+                Dialogs.Control<TextBox>(dialog, "txtBxPointFile").Text = points + ".missing";
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                unset = Dialogs.Control<TextBox>(dialog, "txtBxPointFile").BackColor;
+                Dialogs.Control<TextBox>(dialog, "txtBxPointFile").Text = points;
+                Dialogs.WhenShown<DalnoLio.ListBoxModalDialog>(lines =>
+                {
+                    ListBox items = Dialogs.Control<ListBox>(lines, "lstBxItems");
+                    for (int i = 0; i < items.Items.Count; i++) items.SetSelected(i, true);
+                    Dialogs.Control<Button>(lines, "btnOk").PerformClick();
+                });
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            Run(folder, out HostConsole console, "DOTReportPointsToSurface");
+
+            Assert.Equal(Color.Red, unset);
+            Assert.False(File.Exists(Path.Combine(folder, "points.xlsx.missing")));
+            string[][] rows = Rows(workbook, "PointData").Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "SURFACE:", "EG" }, rows[7]);
+            // line, name, X, Y, Z, the surface's Z, then the template's differences (hard and soft by the code)
+            Assert.Equal(new[] { "1", "P1", "100", "0", "100.5", "100", "0.5", "", "0.5", "HARD", "0.5", "", "HARD EDGE", "", "3", "P3", "HARD OFF" }, rows[13]);
+            Assert.Equal(new[] { "2", "P2", "150", "-50", "98.75", "99", "-0.25", "", "-0.25", "GRASS", "", "-0.25", "GRASS" }, rows[14].Take(13).ToArray());
+            Assert.Equal(new[] { "POINTS NOT ON THE SURFACE:", "1" }, Rows(workbook, "Results").Select(Trimmed).ToArray()[25]);
+        }
+
+        [Fact]
+        public void SurfaceAreasReportGivesThePlanAndSlopedAreaOfEachSurfaceChosen()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "areas.xlsx");
+            Dialogs.WhenShown<Report3DSurfAreasModalDialog>(dialog =>
+            {
+                Dialogs.Control<ListBox>(dialog, "lstBxSurfs").SelectedItem = "EG";
+                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            Run(folder, out HostConsole console, "DOTReport3DSurfaceAreas");
+
+            string[][] rows = Rows(workbook, "SurfaceAreas").Select(Trimmed).ToArray();
+            // 1000 x 200 in plan; each half of the crown rises 2 ft over 100 ft
+            Assert.Equal(new[] { "EG", "200000.00", (2000 * Math.Sqrt(10004)).ToString("F2"), "4.591", (2000 * Math.Sqrt(10004) / 43560).ToString("F3") }, rows[5]);
+            Assert.Equal(6, rows.Length);
+        }
+
+        [Fact]
+        public void AlignmentDescriptionsGiveEachLineItsBearingAndEachCurveItsRadiusDeltaAndChord()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "describe.xlsx");
+            Dialogs.WhenShown<ReportAlignDescModalDialog>(dialog =>
+            {
+                Dialogs.Control<ListBox>(dialog, "lstBxAligns").SelectedItem = "RAMP";
+                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            Run(folder, out HostConsole console, "DOTReportAlignmentDescriptions");
+
+            string[][] rows = Rows(workbook, "AlignmentReport").Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "RAMP:" }, rows[4]);
+            Assert.Equal(new[] { "", "STA", "0+00.00", "N", "800.00", "E", "0.00" }, rows[5]);
+            Assert.Equal(new[] { "", "LINE", "DISTANCE", "100.00'", "BEARING", "N90° 00' 00\"E" }, rows[6]);
+            Assert.Equal(new[] { "", "STA", "1+00.00", "N", "800.00", "E", "100.00" }, rows[7]);
+            // a quarter circle to the left: 157.08 ft along, 141.42 ft across, heading northeast
+            Assert.Equal(new[] { "", "CURVE", "RADIUS", "100.00'", "LENGTH", "157.08'", "DELTA", "90° 00' 00\" LT", "CHORD", "141.42'", "CHORD BEARING", "N45° 00' 00\"E" }, rows[8]);
+            Assert.Equal(new[] { "", "STA", "2+57.08", "N", "900.00", "E", "200.00" }, rows[9]);
+            Assert.Equal(new[] { "", "LINE", "DISTANCE", "100.00'", "BEARING", "N00° 00' 00\"E" }, rows[10]);
+            Assert.Equal(new[] { "", "STA", "3+57.08", "N", "1000.00", "E", "200.00" }, rows[11]);
+        }
+
+        [Fact]
+        public void CulvertQuantitiesGiveEachCulvertItsStationLengthAndInvertsWithTheTotals()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "culverts.xlsx");
+            Color unset = Color.Empty;
+            Dialogs.WhenShown<ReportPipeNetworkQTOModalDialog>(dialog =>
+            {
+                // the deployment's pay item file is offered; one that is not there stops the report
+                Assert.EndsWith("PayItems.csv", Dialogs.Control<TextBox>(dialog, "txtBxPayItemFile").Text);
+                string payItems = Dialogs.Control<TextBox>(dialog, "txtBxPayItemFile").Text;
+                Dialogs.Control<ListBox>(dialog, "lstBxNetworks").SelectedItem = "Culverts";
+                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
+                Dialogs.Control<TextBox>(dialog, "txtBxPayItemFile").Text = payItems + ".missing";
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                unset = Dialogs.Control<TextBox>(dialog, "txtBxPayItemFile").BackColor;
+                Dialogs.Control<TextBox>(dialog, "txtBxPayItemFile").Text = payItems;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            RunOn("qto.dwg", folder, out HostConsole console, "DOTReportCulvertAndStormQTO");
+
+            Assert.Equal(Color.Red, unset);
+            string[][] rows = Rows(workbook, "Culverts").Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "CULVERT PIPE SUMMARY" }, rows[0]);
+            Assert.Equal(new[] { "", "", "601.0415" }, rows[1].Take(3).ToArray());
+            Assert.Equal(new[] { "", "", "STORM SEWER PIPE REINFORCED CONCRETE CLASS III 15-INCH" }, rows[2].Take(3).ToArray());
+            // across the alignment at 2+00, 60 ft; inverts at the pipe's ends, the higher first
+            Assert.Equal(new[] { "2+00.00", "CL", "60", "", "", "", "94.38", "93.38" }, rows[4]);
+            Assert.Equal(new[] { "", "TOTALS", "=SUM(C5:C5)" }, rows[5].Take(3).ToArray());
+        }
+
+        [Fact]
+        public void EarthworkDetailGivesTheCutAndFillAtEachSampleLineAndTheVolumesBetween()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "earthwork.xlsx");
+            Run(folder, out HostConsole console, "DOTReportEarthworkDetail");
+            ReportEarthworkDetailModelessDialog dialog = Application.OpenForms.OfType<ReportEarthworkDetailModelessDialog>().Single();
+            bool[] red;
+            try
+            {
+                Assert.True(ReportEarthworkDetailModelessDialog.IsRunning);
+                Assert.Equal("SLG (CL)", Dialogs.Control<ComboBox>(dialog, "cmbBxSLG").SelectedItem);
+                // the same surface twice: nothing written
+                Dialogs.Control<ComboBox>(dialog, "cmbBxEG").SelectedItem = "EG";
+                Dialogs.Control<ComboBox>(dialog, "cmbBxFG").SelectedItem = "EG";
+                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                red = new[] { "cmbBxEG", "cmbBxFG", "FilePath" }.Select(n => Dialogs.Control<Control>(dialog, n).BackColor == Color.Red).ToArray();
+                Assert.False(File.Exists(workbook));
+
+                Dialogs.Control<ComboBox>(dialog, "cmbBxFG").SelectedItem = "FG";
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+            }
+            finally
+            {
+                dialog.Close();
+            }
+            Assert.False(ReportEarthworkDetailModelessDialog.IsRunning);
+
+            Assert.Equal(new[] { false, true, false }, red);
+            string[][] rows = Rows(workbook, "Earthwork").Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "ALIGNMENT:", "CL" }, rows[5]);
+            // the crown (100 at the centerline, 99 at 50 ft out) crosses FG (99.6) 20 ft each side: 8 SF of cut, 18 SF of fill
+            Assert.Equal(new[] { "1+00.00", "100", "8", "18", "0", "0", "0", "0" }, rows[10]);
+            Assert.Equal(new[] { "2+00.00", "200", "8", "18", "29.63", "66.67", "29.63", "66.67" }, rows[11]);
+            Assert.Equal(new[] { "3+00.00", "300", "8", "18", "29.63", "66.67", "59.26", "133.34" }, rows[12]);
+        }
+
+        [Fact]
+        public void StormSewerStructuresTakeTheAdjustmentRingOffTheirDepth()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "structures.xlsx");
+            Dialogs.WhenShown<ReportPipeNetworkQTOModalDialog>(dialog =>
+            {
+                Dialogs.Control<ListBox>(dialog, "lstBxNetworks").SelectedItem = "Storm";
+                Dialogs.Control<RadioButton>(dialog, "rdoStructures").Checked = true;
+                Dialogs.Control<NumericUpDown>(dialog, "numRingHeight").Value = 6;
+                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            RunOn("qto.dwg", folder, out HostConsole console, "DOTReportCulvertAndStormQTO");
+
+            string[][] rows = Rows(workbook, "Structures").Select(Trimmed).ToArray();
+            // rim less sump less the 6 inch ring; 20 ft right of CL
+            Assert.Equal(new[] { "MH-1", "4+00.00", "20.00' RT", "CL", "1", "100.00", "92.00", "7.50" }, rows[4]);
+            Assert.Equal(new[] { "MH-2", "5+00.00", "20.00' RT", "CL", "1", "101.00", "93.00", "7.50" }, rows[5]);
+            Assert.EndsWith("6-INCH ADJUSTMENT RING HEIGHT", rows.Last().Last());
         }
     }
 }

@@ -75,5 +75,47 @@ namespace DalnoLio
         {
             Run("DOTReportStyles", Reports.StylesReport);
         }
+
+        [CommandMethod("DalnoLio", "DOTReportSuperelevation", CommandFlags.Modal)]
+        public void ReportSuperelevation()
+        {
+            Run("DOTReportSuperelevation", () => Reports.Superelevation("DOTReportSuperelevation"));
+        }
+
+        [CommandMethod("DalnoLio", "DOTReportUnitsZone", CommandFlags.Modal)]
+        public void ReportUnitsZone()
+        {
+            Run("DOTReportUnitsZone", () => Reports.UnitsAndZone("DOTReportUnitsZone"));
+        }
+
+        [CommandMethod("DalnoLio", "DOTReportPointsToSurface", CommandFlags.Modal)]
+        public void ReportPointsToSurface()
+        {
+            Run("DOTReportPointsToSurface", () => Reports.PointsToSurfaceComparison(DalnoLioApplication.Setting("PointsToSurfaceTemplate"), "DOTReportPointsToSurface"));
+        }
+
+        [CommandMethod("DalnoLio", "DOTReport3DSurfaceAreas", CommandFlags.Modal)]
+        public void Report3DSurfaceAreas()
+        {
+            Run("DOTReport3DSurfaceAreas", () => Reports.SurfaceAreas("DOTReport3DSurfaceAreas"));
+        }
+
+        [CommandMethod("DalnoLio", "DOTReportAlignmentDescriptions", CommandFlags.Modal)]
+        public void ReportAlignmentDescriptions()
+        {
+            Run("DOTReportAlignmentDescriptions", () => Reports.AlignmentDescriptions("DOTReportAlignmentDescriptions"));
+        }
+
+        [CommandMethod("DalnoLio", "DOTReportCulvertAndStormQTO", CommandFlags.Modal)]
+        public void ReportCulvertAndStormQTO()
+        {
+            Run("DOTReportCulvertAndStormQTO", () => Reports.CulvertAndStormQTO("DOTReportCulvertAndStormQTO"));
+        }
+
+        [CommandMethod("DalnoLio", "DOTReportEarthworkDetail", CommandFlags.Modal)]
+        public void ReportEarthworkDetail()
+        {
+            Run("DOTReportEarthworkDetail", () => Reports.EarthworkDetail(DalnoLioApplication.Setting("EarthworkTemplate"), "DOTReportEarthworkDetail"));
+        }
     }
 }
