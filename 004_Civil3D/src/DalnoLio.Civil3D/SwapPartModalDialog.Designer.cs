@@ -1,6 +1,6 @@
 namespace DalnoLio.Civil3D
 {
-    partial class SwapStructuresModalDialog
+    partial class SwapPartModalDialog
     {
         /// <summary>
         /// Required designer variable.
@@ -123,7 +123,7 @@ namespace DalnoLio.Civil3D
             this.btnHelp.UseVisualStyleBackColor = true;
             this.btnHelp.Click += new System.EventHandler( this.BtnClick_Help );
             // 
-            // SwapStructuresModalDialog
+            // SwapPartModalDialog
             // 
             this.AcceptButton = this.btnOk;
             this.AutoScaleDimensions = new System.Drawing.SizeF( 6F, 13F );
@@ -142,11 +142,10 @@ namespace DalnoLio.Civil3D
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
-            this.Name = "SwapStructuresModalDialog";
+            this.Name = "SwapPartModalDialog";
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-            this.Text = "Swap Structures";
             this.ResumeLayout( false );
             this.PerformLayout();
         }
