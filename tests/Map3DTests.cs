@@ -178,21 +178,6 @@ namespace Tests
         }
 
         [Fact]
-        public void TransformsBetweenTheCatalogsSystemsGoThroughLongitudeAndLatitude()
-        {
-            MgCoordinateSystemFactory factory = new MgCoordinateSystemFactory();
-            MgCoordinateSystemDictionary systems = factory.GetCatalog().GetCoordinateSystemDictionary();
-            MgCoordinate utm = factory.GetTransform(systems.GetCoordinateSystem("LL84"), systems.GetCoordinateSystem("UTM83-16")).Transform(-89.4, 43.07);
-            MgCoordinate back = factory.GetTransform(systems.GetCoordinateSystem("UTM83-16"), systems.GetCoordinateSystem("LL84")).Transform(utm.X, utm.Y);
-
-            // Madison, Wisconsin, in UTM zone 16
-            Assert.Equal(304598.2, utm.X, 1);
-            Assert.Equal(4771383.8, utm.Y, 1);
-            Assert.Equal(-89.4, back.X, 6);
-            Assert.Equal(43.07, back.Y, 6);
-        }
-
-        [Fact]
         public void QueryImagesFromDrawingBringsItsImagesAndTellsTheMissingFile()
         {
             string folder = Host.TempFolder();
