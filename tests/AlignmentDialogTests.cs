@@ -83,7 +83,9 @@ namespace Tests
             File.WriteAllLines(tooBig, new[] { "POB,0,0", "PI1,0,400,2000", "POE,400,400" });
             string noTurn = Path.Combine(folder, "turn.txt");
             File.WriteAllLines(noTurn, new[] { "POB,0,0", "PC1,0,200,200", "PT1,200,400" });
-            string[] messages = new string[4];
+            string wideChord = Path.Combine(folder, "chord.txt");
+            File.WriteAllLines(wideChord, new[] { "POB,0,0", "PC1,0,200,100,L", "PT1,200,400" });
+            string[] messages = new string[5];
             bool[] red = null;
             Dialogs.WhenShown<AlignFromPIAliModalDialog>(dialog =>
             {
@@ -107,6 +109,9 @@ namespace Tests
                 Fill(dialog, noTurn, "Main", "0");
                 Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
                 messages[3] = Dialogs.Control<Label>(dialog, "lblResult").Text;
+                Dialogs.Control<TextBox>(dialog, "txtBxFile").Text = wideChord;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                messages[4] = Dialogs.Control<Label>(dialog, "lblResult").Text;
                 Dialogs.Control<Button>(dialog, "btnCancel").PerformClick();
             });
             Run(out console, "DOTCreateAlignmentFromSDMSPCPTAli");
@@ -117,7 +122,8 @@ namespace Tests
                 "The file holds fewer than two PIs.",
                 "The curve at PI1 does not fit between its tangents.",
                 "The file has a line that is no point.",
-                "The curve at PC1 turns neither R nor L."
+                "The curve at PC1 turns neither R nor L.",
+                "The curve at PC1 is too short for its radius."
             }, messages);
             Assert.Null(Named<Alignment>(console, "Main"));
         }
@@ -136,14 +142,18 @@ namespace Tests
                 Dialogs.Control<TextBox>(dialog, "txtBxEye").Text = "300";
                 Dialogs.Control<TextBox>(dialog, "txtBxSta2").Text = "20+00";
                 Dialogs.Control<CheckBox>(dialog, "chkBxLines").Checked = true;
+                Dialogs.Control<CheckBox>(dialog, "chkBxReport").Checked = true;
                 Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
-                red = new[] { "txtBxEye", "txtBxSta1", "txtBxSta2" }.Select(n => Dialogs.Control<TextBox>(dialog, n).BackColor == Color.Red).ToArray();
+                red = new[] { "txtBxEye", "txtBxSta1", "txtBxSta2", "txtBxSave" }.Select(n => Dialogs.Control<TextBox>(dialog, n).BackColor == Color.Red).ToArray();
 
-                Dialogs.Control<TextBox>(dialog, "txtBxEye").Text = "300,50";
+                Dialogs.Control<TextBox>(dialog, "txtBxEye").Text = "-9000,-9000";
                 Dialogs.Control<TextBox>(dialog, "txtBxSta2").Text = "6+00";
                 Dialogs.Control<NumericUpDown>(dialog, "upDnInc").Value = 100;
-                Dialogs.Control<CheckBox>(dialog, "chkBxReport").Checked = true;
                 Dialogs.Control<TextBox>(dialog, "txtBxSave").Text = report;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                Assert.Equal("Eye point outside of surface.", Dialogs.Control<Label>(dialog, "lblResult").Text);
+
+                Dialogs.Control<TextBox>(dialog, "txtBxEye").Text = "300,50";
                 Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
                 Assert.Equal("6 of 7 sight lines clear.", Dialogs.Control<Label>(dialog, "lblResult").Text);
             }
@@ -153,7 +163,7 @@ namespace Tests
             }
             Assert.False(ISDModelessDialog.IsRunning);
 
-            Assert.Equal(new[] { true, false, true }, red);
+            Assert.Equal(new[] { true, false, true, true }, red);
             Assert.Equal(new[] { "0+00.00,304,Clear", "1+00.00,206,Clear", "2+00.00,112,Clear", "3+00.00,50,Clear", "4+00.00,112,Clear", "5+00.00,206,Clear", "6+00.00,304,Obstructed" },
                 File.ReadAllLines(report).Skip(8));
             Database db = console.Document.Database;
@@ -178,11 +188,11 @@ namespace Tests
                 Dialogs.Control<NumericUpDown>(dialog, "upDnInc").Value = 100;
                 Dialogs.Control<CheckBox>(dialog, "chkBxProfile").Checked = true;
                 Dialogs.Control<TextBox>(dialog, "txtBxProf").Text = "CL FG";
+                Dialogs.Control<CheckBox>(dialog, "chkBxReport").Checked = true;
                 Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
-                taken = Dialogs.Control<TextBox>(dialog, "txtBxProf").BackColor == Color.Red;
+                taken = Dialogs.Control<TextBox>(dialog, "txtBxProf").BackColor == Color.Red && Dialogs.Control<TextBox>(dialog, "txtBxSave").BackColor == Color.Red;
 
                 Dialogs.Control<TextBox>(dialog, "txtBxProf").Text = "CL FG SSD";
-                Dialogs.Control<CheckBox>(dialog, "chkBxReport").Checked = true;
                 Dialogs.Control<TextBox>(dialog, "txtBxSave").Text = report;
                 Dialogs.Control<CheckBox>(dialog, "chkBxLines").Checked = true;
                 Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
