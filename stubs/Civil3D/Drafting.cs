@@ -361,15 +361,17 @@ namespace Autodesk.AutoCAD.DatabaseServices
             BlockTableRecord block = new BlockTableRecord { Name = blockName };
             ((BlockTable)Find(BlockTableId.Handle.Value)).Add(block);
             IdMapping mapping = new IdMapping();
+            List<KeyValuePair<DBObject, DBObject>> copies = new List<KeyValuePair<DBObject, DBObject>>();
             LayerTable sourceLayers = (LayerTable)dataBase.Find(dataBase.LayerTableId.Handle.Value);
             foreach (Entity entity in dataBase.OwnedBy(dataBase.ModelSpaceId).OfType<Entity>().ToList())
             {
                 if (sourceLayers.Has(entity.Layer))
                 {
-                    Clone(sourceLayers[entity.Layer], Find(LayerTableId.Handle.Value), mapping, DuplicateRecordCloning.Ignore);
+                    Clone(sourceLayers[entity.Layer], Find(LayerTableId.Handle.Value), mapping, DuplicateRecordCloning.Ignore, copies);
                 }
-                Clone(entity.ObjectId, block, mapping, DuplicateRecordCloning.Ignore);
+                Clone(entity.ObjectId, block, mapping, DuplicateRecordCloning.Ignore, copies);
             }
+            TranslateCopies(mapping, copies);
             return block.ObjectId;
         }
     }

@@ -492,36 +492,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         // lacks by kind and name; the ids the copies hold name the copies, or the styles this drawing kept
         internal void InsertStyles(Database source)
         {
-            Dictionary<ObjectId, ObjectId> copied = new Dictionary<ObjectId, ObjectId>();
-            List<DBObject> sources = new List<DBObject>();
-            foreach (StyleBase style in source.Objects.OfType<StyleBase>().Where(s => s.OwnerId.IsNull).ToList())
-            {
-                StyleBase kept = Objects.OfType<StyleBase>().FirstOrDefault(s => s.OwnerId.IsNull && s.GetType() == style.GetType() && string.Equals(s.Name, style.Name, StringComparison.OrdinalIgnoreCase));
-                if (kept != null)
-                {
-                    copied[style.ObjectId] = kept.ObjectId;
-                    continue;
-                }
-                InsertCopy(style, ObjectId.Null, copied, sources);
-            }
-            foreach (DBObject original in sources)
-            {
-                DBObject copy = Find(copied[original.ObjectId].Handle.Value);
-                foreach (System.Reflection.PropertyInfo property in DwgFile.SettableProperties(original.GetType()).Where(p => p.PropertyType == typeof(ObjectId)))
-                {
-                    property.SetValue(copy, copied.TryGetValue((ObjectId)property.GetValue(original), out ObjectId id) ? id : ObjectId.Null);
-                }
-            }
-        }
-
-        private void InsertCopy(DBObject original, ObjectId owner, Dictionary<ObjectId, ObjectId> copied, List<DBObject> sources)
-        {
-            copied[original.ObjectId] = Add((DBObject)DwgFile.Copy(original, this), owner);
-            sources.Add(original);
-            foreach (DBObject child in original.Database.OwnedBy(original.ObjectId).ToList())
-            {
-                InsertCopy(child, copied[original.ObjectId], copied, sources);
-            }
+            ObjectIdCollection styles = new ObjectIdCollection(source.Objects.OfType<StyleBase>().Where(s => s.OwnerId.IsNull).Select(s => s.ObjectId).ToArray());
+            WblockCloneObjects(styles, ObjectId.Null, new IdMapping(), DuplicateRecordCloning.Ignore, false);
         }
     }
 }

@@ -234,24 +234,39 @@ namespace Autodesk.AutoCAD.DatabaseServices
             return named.Contains(key) ? named.GetAt(key) : named.SetAt(key, new DBDictionary());
         }
 
-        // copies the objects of another drawing into the owner (a symbol table or dictionary) of this one. A record or entry of the
-        // same name is left (Ignore) or takes the source's properties (Replace); the objects the copies refer to by id come along.
+        // copies the objects of another drawing into the owner (a symbol table or dictionary, none for Civil styles) of this one. A
+        // record, entry or style of the same name is left (Ignore) or takes the source's properties (Replace); the ids the copies
+        // hold are translated once all are copied, and the table records they name come along.
         public void WblockCloneObjects(ObjectIdCollection identifiers, ObjectId id, IdMapping mapping, DuplicateRecordCloning cloning, bool deferTranslation)
         {
-            if (id.Database != this)
+            if (!id.IsNull && id.Database != this)
             {
                 // called on the source drawing: the copies go to the owner's drawing
                 id.Database.WblockCloneObjects(identifiers, id, mapping, cloning, deferTranslation);
                 return;
             }
-            DBObject owner = Find(id.Handle.Value) ?? throw new AcRx.Exception(AcRx.ErrorStatus.InvalidInput);
+            DBObject owner = id.IsNull ? null : Find(id.Handle.Value) ?? throw new AcRx.Exception(AcRx.ErrorStatus.InvalidInput);
+            List<KeyValuePair<DBObject, DBObject>> copies = new List<KeyValuePair<DBObject, DBObject>>();
             foreach (ObjectId sourceId in identifiers)
             {
-                Clone(sourceId, owner, mapping, cloning);
+                Clone(sourceId, owner, mapping, cloning, copies);
+            }
+            TranslateCopies(mapping, copies);
+        }
+
+        // the ids each copy holds, named as in this drawing; the list grows while the records they name are brought along
+        private void TranslateCopies(IdMapping mapping, List<KeyValuePair<DBObject, DBObject>> copies)
+        {
+            for (int i = 0; i < copies.Count; i++)
+            {
+                foreach (System.Reflection.PropertyInfo property in DwgFile.SettableProperties(copies[i].Key.GetType()).Where(p => p.PropertyType == typeof(ObjectId)))
+                {
+                    property.SetValue(copies[i].Value, Translate((ObjectId)property.GetValue(copies[i].Key), mapping, copies));
+                }
             }
         }
 
-        private ObjectId Clone(ObjectId sourceId, DBObject owner, IdMapping mapping, DuplicateRecordCloning cloning)
+        private ObjectId Clone(ObjectId sourceId, DBObject owner, IdMapping mapping, DuplicateRecordCloning cloning, List<KeyValuePair<DBObject, DBObject>> copies)
         {
             if (mapping.Has(sourceId))
             {
@@ -261,7 +276,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
             string key = source is SymbolTableRecord record ? record.Name
                 : (sourceId.Database.Find(source.OwnerId.Handle.Value) as DBDictionary)?.KeyOf(sourceId);
             DBObject existing = owner is SymbolTable table ? (key != null && table.Has(key) ? Find(table[key].Handle.Value) : null)
-                : owner is DBDictionary dictionary && key != null && dictionary.Contains(key) ? Find(dictionary.GetAt(key).Handle.Value) : null;
+                : owner is DBDictionary dictionary ? (key != null && dictionary.Contains(key) ? Find(dictionary.GetAt(key).Handle.Value) : null)
+                : owner == null && source is Civil.DatabaseServices.Styles.StyleBase style ? Objects.OfType<Civil.DatabaseServices.Styles.StyleBase>()
+                    .FirstOrDefault(s => s.OwnerId.IsNull && s.GetType() == style.GetType() && string.Equals(s.Name, style.Name, StringComparison.OrdinalIgnoreCase))
+                : null;
             if (existing != null && cloning == DuplicateRecordCloning.Ignore)
             {
                 mapping.Add(new IdPair(sourceId, existing.ObjectId, false));
@@ -286,29 +304,26 @@ namespace Autodesk.AutoCAD.DatabaseServices
             }
             else
             {
-                Add(copy, owner.ObjectId);
+                Add(copy, owner?.ObjectId ?? ObjectId.Null);
             }
             mapping.Add(new IdPair(sourceId, target.ObjectId, true));
-            // the objects it refers to by id, and those it owns (a block's entities)
-            foreach (System.Reflection.PropertyInfo property in DwgFile.SettableProperties(source.GetType()).Where(p => p.PropertyType == typeof(ObjectId)))
-            {
-                property.SetValue(target, Translate((ObjectId)property.GetValue(source), mapping));
-            }
+            copies.Add(new KeyValuePair<DBObject, DBObject>(source, target));
+            // the objects it owns (a block's entities)
             foreach (DBObject child in sourceId.Database.OwnedBy(sourceId).ToList())
             {
-                Clone(child.ObjectId, target, mapping, cloning);
+                Clone(child.ObjectId, target, mapping, cloning, copies);
             }
             return target.ObjectId;
         }
 
         // the id in this drawing of what a source id names: a record or style of the same name, brought along when missing
-        private ObjectId Translate(ObjectId sourceId, IdMapping mapping)
+        private ObjectId Translate(ObjectId sourceId, IdMapping mapping, List<KeyValuePair<DBObject, DBObject>> copies)
         {
             DBObject source = sourceId.IsNull ? null : sourceId.Database.Find(sourceId.Handle.Value);
             DBObject sourceOwner = source == null ? null : sourceId.Database.Find(source.OwnerId.Handle.Value);
             if (sourceOwner is SymbolTable)
             {
-                return Clone(sourceId, Find(TableIdOf(sourceOwner.GetType()).Handle.Value), mapping, DuplicateRecordCloning.Ignore);
+                return Clone(sourceId, Find(TableIdOf(sourceOwner.GetType()).Handle.Value), mapping, DuplicateRecordCloning.Ignore, copies);
             }
             return mapping.Has(sourceId) ? mapping[sourceId].Value : ObjectId.Null;
         }
