@@ -17,21 +17,7 @@ namespace Autodesk.Civil.DatabaseServices.Styles
         // copies the styles into the drawing; one of the same kind and name there takes the copy's settings
         public static void ExportTo(ObjectIdCollection objectIds, Database destination, StyleConflictResolverType resolverType)
         {
-            foreach (ObjectId id in objectIds)
-            {
-                StyleBase style = (StyleBase)id.GetObject(OpenMode.ForRead);
-                StyleBase copy = (StyleBase)DwgFile.Copy(style, destination);
-                StyleBase existing = destination.Objects.OfType<StyleBase>().FirstOrDefault(s => s.GetType() == style.GetType() && string.Equals(s.Name, style.Name, StringComparison.OrdinalIgnoreCase));
-                if (existing == null)
-                {
-                    destination.Add(copy, ObjectId.Null);
-                    continue;
-                }
-                foreach (System.Reflection.PropertyInfo property in DwgFile.SettableProperties(copy.GetType()))
-                {
-                    property.SetValue(existing, property.GetValue(copy));
-                }
-            }
+            destination.WblockCloneObjects(objectIds, ObjectId.Null, new IdMapping(), DuplicateRecordCloning.Replace, false);
         }
     }
 
