@@ -9,18 +9,6 @@ namespace DalnoLio
     // area H: documents and project files
     public partial class Commands
     {
-        // a setting naming several files (';' between), each from the DLL's folder
-        private static string[] SettingPaths(string name)
-        {
-            string value;
-            if (!DalnoLioApplication.Settings.TryGetValue(name, out value) || value.Length == 0)
-            {
-                return new string[0];
-            }
-            string folder = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-            return value.Split(';').Select(path => System.IO.Path.Combine(folder, path.Trim())).ToArray();
-        }
-
         [CommandMethod("DalnoLio", "DOTCreateObjectFolders", CommandFlags.Modal)]
         public void CreateObjectFolders()
         {
@@ -40,7 +28,7 @@ namespace DalnoLio
                 string logFile = state.Status == PromptStatus.OK ? AskText("\nLog file <none>: ") : null;
                 if (logFile != null)
                 {
-                    Doc.ToggleRefTemplates(state.StringResult == "On", SettingPaths("ReferenceTemplates"), logFile);
+                    Doc.ToggleRefTemplates(state.StringResult == "On", DalnoLioApplication.SettingList("ReferenceTemplates").ToArray(), logFile);
                 }
             });
         }
@@ -54,7 +42,7 @@ namespace DalnoLio
         [CommandMethod("DalnoLio", "DOTSyncProjectFiles", CommandFlags.Session)]
         public void SyncProjectFiles()
         {
-            Run("DOTSyncProjectFiles", () => Doc.SyncProjectFiles(SettingPaths("ReferenceTemplates"), "DOTSyncProjectFiles"));
+            Run("DOTSyncProjectFiles", () => Doc.SyncProjectFiles(DalnoLioApplication.SettingList("ReferenceTemplates").ToArray(), "DOTSyncProjectFiles"));
         }
 
         [CommandMethod("DalnoLio", "DOTLoadReferenceTemplatePathUpdateEvent", CommandFlags.Modal)]

@@ -9,20 +9,6 @@ namespace DalnoLio
     // area N: Map 3D services
     public partial class Commands
     {
-        // the keyword answered (the first one on Enter), or null when cancelled
-        private static string AskKeyword(string message, params string[] keywords)
-        {
-            Editor editor = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
-            PromptKeywordOptions options = new PromptKeywordOptions(message);
-            foreach (string keyword in keywords)
-            {
-                options.Keywords.Add(keyword);
-            }
-            options.Keywords.Default = keywords[0];
-            PromptResult result = editor.GetKeywords(options);
-            return result.Status == PromptStatus.OK ? result.StringResult : null;
-        }
-
         // the text answered, or the setting's value (a URL, taken as it is) on Enter
         private static string AskOrSetting(string message, string settingName)
         {

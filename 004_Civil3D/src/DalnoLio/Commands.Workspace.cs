@@ -9,35 +9,6 @@ namespace DalnoLio
     // the workspace and profile jobs (area F)
     public partial class Commands
     {
-        // a prompt's answer, spaces allowed; null when cancelled
-        private static string AskText(string message)
-        {
-            Editor editor = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Editor;
-            PromptResult result = editor.GetString(new PromptStringOptions(message) { AllowSpaces = true });
-            return result.Status == PromptStatus.OK ? result.StringResult : null;
-        }
-
-        // Yes or No (Yes by default) to each question; null when one is cancelled
-        private static bool[] AskYesNo(params string[] questions)
-        {
-            Editor editor = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Editor;
-            bool[] answers = new bool[questions.Length];
-            for (int i = 0; i < questions.Length; i++)
-            {
-                PromptKeywordOptions options = new PromptKeywordOptions(questions[i]);
-                options.Keywords.Add("Yes");
-                options.Keywords.Add("No");
-                options.Keywords.Default = "Yes";
-                PromptResult result = editor.GetKeywords(options);
-                if (result.Status != PromptStatus.OK)
-                {
-                    return null;
-                }
-                answers[i] = result.StringResult == "Yes";
-            }
-            return answers;
-        }
-
         // runs the job with the answer to one Yes/No question
         private static void RunYesNo(string commandName, string question, Action<bool> job)
         {

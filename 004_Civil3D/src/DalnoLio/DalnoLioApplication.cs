@@ -100,12 +100,49 @@ namespace DalnoLio
             job();
         }
 
-        // the text answered at the prompt, or null when cancelled
+        // a prompt's answer, spaces allowed; null when cancelled
+        private static string AskText(string message)
+        {
+            Editor editor = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
+            PromptResult result = editor.GetString(new PromptStringOptions(message) { AllowSpaces = true });
+            return result.Status == PromptStatus.OK ? result.StringResult : null;
+        }
+
+        // the text answered at the prompt, or null when cancelled or empty
         private static string Ask(string message)
         {
-            Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
-            PromptResult result = ed.GetString(new PromptStringOptions("\n" + message + ": ") { AllowSpaces = true });
-            return result.Status == PromptStatus.OK && result.StringResult.Length > 0 ? result.StringResult : null;
+            string answer = AskText("\n" + message + ": ");
+            return string.IsNullOrEmpty(answer) ? null : answer;
+        }
+
+        // the keyword answered (the first one on Enter), or null when cancelled
+        private static string AskKeyword(string message, params string[] keywords)
+        {
+            Editor editor = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
+            PromptKeywordOptions options = new PromptKeywordOptions(message);
+            foreach (string keyword in keywords)
+            {
+                options.Keywords.Add(keyword);
+            }
+            options.Keywords.Default = keywords[0];
+            PromptResult result = editor.GetKeywords(options);
+            return result.Status == PromptStatus.OK ? result.StringResult : null;
+        }
+
+        // Yes or No (Yes by default) to each question; null when one is cancelled
+        private static bool[] AskYesNo(params string[] questions)
+        {
+            bool[] answers = new bool[questions.Length];
+            for (int i = 0; i < questions.Length; i++)
+            {
+                string answer = AskKeyword(questions[i], "Yes", "No");
+                if (answer == null)
+                {
+                    return null;
+                }
+                answers[i] = answer == "Yes";
+            }
+            return answers;
         }
 
         // logs the command's use, asks for the source file, then runs the job on it (nothing when cancelled)
