@@ -16,7 +16,7 @@ namespace Tests
     // (a crest at x=500) and stopping sight distance along profile CL FG (a grade break at 5+00, 112 between 100 and 100)
     public class AlignmentDialogTests
     {
-        private static string Load => "NETLOAD \"" + Path.Combine(Host.Bin, "DalnoLio.dll") + "\"";
+        private static string Load => Host.LoadDalnoLio;
 
         private static string Run(out HostConsole console, params string[] script) =>
             Host.Run(Host.Data("alignments.dwg"), out console, new[] { Load }.Concat(script).ToArray());

@@ -16,7 +16,7 @@ namespace Tests
     // Ramp and Ramp 2 with superelevation, the beamguard block insert 50, the station/offset label 51 and the polyline 52
     public class AlignmentJobsTests
     {
-        private static string Load => "NETLOAD \"" + Path.Combine(Host.Bin, "DalnoLio.dll") + "\"";
+        private static string Load => Host.LoadDalnoLio;
 
         private static string Run(out HostConsole console, params string[] script) =>
             Host.Run(Host.Data("alignments.dwg"), out console, new[] { Load }.Concat(script).ToArray());

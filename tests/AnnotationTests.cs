@@ -15,7 +15,7 @@ namespace Tests
     // part 004's annotation and table jobs (area E) on data/annotation.dwg and data/quantities.xlsx
     public class AnnotationTests
     {
-        private static string Load => "NETLOAD \"" + Path.Combine(Host.Bin, "DalnoLio.dll") + "\"";
+        private static string Load => Host.LoadDalnoLio;
 
         private static string Run(string drawing, out HostConsole console, params string[] script) =>
             Host.Run(drawing, out console, new[] { Load }.Concat(script).ToArray());

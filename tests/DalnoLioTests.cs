@@ -9,7 +9,7 @@ namespace Tests
     // part 004: the DalnoLio plug-in's start and its core jobs (B1, B2)
     public class DalnoLioTests
     {
-        private static string Load => "NETLOAD \"" + Path.Combine(Host.Bin, "DalnoLio.dll") + "\"";
+        private static string Load => Host.LoadDalnoLio;
 
         [Fact]
         public void LoadsItsSettingsAndRegistersItsCommands()

@@ -17,7 +17,7 @@ namespace Tests
     // sync of data/syncme.dwg (its references from data/syncsource.dwg) and purging its references
     public class DocumentsTests
     {
-        private static string Load => "NETLOAD \"" + Path.Combine(Host.Bin, "DalnoLio.dll") + "\"";
+        private static string Load => Host.LoadDalnoLio;
 
         private static string Run(string drawing, out HostConsole console, params string[] script) =>
             Host.Run(drawing, out console, new[] { Load }.Concat(script).ToArray());

@@ -15,7 +15,7 @@ namespace Tests
     // multileader styles, mapping drawings and their blocks, photo markers, tangent arcs and lines, block masks
     public class DraftingTests
     {
-        private static string Load => "NETLOAD \"" + Path.Combine(Host.Bin, "DalnoLio.dll") + "\"";
+        private static string Load => Host.LoadDalnoLio;
 
         private static string Run(string drawing, out HostConsole console, params string[] script) =>
             Host.Run(drawing, out console, new[] { Load }.Concat(script).ToArray());

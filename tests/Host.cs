@@ -16,6 +16,9 @@ namespace Tests
 
         internal static string Data(string name) => Path.Combine(Bin, "data", name);
 
+        // the script line that loads the DalnoLio plug-in
+        internal static string LoadDalnoLio => "NETLOAD \"" + Path.Combine(Bin, "DalnoLio.dll") + "\"";
+
         internal static string TempFolder()
         {
             string folder = Path.Combine(Path.GetTempPath(), "c3dtests-" + Guid.NewGuid().ToString("N"));

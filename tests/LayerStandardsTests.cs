@@ -16,7 +16,7 @@ namespace Tests
     // standard drawings beside the DLL
     public class LayerStandardsTests
     {
-        private static string Load => "NETLOAD \"" + Path.Combine(Host.Bin, "DalnoLio.dll") + "\"";
+        private static string Load => Host.LoadDalnoLio;
         private static string Standards => Host.Data("standards.dwg");
 
         private static string Run(out HostConsole console, params string[] script) =>

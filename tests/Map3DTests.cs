@@ -18,7 +18,7 @@ namespace Tests
     // data/images.dwg, and the image service mosaic; the web services are the local stand-in, started by each test
     public class Map3DTests
     {
-        private static string Load => "NETLOAD \"" + Path.Combine(Host.Bin, "DalnoLio.dll") + "\"";
+        private static string Load => Host.LoadDalnoLio;
 
         private static string Run(out HostConsole console, params string[] script) =>
             Host.Run(null, out console, new[] { Load }.Concat(script).ToArray());

@@ -18,7 +18,7 @@ namespace Tests
     // the referenced network Sanitary (P-3, no structures), parts list Storm
     public class NetworkTests
     {
-        private static string Load => "NETLOAD \"" + Path.Combine(Host.Bin, "DalnoLio.dll") + "\"";
+        private static string Load => Host.LoadDalnoLio;
 
         private static string Run(out HostConsole console, params string[] script) =>
             Host.Run(Host.Data("network.dwg"), out console, new[] { Load }.Concat(script).ToArray());

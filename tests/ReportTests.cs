@@ -16,7 +16,7 @@ namespace Tests
     // two area polylines, styles Basic (used by CL) and Unused; each test works on a copy in a folder of its own
     public class ReportTests
     {
-        private static string Load => "NETLOAD \"" + Path.Combine(Host.Bin, "DalnoLio.dll") + "\"";
+        private static string Load => Host.LoadDalnoLio;
 
         // runs the script on a copy of the drawing; the workbooks Excel is left showing are written into the folder
         private static string Run(string folder, out HostConsole console, params string[] script) => RunOn("reports.dwg", folder, out console, script);

@@ -17,7 +17,7 @@ namespace Tests
     // part 004's surface, corridor and assembly jobs (area L) on data/corridor.dwg
     public class SurfacesCorridorsTests
     {
-        private static string Load => "NETLOAD \"" + Path.Combine(Host.Bin, "DalnoLio.dll") + "\"";
+        private static string Load => Host.LoadDalnoLio;
 
         private static string Run(out HostConsole console, params string[] script) =>
             Host.Run(Host.Data("corridor.dwg"), out console, new[] { Load }.Concat(script).ToArray());

@@ -25,7 +25,7 @@ namespace Tests
         private const string Installed = "<<C3D_Imperial>>";
         private const string R243 = @"HKEY_CURRENT_USER\Software\Autodesk\AutoCAD\R24.3\ACAD-7100:409\Profiles\";
 
-        private static string Load => "NETLOAD \"" + Path.Combine(Host.Bin, "DalnoLio.dll") + "\"";
+        private static string Load => Host.LoadDalnoLio;
 
         private static AcadPreferencesProfiles Profiles => ((AcadPreferences)Application.Preferences).Profiles;
 

@@ -17,7 +17,7 @@ namespace Tests
     // sheets of data/sheets.dwg, a layout imported from data/layoutsource.dwg
     public class XrefSheetsTests
     {
-        private static string Load => "NETLOAD \"" + Path.Combine(Host.Bin, "DalnoLio.dll") + "\"";
+        private static string Load => Host.LoadDalnoLio;
 
         private static string Run(string drawing, out HostConsole console, params string[] script) =>
             Host.Run(drawing, out console, new[] { Load }.Concat(script).ToArray());
