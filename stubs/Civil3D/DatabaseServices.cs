@@ -265,6 +265,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public sealed partial class Database : IDisposable
     {
         private readonly SortedDictionary<long, DBObject> objects = new SortedDictionary<long, DBObject>();
+        // the highest handle given out
+        private long lastHandle;
 
         public Database(bool buildDefaultDrawing, bool noDocument)
         {
@@ -277,8 +279,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public string Filename { get; internal set; } = "";
         public TransactionManager TransactionManager { get; }
-        public ObjectId BlockTableId => objects.Values.OfType<BlockTable>().First().ObjectId;
-        public ObjectId LayerTableId => objects.Values.OfType<LayerTable>().First().ObjectId;
+        public ObjectId BlockTableId => TableId<BlockTable>();
+        public ObjectId LayerTableId => TableId<LayerTable>();
 
         public ObjectId CurrentSpaceId => ModelSpaceId;
 
@@ -291,6 +293,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 throw new AcRx.Exception(AcRx.ErrorStatus.FileNotFound);
             }
             objects.Clear();
+            lastHandle = 0;
             DwgFile.Read(this, fileName);
             AddDefaults();
             Filename = Path.GetFullPath(fileName);
@@ -312,13 +315,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         internal IEnumerable<DBObject> OwnedBy(ObjectId owner) => objects.Values.Where(o => o.OwnerId == owner);
 
-        // puts an object in the drawing under the given handle (0: the next free one)
+        // puts an object in the drawing under the given handle (0: the next never given out, not even to an erased object)
         internal ObjectId Add(DBObject obj, ObjectId owner, long handle = 0)
         {
-            if (handle == 0)
-            {
-                handle = objects.Count == 0 ? 1 : objects.Keys.Max() + 1;
-            }
+            handle = handle == 0 ? ++lastHandle : handle;
+            lastHandle = Math.Max(lastHandle, handle);
             obj.ObjectId = new ObjectId(this, handle);
             obj.OwnerId = owner;
             objects[handle] = obj;
@@ -328,20 +329,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         internal ObjectId IdOf(long handle) => handle == 0 ? ObjectId.Null : new ObjectId(this, handle);
 
-        // the symbol tables and model space every drawing has; entities read without an owner go to model space
+        // the symbol tables (put in when asked for) and model space every drawing has; entities read without an owner go to model space
         private void AddDefaults()
         {
-            if (!objects.Values.OfType<BlockTable>().Any())
-            {
-                Add(new BlockTable(), ObjectId.Null);
-            }
             if (!OwnedBy(BlockTableId).OfType<BlockTableRecord>().Any(r => r.Name == BlockTableRecord.ModelSpace))
             {
                 Add(new BlockTableRecord { Name = BlockTableRecord.ModelSpace }, BlockTableId);
-            }
-            if (!objects.Values.OfType<LayerTable>().Any())
-            {
-                Add(new LayerTable(), ObjectId.Null);
             }
             if (!OwnedBy(LayerTableId).OfType<LayerTableRecord>().Any(r => r.Name == "0"))
             {
@@ -387,11 +380,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             {
                 throw new AcRx.Exception(AcRx.ErrorStatus.NullObjectId);
             }
-            DBObject obj = id.Database?.Find(id.Handle.Value);
-            if (obj == null)
-            {
-                throw new AcRx.Exception(AcRx.ErrorStatus.UnknownHandle);
-            }
+            DBObject obj = id.GetObject(mode);
             if (mode == OpenMode.ForWrite && !saved.ContainsKey(obj))
             {
                 saved[obj] = DwgFile.SettableProperties(obj.GetType()).ToDictionary(p => p, p => p.GetValue(obj));

@@ -20,9 +20,15 @@ namespace Autodesk.AutoCAD.DatabaseServices
             .GroupBy(t => t.Name)
             .ToDictionary(g => g.Key, g => g.OrderBy(t => t.Namespace.StartsWith("Autodesk.Civil", StringComparison.Ordinal)).First()); // an AutoCAD type before a Civil one of its name
 
-        internal static IEnumerable<PropertyInfo> SettableProperties(Type type) =>
-            type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                .Where(p => p.CanRead && p.CanWrite && p.GetSetMethod() != null && p.GetIndexParameters().Length == 0 && !p.IsDefined(typeof(XmlIgnoreAttribute)));
+        private static readonly System.Collections.Concurrent.ConcurrentDictionary<Type, PropertyInfo[]> settable = new System.Collections.Concurrent.ConcurrentDictionary<Type, PropertyInfo[]>();
+
+        internal static IEnumerable<PropertyInfo> SettableProperties(Type type) => settable.GetOrAdd(type, t =>
+            t.GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                .Where(p => p.CanRead && p.CanWrite && p.GetSetMethod() != null && p.GetIndexParameters().Length == 0 && !p.IsDefined(typeof(XmlIgnoreAttribute)))
+                .ToArray());
+
+        // the settable properties holding the id of another object
+        internal static IEnumerable<PropertyInfo> IdProperties(Type type) => SettableProperties(type).Where(p => p.PropertyType == typeof(ObjectId));
 
         internal static void Write(Database database, string path)
         {

@@ -73,7 +73,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 {
                     referenced.Add(obj.OwnerId);
                 }
-                foreach (PropertyInfo property in DwgFile.SettableProperties(obj.GetType()).Where(p => p.PropertyType == typeof(ObjectId)))
+                foreach (PropertyInfo property in DwgFile.IdProperties(obj.GetType()))
                 {
                     referenced.Add((ObjectId)property.GetValue(obj));
                 }

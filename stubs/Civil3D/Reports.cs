@@ -116,8 +116,7 @@ namespace Autodesk.Civil.DatabaseServices.Styles
         public string ModifiedBy { get; set; }
         public string DateModified { get; set; }
 
-        public bool IsUsed => Database.Objects.ToList().Any(o => o != this && DwgFile.SettableProperties(o.GetType())
-            .Any(p => p.PropertyType == typeof(ObjectId) && (ObjectId)p.GetValue(o) == ObjectId));
+        public bool IsUsed => Database.Objects.ToList().Any(o => o != this && DwgFile.IdProperties(o.GetType()).Any(p => (ObjectId)p.GetValue(o) == ObjectId));
     }
 
     // the style collections seen without their kind: count and id by index

@@ -259,7 +259,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
             for (int i = 0; i < copies.Count; i++)
             {
-                foreach (System.Reflection.PropertyInfo property in DwgFile.SettableProperties(copies[i].Key.GetType()).Where(p => p.PropertyType == typeof(ObjectId)))
+                foreach (System.Reflection.PropertyInfo property in DwgFile.IdProperties(copies[i].Key.GetType()))
                 {
                     property.SetValue(copies[i].Value, Translate((ObjectId)property.GetValue(copies[i].Key), mapping, copies));
                 }
