@@ -49,14 +49,7 @@ namespace DalnoLio
         [CommandMethod("DalnoLio", "DOTUnloadMapLayer", CommandFlags.Modal)]
         public void UnloadMapLayer()
         {
-            Run("DOTUnloadMapLayer", () =>
-            {
-                string layerName = Ask("Map layer name");
-                if (layerName != null)
-                {
-                    Services.UnloadMapLayer(layerName);
-                }
-            });
+            RunOnAnswer("DOTUnloadMapLayer", "Map layer name", layerName => Services.UnloadMapLayer(layerName));
         }
 
         [CommandMethod("DalnoLio", "DOTChangeRasterDisplay", CommandFlags.Modal)]
@@ -99,14 +92,7 @@ namespace DalnoLio
         [CommandMethod("DalnoLio", "DOTZoomToMapLayerExtents", CommandFlags.Modal)]
         public void ZoomToMapLayerExtents()
         {
-            Run("DOTZoomToMapLayerExtents", () =>
-            {
-                string layerName = Ask("Map layer name");
-                if (layerName != null)
-                {
-                    Services.ZoomToMapLayerExtents(layerName);
-                }
-            });
+            RunOnAnswer("DOTZoomToMapLayerExtents", "Map layer name", layerName => Services.ZoomToMapLayerExtents(layerName));
         }
 
         [CommandMethod("DalnoLio", "DOTCreateWMSConfig", CommandFlags.Modal)]
@@ -165,14 +151,7 @@ namespace DalnoLio
         [CommandMethod("DalnoLio", "DOTGetCSWkt", CommandFlags.Modal)]
         public void GetCSWkt()
         {
-            Run("DOTGetCSWkt", () =>
-            {
-                string code = Ask("Coordinate system code");
-                if (code != null)
-                {
-                    WriteMessage("\n" + Services.GetCSWkt(code));
-                }
-            });
+            RunOnAnswer("DOTGetCSWkt", "Coordinate system code", code => WriteMessage("\n" + Services.GetCSWkt(code)));
         }
 
         [CommandMethod("DalnoLio", "DOTQueryImagesFromDrawing", CommandFlags.Modal)]
@@ -220,40 +199,19 @@ namespace DalnoLio
         [CommandMethod("DalnoLio", "DOTMapHasLayer", CommandFlags.Modal)]
         public void MapHasLayer()
         {
-            Run("DOTMapHasLayer", () =>
-            {
-                string layerName = Ask("Map layer name");
-                if (layerName != null)
-                {
-                    WriteMessage("\n" + (Services.MapHasLayer(layerName) ? "The map has " : "The map has no ") + layerName + ".");
-                }
-            });
+            RunOnAnswer("DOTMapHasLayer", "Map layer name", layerName => WriteMessage("\n" + (Services.MapHasLayer(layerName) ? "The map has " : "The map has no ") + layerName + "."));
         }
 
         [CommandMethod("DalnoLio", "DOTRefreshMapLayer", CommandFlags.Modal)]
         public void RefreshMapLayer()
         {
-            Run("DOTRefreshMapLayer", () =>
-            {
-                string layerName = Ask("Map layer name");
-                if (layerName != null)
-                {
-                    Services.RefreshMapLayer(layerName);
-                }
-            });
+            RunOnAnswer("DOTRefreshMapLayer", "Map layer name", layerName => Services.RefreshMapLayer(layerName));
         }
 
         [CommandMethod("DalnoLio", "DOTGetWMSLayerConnectionString", CommandFlags.Modal)]
         public void GetWMSLayerConnectionString()
         {
-            Run("DOTGetWMSLayerConnectionString", () =>
-            {
-                string layerName = Ask("Map layer name");
-                if (layerName != null)
-                {
-                    WriteMessage("\n" + layerName + ": " + Services.GetWMSLayerConnectionString(layerName));
-                }
-            });
+            RunOnAnswer("DOTGetWMSLayerConnectionString", "Map layer name", layerName => WriteMessage("\n" + layerName + ": " + Services.GetWMSLayerConnectionString(layerName)));
         }
     }
 }

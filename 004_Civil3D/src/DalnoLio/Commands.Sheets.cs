@@ -65,14 +65,7 @@ namespace DalnoLio
         [CommandMethod("DalnoLio", "DOTCaptureImage", CommandFlags.Modal)]
         public void CaptureImage()
         {
-            Run("DOTCaptureImage", () =>
-            {
-                string imageName = Ask("Imagery name");
-                if (imageName != null)
-                {
-                    Sheets.CaptureImage(imageName);
-                }
-            });
+            RunOnAnswer("DOTCaptureImage", "Imagery name", imageName => Sheets.CaptureImage(imageName));
         }
     }
 }

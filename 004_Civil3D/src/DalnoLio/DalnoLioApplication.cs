@@ -159,6 +159,19 @@ namespace DalnoLio
             });
         }
 
+        // logs the command's use, asks the prompt, then runs the job on the answer (nothing when cancelled or empty)
+        private static void RunOnAnswer(string commandName, string message, Action<string> job)
+        {
+            Run(commandName, () =>
+            {
+                string answer = Ask(message);
+                if (answer != null)
+                {
+                    job(answer);
+                }
+            });
+        }
+
         // logs the command's use, asks for the source file and a name, then runs the job on them
         private static void RunOnFileAndName(string commandName, string nameMessage, Action<string, string> job)
         {
@@ -223,14 +236,7 @@ namespace DalnoLio
         [CommandMethod("DalnoLio", "DOTSetCurrentLayer", CommandFlags.Modal)]
         public void SetCurrentLayer()
         {
-            Run("DOTSetCurrentLayer", () =>
-            {
-                string layerName = Ask("Layer name");
-                if (layerName != null)
-                {
-                    Layers.SetCurrentLayer(layerName, DalnoLioApplication.Setting("StandardLayersFile"));
-                }
-            });
+            RunOnAnswer("DOTSetCurrentLayer", "Layer name", layerName => Layers.SetCurrentLayer(layerName, DalnoLioApplication.Setting("StandardLayersFile")));
         }
 
         [CommandMethod("DalnoLio", "DOTAssignCDPBreaklineLayers", CommandFlags.Modal)]
