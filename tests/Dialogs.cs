@@ -57,10 +57,10 @@ namespace Tests
             });
         }
 
-        // Mono's message box: the button of that text is clicked
+        // Mono's message box: the button of that text (its '&' left out) is clicked
         internal static void WhenShownMessageBox(string button)
         {
-            WhenShown<Form>(form => form.GetType().Name == "MessageBoxForm", form => form.Controls.OfType<Button>().Single(b => b.Text == button).PerformClick());
+            WhenShown<Form>(form => form.GetType().Name == "MessageBoxForm", form => form.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == button).PerformClick());
         }
 
         internal static TControl Control<TControl>(Form form, string name) where TControl : Control => (TControl)form.Controls.Find(name, true).Single();

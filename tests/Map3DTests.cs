@@ -39,9 +39,6 @@ namespace Tests
         };
 
         // answers the message box (Mono's MessageBoxForm) with the button of that text
-        private static void WhenMessageBoxAnswer(string button) =>
-            Dialogs.WhenShown<Form>(form => form.Controls.OfType<Button>().Single(b => b.Text == button).PerformClick());
-
         [Fact]
         public void MapLayerLoadsOnceFromItsFileAndToggles()
         {
@@ -242,7 +239,7 @@ namespace Tests
             using (LocalMapServices services = new LocalMapServices())
             {
                 services.PixelSize = 0.001;
-                WhenMessageBoxAnswer("No");
+                Dialogs.WhenShownMessageBox("No");
                 Run(out HostConsole console, AerialLayer(services, folder).Concat(new[]
                 {
                     "DOTDownloadArcGisImageMosaic", services.Url + "/arcgis/rest/services/Imagery/ImageServer", "Yes", "Rectangular", "0,0", "150,120"

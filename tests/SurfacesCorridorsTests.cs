@@ -29,13 +29,10 @@ namespace Tests
 
         private static string Code(CivilSubassembly sub, string key) => sub.ParamsString.Single(p => p.Key == key).Value;
 
-        private static void AnswerYes() =>
-            Dialogs.WhenShown<Form>(box => box.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == "Yes").PerformClick());
-
         [Fact]
         public void CorridorSurfacesTakeTheMatchingCodesOfTheRowsMarkedX()
         {
-            AnswerYes();
+            Dialogs.WhenShownMessageBox("Yes");
             Run(out HostConsole console, "DOTCreateCorridorSurfaces", "Apply", "50");
 
             Corridor corridor = Named<Corridor>(console, "Main");

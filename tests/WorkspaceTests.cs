@@ -332,7 +332,7 @@ namespace Tests
             const string profile = "DOT Remove";
             Profiles.ImportProfile(profile, DalnoLioApplication.Setting("ProfileArg"), true);
             Profiles.ActiveProfile = profile;
-            Dialogs.WhenShown<Form>(box => box.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == "Yes").PerformClick());
+            Dialogs.WhenShownMessageBox("Yes");
 
             string output = Host.Run(null, Load, "DOTRemoveCurrentProfile", "Yes", "DOTRemoveCurrentProfile", "No");
 
