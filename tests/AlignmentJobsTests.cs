@@ -19,7 +19,7 @@ namespace Tests
         private static string Load => Host.LoadDalnoLio;
 
         private static string Run(out HostConsole console, params string[] script) =>
-            Host.Run(Host.Data("alignments.dwg"), out console, new[] { Load }.Concat(script).ToArray());
+            Host.RunDalnoLio(Host.Data("alignments.dwg"), out console, script);
 
         private static T Named<T>(HostConsole console, string name) where T : Autodesk.Civil.DatabaseServices.Entity =>
             console.Document.Database.Objects.OfType<T>().SingleOrDefault(o => o.Name == name);

@@ -20,7 +20,7 @@ namespace Tests
         private static string Load => Host.LoadDalnoLio;
 
         private static string Run(string drawing, out HostConsole console, params string[] script) =>
-            Host.Run(drawing, out console, new[] { Load }.Concat(script).ToArray());
+            Host.RunDalnoLio(drawing, out console, script);
 
         // the project drawing, its reference source and its xref in a folder of their own
         private static string Project()

@@ -18,7 +18,7 @@ namespace Tests
         private static string Load => Host.LoadDalnoLio;
 
         private static string Run(string drawing, out HostConsole console, params string[] script) =>
-            Host.Run(drawing, out console, new[] { Load }.Concat(script).ToArray());
+            Host.RunDalnoLio(drawing, out console, script);
 
         private static string Run(out HostConsole console, params string[] script) => Run(Host.Data("drafting.dwg"), out console, script);
 

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using AcCoreConsole;
 using Xunit;
 
@@ -18,6 +19,10 @@ namespace Tests
 
         // the script line that loads the DalnoLio plug-in
         internal static string LoadDalnoLio => "NETLOAD \"" + Path.Combine(Bin, "DalnoLio.dll") + "\"";
+
+        // opens the drawing and runs the script after loading the DalnoLio plug-in
+        internal static string RunDalnoLio(string drawing, out HostConsole console, params string[] script) =>
+            Run(drawing, out console, new[] { LoadDalnoLio }.Concat(script).ToArray());
 
         internal static string TempFolder()
         {

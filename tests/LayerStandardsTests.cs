@@ -20,7 +20,7 @@ namespace Tests
         private static string Standards => Host.Data("standards.dwg");
 
         private static string Run(out HostConsole console, params string[] script) =>
-            Host.Run(Host.Data("layers.dwg"), out console, new[] { Load }.Concat(script).ToArray());
+            Host.RunDalnoLio(Host.Data("layers.dwg"), out console, script);
 
         private static T Named<T>(HostConsole console, string name) where T : DBObject =>
             console.Document.Database.Objects.OfType<T>().SingleOrDefault(o => (string)typeof(T).GetProperty(typeof(T) == typeof(PlotSettings) ? "PlotSettingsName" : "Name").GetValue(o) == name);

@@ -21,7 +21,7 @@ namespace Tests
         private static string Load => Host.LoadDalnoLio;
 
         private static string Run(out HostConsole console, params string[] script) =>
-            Host.Run(null, out console, new[] { Load }.Concat(script).ToArray());
+            Host.RunDalnoLio(null, out console, script);
 
         private static AcMapMap Map(HostConsole console) => console.Document.Map;
 

@@ -21,7 +21,7 @@ namespace Tests
         private static string Load => Host.LoadDalnoLio;
 
         private static string Run(out HostConsole console, params string[] script) =>
-            Host.Run(Host.Data("network.dwg"), out console, new[] { Load }.Concat(script).ToArray());
+            Host.RunDalnoLio(Host.Data("network.dwg"), out console, script);
 
         private static T Get<T>(HostConsole console, string name) where T : DBObject =>
             console.Document.Database.Objects.OfType<T>().Single(o => (string)o.GetType().GetProperty("Name").GetValue(o) == name);

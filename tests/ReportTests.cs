@@ -28,7 +28,7 @@ namespace Tests
             Environment.SetEnvironmentVariable("EXCEL_STANDIN_OUTPUT", folder);
             try
             {
-                return Host.Run(drawing, out console, new[] { Load }.Concat(script).ToArray());
+                return Host.RunDalnoLio(drawing, out console, script);
             }
             finally
             {

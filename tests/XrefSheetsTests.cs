@@ -20,7 +20,7 @@ namespace Tests
         private static string Load => Host.LoadDalnoLio;
 
         private static string Run(string drawing, out HostConsole console, params string[] script) =>
-            Host.Run(drawing, out console, new[] { Load }.Concat(script).ToArray());
+            Host.RunDalnoLio(drawing, out console, script);
 
         private static T Get<T>(HostConsole console, string handle) where T : DBObject =>
             (T)console.Document.Database.Objects.Single(o => o.Handle.ToString() == handle);
