@@ -76,11 +76,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal List<List<string>> ReadRange()
         {
             string[] parts = ConnectionString.Split('!');
-            string file = parts[0];
-            if (!Path.IsPathRooted(file) && Database.Filename.Length > 0)
-            {
-                file = Path.Combine(Path.GetDirectoryName(Database.Filename), file);
-            }
+            string file = Database.ResolvePath(parts[0]);
             if (!File.Exists(file))
             {
                 throw new AcRx.Exception(AcRx.ErrorStatus.FileNotFound);

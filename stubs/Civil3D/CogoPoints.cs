@@ -117,7 +117,7 @@ namespace Autodesk.Civil.DatabaseServices
                 }
             }
             return IncludeRawDescriptions.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
-                .Any(pattern => Regex.IsMatch(point.RawDescription ?? "", "^" + Regex.Escape(pattern.Trim()).Replace("\\*", ".*") + "$", RegexOptions.IgnoreCase));
+                .Any(pattern => AutoCAD.EditorInput.Wildcard.IsMatch(point.RawDescription, pattern.Trim()));
         }
     }
 

@@ -67,8 +67,7 @@ namespace Autodesk.AutoCAD.LayerManager
                 default:
                     throw new FormatException("Layer filter field not known: " + match.Groups[1].Value);
             }
-            string pattern = "^" + Regex.Escape(match.Groups[2].Value).Replace(@"\*", ".*").Replace(@"\?", ".") + "$";
-            return Regex.IsMatch(value ?? "", pattern, RegexOptions.IgnoreCase);
+            return EditorInput.Wildcard.IsMatch(value, match.Groups[2].Value);
         }
     }
 

@@ -78,8 +78,14 @@ namespace Autodesk.AutoCAD.EditorInput
         }
 
         private static bool Matches(string text, object patterns) =>
-            Convert.ToString(patterns, CultureInfo.InvariantCulture).Split(',').Any(p =>
-                Regex.IsMatch(text ?? "", "^" + Regex.Escape(p.Trim()).Replace(@"\*", ".*").Replace(@"\?", ".") + "$", RegexOptions.IgnoreCase));
+            Convert.ToString(patterns, CultureInfo.InvariantCulture).Split(',').Any(p => Wildcard.IsMatch(text, p.Trim()));
+    }
+
+    // a host pattern: '*' any text, '?' any one character, any case
+    internal static class Wildcard
+    {
+        internal static bool IsMatch(string text, string pattern) =>
+            Regex.IsMatch(text ?? "", "^" + Regex.Escape(pattern).Replace(@"\*", ".*").Replace(@"\?", ".") + "$", RegexOptions.IgnoreCase);
     }
 
     public partial class PromptSelectionOptions
