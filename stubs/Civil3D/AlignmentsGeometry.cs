@@ -47,7 +47,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             throw new AcRx.Exception(AcRx.ErrorStatus.InvalidInput);
         }
 
-        public Point3d GetPointAtDist(double value)
+        public virtual Point3d GetPointAtDist(double value)
         {
             List<Point3d> path = PathPoints();
             for (int i = 0; i < path.Count - 1; i++)
@@ -310,10 +310,6 @@ namespace Autodesk.AutoCAD.Geometry
 
         public Point3d PointOnLine { get; }
         public Vector3d Direction { get; }
-
-        public void Dispose()
-        {
-        }
     }
 
     public partial class LineSegment3d : Curve3d

@@ -283,7 +283,6 @@ namespace Autodesk.Civil.DatabaseServices
     // a section sheet: its frame, from its lower left corner
     public partial class Sheet
     {
-        public string Name { get; set; }
         public Point3d Position { get; set; }
         public double Width { get; set; }
         public double Height { get; set; }

@@ -166,7 +166,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         [XmlIgnore]
         public double TotalAngle => Normalized(EndAngle - StartAngle);
 
-        public Point3d GetPointAtDist(double value) => PointAt(StartAngle + value / Radius);
+        public override Point3d GetPointAtDist(double value) => PointAt(StartAngle + value / Radius);
 
         // its ends and the quadrant points it passes
         public override Extents3d? Bounds

@@ -122,16 +122,13 @@ namespace Autodesk.Civil.DatabaseServices.Styles
     // the style collections seen without their kind: count and id by index
     public abstract partial class StyleCollectionBase
     {
-        internal abstract List<ObjectId> StyleIds();
+        public abstract int Count { get; }
 
-        public int Count => StyleIds().Count;
-
-        public ObjectId this[int index] => StyleIds()[index];
+        public abstract ObjectId this[int index] { get; }
     }
 
     public abstract partial class StyleCollectionBase<T> : StyleCollectionBase
     {
-        internal override List<ObjectId> StyleIds() => this.ToList();
     }
 }
 

@@ -130,9 +130,9 @@ namespace Autodesk.Civil.DatabaseServices.Styles
 
         private IEnumerable<T> Styles => database.Objects.OfType<T>();
 
-        public int Count => Styles.Count();
+        public override int Count => Styles.Count();
 
-        public ObjectId this[int index]
+        public override ObjectId this[int index]
         {
             get
             {
