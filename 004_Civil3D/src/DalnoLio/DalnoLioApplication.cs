@@ -21,6 +21,9 @@ namespace DalnoLio
         // name=value pairs of DalnoLio.settings beside the DLL; relative paths are taken from the DLL's folder
         internal static Dictionary<string, string> Settings { get; } = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
+        // the folder of DalnoLio.dll, where its settings and data files stand
+        internal static string PluginFolder => Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+
         internal static string LogFile
         {
             get { return Setting("LogFile"); }
@@ -33,7 +36,7 @@ namespace DalnoLio
             {
                 return "";
             }
-            return Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), value);
+            return Path.Combine(PluginFolder, value);
         }
 
         // a setting holding a list of paths separated by ';'
@@ -42,12 +45,12 @@ namespace DalnoLio
             string value;
             Settings.TryGetValue(name, out value);
             return (value ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)
-                .Select(path => Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), path.Trim())).ToList();
+                .Select(path => Path.Combine(PluginFolder, path.Trim())).ToList();
         }
 
         public void Initialize()
         {
-            string settingsFile = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "DalnoLio.settings");
+            string settingsFile = Path.Combine(PluginFolder, "DalnoLio.settings");
             if (File.Exists(settingsFile))
             {
                 foreach (string line in File.ReadAllLines(settingsFile))
