@@ -164,7 +164,8 @@ namespace Tests
 
             string stateFile = Path.Combine(Host.TempFolder(), "plan.las");
             File.Copy(Standards, stateFile);
-            output = Run(out console, "DOTImportLayerState", stateFile);
+            // the linetypes come before the script's next line
+            output = Run(out console, "DOTImportLayerState", stateFile, "SETVAR CELTYPE CENTER");
             Assert.Contains("Layer state \nCommand: DOTAddWisLinetypes", output);
             Assert.NotNull(Named<LinetypeTableRecord>(console, "CENTER"));
             Assert.Equal(LayerStateMasks.Color | LayerStateMasks.LineType, Named<LayerState>(console, "Plan").Mask);

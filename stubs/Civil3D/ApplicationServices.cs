@@ -90,6 +90,10 @@ namespace Autodesk.AutoCAD.ApplicationServices
         internal Queue<string> Answers { get; } = new Queue<string>();
         internal Action<string> Execute { get; set; }
 
+        // the commands running now, and what was sent to the host meanwhile: it runs once they have ended
+        internal int CommandsRunning { get; set; }
+        internal Queue<string> Sent { get; } = new Queue<string>();
+
         // lines to be read before the rest of the script
         internal void PushAnswers(IEnumerable<string> lines)
         {
@@ -144,12 +148,13 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public string Name { get; internal set; }
         public GraphicsSystem.Manager GraphicsManager { get; } = new GraphicsSystem.Manager();
 
-        // the text runs as script lines once the current command has ended
+        // the text runs as script lines once the current command has ended (before the script's next line)
         public void SendStringToExecute(string command, bool activate, bool wrapUpInactiveDoc, bool echoCommand)
         {
+            DocumentCollection documents = Application.DocumentManager;
             foreach (string line in command.TrimEnd('\n').Split('\n'))
             {
-                Application.DocumentManager.Answers.Enqueue(line);
+                (documents.CommandsRunning > 0 ? documents.Sent : documents.Answers).Enqueue(line);
             }
         }
     }
