@@ -135,6 +135,19 @@ namespace Tests
         }
 
         [Fact]
+        public void AdjustSumpsPutsADepthControlledSumpAtTheLowestPipeBottom()
+        {
+            string drawing = Path.Combine(Host.TempFolder(), "depth.dwg");
+            File.WriteAllText(drawing, File.ReadAllText(Host.Data("network.dwg")).Replace("RimElevation=\"100\" SumpElevation=\"90\"",
+                "RimElevation=\"100\" SumpElevation=\"95\" ControlSumpBy=\"Depth\""));
+            string output = Host.RunDalnoLio(drawing, out HostConsole console, "DOTAdjustStructureSumps", "Individual", "30");
+
+            // P-1 and P-2 start in MH-1 at 95: bottom 94.25, invert 94.375
+            Assert.Equal(94.25, Get<Structure>(console, "MH-1").SumpElevation, 6);
+            Assert.Contains("Structure MH-1 sump depth set to 1.5-inches.", output);
+        }
+
+        [Fact]
         public void AssignPipeNetworkStylesGivesEachPartTheStyleOfItsFirstMatchingLine()
         {
             string output = Run(out HostConsole console, "DOTAssignPipeNetworkStyles", "Current", Host.Data("NetworkStyles.csv"), "All");

@@ -119,7 +119,7 @@ namespace DalnoLio.Civil3D
                                         }
                                         else
                                         {
-                                            structure.SumpDepth = sumpElevation - resultant;
+                                            structure.SumpDepth += sumpElevation - resultant;
                                         }
 
                                         message += " sump depth set to " + string.Format("{0:0.0}", structure.SumpDepth * 12.0) + "-inches.";
