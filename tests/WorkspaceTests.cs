@@ -18,7 +18,7 @@ using Application = Autodesk.AutoCAD.ApplicationServices.Application;
 namespace Tests
 {
     // area F: the Workspace jobs, each read back from the host's registry (Mono's), files, variables and menus.
-    // The plug-in keeps the profile key it found first (Variables.CurrentProfileKey): every test starts and ends in
+    // The jobs write under the current profile's key (Variables.CurrentProfileKey): every test starts and ends in
     // the installed profile.
     public class WorkspaceTests : IDisposable
     {
@@ -451,6 +451,25 @@ namespace Tests
             {
                 Profiles.ActiveProfile = Installed;
                 Profiles.DeleteProfile("DOT Imported");
+            }
+        }
+
+        [Fact]
+        public void JobsAfterSetProfileWriteUnderTheProfileMadeCurrent()
+        {
+            HostConsole console = Console();
+            try
+            {
+                Run(console, "DOTSetProfile", "DOT Plans", "DOTSetPlanProdDefaults");
+                using (RegistryKey planProd = Registry.CurrentUser.OpenSubKey(Variables.Hkcu + @"\Profiles\DOT Plans\Preferences\AeccUiPlanProd130"))
+                {
+                    Assert.Equal(DalnoLioApplication.Setting("SectionTemplate"), planProd?.GetValue("Section (Imperial)"));
+                }
+            }
+            finally
+            {
+                Profiles.ActiveProfile = Installed;
+                Profiles.DeleteProfile("DOT Plans");
             }
         }
     }

@@ -13,7 +13,7 @@ namespace DalnoLio
         {
             get { return Workspace.GetCurrentProfile(); }
         }
-        internal static string CurrentProfileKey = Hkcu + @"\" + @"Profiles\" + CurrentProfile;
+        internal static string CurrentProfileKey => Hkcu + @"\" + @"Profiles\" + CurrentProfile;
         internal static string GrndFrcBndlPath = ProgramData + @"\" + @"Autodesk\ApplicationPlugins\groundforce.bundle";
     }
 }
