@@ -231,6 +231,14 @@ namespace Tests
         }
 
         [Fact]
+        public void LineTangentDrawsNoLineToAPointInsideTheCircle()
+        {
+            Run(out HostConsole console, "WDOT_DrawLineTangent", "51", "1,20.5");
+
+            Assert.DoesNotContain(InModelSpace<Line>(console), l => l.Handle.Value > 0x51);
+        }
+
+        [Fact]
         public void MaskMenuPutsOneMaskUnderTheBlocksEntitiesOnTheMaskLayer()
         {
             string output = Run(out HostConsole console, "RCLICK 40 Add/Update mask", "RCLICK 40 Add/Update mask");

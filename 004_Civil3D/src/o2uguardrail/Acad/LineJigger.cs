@@ -33,7 +33,7 @@ namespace DalnoLio.Acad
       {
         PromptResult result = ed.Drag(jigger);
         if (result.Status != PromptStatus.Keyword)
-          return result.Status == PromptStatus.OK;
+          return result.Status == PromptStatus.OK && jigger.Update();
         if (result.StringResult == "Reverse")
           jigger.Reverse = !jigger.Reverse;
         else if (!jigger.GetCircle(ed))
