@@ -214,6 +214,14 @@ namespace Tests
         }
 
         [Fact]
+        public void ControlProfileEditorMovesTheFirstPointOfANewTwoPointProfile()
+        {
+            Run(out HostConsole console, "RCLICK 21 Control Profile Editor", "Create", "Apply", "21", "Station", "ZCP-Ramp-ROW", "0", "20", "");
+
+            Assert.Equal(new[] { new[] { 20, 98.0 }, new[] { 200, 98.0 } }, PVIs(console, "ZCP-Ramp-ROW"));
+        }
+
+        [Fact]
         public void SuperelevationProfilesFollowTheCriticalStationsOfAlignmentsThatHoldTheSegment()
         {
             Dialogs.WhenShown<CreateSuperProfilesModalDialog>(dialog =>

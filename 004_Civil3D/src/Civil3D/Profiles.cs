@@ -102,7 +102,7 @@ namespace DalnoLio.Civil3D
                         double newSta = GetNumber(ed, "\nNew station: ");
                         if (!double.IsNaN(newSta) && pvi != null)
                         {
-                            done = Math.Abs(Profiles_Support.GetProfileStartEndRawStation(profId)[0] - sta) < 0.0001
+                            done = Math.Abs(Profiles_Support.GetProfileStartEndRawStation(profId)[0] - sta) < 0.0001 && Profiles_Support.ProfilePVIs(profId, false).Count > 2
                                 ? Profiles_Support.ChangeFirstPVIStation(profId, newSta)
                                 : Profiles_Support.ChangePVIStation(profId, sta, newSta);
                         }
