@@ -359,6 +359,7 @@ namespace Tests
                 Dialogs.WhenShownFileDialog(Host.Data("units.dwg"));
                 Dialogs.Control<Button>(dialog, "btnAdd").PerformClick();
                 Dialogs.Control<ListBox>(dialog, "lstBxDwgs").Items.Add(notADrawing);
+                Dialogs.Control<ListBox>(dialog, "lstBxDwgs").Items.Add(Host.Data("units-ft.dwg"));
                 Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
                 dialog.Close();
             });
@@ -367,8 +368,10 @@ namespace Tests
             string[][] rows = Rows(workbook, "UnitsAndZone").Select(Trimmed).ToArray();
             Assert.Equal("DRAWING", rows[0][0]);
             // no coordinate system set: none in the catalog
-            Assert.Equal(new[] { Host.Data("units.dwg"), "Meters", "InternationalFoot", "Unspecified", "USSurveyFoot", "CTB", "", "None", "None" }, rows[1]);
+            Assert.Equal(new[] { Host.Data("units.dwg"), "Meters", "InternationalFoot", "Meters", "USSurveyFoot", "CTB", "", "None", "None" }, rows[1]);
             Assert.Equal(new[] { notADrawing, "File error", "File error", "File error", "File error", ".", "None", "None" }, rows[2]);
+            // the insertion units and plot styles the drawing holds
+            Assert.Equal(new[] { Host.Data("units-ft.dwg"), "Feet", "USSurveyFoot", "Feet", "USSurveyFoot", "STB", "", "None", "None" }, rows[3]);
         }
 
         [Fact]

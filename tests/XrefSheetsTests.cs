@@ -57,7 +57,7 @@ namespace Tests
         {
             string folder = XrefFolder(out _);
             Directory.CreateDirectory(Path.Combine(folder, "sub"));
-            File.Copy(Host.Data("xa.dwg"), Path.Combine(folder, "sub", "xb.dwg"));
+            File.Copy(Host.Data("units-ft.dwg"), Path.Combine(folder, "sub", "xb.dwg"));
 
             Dialogs.WhenShownFileDialog(Path.Combine(folder, "xa.dwg"));
             string output = Run(null, out HostConsole console, "DOTOverlayXRefOnLayer");
@@ -71,9 +71,11 @@ namespace Tests
             Assert.Contains("\"xa\" loaded.", output);
 
             Dialogs.WhenShownFileDialog(Path.Combine(folder, "sub", "xb.dwg"));
-            output = Host.Run(null, out console, Load, "SAVEAS \"" + Path.Combine(folder, "host.dwg") + "\"", "DOTOverlayXRefOnLayer");
+            output = Host.Run(Host.Data("units.dwg"), out console, Load, "SAVEAS \"" + Path.Combine(folder, "host.dwg") + "\"", "DOTOverlayXRefOnLayer");
 
             Assert.Equal(Path.Combine("sub", "xb.dwg"), Xref(console, "xb").PathName);
+            // a drawing in feet overlaid on one in meters
+            Assert.Equal(0.3048, console.Document.Database.Objects.OfType<BlockReference>().Single().ScaleFactors.X, 10);
             Assert.Contains("\"xb\" loaded.", output);
         }
 

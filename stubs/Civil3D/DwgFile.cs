@@ -1,5 +1,6 @@
 // Stand-in for the host's drawing file: the .dwg is XML, one element per object with its type, handle,
 // owner and public settable properties (plain values as attributes, lists as child elements); [XmlIgnore] ones are computed, not held.
+// The drawing's own (header) values are the root's attributes.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -32,7 +33,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         internal static void Write(Database database, string path)
         {
-            XElement root = new XElement("Drawing");
+            XElement root = new XElement("Drawing", WriteItem(database).Attributes());
             foreach (DBObject obj in database.Objects)
             {
                 root.Add(WriteItem(obj, new XAttribute("Handle", obj.Handle.ToString()), obj.OwnerId.IsNull ? null : new XAttribute("Owner", obj.OwnerId.Handle.ToString())));
@@ -48,7 +49,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
             {
                 text = text.Substring(text.IndexOf('\n') + 1);
             }
-            foreach (XElement element in XDocument.Parse(text).Root.Elements())
+            XElement root = XDocument.Parse(text).Root;
+            foreach (PropertyInfo property in SettableProperties(typeof(Database)).Where(p => root.Attribute(p.Name) != null))
+            {
+                property.SetValue(database, Parse(database, property.PropertyType, root.Attribute(property.Name).Value));
+            }
+            foreach (XElement element in root.Elements())
             {
                 DBObject obj = (DBObject)ReadItem(database, element);
                 database.Add(obj, database.IdOf(ParseHandle((string)element.Attribute("Owner"))), ParseHandle((string)element.Attribute("Handle")));
