@@ -370,8 +370,9 @@ namespace Tests
             // no coordinate system set: none in the catalog
             Assert.Equal(new[] { Host.Data("units.dwg"), "Meters", "InternationalFoot", "Meters", "USSurveyFoot", "CTB", "", "None", "None" }, rows[1]);
             Assert.Equal(new[] { notADrawing, "File error", "File error", "File error", "File error", ".", "None", "None" }, rows[2]);
-            // the insertion units and plot styles the drawing holds
-            Assert.Equal(new[] { Host.Data("units-ft.dwg"), "Feet", "USSurveyFoot", "Feet", "USSurveyFoot", "STB", "", "None", "None" }, rows[3]);
+            // the insertion units and plot styles the drawing holds; its coordinate system's description and category
+            Assert.Equal(new[] { Host.Data("units-ft.dwg"), "Feet", "USSurveyFoot", "Feet", "USSurveyFoot", "STB", "WISCRS-Dane-F",
+                "Wisconsin County Coordinate System; Dane County; US Survey Foot", "USA, Wisconsin" }, rows[3]);
         }
 
         [Fact]

@@ -51,7 +51,7 @@ namespace OSGeo.MapGuide
 
         // the catalog's systems by code, from CoordinateSystems.csv
         internal static Dictionary<string, MgCoordinateSystem> ReadCatalog() => File.ReadAllLines(Path.Combine(Path.GetDirectoryName(typeof(MgCoordinateSystem).Assembly.Location), "CoordinateSystems.csv"))
-            .Where(l => l.Length > 0 && !l.StartsWith("#")).Select(l => new MgCoordinateSystem(l.Split(new[] { ',' }, 10)))
+            .Where(l => l.Length > 0 && !l.StartsWith("#")).Select(l => new MgCoordinateSystem(l.Split(new[] { ',' }, 11)))
             .ToDictionary(s => s.Code, StringComparer.OrdinalIgnoreCase);
 
         private MgCoordinateSystem(string[] fields)
@@ -67,9 +67,11 @@ namespace OSGeo.MapGuide
             falseNorthing = values[4];
             unit = values[5];
             Description = fields[9];
+            Category = fields[10];
         }
 
         public int EpsgCode { get; }
+        internal string Category { get; }
 
         internal string Wkt
         {

@@ -39,7 +39,7 @@ namespace OSGeo.MapGuide
     public partial class MgCoordinateSystemCategory
     {
         internal string Name { get; set; }
-        internal List<string> Codes { get; } = new List<string>();
+        internal List<string> Codes { get; set; } = new List<string>();
 
         public MgStringCollection GetCoordinateSystems()
         {
@@ -75,7 +75,8 @@ namespace OSGeo.MapGuide
     public partial class MgCoordinateSystemCatalog
     {
         internal static Dictionary<string, MgCoordinateSystem> Systems { get; } = MgCoordinateSystem.ReadCatalog();
-        internal static Dictionary<string, MgCoordinateSystemCategory> Categories { get; } = new Dictionary<string, MgCoordinateSystemCategory>(StringComparer.OrdinalIgnoreCase);
+        internal static Dictionary<string, MgCoordinateSystemCategory> Categories { get; } = Systems.Values.GroupBy(s => s.Category, StringComparer.OrdinalIgnoreCase)
+            .ToDictionary(g => g.Key, g => new MgCoordinateSystemCategory { Name = g.Key, Codes = g.Select(s => s.Code).ToList() }, StringComparer.OrdinalIgnoreCase);
 
         public MgCoordinateSystemDictionary GetCoordinateSystemDictionary() => new MgCoordinateSystemDictionary();
 
