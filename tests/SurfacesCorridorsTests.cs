@@ -317,6 +317,35 @@ namespace Tests
         }
 
         [Fact]
+        public void PointsNotOverwrittenKeepTheirOwnAlignmentAndTheOthersTakeTheDialogs()
+        {
+            Host.Run(Host.Data("points.dwg"), out HostConsole console, Load, "DOTPointSOUDP");
+            PointSOUDPModelessDialog dialog = Application.OpenForms.OfType<PointSOUDPModelessDialog>().Single();
+            Action<string, bool, string> apply = (group, applyAli1, aliName1) =>
+            {
+                Dialogs.Control<ComboBox>(dialog, "cmbBxPG").SelectedItem = group;
+                Dialogs.Control<CheckBox>(dialog, "chkBxAli1").Checked = applyAli1;
+                Dialogs.Control<ComboBox>(dialog, "cmbBxAli1").SelectedItem = aliName1;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+            };
+            try
+            {
+                // the manholes hold Side; point 3, with no alignment 1, takes CL (past its end)
+                apply("Manholes", true, "Side");
+                apply("Structures", true, "CL");
+                Assert.Equal(new[] { "Side", "Side", "CL" }, new uint[] { 1, 2, 3 }.Select(n => Udp(console, n, "ALIGNMENT1")));
+                // alignment 1 not applied: point 3 stays out of range of its own CL, whatever the dialog shows
+                apply("Structures", false, "Side");
+                Assert.Equal("CL", Udp(console, 3, "ALIGNMENT1"));
+                Assert.Equal("OutOfRange", Udp(console, 3, "ALIGNDESC1"));
+            }
+            finally
+            {
+                dialog.Close();
+            }
+        }
+
+        [Fact]
         public void SeveralRadiiAroundAPointAreChosenFromWhenPrompted()
         {
             string[] radii = null;

@@ -464,6 +464,8 @@ namespace DalnoLio.Civil3D
                         // get existing alignment names
                         string existingAli1 = point.GetUDPValue(ali1UDP);
                         string existingAli2 = point.GetUDPValue(ali2UDP);
+                        string pointAli1 = aliName1;
+                        string pointAli2 = aliName2;
 
                         double sta1 = double.NaN;
                         double offset1 = double.NaN;
@@ -478,7 +480,7 @@ namespace DalnoLio.Civil3D
                             {
                                 if (aliName1 != "<Clear Properties>")
                                 {
-                                    aliName1 = existingAli1;
+                                    pointAli1 = existingAli1;
                                 }
                             }
 
@@ -487,7 +489,7 @@ namespace DalnoLio.Civil3D
                                 try
                                 {
                                     // ApplyCPS should have validated this is good
-                                    Alignment alignment = acTrans.GetObject(Alignments_Support.GetAlignmentIdByName(aliName1), OpenMode.ForRead) as Alignment;
+                                    Alignment alignment = acTrans.GetObject(Alignments_Support.GetAlignmentIdByName(pointAli1), OpenMode.ForRead) as Alignment;
 
                                     alignment.StationOffset(point.Easting, point.Northing, ref sta1, ref offset1);
 
@@ -511,7 +513,7 @@ namespace DalnoLio.Civil3D
                                 }
                                 catch
                                 {
-                                    point.SetUDPValue(ali1UDP, aliName1);
+                                    point.SetUDPValue(ali1UDP, pointAli1);
                                     point.SetUDPValue(alidesc1UDP, "OutOfRange");
                                     point.SetUDPValue(sta1UDP, 0.0);
                                     point.SetUDPValue(off1UDP, 0.0);
@@ -561,7 +563,7 @@ namespace DalnoLio.Civil3D
                             }
                             catch
                             {
-                                point.SetUDPValue(ali1UDP, aliName1);
+                                point.SetUDPValue(ali1UDP, existingAli1);
                                 point.SetUDPValue(alidesc1UDP, "OutOfRange");
                                 point.SetUDPValue(sta1UDP, 0.0);
                                 point.SetUDPValue(off1UDP, 0.0);
@@ -577,7 +579,7 @@ namespace DalnoLio.Civil3D
                             {
                                 if (aliName2 != "<Clear Properties>")
                                 {
-                                    aliName2 = existingAli2;
+                                    pointAli2 = existingAli2;
                                 }
                             }
 
@@ -586,7 +588,7 @@ namespace DalnoLio.Civil3D
                                 try
                                 {
                                     // ApplyCPS should have validated this is good
-                                    Alignment alignment = acTrans.GetObject(Alignments_Support.GetAlignmentIdByName(aliName2), OpenMode.ForRead) as Alignment;
+                                    Alignment alignment = acTrans.GetObject(Alignments_Support.GetAlignmentIdByName(pointAli2), OpenMode.ForRead) as Alignment;
 
                                     alignment.StationOffset(point.Easting, point.Northing, ref sta2, ref offset2);
 
@@ -610,7 +612,7 @@ namespace DalnoLio.Civil3D
                                 }
                                 catch
                                 {
-                                    point.SetUDPValue(ali2UDP, aliName2);
+                                    point.SetUDPValue(ali2UDP, pointAli2);
                                     point.SetUDPValue(alidesc2UDP, "OutOfRange");
                                     point.SetUDPValue(sta2UDP, 0.0);
                                     point.SetUDPValue(off2UDP, 0.0);
