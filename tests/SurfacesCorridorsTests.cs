@@ -149,6 +149,7 @@ namespace Tests
                 Assert.Equal("CL - CL FG", Dialogs.Control<ComboBox>(dialog, "cmbBxBl").SelectedItem);
                 Dialogs.Control<TextBox>(dialog, "openFilePath").Text = Path.Combine(DalnoLioApplication.Setting("CorridorTargetSamples"), "Lanes.csv");
                 Dialogs.Control<CheckBox>(dialog, "chkBxRbld").Checked = true;
+                Dialogs.Control<CheckBox>(dialog, "chkBxRtnTrgts").Checked = true;
                 Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
                 Dialogs.Control<RadioButton>(dialog, "rdBtnExp").Checked = true;
                 Dialogs.Control<TextBox>(dialog, "saveFilePath").Text = export;
@@ -162,10 +163,10 @@ namespace Tests
             SubassemblyTargetInfoCollection targets = corridor.Baselines[0].BaselineRegions[0].Targets;
             Func<string, string[]> names = target => targets.Single(t => t.DisplayName == target).TargetIds
                 .Select(id => ((Autodesk.Civil.DatabaseServices.Entity)id.GetObject(OpenMode.ForRead)).Name).ToArray();
-            // EOP Far lies beyond the search distance; the surface target's FG is not retained
+            // EOP Far lies beyond the search distance; the surface target's FG, saved with the drawing, is retained
             Assert.Equal(new[] { "EOP Left" }, names("Width Target"));
             Assert.Equal(new[] { "EOP Left FG" }, names("Elevation Target"));
-            Assert.Equal(new[] { "EG" }, names("Surface Target"));
+            Assert.Equal(new[] { "FG", "EG" }, names("Surface Target"));
             Assert.Contains("3 targets assigned.", output);
             Assert.False(corridor.IsOutOfDate);
             Assert.Equal(new[]
@@ -173,7 +174,7 @@ namespace Tests
                 "Subassembly,Target,Type,Objects",
                 "BasicLane - (Right),Width Target,Offset,EOP Left",
                 "BasicLane - (Right),Elevation Target,Elevation,EOP Left FG",
-                "BasicCurbAndGutter - (Right),Surface Target,Surface,EG"
+                "BasicCurbAndGutter - (Right),Surface Target,Surface,FG;EG"
             }, File.ReadAllLines(export));
         }
 

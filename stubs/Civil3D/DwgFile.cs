@@ -105,7 +105,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 else if (child != null && typeof(IList).IsAssignableFrom(property.PropertyType))
                 {
                     IList list = (IList)(property.GetValue(item) ?? Activator.CreateInstance(property.PropertyType));
-                    Type itemType = property.PropertyType.IsGenericType ? property.PropertyType.GetGenericArguments()[0] : typeof(object);
+                    Type itemType = property.PropertyType.GetInterface(typeof(IList<>).Name)?.GetGenericArguments()[0] ?? typeof(object);
                     foreach (XElement itemElement in child.Elements())
                     {
                         list.Add(IsPlain(itemType) && itemType != typeof(object) ? Parse(database, itemType, itemElement.Value) : ReadItem(database, itemElement));
