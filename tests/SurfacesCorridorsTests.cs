@@ -300,11 +300,11 @@ namespace Tests
                 Assert.Equal("RT", Udp(console, 1, "ALIGN_SIDE1"));
                 Assert.Equal("LT", Udp(console, 2, "ALIGN_SIDE1"));
                 Assert.Equal(60, double.Parse(Udp(console, 1, "OFFSET2")));
-                // point 3 lies past the alignments' ends; no arc is around it
+                // point 3 lies past the alignments' ends; a circle is around it
                 Assert.Equal("OutOfRange", Udp(console, 3, "ALIGNDESC1"));
                 Assert.Equal("25.00", Udp(console, 1, "RADIUS"));
                 Assert.Equal("10.00", Udp(console, 2, "RADIUS"));
-                Assert.Null(Udp(console, 3, "RADIUS"));
+                Assert.Equal("15.00", Udp(console, 3, "RADIUS"));
                 Assert.Equal("USWI-ALIGNMENTS", Named<PointGroup>(console, "Structures").Classification);
 
                 Dialogs.Control<Button>(dialog, "btnClearRad").PerformClick();

@@ -136,6 +136,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public override Vector3d GetFirstDerivative(Point3d point) => Normal.CrossProduct(point - Center);
         public override Plane GetPlane() => new Plane(Center, Normal);
 
+        // its path is an arc all the way around; flattened it stays a circle
+        internal override List<Point3d> PathPoints() => new Arc(Center, Radius, 0, 2 * Math.PI).PathPoints();
+        public override Curve GetOrthoProjectedCurve(Plane planeToProjectOn) => new Circle { Center = new Point3d(Center.X, Center.Y, 0), Radius = Radius };
+        public override Curve3d GetGeCurve() => new CircularArc3d(Center, Normal, Radius);
+
         public override Extents3d? Bounds => new Extents3d(Center - new Vector3d(Radius, Radius, 0), Center + new Vector3d(Radius, Radius, 0));
 
         public override void TransformBy(Matrix3d transform)
