@@ -149,6 +149,7 @@ namespace Tests
                 Assert.Equal("CL - CL FG", Dialogs.Control<ComboBox>(dialog, "cmbBxBl").SelectedItem);
                 Dialogs.Control<TextBox>(dialog, "openFilePath").Text = Path.Combine(DalnoLioApplication.Setting("CorridorTargetSamples"), "Lanes.csv");
                 Dialogs.Control<CheckBox>(dialog, "chkBxRbld").Checked = true;
+                Dialogs.Control<CheckBox>(dialog, "chkBxRtnTrgts").Checked = true;
                 Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
                 Dialogs.Control<RadioButton>(dialog, "rdBtnExp").Checked = true;
                 Dialogs.Control<TextBox>(dialog, "saveFilePath").Text = export;
@@ -162,10 +163,10 @@ namespace Tests
             SubassemblyTargetInfoCollection targets = corridor.Baselines[0].BaselineRegions[0].Targets;
             Func<string, string[]> names = target => targets.Single(t => t.DisplayName == target).TargetIds
                 .Select(id => ((Autodesk.Civil.DatabaseServices.Entity)id.GetObject(OpenMode.ForRead)).Name).ToArray();
-            // EOP Far lies beyond the search distance; the surface target's FG is not retained
+            // EOP Far lies beyond the search distance; the surface target's FG, saved with the drawing, is retained
             Assert.Equal(new[] { "EOP Left" }, names("Width Target"));
             Assert.Equal(new[] { "EOP Left FG" }, names("Elevation Target"));
-            Assert.Equal(new[] { "EG" }, names("Surface Target"));
+            Assert.Equal(new[] { "FG", "EG" }, names("Surface Target"));
             Assert.Contains("3 targets assigned.", output);
             Assert.False(corridor.IsOutOfDate);
             Assert.Equal(new[]
@@ -173,7 +174,7 @@ namespace Tests
                 "Subassembly,Target,Type,Objects",
                 "BasicLane - (Right),Width Target,Offset,EOP Left",
                 "BasicLane - (Right),Elevation Target,Elevation,EOP Left FG",
-                "BasicCurbAndGutter - (Right),Surface Target,Surface,EG"
+                "BasicCurbAndGutter - (Right),Surface Target,Surface,FG;EG"
             }, File.ReadAllLines(export));
         }
 
@@ -299,11 +300,11 @@ namespace Tests
                 Assert.Equal("RT", Udp(console, 1, "ALIGN_SIDE1"));
                 Assert.Equal("LT", Udp(console, 2, "ALIGN_SIDE1"));
                 Assert.Equal(60, double.Parse(Udp(console, 1, "OFFSET2")));
-                // point 3 lies past the alignments' ends; no arc is around it
+                // point 3 lies past the alignments' ends; a circle is around it
                 Assert.Equal("OutOfRange", Udp(console, 3, "ALIGNDESC1"));
                 Assert.Equal("25.00", Udp(console, 1, "RADIUS"));
                 Assert.Equal("10.00", Udp(console, 2, "RADIUS"));
-                Assert.Null(Udp(console, 3, "RADIUS"));
+                Assert.Equal("15.00", Udp(console, 3, "RADIUS"));
                 Assert.Equal("USWI-ALIGNMENTS", Named<PointGroup>(console, "Structures").Classification);
 
                 Dialogs.Control<Button>(dialog, "btnClearRad").PerformClick();
@@ -314,6 +315,35 @@ namespace Tests
                 Dialogs.Control<Button>(dialog, "btnCancel").PerformClick();
             }
             Assert.False(PointSOUDPModelessDialog.IsRunning);
+        }
+
+        [Fact]
+        public void PointsNotOverwrittenKeepTheirOwnAlignmentAndTheOthersTakeTheDialogs()
+        {
+            Host.Run(Host.Data("points.dwg"), out HostConsole console, Load, "DOTPointSOUDP");
+            PointSOUDPModelessDialog dialog = Application.OpenForms.OfType<PointSOUDPModelessDialog>().Single();
+            Action<string, bool, string> apply = (group, applyAli1, aliName1) =>
+            {
+                Dialogs.Control<ComboBox>(dialog, "cmbBxPG").SelectedItem = group;
+                Dialogs.Control<CheckBox>(dialog, "chkBxAli1").Checked = applyAli1;
+                Dialogs.Control<ComboBox>(dialog, "cmbBxAli1").SelectedItem = aliName1;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+            };
+            try
+            {
+                // the manholes hold Side; point 3, with no alignment 1, takes CL (past its end)
+                apply("Manholes", true, "Side");
+                apply("Structures", true, "CL");
+                Assert.Equal(new[] { "Side", "Side", "CL" }, new uint[] { 1, 2, 3 }.Select(n => Udp(console, n, "ALIGNMENT1")));
+                // alignment 1 not applied: point 3 stays out of range of its own CL, whatever the dialog shows
+                apply("Structures", false, "Side");
+                Assert.Equal("CL", Udp(console, 3, "ALIGNMENT1"));
+                Assert.Equal("OutOfRange", Udp(console, 3, "ALIGNDESC1"));
+            }
+            finally
+            {
+                dialog.Close();
+            }
         }
 
         [Fact]
