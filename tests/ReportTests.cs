@@ -73,10 +73,10 @@ namespace Tests
             string[][] rows = Rows(Directory.GetFiles(folder, "Book*.xlsx").Single()).Select(Trimmed).ToArray();
             Assert.Equal(new[] { "FL(50):" }, rows[4]);
             // the elevation point left out: east 100 ft, then north 100 ft
-            Assert.Equal(new[] { "", "N", "20.00", "E", "0.00", "Z", "100.00" }, rows[5]);
+            Assert.Equal(new[] { "", "N", "20", "E", "0", "Z", "100" }, rows[5]);
             Assert.Equal(new[] { "", "2D DISTANCE", "100.00'", "BEARING", "N90° 00' 00\"E" }, rows[6]);
             Assert.Equal(new[] { "", "2D DISTANCE", "100.00'", "BEARING", "N00° 00' 00\"E" }, rows[8]);
-            Assert.Equal(new[] { "", "N", "120.00", "E", "100.00", "Z", "103.00" }, rows[9]);
+            Assert.Equal(new[] { "", "N", "120", "E", "100", "Z", "103" }, rows[9]);
             Assert.Equal(10, rows.Length);
         }
 
@@ -90,10 +90,10 @@ namespace Tests
             Assert.Equal(new[] { "ALIGNMENT: CL" }, rows[4]);
             Assert.Equal(new[] { "FL(50):", "STATION", "OFFSET", "NORTHING", "EASTING", "ELEVATION" }, rows[6]);
             // left of the alignment is a negative offset; the elevation point is in
-            Assert.Equal(new[] { "", "0+50.00", "-20.00", "20.00", "50.00", "100.50" }, rows[8]);
-            Assert.Equal(new[] { "", "1+00.00", "-120.00", "120.00", "100.00", "103.00" }, rows[10]);
-            Assert.Equal(new[] { "", "9+50.00", "10.00", "-10.00", "950.00", "99.00" }, rows[13]);
-            Assert.Equal(new[] { "", "OUT OF RANGE", "", "-10.00", "1100.00", "99.00" }, rows[14]);
+            Assert.Equal(new[] { "", "0+50.00", "-20", "20", "50", "100.5" }, rows[8]);
+            Assert.Equal(new[] { "", "1+00.00", "-120", "120", "100", "103" }, rows[10]);
+            Assert.Equal(new[] { "", "9+50.00", "10", "-10", "950", "99" }, rows[13]);
+            Assert.Equal(new[] { "", "OUT OF RANGE", "", "-10", "1100", "99" }, rows[14]);
         }
     
         // the dialog's objects (picked at its prompt), alignment CL, the workbook and its sheet, then Create
@@ -126,10 +126,10 @@ namespace Tests
             string[][] rows = Rows(workbook, "Areas").Select(Trimmed).ToArray();
             Assert.Equal(new[] { "2D AREAS" }, rows[0]);
             // drawn first, the polyline left of 1+00 to 2+00 sorts after the one right of 0+20 to 0+50
-            // square yards, no decimals
-            Assert.Equal(new[] { "020", "-", "050", "RT", "CL", "100", "C-AREA" }, rows[2]);
+            // square yards, no decimals, and their total
+            Assert.Equal(new[] { "20", "-", "50", "RT", "CL", "100", "C-AREA" }, rows[2]);
             Assert.Equal(new[] { "100", "-", "200", "LT", "CL", "556", "C-AREA" }, rows[3]);
-            Assert.Equal(new[] { "", "", "", "", "TOTAL", "=SUM(F3:F4)" }, rows[4]);
+            Assert.Equal(new[] { "", "", "", "", "TOTAL", "656" }, rows[4]);
         }
 
         [Fact]
@@ -143,8 +143,9 @@ namespace Tests
             string[][] rows = Rows(workbook, "Lengths").Select(Trimmed).ToArray();
             Assert.Equal(new[] { "3D LENGTHS" }, rows[0]);
             // FL: 100 ft east rising 1 ft, then 100 ft north rising 2 ft; the closed polyline: 120 ft around 0+20 to 0+50
-            Assert.Equal(new[] { "000", "-", "100", "LT", "CL", (Math.Sqrt(10001) + Math.Sqrt(10004)).ToString("F3"), "0" }, rows[2]);
-            Assert.Equal(new[] { "020", "-", "050", "RT", "CL", "120.000", "C-AREA" }, rows[3]);
+            Assert.Equal(new[] { "0", "-", "100", "LT", "CL", Math.Round(Math.Sqrt(10001) + Math.Sqrt(10004), 3).ToString(), "0" }, rows[2]);
+            Assert.Equal(new[] { "20", "-", "50", "RT", "CL", "120", "C-AREA" }, rows[3]);
+            Assert.Equal(new[] { "", "", "", "", "TOTAL", Math.Round(Math.Sqrt(10001) + Math.Sqrt(10004) + 120, 3).ToString() }, rows[4]);
         }
     
         [Fact]
@@ -174,13 +175,13 @@ namespace Tests
             // the crowned surface falls 2 ft in 100 ft each side; the polyline left of 1+00 to 2+00 is crossed at 10 and 60 left
             string[][] table = rows.SkipWhile(r => r.FirstOrDefault() != "STATION").ToArray();
             Assert.Equal(new[] { "STATION", "OFFSET", "ELEVATION" }, table[0]);
-            Assert.Equal(new[] { "1+00.00", "-60.00", "98.80" }, table[1]);
-            Assert.Equal(new[] { "1+00.00", "-50.00", "99.00" }, table[2]);
-            Assert.Equal(new[] { "1+00.00", "-10.00", "99.80" }, table[3]);
-            Assert.Equal(new[] { "1+00.00", "0.00", "100.00" }, table[4]);
-            Assert.Equal(new[] { "1+00.00", "25.00", "99.50" }, table[5]);
-            Assert.Equal(new[] { "1+50.00", "-60.00", "98.80" }, table[6]);
-            Assert.Equal(new[] { "2+00.00", "25.00", "99.50" }, table[15]);
+            Assert.Equal(new[] { "1+00.00", "-60", "98.8" }, table[1]);
+            Assert.Equal(new[] { "1+00.00", "-50", "99" }, table[2]);
+            Assert.Equal(new[] { "1+00.00", "-10", "99.8" }, table[3]);
+            Assert.Equal(new[] { "1+00.00", "0", "100" }, table[4]);
+            Assert.Equal(new[] { "1+00.00", "25", "99.5" }, table[5]);
+            Assert.Equal(new[] { "1+50.00", "-60", "98.8" }, table[6]);
+            Assert.Equal(new[] { "2+00.00", "25", "99.5" }, table[15]);
             Assert.Equal(16, table.Length);
         }
     
@@ -271,7 +272,7 @@ namespace Tests
             Assert.Equal(new[] { "4", "SW", "5", "NW2", "N00° 00' 00\"E", "99.95'", "-", "-" }, rows[8]);
             // the courses end 0.05 ft short of the first point: 399.95 ft around
             Assert.Equal(new[] { "ERROR NORTHING", "ERROR EASTING", "ERROR CLOSURE", "PRECISION" }, rows[9]);
-            Assert.Equal(new[] { "0.050", "0.000", "0.050", "1:7999" }, rows[10]);
+            Assert.Equal(new[] { "0.05", "0", "0.05", "1:7999" }, rows[10]);
         }
     
         [Fact]
@@ -425,7 +426,7 @@ namespace Tests
 
             string[][] rows = Rows(workbook, "SurfaceAreas").Select(Trimmed).ToArray();
             // 1000 x 200 in plan; each half of the crown rises 2 ft over 100 ft
-            Assert.Equal(new[] { "EG", "200000.00", (2000 * Math.Sqrt(10004)).ToString("F2"), "4.591", (2000 * Math.Sqrt(10004) / 43560).ToString("F3") }, rows[5]);
+            Assert.Equal(new[] { "EG", "200000", Math.Round(2000 * Math.Sqrt(10004), 2).ToString(), "4.591", (2000 * Math.Sqrt(10004) / 43560).ToString("F3") }, rows[5]);
             Assert.Equal(6, rows.Length);
         }
 
@@ -445,14 +446,14 @@ namespace Tests
 
             string[][] rows = Rows(workbook, "AlignmentReport").Select(Trimmed).ToArray();
             Assert.Equal(new[] { "RAMP:" }, rows[4]);
-            Assert.Equal(new[] { "", "STA", "0+00.00", "N", "800.00", "E", "0.00" }, rows[5]);
+            Assert.Equal(new[] { "", "STA", "0+00.00", "N", "800", "E", "0" }, rows[5]);
             Assert.Equal(new[] { "", "LINE", "DISTANCE", "100.00'", "BEARING", "N90° 00' 00\"E" }, rows[6]);
-            Assert.Equal(new[] { "", "STA", "1+00.00", "N", "800.00", "E", "100.00" }, rows[7]);
+            Assert.Equal(new[] { "", "STA", "1+00.00", "N", "800", "E", "100" }, rows[7]);
             // a quarter circle to the left: 157.08 ft along, 141.42 ft across, heading northeast
             Assert.Equal(new[] { "", "CURVE", "RADIUS", "100.00'", "LENGTH", "157.08'", "DELTA", "90° 00' 00\" LT", "CHORD", "141.42'", "CHORD BEARING", "N45° 00' 00\"E" }, rows[8]);
-            Assert.Equal(new[] { "", "STA", "2+57.08", "N", "900.00", "E", "200.00" }, rows[9]);
+            Assert.Equal(new[] { "", "STA", "2+57.08", "N", "900", "E", "200" }, rows[9]);
             Assert.Equal(new[] { "", "LINE", "DISTANCE", "100.00'", "BEARING", "N00° 00' 00\"E" }, rows[10]);
-            Assert.Equal(new[] { "", "STA", "3+57.08", "N", "1000.00", "E", "200.00" }, rows[11]);
+            Assert.Equal(new[] { "", "STA", "3+57.08", "N", "1000", "E", "200" }, rows[11]);
         }
 
         [Fact]
@@ -484,7 +485,7 @@ namespace Tests
             Assert.Equal(new[] { "", "", "STORM SEWER PIPE REINFORCED CONCRETE CLASS III 15-INCH" }, rows[2].Take(3).ToArray());
             // across the alignment at 2+00, 60 ft; inverts at the pipe's ends, the higher first
             Assert.Equal(new[] { "2+00.00", "CL", "60", "", "", "", "94.38", "93.38" }, rows[4]);
-            Assert.Equal(new[] { "", "TOTALS", "=SUM(C5:C5)" }, rows[5].Take(3).ToArray());
+            Assert.Equal(new[] { "", "TOTALS", "60" }, rows[5].Take(3).ToArray());
         }
 
         [Fact]
@@ -543,8 +544,8 @@ namespace Tests
 
             string[][] rows = Rows(workbook, "Structures").Select(Trimmed).ToArray();
             // rim less sump less the 6 inch ring; 20 ft right of CL
-            Assert.Equal(new[] { "MH-1", "4+00.00", "20.00' RT", "CL", "1", "100.00", "92.00", "7.50" }, rows[4]);
-            Assert.Equal(new[] { "MH-2", "5+00.00", "20.00' RT", "CL", "1", "101.00", "93.00", "7.50" }, rows[5]);
+            Assert.Equal(new[] { "MH-1", "4+00.00", "20.00' RT", "CL", "1", "100", "92", "7.5" }, rows[4]);
+            Assert.Equal(new[] { "MH-2", "5+00.00", "20.00' RT", "CL", "1", "101", "93", "7.5" }, rows[5]);
             Assert.EndsWith("6-INCH ADJUSTMENT RING HEIGHT", rows.Last().Last());
         }
     }

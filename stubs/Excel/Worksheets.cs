@@ -114,7 +114,14 @@ namespace Microsoft.Office.Interop.Excel
             }
             set
             {
-                Xl().Value = value == null || value as string == "" ? Blank.Value : XLCellValue.FromObject(value, CultureInfo.InvariantCulture);
+                if (value is string text && text.StartsWith("="))
+                {
+                    Xl().FormulaA1 = text;
+                    return;
+                }
+                Xl().Value = value == null || value as string == "" ? Blank.Value
+                    : double.TryParse(value as string, NumberStyles.Float, CultureInfo.InvariantCulture, out double number) ? number
+                    : XLCellValue.FromObject(value, CultureInfo.InvariantCulture);
             }
         }
 
