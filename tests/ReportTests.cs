@@ -133,6 +133,20 @@ namespace Tests
         }
 
         [Fact]
+        public void AreasReportKeepsTheNotClosedFlagWithItsRowWhenSorting()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "open.xlsx");
+            AnswerAlignmentReport<ReportAreasModalDialog>(workbook, "Open");
+            Run(folder, out HostConsole console, "DOTReportAreas", "62 60");
+
+            // picked first, the open polyline right of 3+00 to 4+00 sorts last, flagged
+            string[][] rows = Rows(workbook, "Open").Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "100", "-", "200", "LT", "CL", "556", "C-AREA" }, rows[2]);
+            Assert.Equal(new[] { "300", "-", "400", "RT", "CL", "333", "C-AREA", "NOT CLOSED" }, rows[3]);
+        }
+
+        [Fact]
         public void LengthsReportGivesAFeatureLineItsLengthIn3D()
         {
             string folder = Host.TempFolder();

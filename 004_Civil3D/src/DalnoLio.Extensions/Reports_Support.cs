@@ -277,7 +277,7 @@ namespace DalnoLio.Civil3D
                 if (Marshal.IsComObject(range1)) Marshal.ReleaseComObject(range1);
                 if (Marshal.IsComObject(range2)) Marshal.ReleaseComObject(range2);
 
-                Microsoft.Office.Interop.Excel.Range range = sheet1.Range["A3", "G" + Convert.ToString(rows.Count - 1)];
+                Microsoft.Office.Interop.Excel.Range range = sheet1.Range["A3", "H" + Convert.ToString(rows.Count - 1)];
                 Microsoft.Office.Interop.Excel.Range tool1 = range.Columns[4];
                 Microsoft.Office.Interop.Excel.Range tool2 = range.Columns[1];
                 range.Sort(tool2, XlSortOrder.xlAscending, tool1, Type.Missing, XlSortOrder.xlAscending, Type.Missing, XlSortOrder.xlAscending, XlYesNoGuess.xlNo);
