@@ -444,21 +444,26 @@ namespace Tests
             Assert.Equal(6, rows.Length);
         }
 
-        [Fact]
-        public void AlignmentDescriptionsGiveEachLineItsBearingAndEachCurveItsRadiusDeltaAndChord()
+        // the alignment descriptions of the alignment chosen
+        private static string[][] DescribeAlignment(string name)
         {
             string folder = Host.TempFolder();
             string workbook = Path.Combine(folder, "describe.xlsx");
             Dialogs.WhenShown<ReportAlignDescModalDialog>(dialog =>
             {
-                Dialogs.Control<ListBox>(dialog, "lstBxAligns").SelectedItem = "RAMP";
+                Dialogs.Control<ListBox>(dialog, "lstBxAligns").SelectedItem = name;
                 Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
                 Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
                 dialog.Close();
             });
             Run(folder, out HostConsole console, "DOTReportAlignmentDescriptions");
+            return Rows(workbook, "AlignmentReport").Select(Trimmed).ToArray();
+        }
 
-            string[][] rows = Rows(workbook, "AlignmentReport").Select(Trimmed).ToArray();
+        [Fact]
+        public void AlignmentDescriptionsGiveEachLineItsBearingAndEachCurveItsRadiusDeltaAndChord()
+        {
+            string[][] rows = DescribeAlignment("RAMP");
             Assert.Equal(new[] { "RAMP:" }, rows[4]);
             Assert.Equal(new[] { "", "STA", "0+00.00", "N", "800", "E", "0" }, rows[5]);
             Assert.Equal(new[] { "", "LINE", "DISTANCE", "100.00'", "BEARING", "N90° 00' 00\"E" }, rows[6]);
@@ -468,6 +473,15 @@ namespace Tests
             Assert.Equal(new[] { "", "STA", "2+57.08", "N", "900", "E", "200" }, rows[9]);
             Assert.Equal(new[] { "", "LINE", "DISTANCE", "100.00'", "BEARING", "N00° 00' 00\"E" }, rows[10]);
             Assert.Equal(new[] { "", "STA", "3+57.08", "N", "1000", "E", "200" }, rows[11]);
+        }
+
+        [Fact]
+        public void AlignmentDescriptionsCarryRoundedSecondsIntoMinutesAndDegrees()
+        {
+            // the delta comes a hair short of 60 degrees, the line's bearing 0.34" short of N30°E
+            string[][] rows = DescribeAlignment("TURN");
+            Assert.Equal(new[] { "", "CURVE", "RADIUS", "100.00'", "LENGTH", "104.72'", "DELTA", "60° 00' 00\" LT", "CHORD", "100.00'", "CHORD BEARING", "N60° 00' 00\"E" }, rows[6]);
+            Assert.Equal(new[] { "", "LINE", "DISTANCE", "418.00'", "BEARING", "N30° 00' 00\"E" }, rows[8]);
         }
 
         [Fact]

@@ -324,6 +324,8 @@ namespace DalnoLio
             double allmin = (a - d) * 60;
             double m = Math.Floor(allmin);
             double s = Math.Round(Math.Round((allmin - m) * 60, precision), precision);
+            if (s >= 60) { s -= 60; m++; }
+            if (m >= 60) { m -= 60; d++; }
             double dd = ((s / 60) + m) / 60 + d;
             String ds = (d < 10) ? "0" + d.ToString("F0") : d.ToString("F0");
             String ms = (m < 10) ? "0" + m.ToString("F0") : m.ToString("F0");
@@ -341,6 +343,8 @@ namespace DalnoLio
             double allmin = (angleDegrees - d) * 60;
             double m = Math.Floor(allmin);
             double s = Math.Round(Math.Round((allmin - m) * 60, precision), precision);
+            if (s >= 60) { s -= 60; m++; }
+            if (m >= 60) { m -= 60; d++; }
             string ds = (d < 10) ? "0" + d.ToString("F0") : d.ToString("F0");
             string ms = (m < 10) ? "0" + m.ToString("F0") : m.ToString("F0");
             string ss = (s < 10) ? "0" + s.ToString("F" + precision.ToString()) : s.ToString("F" + precision.ToString());
