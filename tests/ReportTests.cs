@@ -111,6 +111,19 @@ namespace Tests
             });
         }
 
+        // the item chosen in the dialog's list (and what else is set), the workbook, then OK
+        private static void AnswerListReport<T>(string list, string item, string workbook, Action<T> alsoSet = null) where T : Form
+        {
+            Dialogs.WhenShown<T>(dialog =>
+            {
+                Dialogs.Control<ListBox>(dialog, list).SelectedItem = item;
+                alsoSet?.Invoke(dialog);
+                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+        }
+
         [Fact]
         public void AreasReportSortsTheAreasByStationWithTheirSideAndTotal()
         {
@@ -362,6 +375,20 @@ namespace Tests
         }
 
         [Fact]
+        public void SuperelevationReportPutsAFourLaneStationPastTheEndUnderItsSegmentsColumns()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "divided.xlsx");
+            AnswerListReport<ReportSuperelevationModalDialog>("lstBxAligns", "DIVIDED", workbook, dialog => Dialogs.Control<ComboBox>(dialog, "cmbBxLanes").SelectedItem = "4 Lane");
+            RunOn("super4.dwg", folder, out HostConsole console, "DOTReportSuperelevation");
+
+            // past the end only the outside lanes and shoulders are written: the inside lanes' columns stay empty
+            string[][] rows = Rows(workbook, "DIVIDED").Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "StartFullSuperelevation", "1+00.00", "0.08", "0.07", "0.06", "-0.06", "-0.07", "-0.08" }, rows[5]);
+            Assert.Equal(new[] { "LevelPoint", "Raw Station '6+00.00' is outside of alignment range.", "-0.04", "-0.03", "", "", "-0.02", "-0.01" }, rows[6]);
+        }
+
+        [Fact]
         public void UnitsAndZoneReportGivesEachDrawingItsUnitsAndSaysWhichCannotBeRead()
         {
             string folder = Host.TempFolder();
@@ -449,13 +476,7 @@ namespace Tests
         {
             string folder = Host.TempFolder();
             string workbook = Path.Combine(folder, "describe.xlsx");
-            Dialogs.WhenShown<ReportAlignDescModalDialog>(dialog =>
-            {
-                Dialogs.Control<ListBox>(dialog, "lstBxAligns").SelectedItem = name;
-                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
-                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
-                dialog.Close();
-            });
+            AnswerListReport<ReportAlignDescModalDialog>("lstBxAligns", name, workbook);
             Run(folder, out HostConsole console, "DOTReportAlignmentDescriptions");
             return Rows(workbook, "AlignmentReport").Select(Trimmed).ToArray();
         }

@@ -176,7 +176,7 @@ namespace DalnoLio.Civil3D
                                     dwgsContents.Add(new List<string> { critStats.StationType.ToString(),
                                         "Raw Station " + "'" + Alignments_Support.GetStationStringWithPrecision(station, 2) + "' is outside of alignment range.",
                                         Convert.ToString(Math.Round(critStats.GetSlope(SuperelevationCrossSegmentType.LeftOutShoulder), 3)),
-                                        Convert.ToString(Math.Round(critStats.GetSlope(SuperelevationCrossSegmentType.LeftOutLane), 3)),
+                                        Convert.ToString(Math.Round(critStats.GetSlope(SuperelevationCrossSegmentType.LeftOutLane), 3)), "", "",
                                         Convert.ToString(Math.Round(critStats.GetSlope(SuperelevationCrossSegmentType.RightOutLane), 3)),
                                         Convert.ToString(Math.Round(critStats.GetSlope(SuperelevationCrossSegmentType.RightOutShoulder), 3))});
                                 }
