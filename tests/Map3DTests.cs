@@ -233,6 +233,19 @@ namespace Tests
         }
 
         [Fact]
+        public void ImageMosaicRunAgainOnTheSameAreaReplacesItsImage()
+        {
+            string folder = Host.TempFolder();
+            using (LocalMapServices services = new LocalMapServices())
+            {
+                string[] mosaic = { "DOTDownloadArcGisImageMosaic", services.Url + "/arcgis/rest/services/Imagery/ImageServer", "Yes", "Rectangular", "10,20", "60,50" };
+                Run(out HostConsole console, AerialLayer(services, folder).Concat(mosaic).Concat(mosaic).ToArray());
+
+                Assert.Equal("map_Gs_10_20", console.Document.Database.Objects.OfType<RasterImage>().Single().Name);
+            }
+        }
+
+        [Fact]
         public void MosaicOverThePixelLimitAnsweredNoStops()
         {
             string folder = Host.TempFolder();

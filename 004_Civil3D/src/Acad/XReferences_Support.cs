@@ -115,7 +115,7 @@ namespace DalnoLio.Acad
         internal static ObjectId AttachRasterImage(Transaction tr, Database db, string imagePath, double width, double height, Point3d insertionPoint, bool transparent,
             double brightness, double contrast, Point2dCollection boundary, bool clip, string layerName)
         {
-            string name = Path.GetFileNameWithoutExtension(imagePath);
+            string name = Path.GetFileNameWithoutExtension(imagePath.Replace('\\', Path.DirectorySeparatorChar));
 
             ObjectId dictId = RasterImageDef.GetImageDictionary(db);
             if (dictId.IsNull)
