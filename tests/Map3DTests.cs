@@ -246,10 +246,10 @@ namespace Tests
         }
 
         [Fact]
-        public void MosaicOverThePixelLimitAnsweredNoStops()
+        public void MosaicOverThePixelLimitAnsweredNoStopsAndYesIsReduced()
         {
             string folder = Host.TempFolder();
-            using (LocalMapServices services = new LocalMapServices())
+            using (LocalMapServices services = new LocalMapServices(0, 400))
             {
                 services.PixelSize = 0.001;
                 Dialogs.WhenShownMessageBox("No");
@@ -260,6 +260,18 @@ namespace Tests
 
                 Assert.DoesNotContain(services.Requests, r => r.Contains("/exportImage?"));
                 Assert.Empty(console.Document.Database.Objects.OfType<RasterImage>());
+
+                // Yes: the area is cut to 65000 pixels (136.5 units) from its corner, in tiles of 500 pixels (one unit)
+                services.PixelSize = 0.0021;
+                services.MaxImageSize = 500;
+                Dialogs.WhenShownMessageBox("Yes");
+                Run(out console, AerialLayer(services, folder).Concat(new[]
+                {
+                    "DOTDownloadArcGisImageMosaic", services.Url + "/arcgis/rest/services/Imagery/ImageServer", "No", "Rectangular", "0,0", "150,0.5"
+                }).ToArray());
+
+                Assert.Equal(137, services.Requests.Count(r => r.Contains("/exportImage?")));
+                Assert.Equal(137, console.Document.Database.Objects.OfType<RasterImage>().Single().GeometricExtents.MaxPoint.X, 6);
             }
         }
     }

@@ -35,11 +35,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public Vector3d Normal => Vector3d.ZAxis;
 
-        // a region for each closed polyline
+        // a region for each closed polyline (flagged, or ending where it starts)
         public static DBObjectCollection CreateFromCurves(DBObjectCollection curveSegments)
         {
             DBObjectCollection regions = new DBObjectCollection();
-            foreach (Polyline polyline in curveSegments.OfType<Polyline>().Where(p => p.Closed))
+            foreach (Polyline polyline in curveSegments.OfType<Polyline>().Where(p => p.StartPoint == p.EndPoint))
             {
                 regions.Add(new Region { Loop = polyline.Vertices.Select(v => v.Location).ToList() });
             }
