@@ -109,9 +109,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public ObjectId OverlayXref(string fileName, string blockName)
         {
             BlockTable blocks = (BlockTable)Find(BlockTableId.Handle.Value);
-            Database xref = new Database(false, true);
-            xref.ReadDwgFile(ResolvePath(fileName), FileShare.Read, false, "");
-            return blocks.Add(new BlockTableRecord { Name = blockName, PathName = fileName, IsFromExternalReference = true, IsFromOverlayReference = true, Units = xref.Insunits });
+            using (Database xref = new Database(false, true))
+            {
+                xref.ReadDwgFile(ResolvePath(fileName), FileShare.Read, false, "");
+                return blocks.Add(new BlockTableRecord { Name = blockName, PathName = fileName, IsFromExternalReference = true, IsFromOverlayReference = true, Units = xref.Insunits });
+            }
         }
 
         // reads each xref's drawing again, saying on the command line what it found
