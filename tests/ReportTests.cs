@@ -460,13 +460,7 @@ namespace Tests
         {
             string folder = Host.TempFolder();
             string workbook = Path.Combine(folder, "areas.xlsx");
-            Dialogs.WhenShown<Report3DSurfAreasModalDialog>(dialog =>
-            {
-                Dialogs.Control<ListBox>(dialog, "lstBxSurfs").SelectedItem = "EG";
-                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
-                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
-                dialog.Close();
-            });
+            AnswerListReport<Report3DSurfAreasModalDialog>("lstBxSurfs", "EG", workbook);
             Run(folder, out HostConsole console, "DOTReport3DSurfaceAreas");
 
             string[][] rows = Rows(workbook, "SurfaceAreas").Select(Trimmed).ToArray();
@@ -584,14 +578,10 @@ namespace Tests
         {
             string folder = Host.TempFolder();
             string workbook = Path.Combine(folder, "structures.xlsx");
-            Dialogs.WhenShown<ReportPipeNetworkQTOModalDialog>(dialog =>
+            AnswerListReport<ReportPipeNetworkQTOModalDialog>("lstBxNetworks", "Storm", workbook, dialog =>
             {
-                Dialogs.Control<ListBox>(dialog, "lstBxNetworks").SelectedItem = "Storm";
                 Dialogs.Control<RadioButton>(dialog, "rdoStructures").Checked = true;
                 Dialogs.Control<NumericUpDown>(dialog, "numRingHeight").Value = 6;
-                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
-                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
-                dialog.Close();
             });
             RunOn("qto.dwg", folder, out HostConsole console, "DOTReportCulvertAndStormQTO");
 
