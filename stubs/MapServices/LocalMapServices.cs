@@ -83,7 +83,7 @@ namespace MapServices
                 {
                     return;
                 }
-                ThreadPool.QueueUserWorkItem(_ => Serve(client, secure));
+                new Thread(() => Serve(client, secure)) { IsBackground = true }.Start();
             }
         }
 
