@@ -213,7 +213,7 @@ namespace MapServices
         // MapServices.exe [port] [requests]: serves until Enter, or for good when there is no input (the settings point at port 8480)
         private static void Main(string[] args)
         {
-            using (LocalMapServices services = new LocalMapServices(args.Length > 0 ? int.Parse(args[0]) : 8480, args.Length > 1 ? int.Parse(args[1]) : 1000))
+            using (LocalMapServices services = new LocalMapServices(args.Length > 0 ? int.Parse(args[0]) : 8480, args.Length > 1 ? int.Parse(args[1]) : 10000))
             {
                 Console.WriteLine("Serving on " + services.Url + " and " + services.SecureUrl + "; Enter stops.");
                 if (Console.ReadLine() == null)
