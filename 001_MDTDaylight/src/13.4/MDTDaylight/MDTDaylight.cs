@@ -37,15 +37,14 @@ namespace Subassembly
             }
             else
             {
-                if (!File.Exists(templatePath))
+                if (File.Exists(templatePath))
                 {
-                    return;
-                }
-                DateTime proxyWriteTime = File.GetLastWriteTime(proxyDllPath);
-                DateTime templateWriteTime = File.GetLastWriteTime(templatePath);
-                if (proxyWriteTime < templateWriteTime)
-                {
-                    needsCompile = true;
+                    DateTime proxyWriteTime = File.GetLastWriteTime(proxyDllPath);
+                    DateTime templateWriteTime = File.GetLastWriteTime(templatePath);
+                    if (proxyWriteTime < templateWriteTime)
+                    {
+                        needsCompile = true;
+                    }
                 }
             }
 
