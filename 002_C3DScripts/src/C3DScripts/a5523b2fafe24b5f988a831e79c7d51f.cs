@@ -36,7 +36,7 @@ namespace Subassembly
                     needToGenerateProxyDll = true;
             }
             else
-                return; //if proxy dll exists and the template doesn't exist, return.
+                needToGenerateProxyDll = false; //if proxy dll exists and the template doesn't exist, load the existing one.
                 
             if (needToGenerateProxyDll)
             {
