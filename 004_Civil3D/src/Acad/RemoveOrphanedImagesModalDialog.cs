@@ -37,7 +37,13 @@ namespace DalnoLio.Acad
             HashSet<string> used = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
             foreach (string dwg in Directory.GetFiles(folder, "*.dwg", SearchOption.AllDirectories))
             {
-                used.UnionWith(GetImageFiles(dwg));
+                List<string> files = GetImageFiles(dwg);
+                if (files == null)
+                {
+                    MessageBox.Show("Cannot read " + dwg, Text);
+                    return;
+                }
+                used.UnionWith(files);
             }
 
             foreach (string image in Directory.GetFiles(folder, "*.*", SearchOption.AllDirectories).Where(f => ImageExtensions.Contains(Path.GetExtension(f).ToLower())).OrderBy(f => f))
@@ -49,7 +55,7 @@ namespace DalnoLio.Acad
             }
         }
 
-        // full paths of the image files a drawing refers to (a relative path is taken from the drawing's folder)
+        // full paths of the image files a drawing refers to (a relative path is taken from the drawing's folder), or null if it cannot be read
         private static List<string> GetImageFiles(string dwg)
         {
             List<string> files = new List<string>();
@@ -61,7 +67,7 @@ namespace DalnoLio.Acad
                 }
                 catch
                 {
-                    return files;
+                    return null;
                 }
 
                 using (Transaction tr = db.TransactionManager.StartTransaction())
