@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 
@@ -81,12 +82,14 @@ namespace DalnoLio.Acad
             }
 
             DBDictionary dict = tr.GetObject(dictId, OpenMode.ForWrite) as DBDictionary;
-            BlockTableRecord modelSpace = tr.GetObject(SymbolUtilityServices.GetBlockModelSpaceId(db), OpenMode.ForRead) as BlockTableRecord;
+            BlockTable blockTable = tr.GetObject(db.BlockTableId, OpenMode.ForRead) as BlockTable;
 
             foreach (string name in imageNames.Where(n => dict.Contains(n)))
             {
                 ObjectId defId = dict.GetAt(name);
-                List<RasterImage> images = modelSpace.Cast<ObjectId>().Select(id => tr.GetObject(id, OpenMode.ForRead) as RasterImage)
+                List<RasterImage> images = blockTable.Cast<ObjectId>()
+                    .SelectMany(btrId => (tr.GetObject(btrId, OpenMode.ForRead) as BlockTableRecord).Cast<ObjectId>())
+                    .Select(id => tr.GetObject(id, OpenMode.ForRead) as RasterImage)
                     .Where(image => image != null && image.ImageDefId == defId).ToList();
 
                 if (images.Count > 0 && !eraseImages)
@@ -164,7 +167,7 @@ namespace DalnoLio.Acad
             string ext = Path.GetExtension(imagePath);
             string worldFile = Path.ChangeExtension(imagePath, ext.Substring(0, 2) + ext.Substring(ext.Length - 1) + "w");
 
-            string[] text = { pixelSizeX.ToString(), "0", "0", (-pixelSizeY).ToString(), (lowerLeft.X + pixelSizeX / 2).ToString(), (lowerLeft.Y + height - pixelSizeY / 2).ToString() };
+            string[] text = { pixelSizeX.ToString(CultureInfo.InvariantCulture), "0", "0", (-pixelSizeY).ToString(CultureInfo.InvariantCulture), (lowerLeft.X + pixelSizeX / 2).ToString(CultureInfo.InvariantCulture), (lowerLeft.Y + height - pixelSizeY / 2).ToString(CultureInfo.InvariantCulture) };
             File.WriteAllLines(worldFile, text);
         }
     }
