@@ -112,6 +112,11 @@ namespace DalnoLio
 
         private void BtnClick_Run(object sender, EventArgs e)
         {
+            if (PubCol == null)
+            {
+                return;
+            }
+
             SaveCollection();
 
             var startInfo = new ProcessStartInfo();
@@ -262,6 +267,11 @@ namespace DalnoLio
 
         private void SaveCollection()
         {
+            if (PubCol == null)
+            {
+                return;
+            }
+
             File.WriteAllLines(Path.Combine(CollPath, "Publish.scr"), PublishScr);
             WriteXML();
             File.WriteAllLines(Path.Combine(CollPath, "Publish.bat"), new string[] { "\"" + EXEPath + "\\accoreconsole.exe\" /p \"" + Profile + "\" /s \"" + Path.Combine(CollPath, "Publish.scr") + "\"" });
