@@ -263,7 +263,7 @@ namespace DalnoLio.Civil3D
                 source = pointFileName;
 
                 int lineNo = 1;
-                if (selLines[0].Split().Length > 3)
+                if (selLines[0].Split(',').Length <= 3 && selLines[0].Split().Length > 3)
                 {
                     foreach (var line in selLines)
                     {
@@ -272,7 +272,7 @@ namespace DalnoLio.Civil3D
                         {
                             pointInfo.Add(new List<string>() { lineNo.ToString(), cols[0], cols[1], cols[2], cols[3], cols[4].Split()[0], cols[4] });
                         }
-                        else
+                        else if (cols.Length >= 4)
                         {
                             pointInfo.Add(new List<string>() { lineNo.ToString(), cols[0], cols[1], cols[2], cols[3] });
                         }
@@ -288,7 +288,7 @@ namespace DalnoLio.Civil3D
                         {
                             pointInfo.Add(new List<string>() { lineNo.ToString(), cols[0], cols[1], cols[2], cols[3], cols[4].Split()[0], cols[4] });
                         }
-                        else
+                        else if (cols.Length >= 4)
                         {
                             pointInfo.Add(new List<string>() { lineNo.ToString(), cols[0], cols[1], cols[2], cols[3] });
                         }
