@@ -63,6 +63,11 @@ namespace DalnoLio.Civil3D
                 using (Transaction ts = SrcDb.TransactionManager.StartTransaction())
                 {
                     Assembly ass = ts.GetObject(objId, OpenMode.ForRead) as Assembly;
+                    if (ass == null)
+                    {
+                        ed.WriteMessage("\nNot an Assembly.");
+                        return;
+                    }
                     AssNm = ass.Name;
                     OrigPt = ass.Location;
                     StyleNm = ass.CodeSetStyleName;
@@ -590,6 +595,7 @@ namespace DalnoLio.Civil3D
             {
                 using (XmlReader reader = XmlReader.Create(atcFile))
                 {
+                    string curItem = null;
                     while (reader.Read())
                     {
                         reader.MoveToContent();
@@ -605,13 +611,17 @@ namespace DalnoLio.Civil3D
                                 {
                                     subassemblyCodes.Add(rdrV, new Dictionary<string, string>());
                                 }
+                                curItem = rdrV;
                             }
                             else if (rdrN.StartsWith("PTCode", StringComparison.OrdinalIgnoreCase) ||
                                 rdrN.StartsWith("LKCode", StringComparison.OrdinalIgnoreCase) ||
                                 rdrN.StartsWith("SPCode", StringComparison.OrdinalIgnoreCase))
                             {
                                 rdrV = reader.ReadElementContentAsString();
-                                subassemblyCodes.Last().Value.Add(rdrN, rdrV);
+                                if (curItem != null)
+                                {
+                                    subassemblyCodes[curItem][rdrN] = rdrV;
+                                }
                             }
                         }
                     }
