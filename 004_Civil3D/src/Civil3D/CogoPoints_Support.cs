@@ -383,11 +383,12 @@ namespace DalnoLio.Civil3D
                     // create cogo point
                     Point3d p3d = new Point3d(easting, northing, elev);
 
+                    string ptDesc = desc;
                     if (ptData.Length > 3)
                     {
-                        desc = ptData[3];
+                        ptDesc = ptData[3];
                     }
-                    collection.Add(p3d, desc, true, false, true);
+                    collection.Add(p3d, ptDesc, true, false, true);
                 }
 
                 acTrans.Commit();
@@ -662,7 +663,7 @@ namespace DalnoLio.Civil3D
                             }
                             catch
                             {
-                                point.SetUDPValue(ali2UDP, "");
+                                point.SetUDPValue(ali2UDP, existingAli2);
                                 point.SetUDPValue(alidesc2UDP, "OutOfRange");
                                 point.SetUDPValue(sta2UDP, 0.0);
                                 point.SetUDPValue(off2UDP, 0.0);
