@@ -43,6 +43,13 @@ namespace DalnoLio.Civil3D
             // clear previous error
             errorProvider1.SetError(txtBxNewVal, string.Empty);
 
+            // ratio and percentage entries are converted when OK is pressed,
+            // not while the user is still typing.
+            if (sender == txtBxNewVal)
+            {
+                return;
+            }
+
             // capture the text value from within the text box and initilaize
             // a container to hold the validated double in the event it is 
             // a valid value.
@@ -72,8 +79,13 @@ namespace DalnoLio.Civil3D
                     rawSplit[0] = "0";
                 }
 
+                if (rawSplit[1] == "")
+                {
+                    rawSplit[1] = "1";
+                }
+
                 //set value within textbox
-                txtBxNewVal.Text = (1.00/Convert.ToDouble(rawSplit[0])).ToString("0.####");
+                txtBxNewVal.Text = (Convert.ToDouble(rawSplit[1])/Convert.ToDouble(rawSplit[0])).ToString("0.####");
             }else if (txtVal.Contains("%"))
             {
                 // convert from 6% to 0.06
@@ -174,6 +186,7 @@ namespace DalnoLio.Civil3D
 
                 // verify new elevation value just entered.  If it is infinite we
                 // also error.
+                TextChanged_NewVal(btnOk, EventArgs.Empty);
                 if (!ElevIsValid(txtBxNewVal))
                 {
                     hasError = true;
