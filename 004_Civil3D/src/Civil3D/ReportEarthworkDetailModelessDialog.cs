@@ -27,6 +27,9 @@ namespace DalnoLio.Civil3D
 
         private string TemplatePath { get; set; }
 
+        // the drawing the sample line groups were read from
+        private Document Doc { get; set; }
+
         // the sample line groups offered, by the name shown
         private Dictionary<string, ObjectId> Groups = new Dictionary<string, ObjectId>();
 
@@ -38,7 +41,8 @@ namespace DalnoLio.Civil3D
             HelpKey = helpKey;
             IsRunning = true;
 
-            Database db = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Database;
+            Doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
+            Database db = Doc.Database;
             using (Transaction tr = db.TransactionManager.StartTransaction())
             {
                 foreach (ObjectId id in SampleLines_Support.GetSampleLineGroupIds())
@@ -98,6 +102,12 @@ namespace DalnoLio.Civil3D
             if (cmbBxSLG.SelectedItem == null)
             {
                 Autodesk.AutoCAD.ApplicationServices.Application.ShowAlertDialog("No sample line group in the drawing");
+                return;
+            }
+
+            if (Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument != Doc)
+            {
+                Autodesk.AutoCAD.ApplicationServices.Application.ShowAlertDialog("The dialog was opened on another drawing");
                 return;
             }
 
