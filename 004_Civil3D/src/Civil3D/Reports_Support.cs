@@ -72,7 +72,7 @@ namespace DalnoLio.Civil3D
             {
                 if (objects[a].ToString().StartsWith("ARC"))
                 {
-                    if (isArcLast + 1 == a)
+                    if (isArcLast + 1 == a || a == objects.Count - 1)
                     {
                         acad.ShowAlertDialog("Arcs must be enclosed by points.");
                         return;
