@@ -57,7 +57,7 @@ namespace DalnoLio.Civil3D
         /// <summary>
         /// Eye/object perpendicular offset from alignment
         /// </summary>
-        private int EOs => Decimal.ToInt32(upDnOs.Value);
+        private double EOs => Decimal.ToDouble(upDnOs.Value);
 
         /// <summary>
         /// The alignment ID
@@ -281,7 +281,8 @@ namespace DalnoLio.Civil3D
 
                 Cursor.Current = Cursors.WaitCursor;
 
-
+                try
+                {
                 // build the layer names
                 string visLyr = "";
                 string obstLyr = "";
@@ -304,6 +305,9 @@ namespace DalnoLio.Civil3D
                 }
 
                 lblResult.Text = "Process Complete.";
+                }
+                finally
+                {
                 pBar1.Visible = false;
                 pBar1.Value = 0;
 
@@ -313,6 +317,7 @@ namespace DalnoLio.Civil3D
                 }
 
                 Cursor.Current = Cursors.Default;
+                }
 
                 if (!visSelected)
                 {
