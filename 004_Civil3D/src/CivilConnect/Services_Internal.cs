@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Xml;
@@ -213,7 +214,7 @@ namespace DalnoLio.Map3D
             AcMapLayer mapLayer2 = mapLayer as AcMapLayer;
             mapLayer2.SetName(layerName);
             mapLayer2.Name = layerName;
-            mapLayer2.SetFeatureClassName("WMSLayers:DalnoLio_Aerial");
+            mapLayer2.SetFeatureClassName(schemaName + ":" + className);
             MgLayerCollection layers = map.GetLayers();
             layers.Add(mapLayer2);
             layers.Dispose();
@@ -525,7 +526,7 @@ namespace DalnoLio.Map3D
             cci.MoveNext();
             MgCoordinate mgc2 = cci.GetCurrent();
             Vector2d vec = new Point2d(mgc1.X, mgc1.Y).GetVectorTo(new Point2d(mgc2.X, mgc2.Y));
-            double rotationFromNorth = (vec.Angle);
+            double rotationFromNorth = (vec.Angle - Math.PI / 2);
             res["rotation"] = rotationFromNorth;
 
             MgEnvelope env2 = derStuff.Envelope();
@@ -563,10 +564,10 @@ namespace DalnoLio.Map3D
             min["href"] = obj.href;
             min["width"] = int.Parse(obj.width);
             min["height"] = int.Parse(obj.height);
-            min["xmin"] = double.Parse(obj.extent.xmin);
-            min["ymin"] = double.Parse(obj.extent.ymin);
-            min["xmax"] = double.Parse(obj.extent.xmax);
-            min["ymax"] = double.Parse(obj.extent.ymax);
+            min["xmin"] = double.Parse(obj.extent.xmin, CultureInfo.InvariantCulture);
+            min["ymin"] = double.Parse(obj.extent.ymin, CultureInfo.InvariantCulture);
+            min["xmax"] = double.Parse(obj.extent.xmax, CultureInfo.InvariantCulture);
+            min["ymax"] = double.Parse(obj.extent.ymax, CultureInfo.InvariantCulture);
             return min;
         }
 
