@@ -1,6 +1,7 @@
 using Autodesk.AutoCAD.DatabaseServices;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -224,7 +225,11 @@ namespace DalnoLio.Acad
                         db.BlockTableId, OpenMode.ForWrite);
                         using (BlockTableRecord newBlock = new BlockTableRecord())
                         {
-                            int nextPSCount = layoutDict.Count - 1;
+                            DBDictionary destLayoutDict = (DBDictionary)destTrans.GetObject(
+                            db.LayoutDictionaryId, OpenMode.ForRead);
+                            int nextPSCount = destLayoutDict.Count - 1;
+                            while (bt.Has("*Paper_Space" + nextPSCount.ToString()))
+                                nextPSCount++;
                             newBlock.Name = "*Paper_Space" + nextPSCount.ToString();
                             bt.Add(newBlock);
                             destTrans.AddNewlyCreatedDBObject(newBlock, true);
@@ -422,7 +427,7 @@ namespace DalnoLio.Acad
                     ed.SetImpliedSelection(ss);
 
                     Application.SetSystemVariable("FILEDIA", 0);
-                    string runPngOut = "PNGOUT " + outFileFullPath + "\n";
+                    string runPngOut = "PNGOUT \"" + outFileFullPath + "\"\n";
                     string runPngOutFull = runPngOut.Replace("\\", "/");
 
                     if (File.Exists(outFileFullPath))
@@ -477,7 +482,7 @@ namespace DalnoLio.Acad
                     double xLocation = point1.X;
                     double yLocation = point1.Y;
 
-                    string[] text = { yaw.ToString(), yawSin.ToString(), yawSin.ToString(), yawC.ToString(), xLocation.ToString(), yLocation.ToString() };
+                    string[] text = { yaw.ToString(CultureInfo.InvariantCulture), yawSin.ToString(CultureInfo.InvariantCulture), yawSin.ToString(CultureInfo.InvariantCulture), yawC.ToString(CultureInfo.InvariantCulture), xLocation.ToString(CultureInfo.InvariantCulture), yLocation.ToString(CultureInfo.InvariantCulture) };
                     using (StreamWriter outfile = new StreamWriter(outWorldFile))
                     {
                         foreach (string line in text)
