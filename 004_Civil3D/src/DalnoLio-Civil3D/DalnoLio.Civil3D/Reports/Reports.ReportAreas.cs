@@ -285,7 +285,7 @@ namespace DalnoLio.Civil3D
                         string lyr = ((Autodesk.AutoCAD.DatabaseServices.Entity)Tx.GetObject(oid, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead)).Layer;
                         foreach (Autodesk.AutoCAD.DatabaseServices.ObjectId oid_x in Acad.Doc_Support.GetEntitiesOnLayer(lyr, "POLYLINE,LWPOLYLINE,POLYLINE2D,POLYLINE3D,CIRCLE,ELLIPSE,SPLINE,AECC_PARCEL,AECC_CATCHMENT,AECC_ALIGNMENT,AECC_FEATURE_LINE,AECC_AUTO_CORRIDOR_FEATURE_LINE,AECC_AUTO_FEATURE_LINE"))
                         {
-                            if (!Objects.Contains(oid_x))
+                            if (!Objects.Contains(oid_x) && !more_oid.Contains(oid_x))
                             {
                                 more_oid.Add(oid_x);
                             }
