@@ -101,7 +101,7 @@ namespace DalnoLio.Civil3D
             {
                 foreach (ObjectId l in alignmentIds)
                 {
-                    Alignment ali = (Alignment)tx.GetObject(l, OpenMode.ForRead);
+                    Alignment ali = (Alignment)tx.GetObject(l, OpenMode.ForWrite);
                     string name = ali.Name;
 
                     for (int i = 0; i < filters.Count; i++)
