@@ -826,7 +826,7 @@ namespace DalnoLio.Civil3D
             {
                 foreach (ObjectId id in ids)
                 {
-                    Autodesk.Civil.DatabaseServices.Part pt = tr.GetObject(id, OpenMode.ForRead) as Autodesk.Civil.DatabaseServices.Part;
+                    Autodesk.Civil.DatabaseServices.Part pt = tr.GetObject(id, OpenMode.ForWrite) as Autodesk.Civil.DatabaseServices.Part;
                     string name = pt.Name;
 
                     if (pt.PartType == PartType.PipeNetwork)
