@@ -30,6 +30,7 @@ namespace DalnoLio.Civil3D
         {
             FillTree(trVwPipes, DomainType.Pipe);
             FillTree(trVwStructures, DomainType.Structure);
+            current = null;
         }
 
         private void FillTree(TreeView tree, DomainType domain)
