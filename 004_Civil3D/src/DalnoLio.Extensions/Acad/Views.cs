@@ -52,12 +52,14 @@ namespace DalnoLio.Acad
                         editor.Command(new object[] { "zoom", "c", viewCenter[0] + "," + viewCenter[1], viewSize });
                         Application.SetSystemVariable("CMDECHO", 1);
                         Application.SetSystemVariable("SNAPANG", 0);
+                        Application.SetSystemVariable("OSMODE", curOsnapMode);
 
                         trans.Commit();
                         return;
                     }
                     else if (leftResult.Status != PromptStatus.OK)
                     {
+                        Application.SetSystemVariable("OSMODE", curOsnapMode);
                         return;
                     }
                     else
@@ -74,6 +76,7 @@ namespace DalnoLio.Acad
 
                         if (rightResult.Status != PromptStatus.OK)
                         {
+                            Application.SetSystemVariable("OSMODE", curOsnapMode);
                             return;
                         }
                         else
@@ -205,12 +208,12 @@ namespace DalnoLio.Acad
             short index = (short)Application.GetSystemVariable("CVPORT");
             Autodesk.AutoCAD.GraphicsSystem.View activeView = gsManager.GetCurrentAcGsView(index);
 
-            Vector3d zAxis = activeView.Target - activeView.Position;
+            Vector3d zAxis = activeView.Position - activeView.Target;
             zAxis = zAxis.MultiplyBy(1 / zAxis.Length);
 
             Vector3d yAxis = activeView.UpVector;
             yAxis = yAxis.MultiplyBy(1 / yAxis.Length);
-            Vector3d xAxis = zAxis.CrossProduct(yAxis);
+            Vector3d xAxis = yAxis.CrossProduct(zAxis);
 
             Matrix3d ucs = Matrix3d.AlignCoordinateSystem(
                 new Point3d(0, 0, 0),
