@@ -35,7 +35,7 @@ namespace DalnoLio.Acad
                     }
 
                     IdMapping mapping = new IdMapping();
-                    destDb.WblockCloneObjects(blockIds, destDb.BlockTableId, mapping, DuplicateRecordCloning.Replace, false);
+                    sourceDb.WblockCloneObjects(blockIds, destDb.BlockTableId, mapping, DuplicateRecordCloning.Replace, false);
 
                     if (showResult) { ed.WriteMessage("\n" + blockIds.Count.ToString() + " Blocks added."); }
                 }
