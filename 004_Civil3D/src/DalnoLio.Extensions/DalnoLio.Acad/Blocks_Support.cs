@@ -57,7 +57,7 @@ namespace DalnoLio.Acad
                 }
 
                 IdMapping mapping = new IdMapping();
-                destDb.WblockCloneObjects(blockIds, destDb.BlockTableId, mapping, DuplicateRecordCloning.Ignore, false);
+                sourceDb.WblockCloneObjects(blockIds, destDb.BlockTableId, mapping, DuplicateRecordCloning.Ignore, false);
             }
 
             return true;
