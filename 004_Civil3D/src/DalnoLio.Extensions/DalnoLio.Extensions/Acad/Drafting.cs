@@ -268,19 +268,22 @@ namespace DalnoLio.Acad
 
             string mappingDwg = dwgOfd.Filename;
 
-            // Load standards files in priority order
-            Components.InsertTextStylesFromFile(Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database, textStylesFile, true);
+            using (DocumentLock docLock = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.LockDocument())
+            {
+                // Load standards files in priority order
+                Components.InsertTextStylesFromFile(Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database, textStylesFile, true);
 
-            Components.InsertLinetypesFromFile(linetypesFile, true);
+                Components.InsertLinetypesFromFile(linetypesFile, true);
 
-            Layers.InsertLayersFromFile(layersFile, new string[] { "*" }, true);
+                Layers.InsertLayersFromFile(layersFile, new string[] { "*" }, true);
 
-            Blocks.InsertBlocksFromFile(markerSymbolsFile, true);
+                Blocks.InsertBlocksFromFile(markerSymbolsFile, true);
 
-            // Now insert the mapping file and replace blocks and font external references
-            Drafting_Support.InsertMappingDWG(mappingDwg);
-            ReplaceMappingBlocks();
-            Drafting_Support.ReplaceTextStyles(defaultTextStyle);
+                // Now insert the mapping file and replace blocks and font external references
+                Drafting_Support.InsertMappingDWG(mappingDwg);
+                ReplaceMappingBlocks();
+                Drafting_Support.ReplaceTextStyles(defaultTextStyle);
+            }
         }
 
         [CommandMethod("DalnoLio", "WDOT_Replace_Blocks", CommandFlags.Session)]
@@ -331,6 +334,7 @@ namespace DalnoLio.Acad
                 newBlockId = Blocks_Support.GetIdFromBlockName(dialog.Selection[0].ToString());
             }
 
+            using (DocumentLock docLock = doc.LockDocument())
             using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = db.TransactionManager.StartTransaction())
             {
                 BlockTable blkTbl = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
@@ -360,6 +364,7 @@ namespace DalnoLio.Acad
 
             int iReplaced = 0;
 
+            using (DocumentLock docLock = doc.LockDocument())
             using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = db.TransactionManager.StartTransaction())
             {
                 BlockTable blkTbl = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead);
@@ -520,6 +525,7 @@ namespace DalnoLio.Acad
             MgCoordinateSystem lsDwgMgCs = lsMgCsDict.GetCoordinateSystem(dwgCsCode);
             MgTransform argToDwgXform = csFac.GetTransform(lsMgCs, lsDwgMgCs);
 
+            using (DocumentLock docLock = doc.LockDocument())
             using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = db.TransactionManager.StartTransaction())
             {
                 BlockTable blkTbl = tr.GetObject(db.BlockTableId, OpenMode.ForRead) as BlockTable;
