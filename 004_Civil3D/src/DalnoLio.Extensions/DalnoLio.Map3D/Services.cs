@@ -881,7 +881,7 @@ namespace DalnoLio.Map3D
                     foreach (ObjectId id in ids1)
                     {
                         RasterImage rImage = trans.GetObject(id, OpenMode.ForRead) as RasterImage;
-                        if (rImage.Path.Contains("DalnoLio_Aerial"))
+                        if (rImage != null && rImage.Path.Contains("DalnoLio_Aerial"))
                         {
                             _objId = id;
                             break;
@@ -906,7 +906,7 @@ namespace DalnoLio.Map3D
             Dictionary<string, object> returnDict = new Dictionary<string, object>();
             returnDict.Add("ServiceDescription", string.Empty);
             returnDict.Add("Name", string.Empty);
-            returnDict.Add("PixelX", 0);
+            returnDict.Add("PixelX", 0.0);
             returnDict.Add("PixelY", 0);
             returnDict.Add("CopywriteText", string.Empty);
             returnDict.Add("MaxImageHeight", 0);
@@ -969,7 +969,11 @@ namespace DalnoLio.Map3D
             catch
             {
                 System.Threading.Thread.Sleep(500);
-                RefreshMapLayer(layer);
+                try
+                {
+                    layer.ForceRefresh();
+                }
+                catch { }
             }
         }
 
