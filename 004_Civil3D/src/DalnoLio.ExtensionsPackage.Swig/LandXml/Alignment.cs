@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 
 namespace LandXML
@@ -25,11 +26,11 @@ namespace LandXML
             {
                 if (xml.HasAttribute("length"))
                 {
-                    return Convert.ToDouble(xml.GetAttribute("length"));
+                    return Convert.ToDouble(xml.GetAttribute("length"), CultureInfo.InvariantCulture);
                 }
                 return 0;
             }
-            set { xml.SetAttribute("length", value.ToString()); }
+            set { xml.SetAttribute("length", value.ToString(CultureInfo.InvariantCulture)); }
         }
         public double staStart
         {
@@ -70,8 +71,9 @@ namespace LandXML
 
                     List<StaEquation> staEqCol = this.m_StaEquations;
 
-                    foreach (XmlNode xn in xeCoordGeom.ChildNodes)
+                    for (int i = xeCoordGeom.ChildNodes.Count - 1; i >= 0; i--)
                     {
+                        XmlNode xn = xeCoordGeom.ChildNodes[i];
                         if (xn.Name == "StaEquation")
                         {
                             xeCoordGeom.RemoveChild(xn);
@@ -91,7 +93,7 @@ namespace LandXML
             {
                 if (m_Start == null)
                 {
-                    m_Start = new Start(ref m_xmlDoc, ref m_xe, "Start");
+                    m_xe.AppendChild(value.xml);
                 }
                 m_Start = value;
             }
@@ -115,7 +117,7 @@ namespace LandXML
             {
                 if (m_AlignPIs == null)
                 {
-                    m_AlignPIs = new AlignPIs(ref m_xmlDoc, ref m_xe);
+                    m_xe.AppendChild(value.xml);
                 }
                 m_AlignPIs = value;
             }
