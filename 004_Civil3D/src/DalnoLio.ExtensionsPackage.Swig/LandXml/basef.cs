@@ -22,8 +22,9 @@ namespace LandXML
         }
         public void clearXmlElements(ref XmlElement xe, string sElementName)
         {
-            foreach (XmlNode n in xe.ChildNodes)
+            for (int i = xe.ChildNodes.Count - 1; i >= 0; i--)
             {
+                XmlNode n = xe.ChildNodes[i];
                 if (n.Name == sElementName)
                 {
                     xe.RemoveChild(n);
@@ -135,8 +136,9 @@ namespace LandXML
 
                     List<Feature> featureCol = this.m_Features;
 
-                    foreach (XmlNode xn in xeCoordGeom.ChildNodes)
+                    for (int i = xeCoordGeom.ChildNodes.Count - 1; i >= 0; i--)
                     {
+                        XmlNode xn = xeCoordGeom.ChildNodes[i];
                         if (xn.Name == "Feature")
                         {
                             xeCoordGeom.RemoveChild(xn);
