@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml;
 
 namespace LandXML
@@ -26,7 +27,7 @@ namespace LandXML
 
                     List<CgPoint> cgPointCol = this.m_CgPointCol;
 
-                    foreach (XmlNode xn in xeCgPoints.ChildNodes)
+                    foreach (XmlNode xn in xeCgPoints.ChildNodes.Cast<XmlNode>().ToList())
                     {
                         if (xn.Name == "CgPoint")
                         {
