@@ -86,11 +86,11 @@ namespace LandXML
             {
                 if (xml.HasAttribute("station"))
                 {
-                    return Convert.ToDouble(xml.GetAttribute("station"));
+                    return Convert.ToDouble(xml.GetAttribute("station"), System.Globalization.CultureInfo.InvariantCulture);
                 }
                 return 0;
             }
-            set { xml.SetAttribute("station", value.ToString()); }
+            set { xml.SetAttribute("station", value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
         }
         public string zone
         {
