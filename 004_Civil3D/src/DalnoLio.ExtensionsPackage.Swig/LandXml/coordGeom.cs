@@ -36,9 +36,10 @@ namespace LandXML
 
                     List<Chain> chainCol = this.m_Chains;
 
-                    foreach (XmlNode xn in xeCoordGeom.ChildNodes)
+                    for (int i = xeCoordGeom.ChildNodes.Count - 1; i >= 0; i--)
                     {
-                        if (xn.Name == "Chains")
+                        XmlNode xn = xeCoordGeom.ChildNodes[i];
+                        if (xn.Name == "Chain")
                         {
                             xeCoordGeom.RemoveChild(xn);
                         }
@@ -62,8 +63,9 @@ namespace LandXML
 
                     List<Line> lineCol = this.m_Lines;
 
-                    foreach (XmlNode xn in xeCoordGeom.ChildNodes)
+                    for (int i = xeCoordGeom.ChildNodes.Count - 1; i >= 0; i--)
                     {
+                        XmlNode xn = xeCoordGeom.ChildNodes[i];
                         if (xn.Name == "Line")
                         {
                             xeCoordGeom.RemoveChild(xn);
@@ -140,8 +142,9 @@ namespace LandXML
 
                     List<BaseElement> baseElem = this.m_Elements;
 
-                    foreach (XmlNode xn in xeCoordGeom.ChildNodes)
+                    for (int i = xeCoordGeom.ChildNodes.Count - 1; i >= 0; i--)
                     {
+                        XmlNode xn = xeCoordGeom.ChildNodes[i];
                         if (xn.Name == "Line")
                         {
                             xeCoordGeom.RemoveChild(xn);
