@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 
@@ -27,12 +28,9 @@ namespace LandXML
             get { return m_Start; }
             set
             {
-                XmlDocument xmlDoc = this.XmlDoc; 
-
                 if (m_Start == null)
                 {
-                    m_Start = new Start(ref xmlDoc, ref m_xe, "Start");
-                    return;
+                    xml.AppendChild(value.xml);
                 }
                 m_Start = value;
             }
@@ -166,11 +164,11 @@ namespace LandXML
             {
                 if (xml.HasAttribute("rotationAngle"))
                 {
-                    return Convert.ToDouble(xml.GetAttribute("rotationAngle"));
+                    return Convert.ToDouble(xml.GetAttribute("rotationAngle"), CultureInfo.InvariantCulture);
                 }
                 return 0;
             }
-            set { xml.SetAttribute("rotationAngle", value.ToString()); }
+            set { xml.SetAttribute("rotationAngle", value.ToString(CultureInfo.InvariantCulture)); }
         }
         public string datum
         {
