@@ -67,7 +67,7 @@ namespace DalnoLio
                             FileInfo fileInfo = new FileInfo(defaultCsv);
                             fileInfo.IsReadOnly = true;
                             Process lrdeck = Process.Start(defaultCsv);
-                            lrdeck.WaitForInputIdle(10000);
+                            lrdeck?.WaitForInputIdle(10000);
                         }
                         else
                         {
