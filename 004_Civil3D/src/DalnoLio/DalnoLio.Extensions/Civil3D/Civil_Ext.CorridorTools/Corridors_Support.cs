@@ -97,7 +97,12 @@ namespace DalnoLio.Civil3D
                 Corridor corridor = tr.GetObject(CivilApplication.ActiveDocument.CorridorCollection[corridorName], OpenMode.ForRead) as Corridor;
                 Baseline baseline = corridor.Baselines[baselineIndex];
                 BaselineRegion region = baseline.BaselineRegions[regionIndex];
-                Alignment alignment = tr.GetObject(baseline.AlignmentId, OpenMode.ForRead) as Alignment;
+                Alignment alignment = baseline.AlignmentId.IsNull ? null : tr.GetObject(baseline.AlignmentId, OpenMode.ForRead) as Alignment;
+                if (alignment == null)
+                {
+                    doc.Editor.WriteMessage("\nThe baseline has no alignment to zoom along.");
+                    return;
+                }
                 List<Point3d> points = RegionPoints(alignment, region);
                 double minX = points.Min(p => p.X), maxX = points.Max(p => p.X);
                 double minY = points.Min(p => p.Y), maxY = points.Max(p => p.Y);
@@ -113,7 +118,7 @@ namespace DalnoLio.Civil3D
 
         /// <summary>
         /// Assigns the targets of the region from the CSV file (objects of the target's kind named in the row; offset and
-        /// elevation targets only when their alignment comes within the search distance of the region), or exports them to one.
+        /// elevation targets only when their alignment comes within the search distance of the region, if the baseline has an alignment), or exports them to one.
         /// </summary>
         internal static void AssignCrdrTargets(string corridorName, int baselineIndex, int regionIndex, double searchDistance,
             bool retainTargets, bool rebuild, bool assign, string openPath, string savePath)
@@ -145,7 +150,7 @@ namespace DalnoLio.Civil3D
                     return;
                 }
 
-                Alignment baseAlignment = tr.GetObject(baseline.AlignmentId, OpenMode.ForRead) as Alignment;
+                Alignment baseAlignment = baseline.AlignmentId.IsNull ? null : tr.GetObject(baseline.AlignmentId, OpenMode.ForRead) as Alignment;
                 int assigned = 0;
                 foreach (string line in File.ReadAllLines(openPath).Skip(1).Where(l => l.Trim().Length > 0))
                 {
@@ -173,7 +178,7 @@ namespace DalnoLio.Civil3D
                         foreach (Autodesk.Civil.DatabaseServices.Entity candidate in Candidates(tr, db, target.TargetType))
                         {
                             if (Regex.IsMatch(candidate.Name ?? "", regex, RegexOptions.IgnoreCase) && !target.TargetIds.Contains(candidate.ObjectId)
-                                && (target.TargetType == SubassemblyLogicalNameType.Surface || WithinDistance(tr, candidate, baseAlignment, region, searchDistance)))
+                                && (target.TargetType == SubassemblyLogicalNameType.Surface || baseAlignment == null || WithinDistance(tr, candidate, baseAlignment, region, searchDistance)))
                             {
                                 target.TargetIds.Add(candidate.ObjectId);
                                 assigned++;
