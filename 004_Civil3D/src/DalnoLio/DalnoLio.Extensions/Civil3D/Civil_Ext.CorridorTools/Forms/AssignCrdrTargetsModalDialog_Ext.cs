@@ -203,6 +203,7 @@ namespace DalnoLio.Civil3D
             List<string> blList = Corridors_Support.GetCorridorBaselineObjectNames(this.CrdrNm);
             
             cmbBxBl.Items.Clear();
+            this.cmbBxRgn.Items.Clear();
 
             foreach (string blNm in blList)
             {
