@@ -185,8 +185,8 @@ namespace DalnoLio.Acad
                     int iLatitude = propertyItemsIdList.IndexOf(2);
                     System.Drawing.Imaging.PropertyItem propertyItem = propertyItems[iLatitude];
 
-                    double degrees = Convert.ToDouble(BitConverter.ToUInt32(propertyItem.Value, 0) / BitConverter.ToUInt32(propertyItem.Value, 4));
-                    double minutes = Convert.ToDouble(BitConverter.ToUInt32(propertyItem.Value, 8) / BitConverter.ToUInt32(propertyItem.Value, 12));
+                    double degrees = Convert.ToDouble(BitConverter.ToUInt32(propertyItem.Value, 0)) / Convert.ToDouble(BitConverter.ToUInt32(propertyItem.Value, 4));
+                    double minutes = Convert.ToDouble(BitConverter.ToUInt32(propertyItem.Value, 8)) / Convert.ToDouble(BitConverter.ToUInt32(propertyItem.Value, 12));
                     double seconds = (Convert.ToDouble(BitConverter.ToUInt32(propertyItem.Value, 16)) / Convert.ToDouble(BitConverter.ToUInt32(propertyItem.Value, 20))) / 60;
 
                     if (minutes >= 60)
@@ -211,8 +211,8 @@ namespace DalnoLio.Acad
                     int iLongitude = propertyItemsIdList.IndexOf(4);
                     propertyItem = propertyItems[iLongitude];
 
-                    degrees = Convert.ToDouble(BitConverter.ToUInt32(propertyItem.Value, 0) / BitConverter.ToUInt32(propertyItem.Value, 4));
-                    minutes = Convert.ToDouble(BitConverter.ToUInt32(propertyItem.Value, 8) / BitConverter.ToUInt32(propertyItem.Value, 12));
+                    degrees = Convert.ToDouble(BitConverter.ToUInt32(propertyItem.Value, 0)) / Convert.ToDouble(BitConverter.ToUInt32(propertyItem.Value, 4));
+                    minutes = Convert.ToDouble(BitConverter.ToUInt32(propertyItem.Value, 8)) / Convert.ToDouble(BitConverter.ToUInt32(propertyItem.Value, 12));
                     seconds = Convert.ToDouble(BitConverter.ToUInt32(propertyItem.Value, 16)) / Convert.ToDouble(BitConverter.ToUInt32(propertyItem.Value, 20)) / 60;
 
                     if (minutes >= 60)
@@ -238,7 +238,12 @@ namespace DalnoLio.Acad
                     // Altitude
                     int iAltitude = propertyItemsIdList.IndexOf(6);
                     System.Drawing.Imaging.PropertyItem propertyItem = propertyItems[iAltitude];
-                    altitude = propertyItem.Value[0];
+                    altitude = Convert.ToDouble(BitConverter.ToUInt32(propertyItem.Value, 0)) / Convert.ToDouble(BitConverter.ToUInt32(propertyItem.Value, 4));
+                    int iAltitudeRef = propertyItemsIdList.IndexOf(5);
+                    if (iAltitudeRef >= 0 && propertyItems[iAltitudeRef].Value[0] == 1)
+                    {
+                        altitude = -altitude;
+                    }
                 }
                 catch
                 {
