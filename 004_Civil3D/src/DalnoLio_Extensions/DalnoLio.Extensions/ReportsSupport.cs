@@ -252,9 +252,14 @@ namespace DalnoLio.Civil3D
             string[] slormb = listOfStructures.ToArray();
             System.Array.Sort(slormb, new NaturalComparer());
             List<List<string>> rowsSorted = new List<List<string>>();
+            List<int> usedIndexes = new List<int>();
             foreach ( string structureName in slormb)
             {
-                rowsSorted.Add(rows[listOfStructures.IndexOf(structureName)]);
+                int rowIndex = listOfStructures.IndexOf(structureName);
+                while (usedIndexes.Contains(rowIndex))
+                    rowIndex = listOfStructures.IndexOf(structureName, rowIndex + 1);
+                usedIndexes.Add(rowIndex);
+                rowsSorted.Add(rows[rowIndex]);
             }
             structureRecordList.AddRange(rowsSorted);
 
