@@ -1,5 +1,6 @@
 using System;
 using System.Xml;
+using System.Globalization;
 
 namespace LandXML
 {
@@ -66,11 +67,11 @@ namespace LandXML
             {
                 if (this.xml.HasAttribute("length"))
                 {
-                    return Convert.ToDouble(this.xml.GetAttribute("length"));
+                    return Convert.ToDouble(this.xml.GetAttribute("length"), CultureInfo.InvariantCulture);
                 }
                 return 0;
             }
-            set { this.xml.SetAttribute("length", value.ToString()); }
+            set { this.xml.SetAttribute("length", value.ToString(CultureInfo.InvariantCulture)); }
         }
         public double radiusEnd
         {
