@@ -1,5 +1,6 @@
 using System;
 using System.Xml;
+using System.Globalization;
 
 namespace LandXML
 {
@@ -17,11 +18,11 @@ namespace LandXML
             {
                 if (this.xml.HasAttribute("staAhead"))
                 {
-                    return Convert.ToDouble(this.xml.GetAttribute("staAhead"));
+                    return Convert.ToDouble(this.xml.GetAttribute("staAhead"), CultureInfo.InvariantCulture);
                 }
                 return 0;
             }
-            set { this.xml.SetAttribute("staAhead", value.ToString()); }
+            set { this.xml.SetAttribute("staAhead", value.ToString(CultureInfo.InvariantCulture)); }
         }
         public double staBack
         {
@@ -29,11 +30,11 @@ namespace LandXML
             {
                 if (this.xml.HasAttribute("staBack"))
                 {
-                    return Convert.ToDouble(this.xml.GetAttribute("staBack"));
+                    return Convert.ToDouble(this.xml.GetAttribute("staBack"), CultureInfo.InvariantCulture);
                 }
                 return 0;
             }
-            set { this.xml.SetAttribute("staBack", value.ToString()); }
+            set { this.xml.SetAttribute("staBack", value.ToString(CultureInfo.InvariantCulture)); }
         }
         public double staInternal
         {
@@ -41,11 +42,11 @@ namespace LandXML
             {
                 if (this.xml.HasAttribute("staInternal"))
                 {
-                    return Convert.ToDouble(this.xml.GetAttribute("staInternal"));
+                    return Convert.ToDouble(this.xml.GetAttribute("staInternal"), CultureInfo.InvariantCulture);
                 }
                 return 0;
             }
-            set { this.xml.SetAttribute("staInternal", value.ToString()); }
+            set { this.xml.SetAttribute("staInternal", value.ToString(CultureInfo.InvariantCulture)); }
         }
         public string staIncrement
         {
