@@ -11,13 +11,13 @@ namespace LandXML
         public  Station(ref XmlDocument xmlDoc, ref XmlElement xeAlignPI)
         {
             xmlDoc = this.XmlDoc = xmlDoc;
-            m_xe = this.xml = xmlDoc.CreateElement("AlignPI");
+            m_xe = this.xml = xmlDoc.CreateElement("Station");
             xeAlignPI.AppendChild(m_xe);
         }
         public double value
         {
-            get { return Convert.ToDouble(this.xml.InnerText); }
-            set { string sValue = value.ToString(); this.xml.InnerText = sValue; }
+            get { return XmlConvert.ToDouble(this.xml.InnerText); }
+            set { string sValue = XmlConvert.ToString(value); this.xml.InnerText = sValue; }
         }
     }
 }
