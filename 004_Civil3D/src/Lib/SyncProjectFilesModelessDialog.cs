@@ -186,6 +186,10 @@ namespace DalnoLio.Acad
                     while ((line = sr.ReadLine()) != null)
                     {
                         string[] lines = line.Split(',');
+                        if (lines.Length < 2)
+                        {
+                            continue;
+                        }
                         string filePath = Common.GetPathForCurrentUser(lines[1]);
                         if (!File.Exists(filePath))
                         {
