@@ -45,8 +45,9 @@ namespace DalnoLio.Acad
                 string ln;
                 while ((ln = objs.ReadLine()) != null)
                 {
-                    types.Add(ln.Split(',')[0]);
-                    paths.Add(ln.Split(',')[1]); // Object folder path list from .csv file
+                    string[] cols = ln.Split(',');
+                    types.Add(cols[0]);
+                    paths.Add(cols.Length > 1 ? cols[1] : ""); // Object folder path list from .csv file
                 }
             }
 
