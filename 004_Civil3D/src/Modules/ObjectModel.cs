@@ -105,6 +105,7 @@ namespace DalnoLio.Acad
                 {
                     var path = rowElement.FindAll(UIAutomationClient.TreeScope.TreeScope_Children, allChildrenCond).GetElement(3).CurrentName.ToUpper();
 
+                    bool removed = false;
                     foreach (string removeString in removeStrings)
                     {
                         if (removeString != "" && Path.GetFileName(path).Contains(removeString.ToUpper()))
@@ -118,12 +119,14 @@ namespace DalnoLio.Acad
                             
                             if (File.Exists(this.LogFile)) { Common.WriteLog(LogFile, $"{DateTime.Now:H:mm:ss}: {path} removed.", true); }
                             System.Threading.Thread.Sleep(2000);
+                            removed = true;
+                            break;
                         }
                     }
 
                     foreach (string findString in findStrings)
                     {
-                        if (findString != "" && path.Contains(findString))
+                        if (!removed && findString != "" && path.Contains(findString))
                         {
                             var newPath = path.Replace(findString, replaceString);
                             Common.SetTheClipboard(newPath);
