@@ -239,14 +239,14 @@ namespace LandXML
 			{
 				if (xml.HasAttribute("radius"))
 				{
-					return System.Convert.ToDouble(xml.GetAttribute("radius"));
+					return System.Convert.ToDouble(xml.GetAttribute("radius"), System.Globalization.CultureInfo.InvariantCulture);
 				}
 				else
 				{
 					return 0.00;
 				}
 			}
-			set { xml.SetAttribute("radius", value.ToString()); }
+			set { xml.SetAttribute("radius", value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
 		}
 		//******************************************
 
