@@ -203,14 +203,14 @@ namespace LandXML
 			{
 				if (xml.HasAttribute("ellipsoidHeight"))
 				{
-					return System.Convert.ToDouble(xml.GetAttribute("ellipsoidHeight"));
+					return XmlConvert.ToDouble(xml.GetAttribute("ellipsoidHeight"));
 				}
 				else
 				{
 					return 0.00;
 				}
 			}
-			set { xml.SetAttribute("ellipsoidHeight", value.ToString()); }
+			set { xml.SetAttribute("ellipsoidHeight", XmlConvert.ToString(value)); }
 		}
 		//******************************************
 
@@ -221,14 +221,14 @@ namespace LandXML
 			{
 				if (xml.HasAttribute("latitude"))
 				{
-					return System.Convert.ToDouble(xml.GetAttribute("latitude"));
+					return XmlConvert.ToDouble(xml.GetAttribute("latitude"));
 				}
 				else
 				{
 					return 0.00;
 				}
 			}
-			set { xml.SetAttribute("latitude", value.ToString()); }
+			set { xml.SetAttribute("latitude", XmlConvert.ToString(value)); }
 		}
 		//******************************************
 
@@ -239,14 +239,14 @@ namespace LandXML
 			{
 				if (xml.HasAttribute("longitude"))
 				{
-					return System.Convert.ToDouble(xml.GetAttribute("longitude"));
+					return XmlConvert.ToDouble(xml.GetAttribute("longitude"));
 				}
 				else
 				{
 					return 0.00;
 				}
 			}
-			set { xml.SetAttribute("longitude", value.ToString()); }
+			set { xml.SetAttribute("longitude", XmlConvert.ToString(value)); }
 		}
 		//******************************************
 
@@ -257,14 +257,14 @@ namespace LandXML
 			{
 				if (xml.HasAttribute("northingStdError"))
 				{
-					return System.Convert.ToDouble(xml.GetAttribute("northingStdError"));
+					return XmlConvert.ToDouble(xml.GetAttribute("northingStdError"));
 				}
 				else
 				{
 					return 0.00;
 				}
 			}
-			set { xml.SetAttribute("northingStdError", value.ToString()); }
+			set { xml.SetAttribute("northingStdError", XmlConvert.ToString(value)); }
 		}
 		//******************************************
 
@@ -275,14 +275,14 @@ namespace LandXML
 			{
 				if (xml.HasAttribute("eastingStdError"))
 				{
-					return System.Convert.ToDouble(xml.GetAttribute("eastingStdError"));
+					return XmlConvert.ToDouble(xml.GetAttribute("eastingStdError"));
 				}
 				else
 				{
 					return 0.00;
 				}
 			}
-			set { xml.SetAttribute("eastingStdError", value.ToString()); }
+			set { xml.SetAttribute("eastingStdError", XmlConvert.ToString(value)); }
 		}
 		//******************************************
 
@@ -293,14 +293,14 @@ namespace LandXML
 			{
 				if (xml.HasAttribute("elevationStdError"))
 				{
-					return System.Convert.ToDouble(xml.GetAttribute("elevationStdError"));
+					return XmlConvert.ToDouble(xml.GetAttribute("elevationStdError"));
 				}
 				else
 				{
 					return 0.00;
 				}
 			}
-			set { xml.SetAttribute("elevationStdError", value.ToString()); }
+			set { xml.SetAttribute("elevationStdError", XmlConvert.ToString(value)); }
 		}
 		//******************************************
 
@@ -327,7 +327,7 @@ namespace LandXML
 		//******************************************
 		private string setNorthEastElev()
 		{
-			string value = Y.ToString() + " " + X.ToString() + " " + Z.ToString();
+			string value = XmlConvert.ToString(Y) + " " + XmlConvert.ToString(X) + " " + XmlConvert.ToString(Z);
 			xml.InnerText = value;
 			return value;
 		}
@@ -336,7 +336,7 @@ namespace LandXML
 		//******************************************
 		private string setNorthEast()
 		{
-			string value = Y.ToString() + " " + X.ToString();
+			string value = XmlConvert.ToString(Y) + " " + XmlConvert.ToString(X);
 			xml.InnerText = value;
 			return value;
 		}
