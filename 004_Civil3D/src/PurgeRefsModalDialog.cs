@@ -374,6 +374,10 @@ namespace DalnoLio.Civil3D
     /// <param name="checkedNodes">List of nodes with checks on them.</param>
     void PurgeEntities(List<TreeNode> checkedNodes)
     {
+      // the selected object may be erased: unhighlight it now, as the refreshed tree selects anew
+      Doc_Support.UnHighlightEntity(CurrentOid);
+      CurrentOid = ObjectId.Null;
+
       Database db = Application.DocumentManager.MdiActiveDocument.Database;
       using (Transaction tr = db.TransactionManager.StartTransaction())
       {
@@ -382,9 +386,9 @@ namespace DalnoLio.Civil3D
 
           if (node.Parent != XRefNode)   // DataReference
           {
-            Entity obj = tr.GetObject((ObjectId)node.Tag, OpenMode.ForWrite) as Entity;
             try
             {
+              Entity obj = tr.GetObject((ObjectId)node.Tag, OpenMode.ForWrite) as Entity;
               obj.Erase();
             }
             catch { }
@@ -500,7 +504,7 @@ namespace DalnoLio.Civil3D
         }
         Views_Support.UpdateScreen();
       }
-      else if (tvRefs.SelectedNode.Tag != null && !CurrentOid.IsNull)
+      else if (tvRefs.SelectedNode != null && tvRefs.SelectedNode.Tag != null && !CurrentOid.IsNull)
       {
         Doc_Support.HighlightEntity(CurrentOid);
         Views_Support.CenterViewToEntity(CurrentOid, true);
