@@ -102,7 +102,7 @@ namespace DalnoLio.Civil3D
 						results.Add("File error");
 						return results;
 					}
-					if (isXref || hasCivilObjects ||invalidVersion || containsRaster || containsPDF)
+					if (isXref || hasCivilObjects ||invalidVersion || containsRaster || containsPDF || containsDWF || containsDGN)
 					{
 						results.Add("FAIL");
 						if (isXref || containsRaster || containsPDF || containsDWF || containsDGN)
