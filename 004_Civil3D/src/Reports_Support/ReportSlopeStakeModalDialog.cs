@@ -112,6 +112,9 @@ namespace DalnoLio.Civil3D
             var id = ObjectId.Null;
             var slg_id = ObjectId.Null;
 
+            //hide the form
+            Hide();
+
             //get the sample line making sure it is in the saqme sample line group
             while (slg_id != this.Slg1)
             {
