@@ -75,6 +75,11 @@ namespace DalnoLio.Civil3D
                 CheckCDP(txtBxTrgt.Text, txtBxSave.Text);
             else
             {
+                if (!Directory.Exists(txtBxTrgt.Text))
+                {
+                    txtBxTrgt.BackColor = System.Drawing.Color.Red;
+                    return;
+                }
                 var zipFiles = Directory.GetFiles(txtBxTrgt.Text, "*.zip", SearchOption.AllDirectories);
                 if (zipFiles.Length > 0)
                 {
