@@ -131,7 +131,9 @@ namespace DalnoLio.Acad
                 //Loop through the object types
                 foreach (string type in objTypes)
                 {
-                    string objTypeDxfName = RXObject.GetClass(Type.GetType("Autodesk.Civil.DatabaseServices."+type + ", AeccDbMgd", false, true)).DxfName;
+                    Type objType = Type.GetType("Autodesk.Civil.DatabaseServices."+type + ", AeccDbMgd", false, true);
+                    if (objType == null) { continue; }
+                    string objTypeDxfName = RXObject.GetClass(objType).DxfName;
 
                     //Get the specified layer from the drawing settings
                     var sLayerSettings = sD.ObjectLayerSettings.GetObjectLayerSetting((SettingsObjectLayerType)Enum.Parse(typeof(SettingsObjectLayerType), type, true));
@@ -1462,6 +1464,11 @@ namespace DalnoLio.Acad
                         using (Transaction trSrc = sourceDb.TransactionManager.StartTransaction())
                         {
                             LayerTable srcLt = (LayerTable)trSrc.GetObject(sourceDb.LayerTableId, OpenMode.ForRead);
+                            if (!srcLt.Has(layerNm))
+                            {
+                                ed.WriteMessage("\nLayer cannot be found.");
+                                return;
+                            }
                             objs.Add(srcLt[layerNm]);
                         }
 
