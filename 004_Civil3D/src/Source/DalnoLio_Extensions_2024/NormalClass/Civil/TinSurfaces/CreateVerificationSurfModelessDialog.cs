@@ -63,7 +63,11 @@ namespace DalnoLio.Civil3D
                 Document doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
                 Database db = doc.Database;
                 CivilDocument civDoc = CivilApplication.ActiveDocument;
-                string styleName = ImportTemplateStyle(db);
+                string styleName;
+                using (doc.LockDocument())
+                {
+                    styleName = ImportTemplateStyle(db);
+                }
 
                 using (doc.LockDocument())
                 using (Transaction tr = db.TransactionManager.StartTransaction())
@@ -122,7 +126,10 @@ namespace DalnoLio.Civil3D
                         styleIds.Add(id);
                     }
                     StyleBase.ExportTo(styleIds, db, StyleConflictResolverType.OverwriteAlways);
-                    return (styles[0].GetObject(OpenMode.ForRead) as SurfaceStyle).Name;
+                    using (Transaction templateTr = template.TransactionManager.StartTransaction())
+                    {
+                        return (templateTr.GetObject(styles[0], OpenMode.ForRead) as SurfaceStyle).Name;
+                    }
                 }
             }
 
