@@ -266,8 +266,10 @@ namespace DalnoLio.Acad
         vec1 = CenterPt.GetVectorTo(circ.Center);
       }
       vec2 = CenterPt.GetVectorTo(EndPt);
-      double startang = vec1.AngleOnPlane(new Plane());
-      double endang = vec2.AngleOnPlane(new Plane());
+      var ucs = Application.DocumentManager.MdiActiveDocument.Editor.CurrentUserCoordinateSystem.CoordinateSystem3d;
+      Plane ucsPlane = new Plane(ucs.Origin, ucs.Xaxis, ucs.Yaxis);
+      double startang = (vec1.AngleOnPlane(ucsPlane) + AngleOs) % (Math.PI * 2);
+      double endang = (vec2.AngleOnPlane(ucsPlane) + AngleOs) % (Math.PI * 2);
 
       (Entity as Arc).Center = CenterPt;
       (Entity as Arc).StartAngle = startang;
