@@ -100,6 +100,11 @@ namespace DalnoLio.Acad
       CircularArc3d TempArc = new CircularArc3d(EndPt, Normal, radius);
 
       var IP = TempArc.IntersectWith(circ);
+      if (IP == null || IP.Length < 2)
+      {
+        TempArc.Dispose();
+        return false;
+      }
       if (Reverse)
       {
         (Entity as Line).StartPoint = IP[1];
