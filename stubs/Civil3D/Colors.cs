@@ -124,7 +124,7 @@ namespace Autodesk.AutoCAD.Colors
         }
 
         // the palette index (1-255) nearest to red, green and blue
-        private static short NearestIndex(byte red, byte green, byte blue)
+        internal static short NearestIndex(byte red, byte green, byte blue)
         {
             short nearest = 1;
             int best = int.MaxValue;
@@ -140,6 +140,12 @@ namespace Autodesk.AutoCAD.Colors
             }
             return nearest;
         }
+    }
+
+    // a color as an entity holds it; the palette index nearest to red, green and blue
+    public struct EntityColor
+    {
+        public static short LookUpAci(byte red, byte green, byte blue) => Color.NearestIndex(red, green, blue);
     }
 
     // a layer's transparency, copied from layer to layer as a whole

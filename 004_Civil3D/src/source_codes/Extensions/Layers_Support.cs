@@ -627,6 +627,7 @@ namespace DalnoLio.Acad
                             else
                             {
                                 short aciColor = GetACIfromRGB(clr.Red, clr.Green, clr.Blue);
+                                if (aciColor < 0) aciColor = EntityColor.LookUpAci(clr.Red, clr.Green, clr.Blue);
                                 ltr.Color = Color.FromColorIndex(ColorMethod.ByAci, aciColor);
                             }
                         }
@@ -661,6 +662,7 @@ namespace DalnoLio.Acad
                                 else
                                 {
                                     short aciColor = GetACIfromRGB(clr.Red, clr.Green, clr.Blue);
+                                    if (aciColor < 0) aciColor = EntityColor.LookUpAci(clr.Red, clr.Green, clr.Blue);
                                     ltr.Color = Color.FromColorIndex(ColorMethod.ByAci, aciColor);
                                 }
                             }
