@@ -147,7 +147,7 @@ namespace DalnoLio.Acad
 
             using (DocumentLock acLckDoc = acDoc.LockDocument())
             {
-                using (Database acCurDb = acDoc.Database)
+                Database acCurDb = acDoc.Database;
                 {
                     using (Transaction tr = acCurDb.TransactionManager.StartTransaction())
                     {
@@ -219,7 +219,7 @@ namespace DalnoLio.Acad
 
             using (DocumentLock acLckDoc = acDoc.LockDocument())
             {
-                using (Database acCurDb = acDoc.Database)
+                Database acCurDb = acDoc.Database;
                 {
                     using (Transaction tr = acCurDb.TransactionManager.StartTransaction())
                     {
