@@ -697,7 +697,7 @@ namespace DalnoLio.Civil3D
                         
                         cgPoint.SetAttribute("name", structure.Name);
                         
-                        cgPoint.InnerText = structure.Northing + " " + structure.Easting + " " + structure.RimElevation;                        
+                        cgPoint.InnerText = FormattableString.Invariant($"{structure.Northing} {structure.Easting} {structure.RimElevation}");                        
                         cgPoints.AppendChild(cgPoint);
                     }
                 }
@@ -793,7 +793,7 @@ namespace DalnoLio.Civil3D
                         pt.Y = structure.Northing;
                         pt.Z = structure.RimElevation;
 
-                        pt.Coordinates = pt.Y + " " + pt.X + " " + pt.Z;
+                        pt.Coordinates = FormattableString.Invariant($"{pt.Y} {pt.X} {pt.Z}");
                         cgp1Collection.Add(pt);
                     }
                     cgp1.CgPointCollection = cgp1Collection;

@@ -92,11 +92,11 @@ namespace LandXML
             {
                 if (xml.HasAttribute("localUncertainity"))
                 {
-                    return Convert.ToDouble(xml.GetAttribute("localUncertainity"));
+                    return XmlConvert.ToDouble(xml.GetAttribute("localUncertainity"));
                 }
                 return 0;
             }
-            set { xml.SetAttribute("localUncertainity", value.ToString()); }
+            set { xml.SetAttribute("localUncertainity", XmlConvert.ToString(value)); }
         }
         public double positionalUncertainity
         {
@@ -104,11 +104,11 @@ namespace LandXML
             {
                 if (xml.HasAttribute("positionalUncertainity"))
                 {
-                    return Convert.ToDouble(xml.GetAttribute("positionalUncertainity"));
+                    return XmlConvert.ToDouble(xml.GetAttribute("positionalUncertainity"));
                 }
                 return 0;
             }
-            set { xml.SetAttribute("positionalUncertainity", value.ToString()); }
+            set { xml.SetAttribute("positionalUncertainity", XmlConvert.ToString(value)); }
         }
         #endregion
     }
