@@ -76,6 +76,12 @@ namespace DalnoLio.Civil3D
                 return;
             }
 
+            if (Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument?.Database != ProfileViewId.Database)
+            {
+                Autodesk.AutoCAD.ApplicationServices.Core.Application.ShowAlertDialog("The dialog was opened on another drawing");
+                return;
+            }
+
             bool hasError = false;
             double sta1 = Alignments_Support.GetRawStation(AlignId, txtBxSta1);
             double sta2 = Alignments_Support.GetRawStation(AlignId, txtBxSta2);
