@@ -52,7 +52,7 @@ namespace DalnoLio.Acad
                             IdMapping mapping = new IdMapping();
                             DBDictionary destStyles = (DBDictionary)destTr.GetObject(destDb.TableStyleDictionaryId, OpenMode.ForWrite);
                             destStyles.MergeStyle = DuplicateRecordCloning.Replace;
-                            destDb.WblockCloneObjects(tableStyleIds, destDb.TableStyleDictionaryId, mapping, DuplicateRecordCloning.Replace, false);
+                            sourceDb.WblockCloneObjects(tableStyleIds, destDb.TableStyleDictionaryId, mapping, DuplicateRecordCloning.Replace, false);
 
                             destTr.Commit();
                         }
@@ -113,7 +113,7 @@ namespace DalnoLio.Acad
 
                             IdMapping mapping = new IdMapping();
                             mleads.MergeStyle = DuplicateRecordCloning.Replace;
-                            destDb.WblockCloneObjects(materialIds, destDb.MaterialDictionaryId, mapping, DuplicateRecordCloning.Replace, false);
+                            sourceDb.WblockCloneObjects(materialIds, destDb.MaterialDictionaryId, mapping, DuplicateRecordCloning.Replace, false);
 
                             destTr.Commit();
                         }
@@ -232,7 +232,7 @@ namespace DalnoLio.Acad
                     }
                     // Clone the linetypes to the destination database
                     IdMapping mapping = new IdMapping();
-                    destDb.WblockCloneObjects(linetypeIds, destDb.LinetypeTableId, mapping, DuplicateRecordCloning.Replace, false);
+                    sourceDb.WblockCloneObjects(linetypeIds, destDb.LinetypeTableId, mapping, DuplicateRecordCloning.Replace, false);
 
                     if (showResult)
                     {
@@ -299,12 +299,12 @@ namespace DalnoLio.Acad
 
                             IdMapping mapping = new IdMapping();
                             mleads2.MergeStyle = DuplicateRecordCloning.Replace;
-                            destDb.WblockCloneObjects(mleadIds, destDb.MLeaderStyleDictionaryId, mapping, DuplicateRecordCloning.Replace, false);
+                            sourceDb.WblockCloneObjects(mleadIds, destDb.MLeaderStyleDictionaryId, mapping, DuplicateRecordCloning.Replace, false);
                             if (blocks.Count > 0)
                             {
                                 IdMapping mapping2 = new IdMapping();
                                 BlockTable bt = (BlockTable)destTr.GetObject(destDb.BlockTableId, OpenMode.ForRead);
-                                destDb.WblockCloneObjects(blocks, destDb.BlockTableId, mapping2, DuplicateRecordCloning.Replace, false);
+                                sourceDb.WblockCloneObjects(blocks, destDb.BlockTableId, mapping2, DuplicateRecordCloning.Replace, false);
                             }
 
                             destTr.Commit();
@@ -392,12 +392,12 @@ namespace DalnoLio.Acad
 
                             IdMapping mapping = new IdMapping();
                             mleads2.MergeStyle = DuplicateRecordCloning.Replace;
-                            destDb.WblockCloneObjects(mleadIds, destDb.MLeaderStyleDictionaryId, mapping, DuplicateRecordCloning.Replace, false);
+                            sourceDb.WblockCloneObjects(mleadIds, destDb.MLeaderStyleDictionaryId, mapping, DuplicateRecordCloning.Replace, false);
                             if (blocks.Count > 0)
                             {
                                 IdMapping mapping2 = new IdMapping();
                                 
-                                destDb.WblockCloneObjects(blocks, destDb.BlockTableId, mapping2, DuplicateRecordCloning.Replace, false);
+                                sourceDb.WblockCloneObjects(blocks, destDb.BlockTableId, mapping2, DuplicateRecordCloning.Replace, false);
                             }
 
                             destTr.Commit();
@@ -456,7 +456,7 @@ namespace DalnoLio.Acad
 
                     // Clone the text styles to the destination database
                     IdMapping mapping = new IdMapping();
-                    destDb.WblockCloneObjects(layerIds, destDb.TextStyleTableId, mapping, DuplicateRecordCloning.Replace, false);
+                    sourceDb.WblockCloneObjects(layerIds, destDb.TextStyleTableId, mapping, DuplicateRecordCloning.Replace, false);
 
                     // Reset in case it got changed
                     destDb.Textsize = txtsz;
@@ -510,7 +510,7 @@ namespace DalnoLio.Acad
 
                     // Clone the dimension styles to the destination database
                     IdMapping mapping = new IdMapping();
-                    destDb.WblockCloneObjects(layerIds, destDb.DimStyleTableId, mapping, DuplicateRecordCloning.Replace, false);
+                    sourceDb.WblockCloneObjects(layerIds, destDb.DimStyleTableId, mapping, DuplicateRecordCloning.Replace, false);
 
                     if (showResult)
                     {
@@ -576,7 +576,7 @@ namespace DalnoLio.Acad
                             {result = "imported.";}
 
                             layerTable.MergeStyle = DuplicateRecordCloning.Replace;
-                            destDb.WblockCloneObjects(layerIds, destDb.DimStyleTableId, mapping, DuplicateRecordCloning.Replace, false);
+                            sourceDb.WblockCloneObjects(layerIds, destDb.DimStyleTableId, mapping, DuplicateRecordCloning.Replace, false);
 
                             destTr.Commit();
                         }

@@ -1299,7 +1299,7 @@ namespace DalnoLio.Acad
 
                         //Pass the list of layers to be inserted to the wblock of the main document.
                         //Existing layers are not overwritten.
-                        destDb.WblockCloneObjects(objs,
+                        sourceDb.WblockCloneObjects(objs,
                                                         destDb.LayerTableId,
                                                         mapping,
                                                         DuplicateRecordCloning.Ignore,
@@ -1478,7 +1478,7 @@ namespace DalnoLio.Acad
 
                         //Pass the list of layers to be inserted to the wblock of the main document.
                         //Existing layers are not overwritten.
-                        db.WblockCloneObjects(objs, db.LayerTableId, mapping, DuplicateRecordCloning.Ignore, false);
+                        sourceDb.WblockCloneObjects(objs, db.LayerTableId, mapping, DuplicateRecordCloning.Ignore, false);
                     }
                 }
 
