@@ -266,8 +266,8 @@ namespace DalnoLio.Map3D
 
                         // set insertion point from file name
                         string[] fName = Path.GetFileNameWithoutExtension(file).Split('_');
-                        double x = double.Parse(fName[0]);
-                        double y = double.Parse(fName[1]);
+                        double x = double.Parse(fName[0], System.Globalization.CultureInfo.InvariantCulture);
+                        double y = double.Parse(fName[1], System.Globalization.CultureInfo.InvariantCulture);
 
                         // then get pixel coords and draw point
                         int xp = Convert.ToInt32((x - Xorig) * ImgScale);
