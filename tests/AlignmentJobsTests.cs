@@ -152,6 +152,34 @@ namespace Tests
         }
 
         [Fact]
+        public void SightDistanceReportsAHalfFootOffsetAndTheDialogWorksAgainAfterAFailedRun()
+        {
+            string folder = Host.TempFolder();
+            Run(out HostConsole console, "DOTCheckSightDistance");
+            SSDModelessDialog dialog = Application.OpenForms.OfType<SSDModelessDialog>().Single();
+            try
+            {
+                Dialogs.Control<ComboBox>(dialog, "cmbBxAli").SelectedItem = "CL";
+                Dialogs.Control<NumericUpDown>(dialog, "upDnRqDist").Value = 200;
+                Dialogs.Control<NumericUpDown>(dialog, "upDnInc").Value = 100;
+                Dialogs.Control<NumericUpDown>(dialog, "upDnOs").Value = 2.5m;
+                Dialogs.Control<TextBox>(dialog, "txtBxSta2").Text = "600";
+                Dialogs.Control<CheckBox>(dialog, "chkBxReport").Checked = true;
+                // a report in a folder that does not exist fails the run; the dialog is usable again
+                Dialogs.Control<TextBox>(dialog, "txtBxSave").Text = Path.Combine(folder, "missing", "ssd.csv");
+                Assert.ThrowsAny<Exception>(() => Dialogs.Control<Button>(dialog, "btnOK").PerformClick());
+                Assert.True(Dialogs.Control<Button>(dialog, "btnOK").Enabled);
+                Dialogs.Control<TextBox>(dialog, "txtBxSave").Text = Path.Combine(folder, "ssd.csv");
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+            }
+            finally
+            {
+                dialog.Close();
+            }
+            Assert.Contains("Path offset: 2.5FT", File.ReadAllLines(Path.Combine(folder, "ssd.csv")));
+        }
+
+        [Fact]
         public void StationLabelsGoWhereTheStationsCrossTheObjectsAndAPointOutOfRangeIsAskedAgain()
         {
             string output = Run(out HostConsole console, "DOTCreateStaIncLbls", "51", "20", "100", "52", "5000,0", "150,10", "450,10");
@@ -211,6 +239,27 @@ namespace Tests
             Assert.Equal(new[] { new[] { 0, 101.5 }, new[] { 450, 103.0 }, new[] { 1000, 102.0 } }, PVIs(console, "ZCP-CL-HW"));
             Assert.Equal(new[] { new[] { 450, 100.5 }, new[] { 1000, 98.0 } }, PVIs(console, "ZCP-CL-ROW"));
             Assert.Equal("Right of way", Named<Profile>(console, "ZCP-CL-ROW").Description);
+        }
+
+        [Fact]
+        public void CopiedPVITakesTheRatioTypedAsItsNewValue()
+        {
+            Dialogs.WhenShown<CopyPVIModalDialog>(dialog =>
+            {
+                Dialogs.Control<ComboBox>(dialog, "CmbBx1").SelectedItem = "ZCP-CL-ROW";
+                Dialogs.Control<CheckBox>(dialog, "chkBxNewVal").Checked = true;
+                TextBox value = Dialogs.Control<TextBox>(dialog, "txtBxNewVal");
+                foreach (char c in "4:1")
+                {
+                    value.AppendText(c.ToString());
+                }
+                Dialogs.Control<Button>(dialog, "btnOk").PerformClick();
+            });
+
+            Run(out HostConsole console, "RCLICK 20 Control Profile Editor", "Create", "Apply", "20",
+                "Add", "ZCP-CL-HW", "500", "103", "Copy", "ZCP-CL-HW", "500", "");
+
+            Assert.Contains(new[] { 500, 0.25 }, PVIs(console, "ZCP-CL-ROW"));
         }
 
         [Fact]

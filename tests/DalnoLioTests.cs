@@ -53,5 +53,16 @@ namespace Tests
             Assert.Equal(0, console.Document.Editor.GetCurrentView().ViewTwist);
             Assert.Equal(0, Convert.ToDouble(Application.GetSystemVariable("SNAPANG")));
         }
+
+        [Fact]
+        public void RotateViewGivesBackTheObjectSnapsOnPlanAndWhenCancelled()
+        {
+            Application.SetSystemVariable("OSMODE", (short)4133);
+            Host.Run(null, out HostConsole console, Load, "DOTRotateView", "Plan");
+            Assert.Equal(4133, Convert.ToInt32(Application.GetSystemVariable("OSMODE")));
+
+            console.RunScript(new[] { "DOTRotateView", "0,0", "*Cancel*" });
+            Assert.Equal(4133, Convert.ToInt32(Application.GetSystemVariable("OSMODE")));
+        }
     }
 }

@@ -73,6 +73,18 @@ namespace Tests
         }
 
         [Fact]
+        public void ObjectFoldersCsvWithABlankLineGoesOnAfterIt()
+        {
+            string csv = Path.Combine(Host.TempFolder(), "folders.csv");
+            File.WriteAllLines(csv, new[] { "Surface,Before Blank", "", "Corridor,After Blank" });
+
+            Run(null, out HostConsole console, "DOTCreateObjectFolders", "Last", csv);
+
+            Assert.Single(console.Document.Database.Objects.OfType<Folder>(), f => f.Name == "Before Blank");
+            Assert.Single(console.Document.Database.Objects.OfType<Folder>(), f => f.Name == "After Blank");
+        }
+
+        [Fact]
         public void ReferenceTemplatesAreTurnedOffAndOnByTheirExtensionWithTheLog()
         {
             string folder = Host.TempFolder();
@@ -158,6 +170,21 @@ namespace Tests
         }
 
         [Fact]
+        public void SyncFileListWithABlankLineListsTheFilesAfterIt()
+        {
+            string drawing = Project();
+            string csv = Path.Combine(Path.GetDirectoryName(drawing), "project.csv");
+            File.WriteAllLines(csv, new[] { "X," + drawing + ",Surface,EG", "", "X," + drawing + ",Corridor,Main" });
+            Run(null, out HostConsole console);
+
+            Sync(console, csv, Path.Combine(Path.GetDirectoryName(drawing), "none.dwt")).Close();
+
+            string log = File.ReadAllText(Path.GetDirectoryName(drawing) + "\\project.log");
+            Assert.Contains("'EG' surface rebuilt.", log);
+            Assert.Contains("'Main' corridor rebuilt.", log);
+        }
+
+        [Fact]
         public void SyncOfAnOpenDrawingAsksAbortRetryIgnoreAndAbortEndsIt()
         {
             string drawing = Project();
@@ -203,6 +230,29 @@ namespace Tests
                     Directory.Delete(accDocs);
                 }
             }
+        }
+
+        [Fact]
+        public void PurgeRefsOfTheSelectedReferenceRefreshesTheList()
+        {
+            string[] left = null;
+            Dialogs.WhenShown<PurgeRefsModalDialog>(dialog =>
+            {
+                TreeView tree = Dialogs.Control<TreeView>(dialog, "tvRefs");
+                TreeNode fg = tree.Nodes["DRefs"].Nodes["Surfaces"].Nodes[0];
+                tree.SelectedNode = fg;
+                fg.Checked = true;
+                Dialogs.WhenShownMessageBox("OK");
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                left = tree.Nodes["DRefs"].Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Select(n => n.Text).ToArray();
+                dialog.Close();
+            });
+
+            string output = Run(Project(), out HostConsole console, "DOTPurgeRefs");
+
+            Assert.True(left != null, output);
+            Assert.Equal(new[] { "CL" }, left);
+            Assert.DoesNotContain(console.Document.Database.Objects.OfType<TinSurface>(), s => s.Name == "FG");
         }
 
         [Fact]

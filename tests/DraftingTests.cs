@@ -159,6 +159,23 @@ namespace Tests
         }
 
         [Fact]
+        public void PhotoMarkerKeepsTheFractionOfTheMinutes()
+        {
+            // culvert.jpg with its longitude's minutes 61/2 (89d 30.5m W) in place of 30/1
+            string folder = Host.TempFolder();
+            byte[] photo = File.ReadAllBytes(Path.Combine(Host.Data("photos"), "culvert.jpg"));
+            photo[0x88] = 61;
+            photo[0x8C] = 2;
+            File.WriteAllBytes(Path.Combine(folder, "culvert.jpg"), photo);
+            Dialogs.WhenShownFolderDialog(folder);
+
+            Run(out HostConsole console, "WDOT_Create_Photo_Markers_Per_Photo");
+
+            BlockReference marker = InModelSpace<BlockReference>(console).Single(b => b.Name == "PHOTO");
+            Assert.Equal(-6378137 * (89 + 30.5 / 60) * Math.PI / 180, marker.Position.X, 3);
+        }
+
+        [Fact]
         public void PhotoMarkersNeedASavedDrawingWithACoordinateSystemAndTheMarkerBlock()
         {
             Assert.Contains("Please save the DWG before proceeding.", Run(null, out HostConsole console, "WDOT_Create_Photo_Markers_Per_Photo"));

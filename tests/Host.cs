@@ -44,11 +44,14 @@ namespace Tests
         }
 
         // mono accoreconsole.exe /s <script>: the program's own start (the subassemblies look for the template beside it)
-        internal static string RunProgram(params string[] script)
+        internal static string RunProgram(params string[] script) => RunProgramIn(Bin, script);
+
+        // the same with the console copied into another folder (a host install holding other files)
+        internal static string RunProgramIn(string hostFolder, params string[] script)
         {
             string scriptPath = Path.Combine(TempFolder(), "run.scr");
             File.WriteAllLines(scriptPath, script);
-            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(Bin, "accoreconsole.exe") + "\" /s \"" + scriptPath + "\"")
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(hostFolder, "accoreconsole.exe") + "\" /s \"" + scriptPath + "\"")
             {
                 RedirectStandardOutput = true,
                 UseShellExecute = false

@@ -47,6 +47,11 @@ namespace Tests
             Run(out console, "DOTAssignObjectLayerDefaults", "Individual", "21");
             Assert.Equal("0", LayerOf(console, "20"));
             Assert.Equal("C-FEAT", LayerOf(console, "21"));
+
+            // a picked object of no Civil kind (a 3D polyline) is passed over
+            Run(out console, "DOTAssignObjectLayerDefaults", "Individual", "30 20");
+            Assert.Equal("C-ALIGN-CL", LayerOf(console, "20"));
+            Assert.Equal("BL-OLD", LayerOf(console, "30"));
         }
 
         [Fact]
@@ -123,6 +128,27 @@ namespace Tests
         }
 
         [Fact]
+        public void LayerColorsManagerGivesATrueColorNotInThePaletteItsNearestIndex()
+        {
+            // RED-RGB as 255,128,0: next to index 30 (255,127,0)
+            string drawing = Path.Combine(Host.TempFolder(), "layers.dwg");
+            File.WriteAllText(drawing, File.ReadAllText(Host.Data("layers.dwg")).Replace("Red=\"255\" Green=\"0\"", "Red=\"255\" Green=\"128\""));
+            Host.RunDalnoLio(drawing, out HostConsole console, "DOTLayerColorsManager");
+            LayerColorsManagerModelessDialog dialog = Application.OpenForms.OfType<LayerColorsManagerModelessDialog>().Single();
+            try
+            {
+                ListBox layers = Dialogs.Control<ListBox>(dialog, "lstBxLayers");
+                layers.SetSelected(layers.Items.IndexOf("RED-RGB (255,128,0)"), true);
+                Dialogs.Control<Button>(dialog, "btnRgbToAci").PerformClick();
+                Assert.Equal(30, Layer(console, "RED-RGB").Color.ColorIndex);
+            }
+            finally
+            {
+                dialog.Close();
+            }
+        }
+
+        [Fact]
         public void InsertLayersAddsTheMatchingLayersAndKeepsExistingOnes()
         {
             string output = Run(out HostConsole console, "DOTInsertLayers", Standards, "C-*,X-NEW");
@@ -195,6 +221,11 @@ namespace Tests
                 DalnoLioApplication.Settings["StandardLayersFile"] = standardLayers;
                 AcadApp.SetSystemVariable("CLAYER", "0");
             }
+
+            // a layer the standard layers drawing lacks either
+            string output = Run(out console, "DOTSetCurrentLayer", "X-NONE");
+            Assert.Contains("Layer cannot be found.", output);
+            Assert.Equal("0", AcadApp.GetSystemVariable("CLAYER"));
         }
 
         [Fact]

@@ -113,6 +113,18 @@ namespace Tests
         }
 
         [Fact]
+        public void WmsLayerTakesTheFeatureClassOfItsConfiguration()
+        {
+            string folder = Host.TempFolder();
+            using (LocalMapServices services = new LocalMapServices())
+            {
+                Run(out HostConsole console, AerialLayer(services, folder));
+
+                Assert.Equal("WMS_Schema:DalnoLio_Aerial", Layer(console, "DalnoLio_Aerial").FeatureClassName);
+            }
+        }
+
+        [Fact]
         public void CreateWMSConfigTakesACodeOfTheCatalogOnly()
         {
             string folder = Host.TempFolder();
@@ -230,6 +242,47 @@ namespace Tests
                 Assert.Equal(new Extents3d(new Autodesk.AutoCAD.Geometry.Point3d(0, 0, 0), new Autodesk.AutoCAD.Geometry.Point3d(200, 200, 0)), attached.GeometricExtents);
                 Assert.Equal(Path.Combine(folder, "map_Clr_0_0.jpg"), console.Document.Database.ResolvePath(attached.Path));
             }
+        }
+
+        [Fact]
+        public void ImageMosaicPassesOverTheOtherEntitiesOfTheMapLayers()
+        {
+            string folder = Host.TempFolder();
+            string drawing = Path.Combine(folder, "parcels.dwg");
+            File.WriteAllText(drawing, "<Drawing><Line Handle=\"1A\" Layer=\"ParcelsACMAPDMGISENTITIES\" StartPoint=\"0,0,0\" EndPoint=\"10,10,0\" /></Drawing>");
+            using (LocalMapServices services = new LocalMapServices())
+            {
+                string output = Host.RunDalnoLio(drawing, out HostConsole console, AerialLayer(services, folder).Concat(new[]
+                {
+                    "DOTDownloadArcGisImageMosaic", services.Url + "/arcgis/rest/services/Imagery/ImageServer", "No", "Rectangular", "0,0", "50,50"
+                }).ToArray());
+
+                Assert.Equal("map_Clr_0_0", console.Document.Database.Objects.OfType<RasterImage>().Single().Name);
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        [Fact]
+        public void ImageMosaicWorldFileHasPointDecimalsInAnyCulture()
+        {
+            string folder = Host.TempFolder();
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                using (LocalMapServices services = new LocalMapServices())
+                {
+                    Run(out HostConsole console, AerialLayer(services, folder).Concat(new[]
+                    {
+                        "DOTDownloadArcGisImageMosaic", services.Url + "/arcgis/rest/services/Imagery/ImageServer", "No", "Rectangular", "0,0", "150,120"
+                    }).ToArray());
+                }
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+            Assert.Equal(new[] { "1", "0", "0", "-1", "0.5", "199.5" }, File.ReadAllLines(Path.Combine(folder, "map_Clr_0_0.jgw")));
         }
 
         [Fact]

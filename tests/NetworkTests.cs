@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using AcCoreConsole;
@@ -214,6 +216,35 @@ namespace Tests
             XElement points = XDocument.Load(file).Root.Elements().Single(e => e.Name.LocalName == "CgPoints");
             Assert.Equal("Storm", (string)points.Attribute("name"));
             Assert.Equal(new[] { "MH-1:0 0 100", "MH-2:0 100 101", "MH-3:100 0 102" }, points.Elements().Select(p => (string)p.Attribute("name") + ":" + p.Value.Trim()));
+        }
+
+        [Fact]
+        public void StructuresExportWritesLandXmlNumbersWithADecimalPointUnderACommaCulture()
+        {
+            string file = Path.Combine(Host.TempFolder(), "structures.xml");
+            Dialogs.WhenShown<StructuresToXMLModalDialog>(dialog =>
+            {
+                ListBox networks = Dialogs.Control<ListBox>(dialog, "lstBxNetworks");
+                networks.SetSelected(networks.Items.IndexOf("Storm"), true);
+                Dialogs.Control<TextBox>(dialog, "txtBxFile").Text = file;
+                Dialogs.Control<Button>(dialog, "btnOk").PerformClick();
+            });
+            HostConsole console = new HostConsole(new StringWriter());
+            console.Open(Host.Data("network.dwg"));
+            Get<Structure>(console, "MH-1").RimElevation = 100.5;
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                console.RunScript(new[] { Load, "DOTExportStructuresToCogoPtXML" });
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            XElement points = XDocument.Load(file).Root.Elements().Single(e => e.Name.LocalName == "CgPoints");
+            Assert.Equal("0 0 100.5", points.Elements().First(p => (string)p.Attribute("name") == "MH-1").Value.Trim());
         }
 
         [Fact]

@@ -23,6 +23,30 @@ namespace Tests
             }
         }
 
+        // a host without the template beside its console: the proxy compiled on first use is loaded again
+        [Theory]
+        [InlineData("MDTDaylight.dll", "Subassembly.MDTDaylight", "MDTDaylight")]
+        [InlineData("C3DScripts.dll", "Subassembly.MDTParameterReferences", "MDTParameterReferences")]
+        public void SubassemblyLoadsItsCompiledProxyWhereTheHostHasNoTemplate(string dll, string className, string name)
+        {
+            string folder = Host.TempFolder();
+            File.Copy(Path.Combine(Host.Bin, dll), Path.Combine(folder, dll));
+            string line = "SUBASSEMBLY \"" + Path.Combine(folder, dll) + "\" " + className;
+            Host.RunProgram(line);
+            string host = Host.TempFolder();
+            foreach (string file in new[] { "accoreconsole.exe", "accoreconsole.exe.config", "Civil3D.dll" })
+            {
+                File.Copy(Path.Combine(Host.Bin, file), Path.Combine(host, file));
+            }
+
+            string output = Host.RunProgramIn(host, line);
+
+            foreach (string method in new[] { "GetLogicalNames", "GetInputParameters", "GetOutputParameters", "Draw" })
+            {
+                Assert.Contains(name + "." + method + " (xaml", output);
+            }
+        }
+
         [Fact]
         public void DrateniaLoadsAndRegistersPipeAlongProfile()
         {

@@ -160,6 +160,20 @@ namespace Tests
         }
 
         [Fact]
+        public void AreasReportBySelectedLayersTakesEachOtherObjectOfTheLayerOnce()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "bylayer.xlsx");
+            AnswerAlignmentReport<ReportAreasModalDialog>(workbook, "ByLayer", dialog => Dialogs.Control<CheckBox>(dialog, "chkBxByLyr").Checked = true);
+            Run(folder, out HostConsole console, "DOTReportAreas", "60 61");
+
+            // 60 and 61 picked, both on C-AREA: the open one (62) comes in once
+            string[][] rows = Rows(workbook, "ByLayer").Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "300", "-", "400", "RT", "CL", "333", "C-AREA", "NOT CLOSED" }, rows[4]);
+            Assert.Equal(new[] { "", "", "", "", "TOTAL", "989" }, rows[5]);
+        }
+
+        [Fact]
         public void LengthsReportGivesAFeatureLineItsLengthIn3D()
         {
             string folder = Host.TempFolder();
@@ -273,6 +287,60 @@ namespace Tests
         }
     
         [Fact]
+        public void CDPIntegrityFailsDrawingsHoldingDgnOrDwfUnderlays()
+        {
+            string folder = Host.TempFolder();
+            string files = Directory.CreateDirectory(Path.Combine(folder, "underlays")).FullName;
+            foreach (string kind in new[] { "DGN", "DWF" })
+            {
+                File.WriteAllText(Path.Combine(files, kind + ".dwg"), "AC1024\n<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<Drawing>\n"
+                    + "  <BlockTable Handle=\"1\" />\n  <BlockTableRecord Handle=\"2\" Owner=\"1\" Name=\"*Model_Space\" />\n"
+                    + "  <DBDictionary Handle=\"8\">\n    <Entries>\n      <DBDictionaryEntry Key=\"ACAD_" + kind + "DEFINITIONS\" Value=\"9\" />\n    </Entries>\n  </DBDictionary>\n"
+                    + "  <DBDictionary Handle=\"9\" Owner=\"8\">\n    <Entries>\n      <DBDictionaryEntry Key=\"Survey\" Value=\"A\" />\n    </Entries>\n  </DBDictionary>\n"
+                    + "  <" + (kind == "DGN" ? "Dgn" : "Dwf") + "Definition Handle=\"A\" Owner=\"9\" SourceFileName=\"survey." + kind.ToLower() + "\" />\n</Drawing>\n");
+            }
+            string package = Path.Combine(folder, "underlays.zip");
+            string workbook = Path.Combine(folder, "underlays-check.xlsx");
+            System.IO.Compression.ZipFile.CreateFromDirectory(files, package);
+            Dialogs.WhenShown<ReportCDPIntegrityModalDialog>(dialog =>
+            {
+                Dialogs.Control<TextBox>(dialog, "txtBxTrgt").Text = package;
+                Dialogs.Control<TextBox>(dialog, "txtBxSave").Text = workbook;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            Run(folder, out HostConsole console, "DOTReportCDPIntegrity", "No");
+
+            string[][] rows = Rows(workbook).Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "FAIL", "Contains XRefs." }, rows.Single(r => r.Length > 1 && r[1] == "underlays/DGN.dwg").Skip(2).ToArray());
+            Assert.Equal(new[] { "FAIL", "Contains XRefs." }, rows.Single(r => r.Length > 1 && r[1] == "underlays/DWF.dwg").Skip(2).ToArray());
+        }
+
+        [Fact]
+        public void CDPIntegrityOfAMissingFolderMarksItAndStaysOpen()
+        {
+            string folder = Host.TempFolder();
+            Color color = Color.Empty;
+            Dialogs.WhenShown<ReportCDPIntegrityModalDialog>(dialog =>
+            {
+                TextBox target = Dialogs.Control<TextBox>(dialog, "txtBxTrgt");
+                target.Text = Path.Combine(folder, "missing");
+                try
+                {
+                    Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                    color = target.BackColor;
+                }
+                finally
+                {
+                    dialog.Close();
+                }
+            });
+            Run(folder, out HostConsole console, "DOTReportCDPIntegrity", "Yes");
+
+            Assert.Equal(Color.Red, color);
+        }
+
+        [Fact]
         public void CourseTableGivesEachCourseItsBearingAndDistanceAndTheClosure()
         {
             string folder = Host.TempFolder();
@@ -302,6 +370,26 @@ namespace Tests
             Assert.Equal(new[] { "0.05", "0", "0.05", "1:7999" }, rows[10]);
         }
     
+        [Fact]
+        public void CourseTableEndingInAnArcSaysArcsMustBeEnclosedByPoints()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "courses.xlsx");
+            Dialogs.WhenShown<ReportCourseTableModalDialog>(dialog =>
+            {
+                Dialogs.Control<Button>(dialog, "selPtsButton").PerformClick();
+                Dialogs.Control<ListBox>(dialog, "listBox1").Items.Add("ARC - 99");
+                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            string output = Run(folder, out HostConsole console, "DOTReportCourseTable", "71 72");
+
+            Assert.Contains("Arcs must be enclosed by points.", output);
+            Assert.DoesNotContain("Unhandled exception", output);
+            Assert.False(File.Exists(workbook));
+        }
+
         [Fact]
         public void ParcelLegalDescriptionWalksTheBoundaryFromTheControlPointWithTheHeaderAsked()
         {
@@ -456,6 +544,35 @@ namespace Tests
         }
 
         [Fact]
+        public void PointsToSurfaceReportReadsACommaPointFileWhoseDescriptionsHoldSpacesAndPassesOverAShortLine()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "points.xlsx");
+            string points = Path.Combine(folder, "points.csv");
+            File.WriteAllLines(points, new[] { "P1,100,0,100.5,TOP OF CURB LT", "END", "P2,150,-50,98.75,GRASS" });
+            Dialogs.WhenShown<ReportPointsToSurfaceModalDialog>(dialog =>
+            {
+                Dialogs.Control<RadioButton>(dialog, "rdoPointFile").Checked = true;
+                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
+                Dialogs.Control<TextBox>(dialog, "txtBxPointFile").Text = points;
+                Dialogs.WhenShown<DalnoLio.ListBoxModalDialog>(lines =>
+                {
+                    ListBox items = Dialogs.Control<ListBox>(lines, "lstBxItems");
+                    for (int i = 0; i < items.Items.Count; i++) items.SetSelected(i, true);
+                    Dialogs.Control<Button>(lines, "btnOk").PerformClick();
+                });
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            Run(folder, out HostConsole console, "DOTReportPointsToSurface");
+
+            string[][] rows = Rows(workbook, "PointData").Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "1", "P1", "100", "0", "100.5", "100" }, rows[13].Take(6).ToArray());
+            Assert.Equal("TOP OF CURB LT", rows[13][12]);
+            Assert.Equal(new[] { "3", "P2", "150", "-50", "98.75", "99" }, rows[14].Take(6).ToArray());
+        }
+
+        [Fact]
         public void SurfaceAreasReportGivesThePlanAndSlopedAreaOfEachSurfaceChosen()
         {
             string folder = Host.TempFolder();
@@ -574,6 +691,33 @@ namespace Tests
         }
 
         [Fact]
+        public void EarthworkDetailWritesNothingWhenAnotherDrawingIsActive()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "earthwork.xlsx");
+            string output = Run(folder, out HostConsole console, "DOTReportEarthworkDetail");
+            ReportEarthworkDetailModelessDialog dialog = Application.OpenForms.OfType<ReportEarthworkDetailModelessDialog>().Single();
+            StringWriter switched = new StringWriter();
+            try
+            {
+                Dialogs.Control<ComboBox>(dialog, "cmbBxEG").SelectedItem = "EG";
+                Dialogs.Control<ComboBox>(dialog, "cmbBxFG").SelectedItem = "FG";
+                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
+                // the user switches to another drawing with the dialog open
+                console = new HostConsole(switched);
+                console.Open(Host.Data("qto.dwg"));
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+            }
+            finally
+            {
+                dialog.Close();
+            }
+
+            Assert.Contains("The dialog was opened on another drawing", switched.ToString());
+            Assert.False(File.Exists(workbook));
+        }
+
+        [Fact]
         public void StormSewerStructuresTakeTheAdjustmentRingOffTheirDepth()
         {
             string folder = Host.TempFolder();
@@ -590,6 +734,40 @@ namespace Tests
             Assert.Equal(new[] { "MH-1", "4+00.00", "20.00' RT", "CL", "1", "100", "92", "7.5" }, rows[4]);
             Assert.Equal(new[] { "MH-2", "5+00.00", "20.00' RT", "CL", "1", "101", "93", "7.5" }, rows[5]);
             Assert.EndsWith("6-INCH ADJUSTMENT RING HEIGHT", rows.Last().Last());
+        }
+
+        [Fact]
+        public void StormSewerStructuresOfTheSameNameInTwoNetworksEachGetTheirOwnRow()
+        {
+            string folder = Host.TempFolder();
+            string workbook = Path.Combine(folder, "structures.xlsx");
+            // a manhole MH-1 in network Culverts too, at 6+00
+            string drawing = Path.Combine(folder, "qto.dwg");
+            File.WriteAllText(drawing, File.ReadAllText(Host.Data("qto.dwg")).Replace("  <Structure Handle=\"31\"",
+                "  <Structure Handle=\"32\" Owner=\"6\" Name=\"MH-1\" NetworkId=\"200\" PartFamilyId=\"104\" PartSizeName=\"48 inch Manhole\" PartType=\"Circular\" Description=\"MANHOLES 4C-48\" Position=\"600,-20,105\" RimElevation=\"105\" SumpElevation=\"96\" RefAlignmentId=\"20\" />\n  <Structure Handle=\"31\""));
+            Dialogs.WhenShown<ReportPipeNetworkQTOModalDialog>(dialog =>
+            {
+                ListBox networks = Dialogs.Control<ListBox>(dialog, "lstBxNetworks");
+                networks.SetSelected(networks.Items.IndexOf("Culverts"), true);
+                networks.SetSelected(networks.Items.IndexOf("Storm"), true);
+                Dialogs.Control<RadioButton>(dialog, "rdoStructures").Checked = true;
+                Dialogs.Control<TextBox>(dialog, "FilePath").Text = workbook;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                dialog.Close();
+            });
+            Environment.SetEnvironmentVariable("EXCEL_STANDIN_OUTPUT", folder);
+            try
+            {
+                Host.RunDalnoLio(drawing, out HostConsole console, "DOTReportCulvertAndStormQTO");
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("EXCEL_STANDIN_OUTPUT", null);
+            }
+
+            string[][] rows = Rows(workbook, "Structures").Select(Trimmed).ToArray();
+            Assert.Equal(new[] { "4+00.00", "6+00.00" }, rows.Where(r => r.FirstOrDefault() == "MH-1").Select(r => r[1]).OrderBy(t => t));
+            Assert.Single(rows, r => r.FirstOrDefault() == "MH-2");
         }
     }
 }

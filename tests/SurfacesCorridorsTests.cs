@@ -179,6 +179,36 @@ namespace Tests
         }
 
         [Fact]
+        public void CorridorTargetsOfAFeatureLineBaselineAndOfACorridorWithoutBaselines()
+        {
+            // corridor.dwg with Ramp along feature line FL (no alignment) and Spare without baselines
+            string drawing = Path.Combine(Host.TempFolder(), "corridor.dwg");
+            File.WriteAllText(drawing, File.ReadAllText(Host.Data("corridor.dwg")).Replace("</Drawing>",
+                "<FeatureLine Handle=\"80\" Name=\"FL\" Layer=\"0\"><Vertices><FeatureLineVertex Location=\"0,-5,100\" /><FeatureLineVertex Location=\"50,-5,101\" /></Vertices></FeatureLine>"
+                + "<Corridor Handle=\"81\" Name=\"Ramp\"><Baselines><Baseline FeatureLineId=\"80\"><BaselineRegions><BaselineRegion Name=\"Ramp 1\" StartStation=\"0\" EndStation=\"50\" AssemblyId=\"40\"><Targets>"
+                + "<SubassemblyTargetInfo SubassemblyName=\"BasicLane - (Right)\" DisplayName=\"Width Target\" TargetType=\"Offset\" /></Targets></BaselineRegion></BaselineRegions></Baseline></Baselines></Corridor>"
+                + "<Corridor Handle=\"82\" Name=\"Spare\"><Baselines /></Corridor></Drawing>"));
+            Dialogs.WhenShown<AssignCrdrTargetsModalDialog>(dialog =>
+            {
+                Dialogs.Control<TextBox>(dialog, "openFilePath").Text = Path.Combine(DalnoLioApplication.Setting("CorridorTargetSamples"), "Lanes.csv");
+                Dialogs.Control<ComboBox>(dialog, "cmbBxCrdr").SelectedItem = "Ramp";
+                Dialogs.Control<CheckBox>(dialog, "chkBxZoomTo").Checked = true;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                // Spare has no baseline: OK leaves it
+                Dialogs.Control<ComboBox>(dialog, "cmbBxCrdr").SelectedItem = "Spare";
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                Dialogs.Control<Button>(dialog, "btnCancel").PerformClick();
+            });
+
+            string output = Host.RunDalnoLio(drawing, out HostConsole console, "DOTAssignCorridorTargets");
+
+            SubassemblyTargetInfo width = Named<Corridor>(console, "Ramp").Baselines[0].BaselineRegions[0].Targets.Single();
+            Assert.Equal(new[] { "EOP Left", "EOP Far" }, width.TargetIds.Select(id => ((Autodesk.Civil.DatabaseServices.Entity)id.GetObject(OpenMode.ForRead)).Name));
+            Assert.Contains("2 targets assigned.", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        [Fact]
         public void CopiedAssemblyPastesUnderANewNameAtItsOwnOrAPickedPoint()
         {
             string output = Run(out HostConsole console, "RCLICK 40 Copy Assembly", "RCLICK Paste to Original Coordinates", "", "Lane Copy",
@@ -193,6 +223,14 @@ namespace Tests
             Assert.Equal(new Autodesk.AutoCAD.Geometry.Point3d(300, -100, 0), Named<Assembly>(console, "Lane Moved").Location);
             // pasting took the paste menu away
             Assert.Contains("No context menu item \"Paste\".", Run(out console, "RCLICK Paste"));
+        }
+
+        [Fact]
+        public void CopyAssemblyRefusesAPreselectedObjectThatIsNoAssembly()
+        {
+            string output = Run(out HostConsole console, "PICKFIRST 10", "DOTCopyAssembly");
+
+            Assert.Contains("Not an Assembly.", output);
         }
 
         [Fact]
@@ -242,6 +280,28 @@ namespace Tests
             Dialogs.WhenShown<ResetSubCodes>(dialog => Dialogs.Control<Button>(dialog, "btnReset").PerformClick());
             console.RunScript(new[] { "DOTResetSubassemblyCodes", "42", "" });
             Assert.Equal("Curb", Code(curb, "SPCode1"));
+        }
+
+        [Fact]
+        public void SubassemblyCodesComeBackWhenASecondCatalogHoldsTheSameTool()
+        {
+            string catalog = Path.Combine(Host.TempFolder(), "More.atc");
+            File.WriteAllLines(catalog, new[] { "<Palette>", "<Tool>", "<ItemName>BasicLane</ItemName>", "<PTCode1>ETW</PTCode1>", "</Tool>", "</Palette>" });
+            Dialogs.WhenShown<ResetSubCodes>(dialog => Dialogs.Control<Button>(dialog, "btnReset").PerformClick());
+            Host.Run(Host.Data("corridor.dwg"), out HostConsole console, Load);
+            string catalogs = DalnoLioApplication.Settings["SubassemblyCatalogs"];
+            DalnoLioApplication.Settings["SubassemblyCatalogs"] = catalogs + ";" + catalog;
+            try
+            {
+                console.RunScript(new[] { "DOTResetSubassemblyCodes", "ALL", "Point" });
+            }
+            finally
+            {
+                DalnoLioApplication.Settings["SubassemblyCatalogs"] = catalogs;
+            }
+
+            Assert.Equal("ETW", Code(Lane(console), "PTCode1"));
+            Assert.Equal("Flange", Code(Named<CivilSubassembly>(console, "BasicCurbAndGutter - (Right)"), "PTCode1"));
         }
 
         [Fact]
@@ -339,6 +399,28 @@ namespace Tests
                 apply("Structures", false, "Side");
                 Assert.Equal("CL", Udp(console, 3, "ALIGNMENT1"));
                 Assert.Equal("OutOfRange", Udp(console, 3, "ALIGNDESC1"));
+            }
+            finally
+            {
+                dialog.Close();
+            }
+        }
+
+        [Fact]
+        public void PointOutOfRangeKeepsItsOwnAlignment2WhenAlignment2IsNotApplied()
+        {
+            Host.Run(Host.Data("points.dwg"), out HostConsole console, Load, "DOTPointSOUDP");
+            PointSOUDPModelessDialog dialog = Application.OpenForms.OfType<PointSOUDPModelessDialog>().Single();
+            try
+            {
+                Dialogs.Control<ComboBox>(dialog, "cmbBxPG").SelectedItem = "Structures";
+                Dialogs.Control<CheckBox>(dialog, "chkBxAli2").Checked = true;
+                Dialogs.Control<ComboBox>(dialog, "cmbBxAli2").SelectedItem = "CL";
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                Dialogs.Control<CheckBox>(dialog, "chkBxAli2").Checked = false;
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+                Assert.Equal("CL", Udp(console, 3, "ALIGNMENT2"));
+                Assert.Equal("OutOfRange", Udp(console, 3, "ALIGNDESC2"));
             }
             finally
             {

@@ -155,6 +155,29 @@ namespace Tests
         }
 
         [Fact]
+        public void OrphanedImagesListsNoneWhenADrawingCannotBeRead()
+        {
+            string folder = XrefFolder(out _);
+            File.WriteAllText(Path.Combine(folder, "broken.dwg"), "not a drawing");
+            File.WriteAllText(Path.Combine(folder, "orphan.png"), "");
+            Dialogs.WhenShownFolderDialog(folder);
+            Dialogs.WhenShownMessageBox("OK");
+
+            Run(null, out _, "DOTRemoveOrphanedImages");
+
+            RemoveOrphanedImagesModalDialog dialog = Application.OpenForms.OfType<RemoveOrphanedImagesModalDialog>().Single();
+            try
+            {
+                // broken.dwg may use orphan.png: nothing is offered for deletion
+                Assert.Empty(Dialogs.Control<CheckedListBox>(dialog, "chkLstBxImages").Items);
+            }
+            finally
+            {
+                dialog.Close();
+            }
+        }
+
+        [Fact]
         public void AlignViewportTurnsTheTopmostViewportUnderThePointToTheLineFromLayoutOnly()
         {
             AcadApp.SetSystemVariable("OSMODE", (short)4133);
@@ -196,6 +219,20 @@ namespace Tests
             Assert.Equal("ANSI_B", console.Document.Database.Objects.OfType<PlotSettings>().Single(p => !(p is Layout) && p.PlotSettingsName == "Plan 11x17").CanonicalMediaName);
             Assert.Equal("Plan Sheet", AcadApp.GetSystemVariable("CTAB"));
             Assert.Contains("Layout 'Sheet Z' could not be imported from '" + source + "'.", output);
+        }
+
+        [Fact]
+        public void ImportLayoutTwiceGivesEachItsOwnPaperSpaceBlock()
+        {
+            string source = Host.Data("layoutsource.dwg");
+            Run(Host.Data("sheets.dwg"), out HostConsole console, "DOTImportLayout", source, "Sheet A", "Plan Sheet",
+                "DOTImportLayout", source, "Sheet A", "Profile Sheet");
+
+            Layout plan = Layout(console, "Plan Sheet");
+            Layout profile = Layout(console, "Profile Sheet");
+            Assert.NotEqual(plan.BlockTableRecordId, profile.BlockTableRecordId);
+            Assert.Equal(2, profile.GetViewports().Count);
+            Assert.Equal("Profile Sheet", AcadApp.GetSystemVariable("CTAB"));
         }
 
         [Fact]
@@ -260,6 +297,74 @@ namespace Tests
             Assert.Equal(new[] { dsd }, XElement.Load(Path.Combine(collection, "DSDPublish.xml")).Descendants("File").Select(f => (string)f));
             Assert.Equal(new[] { "netload", "\"" + Path.Combine(collection, "BatchPublish.dll") + "\"", "DOTBatchPublishDSD" }, File.ReadAllLines(Path.Combine(collection, "Publish.scr")));
             Assert.Contains("accoreconsole.exe\" /p", File.ReadAllText(Path.Combine(collection, "Publish.bat")));
+        }
+
+        [Fact]
+        public void PublishCollectionsRunAfterTheLastCollectionIsRemovedWritesNothing()
+        {
+            string root = Path.Combine(Host.TempFolder(), "collections");
+            string dsd = Path.Combine(Host.TempFolder(), "plans.dsd");
+            File.WriteAllText(dsd, "");
+            Run(null, out HostConsole console);
+            string saved = DalnoLioApplication.Settings["PublishCollectionsFolder"];
+            DalnoLioApplication.Settings["PublishCollectionsFolder"] = root;
+            Exception error = null;
+            Dialogs.WhenShown<BatchPublishModalDialog>(dialog =>
+            {
+                Dialogs.WhenShown<GetStringModalDialog>(name =>
+                {
+                    Dialogs.Control<TextBox>(name, "txtBxString").Text = "Set A";
+                    Dialogs.Control<Button>(name, "btnOk").PerformClick();
+                });
+                Dialogs.WhenShownFileDialog(dsd);
+                Dialogs.Control<Button>(dialog, "btnAddCol").PerformClick();
+                Dialogs.Control<Button>(dialog, "btnAddDSD").PerformClick();
+                Dialogs.Control<Button>(dialog, "btnRemoveCol").PerformClick();
+                try
+                {
+                    Dialogs.Control<Button>(dialog, "btnRun").PerformClick();
+                }
+                catch (Exception e)
+                {
+                    error = e;
+                }
+                dialog.Close();
+            });
+            try
+            {
+                console.RunScript(new[] { "DOTPublishCollectionsManager" });
+            }
+            finally
+            {
+                DalnoLioApplication.Settings["PublishCollectionsFolder"] = saved;
+            }
+
+            Assert.Null(error);
+            Assert.Empty(Directory.GetFileSystemEntries(root));
+        }
+
+        [Fact]
+        public void CaptureImageAlsoErasesTheOldCapturePlacedInPaperSpaceAndWritesAPointWorldFileInAnyCulture()
+        {
+            string drawing = Sheets();
+            File.WriteAllText(drawing, File.ReadAllText(drawing)
+                .Replace("<DBDictionaryEntry Key=\"DalnoLio_Aerial\" Value=\"30\" />", "<DBDictionaryEntry Key=\"DalnoLio_Aerial\" Value=\"30\" /><DBDictionaryEntry Key=\"sheets_21_51\" Value=\"33\" />")
+                .Replace("<Line Handle=\"32\"", "<RasterImageDef Handle=\"33\" Owner=\"13\" SourceFileName=\".\\sheets_21_51.png\" />"
+                    + "<RasterImage Handle=\"34\" Owner=\"3\" ImageDefId=\"33\" /><Line Handle=\"32\""));
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                Run(drawing, out HostConsole console, "CTAB", "Layout1", "DOTCaptureImage", "DalnoLio_Aerial", "3,4");
+
+                // no image is left without its definition
+                Assert.Equal("sheets_21_51", console.Document.Database.Objects.OfType<RasterImage>().Single(i => i.ImageDefId != Get<RasterImage>(console, "31").ImageDefId).Name);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+            Assert.Equal(new[] { "0.1", "0", "0", "-0.1", "70", "130" }, File.ReadAllLines(Path.Combine(Path.GetDirectoryName(drawing), "sheets_21_51.pgw")));
         }
 
         [Fact]
