@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Tests
 {
-    // part 004's alignment and profile jobs (area J) on data/alignments.dwg: CL east along y=0 over surface EG (a crest at x=500),
+    // part 004's alignment and profile jobs on data/alignments.dwg: CL east along y=0 over surface EG (a crest at x=500),
     // Ramp and Ramp 2 with superelevation, the beamguard block insert 50, the station/offset label 51 and the polyline 52
     public class AlignmentJobsTests
     {

@@ -12,7 +12,7 @@ using AcadApp = Autodesk.AutoCAD.ApplicationServices.Application;
 
 namespace Tests
 {
-    // part 004's annotation and table jobs (area E) on data/annotation.dwg and data/quantities.xlsx
+    // part 004's annotation and table jobs on data/annotation.dwg and data/quantities.xlsx
     public class AnnotationTests
     {
         private static string Load => Host.LoadDalnoLio;

@@ -13,7 +13,7 @@ using AcadApp = Autodesk.AutoCAD.ApplicationServices.Application;
 
 namespace Tests
 {
-    // part 004's document and project file jobs (area H): Prospector folders, reference templates, new drawings, the project
+    // part 004's document and project file jobs: Prospector folders, reference templates, new drawings, the project
     // sync of data/syncme.dwg (its references from data/syncsource.dwg) and purging its references
     public class DocumentsTests
     {

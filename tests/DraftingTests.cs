@@ -11,7 +11,7 @@ using AcadApp = Autodesk.AutoCAD.ApplicationServices.Application;
 
 namespace Tests
 {
-    // part 004's drafting jobs (area D) on data/drafting.dwg: typical sections from an assembly, linetypes to scale,
+    // part 004's drafting jobs on data/drafting.dwg: typical sections from an assembly, linetypes to scale,
     // multileader styles, mapping drawings and their blocks, photo markers, tangent arcs and lines, block masks
     public class DraftingTests
     {

@@ -12,7 +12,7 @@ using AcadApp = Autodesk.AutoCAD.ApplicationServices.Application;
 
 namespace Tests
 {
-    // part 004's layer and standards jobs (area C) on data/layers.dwg, importing from data/standards.dwg and the
+    // part 004's layer and standards jobs on data/layers.dwg, importing from data/standards.dwg and the
     // standard drawings beside the DLL
     public class LayerStandardsTests
     {

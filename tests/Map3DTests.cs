@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Tests
 {
-    // part 004's Map 3D jobs (area N): map layers from data/parcels.layer, a WMS layer, coordinate systems, images queried from
+    // part 004's Map 3D jobs: map layers from data/parcels.layer, a WMS layer, coordinate systems, images queried from
     // data/images.dwg, and the image service mosaic; the web services are the local stand-in, started by each test
     public class Map3DTests
     {

@@ -16,7 +16,7 @@ using Xunit;
 
 namespace Tests
 {
-    // part 004's pipe network jobs (area K) on data/network.dwg: network Storm (MH-1 joined to MH-2 by P-1 and to MH-3 by P-2),
+    // part 004's pipe network jobs on data/network.dwg: network Storm (MH-1 joined to MH-2 by P-1 and to MH-3 by P-2),
     // the referenced network Sanitary (P-3, no structures), parts list Storm
     public class NetworkTests
     {

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Tests
 {
-    // part 004's reports (area M) on data/reports.dwg: alignment CL along y=0, surface EG, sample lines, feature lines FL and FL2,
+    // part 004's reports on data/reports.dwg: alignment CL along y=0, surface EG, sample lines, feature lines FL and FL2,
     // two area polylines, styles Basic (used by CL) and Unused; each test works on a copy in a folder of its own
     public class ReportTests
     {

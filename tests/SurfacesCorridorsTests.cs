@@ -14,7 +14,7 @@ using CivilSubassembly = Autodesk.Civil.DatabaseServices.Subassembly;
 
 namespace Tests
 {
-    // part 004's surface, corridor and assembly jobs (area L) on data/corridor.dwg
+    // part 004's surface, corridor and assembly jobs on data/corridor.dwg
     public class SurfacesCorridorsTests
     {
         private static string Load => Host.LoadDalnoLio;

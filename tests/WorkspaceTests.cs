@@ -17,7 +17,7 @@ using Application = Autodesk.AutoCAD.ApplicationServices.Application;
 
 namespace Tests
 {
-    // area F: the Workspace jobs, each read back from the host's registry (Mono's), files, variables and menus.
+    // the Workspace jobs, each read back from the host's registry (Mono's), files, variables and menus.
     // The jobs write under the current profile's key (Variables.CurrentProfileKey): every test starts and ends in
     // the installed profile.
     public class WorkspaceTests : IDisposable

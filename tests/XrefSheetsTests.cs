@@ -13,7 +13,7 @@ using AcadApp = Autodesk.AutoCAD.ApplicationServices.Application;
 
 namespace Tests
 {
-    // part 004's xref and sheet jobs (area G): xrefs of data/xrefhost.dwg (written into a folder with data/xa.dwg),
+    // part 004's xref and sheet jobs: xrefs of data/xrefhost.dwg (written into a folder with data/xa.dwg),
     // sheets of data/sheets.dwg, a layout imported from data/layoutsource.dwg
     public class XrefSheetsTests
     {

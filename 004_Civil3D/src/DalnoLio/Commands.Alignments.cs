@@ -4,7 +4,7 @@ using AcApp = Autodesk.AutoCAD.ApplicationServices.Application;
 
 namespace DalnoLio
 {
-    // area J: alignments and profiles
+    // alignments and profiles
     public partial class Commands
     {
         [CommandMethod("DalnoLio", "DOTAssignAlignmentStyles", CommandFlags.Modal)]

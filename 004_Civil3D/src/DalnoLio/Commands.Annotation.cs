@@ -9,7 +9,7 @@ using DalnoLio.Acad;
 
 namespace DalnoLio
 {
-    // area E: annotation and tables
+    // annotation and tables
     public partial class Commands
     {
         [CommandMethod("DalnoLio", "DOTCreateDataLinksAndTables", CommandFlags.Modal)]

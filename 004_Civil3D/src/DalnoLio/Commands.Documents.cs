@@ -6,7 +6,7 @@ using DalnoLio.Civil3D;
 
 namespace DalnoLio
 {
-    // area H: documents and project files
+    // documents and project files
     public partial class Commands
     {
         [CommandMethod("DalnoLio", "DOTCreateObjectFolders", CommandFlags.Modal)]

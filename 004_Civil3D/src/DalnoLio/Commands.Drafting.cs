@@ -3,7 +3,7 @@ using DalnoLio.Acad;
 
 namespace DalnoLio
 {
-    // area D: the drafting commands whose methods take arguments (the others are Drafting's own); the standard drawings
+    // the drafting commands whose methods take arguments (the others are Drafting's own); the standard drawings
     // and names come from DalnoLio.settings
     public partial class Commands
     {

@@ -6,7 +6,7 @@ using DalnoLio.Map3D;
 
 namespace DalnoLio
 {
-    // area N: Map 3D services
+    // Map 3D services
     public partial class Commands
     {
         // the text answered, or the setting's value (a URL, taken as it is) on Enter

@@ -3,7 +3,7 @@ using DalnoLio.Civil3D;
 
 namespace DalnoLio
 {
-    // area K: pipe network jobs
+    // pipe network jobs
     public partial class Commands
     {
         [CommandMethod("DalnoLio", "DOTMovePipeEnd", CommandFlags.Modal)]

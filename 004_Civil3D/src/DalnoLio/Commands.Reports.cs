@@ -4,7 +4,7 @@ using DalnoLio.Civil3D;
 
 namespace DalnoLio
 {
-    // area M: reports
+    // reports
     public partial class Commands
     {
         [CommandMethod("DalnoLio", "DOTReportAreas", CommandFlags.Modal)]

@@ -4,7 +4,7 @@ using DalnoLio.Acad;
 
 namespace DalnoLio
 {
-    // area G: xrefs and sheets
+    // xrefs and sheets
     public partial class Commands
     {
         [CommandMethod("DalnoLio", "DOTOverlayXRefOnLayer", CommandFlags.Modal)]

@@ -3,7 +3,7 @@ using Autodesk.AutoCAD.Runtime;
 
 namespace DalnoLio
 {
-    // the surface, corridor, assembly, style and COGO point jobs (area L)
+    // the surface, corridor, assembly, style and COGO point jobs
     public partial class Commands
     {
         [CommandMethod("DalnoLio", "DOTCreateCorridorSurfaces", CommandFlags.Modal)]

@@ -6,7 +6,7 @@ using Autodesk.AutoCAD.Runtime;
 
 namespace DalnoLio
 {
-    // the workspace and profile jobs (area F)
+    // the workspace and profile jobs
     public partial class Commands
     {
         // runs the job with the answer to one Yes/No question
