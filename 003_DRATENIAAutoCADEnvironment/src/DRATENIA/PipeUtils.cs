@@ -46,7 +46,7 @@ namespace DRATENIA
                             ProfileViewPart pvpart = (ProfileViewPart)trans.GetObject(selectedObject.ObjectId, OpenMode.ForRead);
                             Pipe pipe = (Pipe)trans.GetObject(pvpart.ModelPartId, OpenMode.ForRead);
 
-                            pipeId = (ObjectId)selectedObject.ObjectId;
+                            pipeId = selectedObject.ObjectId;
                             trans.Commit();
                             break;
                         }

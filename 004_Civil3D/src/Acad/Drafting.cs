@@ -75,8 +75,8 @@ namespace DalnoLio.Acad
             if (pointResult.Status != PromptStatus.OK) { return; }
 
             // Create layers
-            Layers_Support.CreateLayer("P_MISC_TYPS", Color.FromColorIndex(ColorMethod.ByAci, (short)7), LineWeight.LineWeight025, "Continuous", "Typical Sections Layer", false);
-            Layers_Support.CreateLayer("P_MISC_Text", Color.FromColorIndex(ColorMethod.ByAci, (short)7), LineWeight.LineWeight025, "Continuous", "Miscellaneous (proposed) - Text Layer", false);
+            Layers_Support.CreateLayer("P_MISC_TYPS", Color.FromColorIndex(ColorMethod.ByAci, 7), LineWeight.LineWeight025, "Continuous", "Typical Sections Layer", false);
+            Layers_Support.CreateLayer("P_MISC_Text", Color.FromColorIndex(ColorMethod.ByAci, 7), LineWeight.LineWeight025, "Continuous", "Miscellaneous (proposed) - Text Layer", false);
 
             using (Autodesk.AutoCAD.DatabaseServices.Transaction trans = db.TransactionManager.StartTransaction())
             {

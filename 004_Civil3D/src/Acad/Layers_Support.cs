@@ -322,7 +322,7 @@ namespace DalnoLio.Acad
             int count = 0;
                 using (Transaction tr = curDb.TransactionManager.StartTransaction())
                 {
-                    LayerTable lt = (LayerTable) tr.GetObject(curDb.LayerTableId, OpenMode.ForRead) as LayerTable;
+                    LayerTable lt = (LayerTable) tr.GetObject(curDb.LayerTableId, OpenMode.ForRead);
                     ObjectIdCollection allLayers = new ObjectIdCollection();
                     foreach (ObjectId lyrRecordId in lt)
                     {
@@ -331,7 +331,7 @@ namespace DalnoLio.Acad
                     curDb.Purge(allLayers);
                     foreach (ObjectId lyrRecordId in allLayers)
                     {
-                        SymbolTableRecord lyrRecord = (SymbolTableRecord) tr.GetObject(lyrRecordId, OpenMode.ForWrite) as SymbolTableRecord;
+                        SymbolTableRecord lyrRecord = (SymbolTableRecord) tr.GetObject(lyrRecordId, OpenMode.ForWrite);
 
                         try
                         {
@@ -439,12 +439,12 @@ namespace DalnoLio.Acad
                     pm.Start("Updating XRef Layers...");
                     using (Transaction tr = db.TransactionManager.StartTransaction())
                     {
-                        LayerTable lt = (LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForRead) as LayerTable;
+                        LayerTable lt = (LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForRead);
                         foreach (string lyr in layerList)
                         {
                             if (lt.Has(lyr))
                             {
-                                LayerTableRecord ltr = (LayerTableRecord)tr.GetObject(lt[lyr], OpenMode.ForRead) as LayerTableRecord;
+                                LayerTableRecord ltr = (LayerTableRecord)tr.GetObject(lt[lyr], OpenMode.ForRead);
                                 foreach (string xRefLyr in xRefList)
                                 {
                                     
@@ -452,7 +452,7 @@ namespace DalnoLio.Acad
                                     
                                     if (xRefLyr.EndsWith("|" + lyr))
                                     {
-                                        LayerTableRecord xltr = (LayerTableRecord)tr.GetObject(lt[xRefLyr], OpenMode.ForWrite) as LayerTableRecord;
+                                        LayerTableRecord xltr = (LayerTableRecord)tr.GetObject(lt[xRefLyr], OpenMode.ForWrite);
                                         xltr.Color = ltr.Color;
                                         xltr.IsFrozen = ltr.IsFrozen;
                                         xltr.LinetypeObjectId = ltr.LinetypeObjectId;

@@ -137,7 +137,7 @@ namespace DalnoLio.Civil3D
 				{
 					while (reader.Read())
 					{
-						switch (reader.Name.ToString())
+						switch (reader.Name)
 						{
 							case "Surface":
 								surfaceCount += 1;

@@ -288,7 +288,7 @@ namespace DalnoLio.Civil3D {
                     double[] parsedElevs = new double[max + 1];
                     for (int ctr = 0; ctr <= max; ctr++) {
                         if (keyWordResult.StringResult == "Height" || keyWordResult.StringResult == "Minimum") {
-                            parsedElevs[ctr] = guard.GetPointAtParameter((double)ctr).Z + height;
+                            parsedElevs[ctr] = guard.GetPointAtParameter(ctr).Z + height;
                         }
                         else {
                             parsedElevs[ctr] = elev;

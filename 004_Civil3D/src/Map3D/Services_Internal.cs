@@ -488,8 +488,7 @@ namespace DalnoLio.Map3D
             MgCoordinateSystemCatalog catalog = factory.GetCatalog();
             MgCoordinateSystemDictionary dictionary = catalog.GetCoordinateSystemDictionary();
             MgCoordinateSystem cs = dictionary.GetCoordinateSystem(systemCode);
-            int epsgCode = cs.EpsgCode;
-            return epsgCode;
+            return cs.EpsgCode;
         }
 
         internal static Dictionary<string, double> TransformEnvelope(double minX,
