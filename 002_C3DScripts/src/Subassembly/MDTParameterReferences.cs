@@ -45,11 +45,11 @@ namespace Subassembly
                 codeContent = codeContent.Replace("%XamlFileName_Proxy%", "a5523b2fafe24b5f988a831e79c7d51f");
                 codeContent = codeContent.Replace("%Version_Proxy%", "13.4.2162.0");
 
-                string systemDLL = "System.Windows.Forms.dll";
+                string windowsFormsDll = "System.Windows.Forms.dll";
                 string CSharpCodeProviderDLL = "Microsoft.CSharp.dll";
-                string assmeblySystemDll = "System.dll";
+                string systemDll = "System.dll";
 
-                string[] assembliesReferenced = { systemDLL, CSharpCodeProviderDLL, assmeblySystemDll };
+                string[] assembliesReferenced = { windowsFormsDll, CSharpCodeProviderDLL, systemDll };
                 if (File.Exists(currentProxyDLLPath)) File.Delete(currentProxyDLLPath);
                 CompileCodes(codeContent, assembliesReferenced, currentProxyDLLPath);
             }
@@ -62,12 +62,12 @@ namespace Subassembly
             try
             {
                 Assembly tempAssembly = Assembly.LoadFrom(dllFile);
-                Type subassName = tempAssembly.GetType("Autodesk.SubassemblyComposer.CivilRuntime." + "MDTParameterReferences", true);
-                _DrawMethod = subassName.GetMethod("Draw");
-                _GetLogicalNamesMethod = subassName.GetMethod("GetLogicalNames");
-                _GetInputParametersMethod = subassName.GetMethod("GetInputParameters");
-                _GetOutputParametersMethod = subassName.GetMethod("GetOutputParameters");
-                _subassemblyProxy = Activator.CreateInstance(subassName);
+                Type proxyType = tempAssembly.GetType("Autodesk.SubassemblyComposer.CivilRuntime." + "MDTParameterReferences", true);
+                _DrawMethod = proxyType.GetMethod("Draw");
+                _GetLogicalNamesMethod = proxyType.GetMethod("GetLogicalNames");
+                _GetInputParametersMethod = proxyType.GetMethod("GetInputParameters");
+                _GetOutputParametersMethod = proxyType.GetMethod("GetOutputParameters");
+                _subassemblyProxy = Activator.CreateInstance(proxyType);
             }
             catch(Exception)
             {

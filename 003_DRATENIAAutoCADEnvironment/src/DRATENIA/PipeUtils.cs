@@ -63,23 +63,23 @@ namespace DRATENIA
             if (pipeId.Equals(default(ObjectId)))
             {
                 //declare prompt entity options
-                PromptEntityOptions drag = new PromptEntityOptions("\nSelect a Pipe in a Profile View");
-                drag.SetRejectMessage("\nNot a Profile View Part");
-                drag.AddAllowedClass(typeof(ProfileViewPart), true);
+                PromptEntityOptions pipeOptions = new PromptEntityOptions("\nSelect a Pipe in a Profile View");
+                pipeOptions.SetRejectMessage("\nNot a Profile View Part");
+                pipeOptions.AddAllowedClass(typeof(ProfileViewPart), true);
 
                 //get results
-                PromptEntityResult prompt1 = ed.GetEntity(drag);
+                PromptEntityResult pipeResult = ed.GetEntity(pipeOptions);
 
                 //check if prompt status was canceled
-                if (prompt1.Status != PromptStatus.OK)
+                if (pipeResult.Status != PromptStatus.OK)
                 {
                     return;
                 }
 
-                pvPoint = prompt1.PickedPoint;
+                pvPoint = pipeResult.PickedPoint;
 
                 //get object id
-                pipeId = prompt1.ObjectId;
+                pipeId = pipeResult.ObjectId;
             }
 
             //Part 2:

@@ -31,7 +31,7 @@ namespace DalnoLio.Acad
         /// </summary>
         /// <param name="helpKey"> String to be passed to ModalDialog</param>
 
-        public static void AssignObjectlayerDefaults(string helpKey)
+        public static void AssignObjectLayerDefaults(string helpKey)
         {
 
             //Get the current database and editor.

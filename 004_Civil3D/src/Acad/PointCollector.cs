@@ -33,7 +33,7 @@ namespace DalnoLio.Acad
 
         }
 
-        public void Stopmonitor()
+        public void StopMonitor()
         {
             Document doc = AcApp.DocumentManager.MdiActiveDocument;
             Editor ed = doc.Editor;

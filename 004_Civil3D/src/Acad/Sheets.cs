@@ -501,21 +501,21 @@ namespace DalnoLio.Acad
                     ObjectId rasterId = dict.SetAt(Path.GetFileNameWithoutExtension(outFile), rasterDef);
                     tx.AddNewlyCreatedDBObject(rasterDef, true);
 
-                    using (RasterImage riFoorpint = new RasterImage())
+                    using (RasterImage footprintImage = new RasterImage())
                     {
-                        riFoorpint.ImageDefId = rasterId;
+                        footprintImage.ImageDefId = rasterId;
 
                         Vector3d u = new Vector3d((vp1.ViewHeight / vp1.Height) * vp1.Width, 0.0, 0.0);
                         Vector3d v = new Vector3d(0.0, vp1.ViewHeight, 0.0);
                         CoordinateSystem3d CS = new CoordinateSystem3d(point2, u, v);
-                        riFoorpint.Orientation = CS;
-                        riFoorpint.Rotation = (-1 * vp1.TwistAngle);
+                        footprintImage.Orientation = CS;
+                        footprintImage.Rotation = (-1 * vp1.TwistAngle);
                         blkTblRec.UpgradeOpen();
-                        ObjectId riFootprintId = blkTblRec.AppendEntity(riFoorpint);
-                        tx.AddNewlyCreatedDBObject(riFoorpint, true);
+                        ObjectId riFootprintId = blkTblRec.AppendEntity(footprintImage);
+                        tx.AddNewlyCreatedDBObject(footprintImage, true);
 
                         RasterImage.EnableReactors(true);
-                        riFoorpint.AssociateRasterDef(rasterDef);
+                        footprintImage.AssociateRasterDef(rasterDef);
 
                         Drafting_Support.SendObjectToBack(riFootprintId);
                         Drafting_Support.SendObjectToBack(fpId);

@@ -13,7 +13,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Document = Autodesk.AutoCAD.ApplicationServices.Core.Application;
+using AcApp = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 
 namespace DalnoLio.Acad
 {
@@ -226,7 +226,7 @@ namespace DalnoLio.Acad
 
                 if (notExist)
                 {
-                    Document.ShowAlertDialog(message);
+                    AcApp.ShowAlertDialog(message);
                 }
             }
         }

@@ -26,7 +26,7 @@ using RibbonControl = Autodesk.Windows.RibbonControl;
 using RibbonPanel = Autodesk.Windows.RibbonPanel;
 using RibbonTab = Autodesk.Windows.RibbonTab;
 using Document = Autodesk.AutoCAD.ApplicationServices.Document;
-using PlatformApplicationServices = Autodesk.Civil.ApplicationServices.CivilApplication;
+using CivilApp = Autodesk.Civil.ApplicationServices.CivilApplication;
 
 namespace DalnoLio.Acad
 {
@@ -660,12 +660,12 @@ namespace DalnoLio.Acad
             }
             return;
         }
-        public static void ToggleCoordinatePropertiess(bool visible)
+        public static void ToggleCoordinateProperties(bool visible)
         {
             // Update Status Bar Coordinate setting for Civil 3D imperial or metric
             if (visible)
             {
-                Autodesk.Civil.Settings.SettingsDrawing dwgSettings = PlatformApplicationServices.ActiveDocument.Settings.DrawingSettings;
+                Autodesk.Civil.Settings.SettingsDrawing dwgSettings = CivilApp.ActiveDocument.Settings.DrawingSettings;
                 string units = "";
                 if (dwgSettings.UnitZoneSettings.DrawingUnits == Autodesk.Civil.Settings.DrawingUnitType.Feet)
                 {

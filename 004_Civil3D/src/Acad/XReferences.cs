@@ -15,7 +15,7 @@ namespace DalnoLio.Acad
 
     public static class XReferences
     {
-        public static void OverlayXRefonLayer()
+        public static void OverlayXRefOnLayer()
         {
             Database acCurDb = ap.DocumentManager.MdiActiveDocument.Database;
 

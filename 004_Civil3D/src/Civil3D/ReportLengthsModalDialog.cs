@@ -14,7 +14,7 @@ namespace DalnoLio.Civil3D
 {
     partial class ReportLengthsModalDialog : Form {
 
-        private const string ValidObjects_4Aligning = "CIRCLE,ELLIPSE,ARC,LINE,POLYLINE,LWPOLYLINE,POLYLINE2D,POLYLINE3D,SPLINE,AECC_ALIGNMENT,AECC_FEATURE_LINE,AECC_AUTO_CORRIDOR_FEATURE_LINE,AECC_AUTO_FEATURE_LINE,AECC_SVFIGURE";
+        private const string ValidObjectsForAligning = "CIRCLE,ELLIPSE,ARC,LINE,POLYLINE,LWPOLYLINE,POLYLINE2D,POLYLINE3D,SPLINE,AECC_ALIGNMENT,AECC_FEATURE_LINE,AECC_AUTO_CORRIDOR_FEATURE_LINE,AECC_AUTO_FEATURE_LINE,AECC_SVFIGURE";
 
         public ReportLengthsModalDialog(string helpKey)
         {
@@ -141,7 +141,7 @@ namespace DalnoLio.Civil3D
                 Objects =
                     Acad.Doc_Support.SelectObjects(
                         "\nSelect objects: ",
-                        ValidObjects_4Aligning,
+                        ValidObjectsForAligning,
                         false
                         );
             }
@@ -223,7 +223,7 @@ namespace DalnoLio.Civil3D
                 string[] layerarray = txtBxLyrFltr.Text.Split(',');
                 foreach (string layer in layerarray)
                 {
-                    foreach (ObjectId id in Acad.Doc_Support.GetEntitiesOnLayer(layer, ValidObjects_4Aligning))
+                    foreach (ObjectId id in Acad.Doc_Support.GetEntitiesOnLayer(layer, ValidObjectsForAligning))
                     {
                         Objects.Add(id);
                     }
@@ -241,7 +241,7 @@ namespace DalnoLio.Civil3D
                 {
                     foreach (ObjectId id in Objects)
                     {
-                        foreach (ObjectId newId in Acad.Doc_Support.GetEntitiesOnLayer(((Autodesk.AutoCAD.DatabaseServices.Entity)t.GetObject(id, OpenMode.ForRead)).Layer, ValidObjects_4Aligning))
+                        foreach (ObjectId newId in Acad.Doc_Support.GetEntitiesOnLayer(((Autodesk.AutoCAD.DatabaseServices.Entity)t.GetObject(id, OpenMode.ForRead)).Layer, ValidObjectsForAligning))
                         {
                             if (!Objects.Contains(newId) && !newObjs.Contains(newId))
                             {

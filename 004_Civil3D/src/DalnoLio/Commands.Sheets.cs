@@ -10,7 +10,7 @@ namespace DalnoLio
         [CommandMethod("DalnoLio", "DOTOverlayXRefOnLayer", CommandFlags.Modal)]
         public void OverlayXRefOnLayer()
         {
-            Run("DOTOverlayXRefOnLayer", XReferences.OverlayXRefonLayer);
+            Run("DOTOverlayXRefOnLayer", XReferences.OverlayXRefOnLayer);
         }
 
         [CommandMethod("DalnoLio", "DOTXRefsToOverlayAndRelativePathOnLayer", CommandFlags.Modal)]

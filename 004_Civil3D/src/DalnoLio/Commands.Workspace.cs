@@ -171,7 +171,7 @@ namespace DalnoLio
         [CommandMethod("DalnoLio", "DOTToggleCoordinateProperties", CommandFlags.Modal)]
         public void ToggleCoordinateProperties()
         {
-            RunYesNo("DOTToggleCoordinateProperties", "\nShow the coordinate properties on the status bar?", Acad.Workspace.ToggleCoordinatePropertiess);
+            RunYesNo("DOTToggleCoordinateProperties", "\nShow the coordinate properties on the status bar?", Acad.Workspace.ToggleCoordinateProperties);
         }
 
         [CommandMethod("DalnoLio", "DOTTogglePEPanel", CommandFlags.Modal)]

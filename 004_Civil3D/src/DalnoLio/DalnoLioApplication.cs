@@ -203,7 +203,7 @@ namespace DalnoLio
         [CommandMethod("DalnoLio", "DOTAssignObjectLayerDefaults", CommandFlags.Modal)]
         public void AssignObjectLayerDefaults()
         {
-            Run("DOTAssignObjectLayerDefaults", () => Layers.AssignObjectlayerDefaults("DOTAssignObjectLayerDefaults"));
+            Run("DOTAssignObjectLayerDefaults", () => Layers.AssignObjectLayerDefaults("DOTAssignObjectLayerDefaults"));
         }
 
         [CommandMethod("DalnoLio", "DOTApplyLayerState", CommandFlags.Modal)]

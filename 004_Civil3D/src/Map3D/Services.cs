@@ -578,12 +578,12 @@ namespace DalnoLio.Map3D
                         ptsRes1 = ed.GetPoint(ptsPrompt1);
                         if (ptsRes1.Status == PromptStatus.Cancel)
                         {
-                            ptColl1.Stopmonitor();
+                            ptColl1.StopMonitor();
                             return;
                         }
                     }
                     points = ptColl1.pts;
-                    ptColl1.Stopmonitor();
+                    ptColl1.StopMonitor();
                     if (ptsRes1.Status != PromptStatus.Cancel)
                     {
                         break;
