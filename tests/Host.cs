@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using AcCoreConsole;
 using Xunit;
 
@@ -29,6 +31,21 @@ namespace Tests
             string folder = Path.Combine(Path.GetTempPath(), "c3dtests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             return folder;
+        }
+
+        // runs the action under a culture writing a decimal comma (de-DE), then gives the thread its own back
+        internal static void InCommaCulture(Action action)
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         // opens the drawing (a new one for null) and runs the script lines; returns what the console printed

@@ -266,9 +266,7 @@ namespace Tests
         public void ImageMosaicWorldFileHasPointDecimalsInAnyCulture()
         {
             string folder = Host.TempFolder();
-            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
-            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-            try
+            Host.InCommaCulture(() =>
             {
                 using (LocalMapServices services = new LocalMapServices())
                 {
@@ -277,11 +275,7 @@ namespace Tests
                         "DOTDownloadArcGisImageMosaic", services.Url + "/arcgis/rest/services/Imagery/ImageServer", "No", "Rectangular", "0,0", "150,120"
                     }).ToArray());
                 }
-            }
-            finally
-            {
-                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
-            }
+            });
             Assert.Equal(new[] { "1", "0", "0", "-1", "0.5", "199.5" }, File.ReadAllLines(Path.Combine(folder, "map_Clr_0_0.jgw")));
         }
 

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
-using System.Globalization;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using AcCoreConsole;
@@ -232,16 +230,7 @@ namespace Tests
             HostConsole console = new HostConsole(new StringWriter());
             console.Open(Host.Data("network.dwg"));
             Get<Structure>(console, "MH-1").RimElevation = 100.5;
-            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
-            try
-            {
-                console.RunScript(new[] { Load, "DOTExportStructuresToCogoPtXML" });
-            }
-            finally
-            {
-                Thread.CurrentThread.CurrentCulture = culture;
-            }
+            Host.InCommaCulture(() => console.RunScript(new[] { Load, "DOTExportStructuresToCogoPtXML" }));
 
             XElement points = XDocument.Load(file).Root.Elements().Single(e => e.Name.LocalName == "CgPoints");
             Assert.Equal("0 0 100.5", points.Elements().First(p => (string)p.Attribute("name") == "MH-1").Value.Trim());

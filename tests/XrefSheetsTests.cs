@@ -351,19 +351,13 @@ namespace Tests
                 .Replace("<DBDictionaryEntry Key=\"DalnoLio_Aerial\" Value=\"30\" />", "<DBDictionaryEntry Key=\"DalnoLio_Aerial\" Value=\"30\" /><DBDictionaryEntry Key=\"sheets_21_51\" Value=\"33\" />")
                 .Replace("<Line Handle=\"32\"", "<RasterImageDef Handle=\"33\" Owner=\"13\" SourceFileName=\".\\sheets_21_51.png\" />"
                     + "<RasterImage Handle=\"34\" Owner=\"3\" ImageDefId=\"33\" /><Line Handle=\"32\""));
-            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
-            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-            try
+            Host.InCommaCulture(() =>
             {
                 Run(drawing, out HostConsole console, "CTAB", "Layout1", "DOTCaptureImage", "DalnoLio_Aerial", "3,4");
 
                 // no image is left without its definition
                 Assert.Equal("sheets_21_51", console.Document.Database.Objects.OfType<RasterImage>().Single(i => i.ImageDefId != Get<RasterImage>(console, "31").ImageDefId).Name);
-            }
-            finally
-            {
-                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
-            }
+            });
             Assert.Equal(new[] { "0.1", "0", "0", "-0.1", "70", "130" }, File.ReadAllLines(Path.Combine(Path.GetDirectoryName(drawing), "sheets_21_51.pgw")));
         }
 
