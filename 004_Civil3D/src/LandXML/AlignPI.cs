@@ -27,7 +27,7 @@ namespace LandXML
             {
                 if (m_Station == null)
                 {
-                    m_Station = new Station(ref m_xmlDoc, ref m_xe);
+                    m_xe.AppendChild(value.xml);
                 }
                 m_Station = value;
             }
@@ -39,7 +39,7 @@ namespace LandXML
             {
                 if (m_PI == null)
                 {
-                    m_PI = new PI(ref m_xmlDoc, ref m_xe, "PI");
+                    m_xe.AppendChild(value.xml);
                 }
                 m_PI = value;
             }
@@ -51,7 +51,7 @@ namespace LandXML
             {
                 if (m_InSpiral == null)
                 {
-                    m_InSpiral = new InSpiral(ref m_xmlDoc, ref m_xe);
+                    m_xe.AppendChild(value.xml);
                 }
                 m_InSpiral = value;
             }
@@ -63,7 +63,7 @@ namespace LandXML
             {
                 if (m_Curve1 == null)
                 {
-                    m_Curve1 = new Curve1(ref m_xmlDoc, ref m_xe);
+                    m_xe.AppendChild(value.xml);
                 }
                 m_Curve1 = value;
             }
@@ -75,7 +75,7 @@ namespace LandXML
             {
                 if (m_ConnSpiral == null)
                 {
-                    m_ConnSpiral = new ConnSpiral(ref m_xmlDoc, ref m_xe);
+                    m_xe.AppendChild(value.xml);
                 }
                 m_ConnSpiral = value;
             }
@@ -87,7 +87,7 @@ namespace LandXML
             {
                 if (m_Curve2 == null)
                 {
-                    m_Curve2 = new Curve2(ref m_xmlDoc, ref m_xe);
+                    m_xe.AppendChild(value.xml);
                 }
                 m_Curve2 = value;
             }
@@ -99,7 +99,7 @@ namespace LandXML
             {
                 if (m_OutSpiral == null)
                 {
-                    m_OutSpiral = new OutSpiral(ref m_xmlDoc, ref m_xe);
+                    m_xe.AppendChild(value.xml);
                 }
                 m_OutSpiral = value;
             }

@@ -21,7 +21,7 @@ namespace LandXML
             {
                 if (m_Spiral == null)
                 {
-                    m_Spiral = new Spiral(ref m_xmlDoc, ref m_xe);
+                    m_xe.AppendChild(value.xml);
                 }
                 m_Spiral = value;
             }

@@ -25,7 +25,7 @@ namespace LandXML
 			{
 				if (m_Curve == null)
 				{
-					m_Curve = new Curve(ref m_xmlDoc, ref m_xe);
+					m_xe.AppendChild(value.xml);
 				}
 				m_Curve = value;
 			}
