@@ -293,6 +293,23 @@ namespace Tests
         }
 
         [Fact]
+        public void ImageMosaicStopsWithTheServersErrorWhenATileFails()
+        {
+            string folder = Host.TempFolder();
+            // the server answers its first 3 requests only: the tiles fail
+            using (LocalMapServices services = new LocalMapServices(0, 3))
+            {
+                string output = Run(out HostConsole console, AerialLayer(services, folder).Concat(new[]
+                {
+                    "DOTDownloadArcGisImageMosaic", services.Url + "/arcgis/rest/services/Imagery/ImageServer", "No", "Rectangular", "0,0", "150,120"
+                }).ToArray());
+
+                Assert.Contains("503", output);
+                Assert.Empty(console.Document.Database.Objects.OfType<RasterImage>());
+            }
+        }
+
+        [Fact]
         public void MosaicOverThePixelLimitAnsweredNoStopsAndYesIsReduced()
         {
             string folder = Host.TempFolder();

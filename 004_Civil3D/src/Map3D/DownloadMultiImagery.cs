@@ -118,9 +118,9 @@ namespace DalnoLio.Map3D
                 this.DialogResult = DialogResult.OK;
                 this.Close();
             }
-            catch (TaskCanceledException ex)
+            catch (Exception ex)
             {
-                // This means the task token was signalled
+                // This means the task token was signalled, or a tile request or the merge failed
                 Application.DocumentManager.MdiActiveDocument.Editor.WriteMessage("\n" + ex.Message); 
 
                 // dispose disposables
