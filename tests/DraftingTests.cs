@@ -97,7 +97,7 @@ namespace Tests
             Line road = InModelSpace<Line>(console).Single();
             Assert.True(road.Layer == "MAP-ROAD" && road.ColorIndex == 256);
             Assert.Equal("1 IN:40 FT", AcadApp.GetSystemVariable("CANNOSCALE"));
-            Assert.Contains("Deleting block \"" + Host.Data("mapping.dwg") + "\".", output);
+            Assert.Contains("Deleting block \"mapping\".", output);
             Assert.Null(console.Document.Database.Objects.OfType<BlockTableRecord>().FirstOrDefault(b => b.Name == "PINEL_1"));
             AcadApp.SetSystemVariable("CANNOSCALE", "1:1");
         }

@@ -70,7 +70,7 @@ namespace DalnoLio.Acad
                 using (Database database2 = new Database(false, true))
                 {
                     database2.ReadDwgFile(sourceFileName, FileShare.Read, true, "");
-                    objectId = database.Insert(sourceFileName, database2, true);
+                    objectId = database.Insert(Path.GetFileNameWithoutExtension(sourceFileName), database2, true);
                 }
                 BlockReference blockReference = new BlockReference(new Point3d(0.0, 0.0, 0.0), objectId);
                 blockTableRecord.AppendEntity(blockReference);
