@@ -414,8 +414,8 @@ namespace DalnoLio.Acad
                     if (showResult)
                     {
                         ed.WriteMessage("\nError during copy: " + Ex.Message);
-                        return false;
                     }
+                    return false;
                 }
             }
             return true;
@@ -594,8 +594,8 @@ namespace DalnoLio.Acad
                     if (showResult)
                     {
                         ed.WriteMessage("\nError during copy: " + Ex.Message);
-                        return false;
                     }
+                    return false;
                 }
             }
             return true;
