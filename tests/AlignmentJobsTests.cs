@@ -180,6 +180,34 @@ namespace Tests
         }
 
         [Fact]
+        public void SightDistanceEndStationTypedWithAStationEquationIsTakenAtItsRawStation()
+        {
+            // CL restationed at raw 100 from 1+00 back to 5+00 ahead: station 11+00 is raw 700
+            string drawing = Path.Combine(Host.TempFolder(), "alignments.dwg");
+            File.WriteAllText(drawing, File.ReadAllText(Host.Data("alignments.dwg")).Replace("<Alignment Handle=\"20\" Name=\"CL\" Layer=\"C-ALIGN\" StartingStation=\"0\">",
+                "<Alignment Handle=\"20\" Name=\"CL\" Layer=\"C-ALIGN\" StartingStation=\"0\"><StationEquations><StationEquation RawStationBack=\"100\" StationBack=\"100\" StationAhead=\"500\" EquationType=\"Increasing\" /></StationEquations>"));
+            Host.RunDalnoLio(drawing, out HostConsole console, "DOTCheckSightDistance");
+            SSDModelessDialog dialog = Application.OpenForms.OfType<SSDModelessDialog>().Single();
+            try
+            {
+                Dialogs.Control<ComboBox>(dialog, "cmbBxAli").SelectedItem = "CL";
+                Dialogs.Control<NumericUpDown>(dialog, "upDnRqDist").Value = 200;
+                Dialogs.Control<NumericUpDown>(dialog, "upDnInc").Value = 100;
+                Dialogs.Control<NumericUpDown>(dialog, "upDnOs").Value = 0;
+                Dialogs.Control<TextBox>(dialog, "txtBxSta2").Text = "11+00";
+                Dialogs.Control<CheckBox>(dialog, "chkBxProfile").Checked = true;
+                Dialogs.Control<TextBox>(dialog, "txtBxProf").Text = "CL SSD";
+                Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
+            }
+            finally
+            {
+                dialog.Close();
+            }
+
+            Assert.Equal(700, PVIs(console, "CL SSD").Max(p => p[0]));
+        }
+
+        [Fact]
         public void StationLabelsGoWhereTheStationsCrossTheObjectsAndAPointOutOfRangeIsAskedAgain()
         {
             string output = Run(out HostConsole console, "DOTCreateStaIncLbls", "51", "20", "100", "52", "5000,0", "150,10", "450,10");

@@ -678,7 +678,7 @@ namespace DalnoLio.Civil3D
             bool canCvt = double.TryParse(cleanSta, out staDbl);
 
             // this gets the raw station adjusted for equations.
-            double adjRawStation = Alignments_Support.GetRawStation(AlignId, staDbl, "Duplicate Station Selection", "Select raw station for station ");
+            double adjRawStation = Alignments_Support.GetRawStation(AlignId, staDbl, "Duplicate Station Selection", "Select raw station for station ", true);
 
             // the text might be a station
             if (canCvt)
@@ -686,7 +686,7 @@ namespace DalnoLio.Civil3D
                 // this is a station, need to ensure it is within the bounds of the alignment
                 List<double> alignStartEnd = Alignments_Support.GetAlignStartEndRawStation(AlignId);
 
-                if (staDbl >= Math.Min(alignStartEnd[0], alignStartEnd[1]) && staDbl <= Math.Max(alignStartEnd[0], alignStartEnd[1]))
+                if (adjRawStation >= Math.Min(alignStartEnd[0], alignStartEnd[1]) && adjRawStation <= Math.Max(alignStartEnd[0], alignStartEnd[1]))
                 {
                     Sta1 = adjRawStation;
                     OrigSta1 = staString;
@@ -694,11 +694,11 @@ namespace DalnoLio.Civil3D
                 }
                 else
                 {
-                    if (staDbl < Math.Min(alignStartEnd[0], alignStartEnd[1]))
+                    if (adjRawStation < Math.Min(alignStartEnd[0], alignStartEnd[1]))
                     {
                         Sta1 = alignStartEnd[0];
                     }
-                    else if (staDbl > Math.Max(alignStartEnd[0], alignStartEnd[1]))
+                    else if (adjRawStation > Math.Max(alignStartEnd[0], alignStartEnd[1]))
                     {
                         Sta1 = alignStartEnd[1];
                     }
@@ -729,7 +729,7 @@ namespace DalnoLio.Civil3D
             bool canCvt = double.TryParse(cleanSta, out staDbl);
 
             // this gets the raw station adjusted for equations.
-            double adjRawStation = Alignments_Support.GetRawStation(AlignId, staDbl, "Duplicate Station Selection", "Select raw station for station ");
+            double adjRawStation = Alignments_Support.GetRawStation(AlignId, staDbl, "Duplicate Station Selection", "Select raw station for station ", true);
 
             // the text might be a station
             if (canCvt)
@@ -737,7 +737,7 @@ namespace DalnoLio.Civil3D
                 // this is a station, need to ensure it is within the bounds of the alignment
                 List<double> alignStartEnd = Alignments_Support.GetAlignStartEndRawStation(AlignId);
 
-                if (staDbl >= Math.Min(alignStartEnd[0], alignStartEnd[1]) && staDbl <= Math.Max(alignStartEnd[0], alignStartEnd[1]))
+                if (adjRawStation >= Math.Min(alignStartEnd[0], alignStartEnd[1]) && adjRawStation <= Math.Max(alignStartEnd[0], alignStartEnd[1]))
                 {
                     Sta2 = adjRawStation;
                     OrigSta2 = staString;
@@ -745,11 +745,11 @@ namespace DalnoLio.Civil3D
                 }
                 else
                 {
-                    if (staDbl < Math.Min(alignStartEnd[0], alignStartEnd[1]))
+                    if (adjRawStation < Math.Min(alignStartEnd[0], alignStartEnd[1]))
                     {
                         Sta2 = alignStartEnd[0];
                     }
-                    else if (staDbl > Math.Max(alignStartEnd[0], alignStartEnd[1]))
+                    else if (adjRawStation > Math.Max(alignStartEnd[0], alignStartEnd[1]))
                     {
                         Sta2 = alignStartEnd[1];
                     }
