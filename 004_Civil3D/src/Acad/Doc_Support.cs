@@ -470,7 +470,7 @@ namespace DalnoLio.Acad
                     {
                         continue;
                     }
-                    if (layerNames.Contains(ent.Layer))
+                    if (layerNames.Split(',').Contains(ent.Layer))
                     {
                         result.Add(id);
                         if (highlight)
