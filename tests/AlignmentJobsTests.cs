@@ -180,7 +180,7 @@ namespace Tests
         }
 
         [Fact]
-        public void SightDistanceEndStationTypedWithAStationEquationIsTakenAtItsRawStation()
+        public void SightDistanceEndStationTypedWithAStationEquationIsTakenAtItsRawStationAndTheProfileIsReplaced()
         {
             // CL restationed at raw 100 from 1+00 back to 5+00 ahead: station 11+00 is raw 700
             string drawing = Path.Combine(Host.TempFolder(), "alignments.dwg");
@@ -194,17 +194,21 @@ namespace Tests
                 Dialogs.Control<NumericUpDown>(dialog, "upDnRqDist").Value = 200;
                 Dialogs.Control<NumericUpDown>(dialog, "upDnInc").Value = 100;
                 Dialogs.Control<NumericUpDown>(dialog, "upDnOs").Value = 0;
-                Dialogs.Control<TextBox>(dialog, "txtBxSta2").Text = "11+00";
+                Dialogs.Control<TextBox>(dialog, "txtBxSta2").Text = "11+00.00";
                 Dialogs.Control<CheckBox>(dialog, "chkBxProfile").Checked = true;
                 Dialogs.Control<TextBox>(dialog, "txtBxProf").Text = "CL SSD";
+                Host.InCommaCulture(() => Dialogs.Control<Button>(dialog, "btnOK").PerformClick());
+                Assert.Equal(700, PVIs(console, "CL SSD").Max(p => p[0]));
+
+                // run again onto the same profile name, answered Yes to replace it
+                Dialogs.WhenShownMessageBox("Yes");
                 Dialogs.Control<Button>(dialog, "btnOK").PerformClick();
             }
             finally
             {
                 dialog.Close();
             }
-
-            Assert.Equal(700, PVIs(console, "CL SSD").Max(p => p[0]));
+            Assert.Single(console.Document.Database.Objects.OfType<Profile>(), p => p.Name == "CL SSD");
         }
 
         [Fact]

@@ -304,6 +304,16 @@ namespace DalnoLio.Civil3D
             {
                 Alignment alignment = tr.GetObject(alignId, OpenMode.ForRead) as Alignment;
                 LayerTable lt = tr.GetObject(db.LayerTableId, OpenMode.ForRead) as LayerTable;
+                // the profile of that name the user chose to replace
+                foreach (ObjectId oldProfileId in alignment.GetProfileIds())
+                {
+                    Profile oldProfile = tr.GetObject(oldProfileId, OpenMode.ForRead) as Profile;
+                    if (oldProfile.Name == profileName)
+                    {
+                        oldProfile.UpgradeOpen();
+                        oldProfile.Erase();
+                    }
+                }
                 ObjectId profileId = Profile.CreateByLayout(profileName, alignId, lt[alignment.Layer], styleId, labelSetId);
                 Profile profile = tr.GetObject(profileId, OpenMode.ForWrite) as Profile;
                 foreach (double[] stationDistance in stationDistances)

@@ -675,7 +675,7 @@ namespace DalnoLio.Civil3D
             string cleanSta = staString.Replace("+", "");
 
             double staDbl = double.NaN;
-            bool canCvt = double.TryParse(cleanSta, out staDbl);
+            bool canCvt = double.TryParse(cleanSta, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out staDbl);
 
             // this gets the raw station adjusted for equations.
             double adjRawStation = Alignments_Support.GetRawStation(AlignId, staDbl, "Duplicate Station Selection", "Select raw station for station ", true);
@@ -726,7 +726,7 @@ namespace DalnoLio.Civil3D
             string cleanSta = staString.Replace("+", "");
 
             double staDbl = double.NaN;
-            bool canCvt = double.TryParse(cleanSta, out staDbl);
+            bool canCvt = double.TryParse(cleanSta, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out staDbl);
 
             // this gets the raw station adjusted for equations.
             double adjRawStation = Alignments_Support.GetRawStation(AlignId, staDbl, "Duplicate Station Selection", "Select raw station for station ", true);
