@@ -159,6 +159,20 @@ namespace Tests
         }
 
         [Fact]
+        public void PhotoMarkersLogAnImageTheyCannotReadAndMarkTheOthers()
+        {
+            string folder = Host.TempFolder();
+            File.Copy(Path.Combine(Host.Data("photos"), "culvert.jpg"), Path.Combine(folder, "culvert.jpg"));
+            File.WriteAllText(Path.Combine(folder, "aerial.sid"), "msid");
+            Dialogs.WhenShownFolderDialog(folder);
+
+            string output = Run(out HostConsole console, "WDOT_Create_Photo_Markers_Per_Photo");
+
+            Assert.Single(InModelSpace<BlockReference>(console), b => b.Name == "PHOTO");
+            Assert.Contains("aerial.sid", File.ReadAllText(folder + "\\MapImages.log"));
+        }
+
+        [Fact]
         public void PhotoMarkerKeepsTheFractionOfTheMinutes()
         {
             // culvert.jpg with its longitude's minutes 61/2 (89d 30.5m W) in place of 30/1

@@ -551,7 +551,8 @@ namespace DalnoLio.Acad
                     double lon = double.NaN;
                     double alt = double.NaN;
 
-                    Drafting_Support.GetPhotoLocation(imgFilePath, ref lat, ref lon, ref alt);
+                    try { Drafting_Support.GetPhotoLocation(imgFilePath, ref lat, ref lon, ref alt); }
+                    catch (ArgumentException) { missingFiles.Add(imgFilePath); continue; }
                     MgCoordinate targetCoordinate;
 
                     try { targetCoordinate = argToDwgXform.Transform(lon, lat); }
