@@ -133,7 +133,7 @@ namespace DalnoLio.Acad
                     {
                         if (item.ObjectClass.DxfName == "TEXT")
                         {
-                            DBText dBText = (DBText)transaction.GetObject(item, OpenMode.ForWrite);
+                            DBText dBText = (DBText)transaction.GetObject(item, OpenMode.ForWrite, false, true);
                             if (dBText.TextStyleName != newTextStyle)
                             {
                                 double height = dBText.Height;
@@ -146,7 +146,7 @@ namespace DalnoLio.Acad
                         }
                         else if (item.ObjectClass.DxfName == "MTEXT")
                         {
-                            MText mText = (MText)transaction.GetObject(item, OpenMode.ForWrite);
+                            MText mText = (MText)transaction.GetObject(item, OpenMode.ForWrite, false, true);
                             if (mText.TextStyleName != newTextStyle)
                             {
                                 double height2 = mText.Height;
