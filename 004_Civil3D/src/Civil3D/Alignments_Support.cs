@@ -305,14 +305,10 @@ namespace DalnoLio.Civil3D
                 Alignment alignment = tr.GetObject(alignId, OpenMode.ForRead) as Alignment;
                 LayerTable lt = tr.GetObject(db.LayerTableId, OpenMode.ForRead) as LayerTable;
                 // the profile of that name the user chose to replace
-                foreach (ObjectId oldProfileId in alignment.GetProfileIds())
+                ObjectId oldProfileId = Profiles_Support.GetProfileIdByName(alignId, profileName);
+                if (!oldProfileId.IsNull)
                 {
-                    Profile oldProfile = tr.GetObject(oldProfileId, OpenMode.ForRead) as Profile;
-                    if (oldProfile.Name == profileName)
-                    {
-                        oldProfile.UpgradeOpen();
-                        oldProfile.Erase();
-                    }
+                    tr.GetObject(oldProfileId, OpenMode.ForWrite).Erase();
                 }
                 ObjectId profileId = Profile.CreateByLayout(profileName, alignId, lt[alignment.Layer], styleId, labelSetId);
                 Profile profile = tr.GetObject(profileId, OpenMode.ForWrite) as Profile;
