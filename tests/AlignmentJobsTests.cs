@@ -30,6 +30,15 @@ namespace Tests
         private static double[][] PVIs(HostConsole console, string profile) =>
             Named<Profile>(console, profile).PVIs.Select(p => new[] { p.RawStation, p.Elevation }).ToArray();
 
+        // the sight distance dialog set for CL: 200 ft required, checked every 100 ft, at that offset
+        private static void SightDistanceAlongCL(SSDModelessDialog dialog, decimal offset)
+        {
+            Dialogs.Control<ComboBox>(dialog, "cmbBxAli").SelectedItem = "CL";
+            Dialogs.Control<NumericUpDown>(dialog, "upDnRqDist").Value = 200;
+            Dialogs.Control<NumericUpDown>(dialog, "upDnInc").Value = 100;
+            Dialogs.Control<NumericUpDown>(dialog, "upDnOs").Value = offset;
+        }
+
         [Fact]
         public void AlignmentStylesComeFromTheFirstMatchingLineAndAMissingStyleIsReported()
         {
@@ -115,10 +124,7 @@ namespace Tests
             try
             {
                 Assert.True(SSDModelessDialog.IsRunning);
-                Dialogs.Control<ComboBox>(dialog, "cmbBxAli").SelectedItem = "CL";
-                Dialogs.Control<NumericUpDown>(dialog, "upDnRqDist").Value = 200;
-                Dialogs.Control<NumericUpDown>(dialog, "upDnInc").Value = 100;
-                Dialogs.Control<NumericUpDown>(dialog, "upDnOs").Value = 0;
+                SightDistanceAlongCL(dialog, 0);
                 Dialogs.Control<TextBox>(dialog, "txtBxSta2").Text = "600";
                 Dialogs.Control<CheckBox>(dialog, "chkBxLines").Checked = true;
                 Dialogs.Control<ComboBox>(dialog, "cmbBxDir").SelectedItem = "EB";
@@ -159,10 +165,7 @@ namespace Tests
             SSDModelessDialog dialog = Application.OpenForms.OfType<SSDModelessDialog>().Single();
             try
             {
-                Dialogs.Control<ComboBox>(dialog, "cmbBxAli").SelectedItem = "CL";
-                Dialogs.Control<NumericUpDown>(dialog, "upDnRqDist").Value = 200;
-                Dialogs.Control<NumericUpDown>(dialog, "upDnInc").Value = 100;
-                Dialogs.Control<NumericUpDown>(dialog, "upDnOs").Value = 2.5m;
+                SightDistanceAlongCL(dialog, 2.5m);
                 Dialogs.Control<TextBox>(dialog, "txtBxSta2").Text = "600";
                 Dialogs.Control<CheckBox>(dialog, "chkBxReport").Checked = true;
                 // a report in a folder that does not exist fails the run; the dialog is usable again
@@ -190,10 +193,7 @@ namespace Tests
             SSDModelessDialog dialog = Application.OpenForms.OfType<SSDModelessDialog>().Single();
             try
             {
-                Dialogs.Control<ComboBox>(dialog, "cmbBxAli").SelectedItem = "CL";
-                Dialogs.Control<NumericUpDown>(dialog, "upDnRqDist").Value = 200;
-                Dialogs.Control<NumericUpDown>(dialog, "upDnInc").Value = 100;
-                Dialogs.Control<NumericUpDown>(dialog, "upDnOs").Value = 0;
+                SightDistanceAlongCL(dialog, 0);
                 Dialogs.Control<TextBox>(dialog, "txtBxSta2").Text = "11+00.00";
                 Dialogs.Control<CheckBox>(dialog, "chkBxProfile").Checked = true;
                 Dialogs.Control<TextBox>(dialog, "txtBxProf").Text = "CL SSD";

@@ -166,7 +166,7 @@ namespace Tests
             File.WriteAllText(Path.Combine(folder, "aerial.sid"), "msid");
             Dialogs.WhenShownFolderDialog(folder);
 
-            string output = Run(out HostConsole console, "WDOT_Create_Photo_Markers_Per_Photo");
+            Run(out HostConsole console, "WDOT_Create_Photo_Markers_Per_Photo");
 
             Assert.Single(InModelSpace<BlockReference>(console), b => b.Name == "PHOTO");
             Assert.Contains("aerial.sid", File.ReadAllText(folder + "\\MapImages.log"));
